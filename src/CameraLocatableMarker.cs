@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable so it can be edited as inspector data.
+/// </summary>
+[System.Serializable]
+public class CameraLocatableMarker  {
+
+    public string MarkerName;
+
+}

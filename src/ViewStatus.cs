@@ -1,0 +1,4 @@
+/// <summary>
+/// None is 0, so an unset field reads None.
+/// </summary>
+public enum ViewStatus { None, Check, UnCheck }
