@@ -4,6 +4,8 @@ using UnityEngine;
 
 public partial class AnimationControl : MonoBehaviour
 {
+    Vector3[] waypoints;
+    Vector3 currPos;
     GameObject m_gameObj;
 
     MoveType[] waypointTypes;

@@ -4,6 +4,8 @@ using System.Runtime.InteropServices.ComTypes;
 using UnityEngine.SceneManagement;
 
 public partial class ApplicationManager{
+	Vector3 destPosition1, destPosition2, destPosition3, destPosition4, destPosition5, destPosition6, destPosition7, destPosition8, destPosition9;
+	Vector3 rotAngle1, rotAngle2, rotAngle3;
 	/// <summary>
 	/// Created lazily on first read of Instance. The constructor reads Application.dataPath, so the
 	/// first access must happen on Unity's main thread.

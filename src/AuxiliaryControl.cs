@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 /// Toolbar controller. As a story actor it accepts each listed command without acting on it.
 /// </summary>
 public class AuxiliaryControl : SingleSceneObject<AuxiliaryControl> , IRunPlayActor {
+	Vector2 resolution;
 	public GameObject Back;
 	public GameObject Home;
 	public GameObject Tutorial;

@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class CameraDirector : MonoBehaviour
 {
+    public Vector3 m_RotationAngle, m_Translation;
+    public Vector3 m_RotationAngleSpeed, m_MinRotationAngle, m_MaxRotationAngle;
+    public Vector3 m_TranslationSpeed, m_MinTranslation, m_MaxTranslation;
     /// <summary>
     /// 제어되는 Transform
     /// </summary>

@@ -3,6 +3,7 @@ using UnityEngine.EventSystems;
 
 public partial class CameraDirectorBroker : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
+    public Vector3 m_InitalRotation, m_InitalTranlation;
     /// <summary>
     /// 조정하고 싶은 디렉터
     /// </summary>

@@ -7,5 +7,7 @@ using UnityEngine;
 public class CameraLocatableMarker  {
 
     public string MarkerName;
+    public Vector3 Position;
+    public Vector3 Rotation;
 
 }

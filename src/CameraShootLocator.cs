@@ -8,6 +8,9 @@ public class CameraShootLocator
     public string Name;
     public string Title;
     public string Category;
+    public Vector3 Position;
+    public Vector3 Rotation;
+    public Vector3 Translation;
 
     public CameraLocatableMarker Marker = null;
 

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public partial class CursorControl : MonoBehaviour
 {
+    private Vector2 hotSpot;
     /// <summary>
     /// Texture2D : m_DefaultCursorTexture
     /// <para> 기본 커서 텍스쳐 </para> 

@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 
 public partial class EventTriggerTextColor : MonoBehaviour, IPointerEnterHandler , IPointerDownHandler, IPointerExitHandler, IPointerUpHandler
 {
+	public Color Normal, Highlighted, Pressed, Disabled;
 	public Text TargetText;
 
 	bool pressed;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public partial class FumeHoodDoorOpenCloser : MonoBehaviour {
+	Vector3 m_OpenPosition, m_ClosePosition;
 	
 	/// <summary>
 	/// Selects which local axes the animation drives; unchecked axes keep their current value.

@@ -218,7 +218,7 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
             }
         }
 
-        director.SetMoveMode(director.ShootLocation == null ? MoveControlMode.CAMERA_MOVE : MoveControlMode.LOOK_AT);
+        director.SetMoveMode(director.ShootLocation == null ? MoveControlMode.FREE_MOVE : MoveControlMode.LOOK_AT);
         // No move is started while the director reports walking. The shoot location and mode are
         // still updated.
         if (director.ShootLocation && !director.IsWalking)
@@ -236,7 +236,7 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
             if (locatable.m_LocatableName == locatableName)
             {
                 director.ShootLocation = locatable.transform;
-                director.SetMoveMode(director.ShootLocation == null ? MoveControlMode.CAMERA_MOVE : MoveControlMode.LOOK_AT);
+                director.SetMoveMode(director.ShootLocation == null ? MoveControlMode.FREE_MOVE : MoveControlMode.LOOK_AT);
                 if (director.ShootLocation && !director.IsWalking)
                     director.MoveToShootLocation();
                 return;
@@ -265,7 +265,7 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
                 director.ShootLocation = locatable.transform;
                 // This assigns MoveMode directly rather than calling SetMoveMode as ChangeLocation
                 // does.
-                director.MoveMode = (director.ShootLocation == null) ? MoveControlMode.CAMERA_MOVE : MoveControlMode.LOOK_AT;
+                director.MoveMode = (director.ShootLocation == null) ? MoveControlMode.FREE_MOVE : MoveControlMode.LOOK_AT;
                 if (director.ShootLocation)
                 {
                     if (!director.IsWalking)

@@ -4,11 +4,6 @@ using StoryMaker;
 using UnityEngine;
 using UnityEngine.Events;
 
-[System.Serializable]
-public class StorytellerStatusEvent : UnityEvent<GStoryteller.EStatus>
-{
-}
-
 /// <summary>
 /// Scene singleton that runs one story outline at a time through the states in EStatus: READY, then
 /// PREPARING, PREPARED and TELLING, and back to READY after stopping.
@@ -377,9 +372,9 @@ public class GStoryteller : SingleSceneObject<GStoryteller>
 
 	public void LoadStoryboard()
 	{
-		// This rejects story types outside the NONE to COUNT range and an empty storyline name
+		// This rejects story types outside the NONE to LENGTH range and an empty storyline name
 		// before the storyboard is looked up by name.
-		if (m_EditorStoryType < StoryType.NONE || m_EditorStoryType >= StoryType.COUNT)
+		if (m_EditorStoryType < StoryType.NONE || m_EditorStoryType >= StoryType.LENGTH)
 		{
 			return;
 		}

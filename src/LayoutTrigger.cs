@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 public partial class LayoutTrigger : MonoBehaviour {
+	Rect rect;
 
 	public UnityEvent onLayoutChange;
 

@@ -12,6 +12,7 @@ using Obi;
 /// </summary>
 public partial class LiquidFlow : MonoBehaviour
 {
+    private Color m_Color;
     bool m_Ready = false;
     bool m_SetColor = false;
 

@@ -5,6 +5,8 @@ using UnityEngine.Events;
 
 public partial class LocalPositionMoveControl : MonoBehaviour
 {
+    Vector3[] waypoints;
+    Vector3 currPos;
     /// <summary>
     /// Walks an object through waypoints, each either a local move or a rotation to Euler angles,
     /// then optionally reports completion.

@@ -3,6 +3,10 @@ using UnityStandardAssets.Cameras;
 
 public class LooksTarget : AbstractTargetFollower
 {
+    [SerializeField] private Vector2 m_RotationRange = new Vector2(360f, 360f);   // 좌우(y), 상하(x) 회전 허용 범위
+    [SerializeField] private Vector3 m_AfterRotate;
+    private Vector3 m_FollowAngles, m_FollowVelocity;
+    private Quaternion m_OriginalRotation;
     [SerializeField] bool m_LooksMainCamera; // Choose The MainCamera
     [SerializeField] private float m_FollowSpeed = 0.3f;                    // How fast the rig will move to keep up with the target's position.
 

@@ -8,6 +8,7 @@ using StoryMaker;
 
 public partial class MessageBoxController<T> : MonoBehaviour where T : MonoBehaviour
 {
+    public Color m_ColorMessageDefault = Color.white, m_ColorTitleDefault = Color.white;
     /// <summary>
     /// Cached instance of T, found lazily by G or Exist and cleared in OnDestroy.
     /// </summary>
@@ -292,7 +293,7 @@ public partial class MessageBoxController<T> : MonoBehaviour where T : MonoBehav
 		}
 		else
 		{
-			if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == EContentStoryType.MAIN_STORY)
+			if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.TURORIAL)
 				CheckNotifyForNextPlay();
 		}
 	}

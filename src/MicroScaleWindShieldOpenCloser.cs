@@ -3,6 +3,7 @@ using System.Collections;
 
 public partial class MicroScaleWindShieldOpenCloser : MonoBehaviour
 {
+    Vector3 m_OpenPosition, m_ClosePosition;
     /// <summary>
     /// Only the checked axes are animated; the others keep whatever the transform already has.
     /// </summary>

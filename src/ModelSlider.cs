@@ -5,6 +5,7 @@ using UnityEngine.Events;
 // 3D Object의 이동 동작을 제어합니다.
 
 public partial class ModelSlider : MonoBehaviour {
+    Vector3 m_ShowPosition, m_HidePosition;
     public bool m_X;
     public bool m_Y;
     public bool m_Z;

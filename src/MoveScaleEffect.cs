@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class MoveScaleEffect : MonoBehaviour
 {
+    Vector3 m_StartPos, m_EndPos, m_StartScale, m_EndScale;
     // 재생 상태 읽기용
     private enum EffectState
     {

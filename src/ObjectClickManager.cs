@@ -65,7 +65,7 @@ public class ObjectClickManager : MonoBehaviour {
                 SubstageSafetyKitCheck script   = m_SafetyKitCheckManageObj.GetComponent<SubstageSafetyKitCheck>();
                 // In the safety kit step, the same click either opens a cabinet door or describes
                 // equipment, depending on the substage state.
-                if(script.CurrentState == SubstageSafetyKitCheck.eState.ROTATE_DOOR)
+                if(script.CurrentState == SubstageSafetyKitCheck.SubstageState.OPEN_DOOR)
                     script.RotateDoor(gameObject, true);
                 else
                     script.DescribeSafetyEquipment(gameObject);
@@ -127,7 +127,7 @@ public class ObjectClickManager : MonoBehaviour {
         case "SafetyWearing":
             if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.PRACTICE) {
                 var practiceSafetyWearingCheckSubstage  = SingleSceneObject<GStageDirector>.G.ActiveStage as StagePracticeSafetyWearingCheck;
-                var practiceSafetyWearingSubstage       = practiceSafetyWearingCheckSubstage.m_SubStageSafetyWearingObj.GetComponent<SubstageSafetyWearing>();
+                var practiceSafetyWearingSubstage       = practiceSafetyWearingCheckSubstage.m_SubStageSafetyWearingObj.GetComponent<SubstageFTIRPracticeSafetyWearing>();
                 if(practiceSafetyWearingSubstage) {
                     practiceSafetyWearingSubstage.OnClickEvent(gameObject);
                 }

@@ -77,7 +77,7 @@ public class ObjectDoubleClickManager : MonoBehaviour {
             // stage and substage types.
             if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.PRACTICE) {
                 var practiceSafetyWearingCheckSubstage  = SingleSceneObject<GStageDirector>.G.ActiveStage as StagePracticeSafetyWearingCheck;
-                var practiceSafetyWearingSubstage       = practiceSafetyWearingCheckSubstage.m_SubStageSafetyWearingObj.GetComponent<SubstageSafetyWearing>();
+                var practiceSafetyWearingSubstage       = practiceSafetyWearingCheckSubstage.m_SubStageSafetyWearingObj.GetComponent<SubstageFTIRPracticeSafetyWearing>();
                 if(practiceSafetyWearingSubstage) {
                     practiceSafetyWearingSubstage.WearingObject(gameObject, true);
                 }

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class ObjectDragControl : MonoBehaviour {
+    Vector3 screenPoint, offset, curScreenPoint, curPoint, startPosition, near;
 
     private float m_LaboratoryScaleFactor;
 

@@ -6,6 +6,7 @@ using UnityEngine;
 /// 객체 위치 관련
 /// </summary>
 public partial class ObjectLocationControl : SingleSceneObject<ObjectLocationControl> {
+    public List<Vector3> posList;
 
     /// <summary>
     /// 위치 리스트
@@ -181,6 +182,7 @@ public partial class ObjectLocationControl : SingleSceneObject<ObjectLocationCon
     /// </summary>
     private partial class ObjectPositionInfo
     {
+        private Vector3 m_Position;
         /// <summary>
         /// 위치 정보 객체
         /// </summary>

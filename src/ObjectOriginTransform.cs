@@ -6,6 +6,9 @@ using UnityEngine;
 public partial class ObjectOriginTransform {
     GameObject m_Object;
     GameObject m_ParentObject;
+    Vector3 m_Position;
+    Vector3 m_EulerAngle;
+    Vector3 m_LocalScale;
 
     /// <summary>
     /// Scale is read from the object now, while position and rotation are taken as given.

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class PanelFollower : MonoBehaviour {
+    Vector3 m_Initial, m_InitialTarget;
     public RectTransform m_LinkedTransform;
 
     public bool m_FollowX;

@@ -54,7 +54,7 @@ public class PelraRixManager : SingleSceneObject<PelraRixManager>
 
     public static string StoryName(StoryType storyType)
     {
-        if (storyType < StoryType.Tutorials || storyType >= StoryType.End)
+        if (storyType < StoryType.TURORIAL || storyType >= StoryType.LENGTH)
         {
             return string.Empty;
         }
@@ -64,7 +64,7 @@ public class PelraRixManager : SingleSceneObject<PelraRixManager>
 
     public static string DeviceName(DeviceType deviceType)
     {
-        if (deviceType < DeviceType.NONE || deviceType >= DeviceType.End)
+        if (deviceType < DeviceType.NONE || deviceType >= DeviceType.LENGTH)
         {
             return string.Empty;
         }
@@ -78,13 +78,13 @@ public class PelraRixManager : SingleSceneObject<PelraRixManager>
         {
             // This excludes NONE; StoryName instead accepts Tutorials and up, so NONE's value
             // decides whether it passes there.
-            return (m_StoryType > StoryType.NONE && m_StoryType < StoryType.End);
+            return (m_StoryType > StoryType.NONE && m_StoryType < StoryType.LENGTH);
         }
     }
 
     public bool IsValidStory(StoryType t)
     {
-        return (t > StoryType.NONE && t < StoryType.End);
+        return (t > StoryType.NONE && t < StoryType.LENGTH);
     }
 
     /* 주 스토리라인 정보 */
@@ -727,7 +727,7 @@ public class PelraRixManager : SingleSceneObject<PelraRixManager>
     {
         if (contentStory == null)
         {
-            if (storyType < StoryType.Tutorials || storyType >= StoryType.End)
+            if (storyType < StoryType.TURORIAL || storyType >= StoryType.LENGTH)
             {
                 return null;
             }

@@ -94,7 +94,7 @@ public class PelraRixToolbarControl : SingleSceneObject<PelraRixToolbarControl>,
 
     private void OnEnableFreeMove(bool freeMove) {
         if (GCameraDirector.G) {
-            GCameraDirector.G.SetMoveMode(freeMove ? MoveControlMode.FREEMOVE : MoveControlMode.LOCATOR);
+            GCameraDirector.G.SetMoveMode(freeMove ? MoveControlMode.FREE_MOVE : MoveControlMode.LOOK_AT);
         }
     }
 

@@ -34,7 +34,7 @@ public class PracticePipetTipEjectorButtonControl : MonoBehaviour
 			Pipette_Ejector_Stat PipetEjectorState = GetPipetEjectorStatus();
 			// The press is sent only while the substage reports the ejector Up, so a hold on an
 			// ejector that is already pressed sends nothing.
-			if(PipetEjectorState == Pipette_Ejector_Stat.Up)
+			if(PipetEjectorState == Pipette_Ejector_Stat.None)
 			{
 				m_IsSendEvent = true;
 				SetTipEjectButtonPressEvent();

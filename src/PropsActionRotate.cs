@@ -6,6 +6,7 @@ using UnityEngine.Events;
 // 주의 : Collider가 달려 있는 경우 -90,0,0 등 -자릿수의 치수는 작동하지 않음
 
 public partial class PropsActionRotate : MonoBehaviour {
+    public Vector3 m_RotationAmount;
     public enum EDurationType {
         TIME,
         ANGLE_SPEED

@@ -8,6 +8,7 @@ using UnityEngine.Events;
 /// </summary>
 public partial class SafeBoxChecklistShowHider : MonoBehaviour
 {
+    Vector3 m_ShowPosition, m_HidePosition;
     /// <summary>
     /// Both doors are closed only when hiding; showing never reopens them here.
     /// </summary>

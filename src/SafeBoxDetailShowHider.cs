@@ -10,6 +10,7 @@ using HighlightingSystem;
 /// </summary>
 public partial class SafeBoxDetailShowHider : MonoBehaviour
 {
+    Vector3 targetPos;
     public GameObject m_ShowObject;
     public GameObject m_TitleTextObject;
 

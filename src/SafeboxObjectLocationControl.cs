@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class SafeboxObjectLocationControl : SingleSceneObject<SafeboxObjectLocationControl>
 {
+    public List<Vector3> posList;
     public List<GameObject> m_ObjectList;
 
     public string[] objects;

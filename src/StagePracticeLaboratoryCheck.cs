@@ -10,7 +10,7 @@ public class StagePracticeLaboratoryCheck : StoryStage
 
 	public GameObject m_StorylineObj;
 
-	private SubstagePracticePrologue m_PrologueControlScript;
+	private SubstageFTIRPracticePrologue m_PrologueControlScript;
 
 	private SubstageLaboratoryCheck m_LaboratoryCheckControlScript;
 
@@ -34,7 +34,7 @@ public class StagePracticeLaboratoryCheck : StoryStage
 		Debug.Log(GetType().Name + " InitializeStage");
 		// Substage scripts are resolved once here; PrepareStage and StopStage rely on this having
 		// run first.
-		m_PrologueControlScript = m_PrologueObj.GetComponent<SubstagePracticePrologue>();
+		m_PrologueControlScript = m_PrologueObj.GetComponent<SubstageFTIRPracticePrologue>();
 		m_LaboratoryCheckControlScript = m_SubStageLaboratoryCheckObj.GetComponent<SubstageLaboratoryCheck>();
 		// The storyline object stays hidden for this whole stage until something else turns it on.
 		m_StorylineObj.SetActive(value: false);

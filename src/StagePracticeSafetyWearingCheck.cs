@@ -6,7 +6,7 @@ public class StagePracticeSafetyWearingCheck : StoryStage
 {
 	public GameObject m_SubStageSafetyWearingObj;
 
-	private SubstageSafetyWearing m_SafetyWearingControlScript;
+	private SubstageFTIRPracticeSafetyWearing m_SafetyWearingControlScript;
 
 	protected override void Activated()
 	{
@@ -28,7 +28,7 @@ public class StagePracticeSafetyWearingCheck : StoryStage
 		Debug.Log(GetType().Name + " InitializeStage");
 		// Resolved once so PrepareStage and StopStage can reach the substage without repeated
 		// lookups.
-		m_SafetyWearingControlScript = m_SubStageSafetyWearingObj.GetComponent<SubstageSafetyWearing>();
+		m_SafetyWearingControlScript = m_SubStageSafetyWearingObj.GetComponent<SubstageFTIRPracticeSafetyWearing>();
 		if (done != null)
 		{
 			done();

@@ -5,6 +5,7 @@ using UnityEngine.Events;
 
 public partial class StageSynopsis : StoryStage
 {
+    Vector3 m_StartPos, m_EndPos;
     //Valvavo 파츠
     [SerializeField] public GameObject m_ValvavoUVModelObj = null;
     public Transform m_ValvavoUVModelCameraObj = null;

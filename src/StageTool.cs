@@ -10,6 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class StageTool : StoryStage
 {
+    Vector3 m_StartPos, m_EndPos, m_StartRotate, m_EndRotate, m_StartScale, m_EndScale;
     public enum SUBSTAGE { NONE, PROLOGUE, BEAKER, DIGITALPIPET, MICROSCALE, HOTPLATE, FUMEHOOD }
 
     [SerializeField]

@@ -136,7 +136,7 @@ public class StoryLineTitleControl : MonoBehaviour {
     {
         // Selection by button is ignored while the storyteller state is below PAUSED in the enum
         // order.
-        if(GStoryteller.G.m_State < EStorytellerState.PAUSED)
+        if(GStoryteller.G.m_State < GStoryteller.EStatus.PAUSED)
         {
             return;
         }

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 public partial class SubStageAASCalibrationCurve : MonoBehaviour
 {
+    private Vector3 m_FlaskOriginPosition;
     //////////////////// SCENE OBJECT ////////////////////
     //Gas
     public GameObject m_AcetyleneGasValveObj;

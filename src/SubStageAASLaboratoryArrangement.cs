@@ -8,6 +8,7 @@ using UnityEngine.Events;
 
 public partial class SubStageAASLaboratoryArrangement : MonoBehaviour
 {
+    private Vector3 m_Pipet1000OriginPosition, m_Pipet1000OriginRotate;
     /// <summary>
     /// In ON, a valve finishes only when the wheel total falls past -180, and its gauge then sweeps
     /// off. In OFF, it finishes when the total rises past +180, and the gauge sweeps on. A finished

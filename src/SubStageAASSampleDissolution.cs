@@ -9,6 +9,8 @@ using UnityEngine.UI;
 
 public partial class SubStageAASSampleDissolution : MonoBehaviour
 {
+    private Vector3 m_SpoidTableOriginPosition, m_TongsHandleOriginPosition;
+    private Color m_defaultLiquidVolumeColor;
     [SerializeField] public GameObject      m_FumeHood1BlowerSwitchObj = null;
     [SerializeField] public GameObject      m_FumeHood1LampSwitchObj = null;
     [SerializeField] public GameObject      m_FumeHood1LampOnObj = null;

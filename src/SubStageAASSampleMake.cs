@@ -8,6 +8,9 @@ using UnityEngine.UI;
 
 public partial class SubStageAASSampleMake : MonoBehaviour
 {
+    private Vector3 m_OriginBeakerPosition, m_OriginBeakerRotate, m_OriginFlaskPosition, m_OriginFlaskRotate, m_OriginDistilledWaterPosition, m_OriginDistilledWaterRotate;
+    private Vector3 m_OriginFullFilterPaperPosition, m_OriginHalfFilterPaperPosition, m_OriginFoldFilterPaperPosition;
+    private Color m_defaultLiquidVolumeColor, m_BlankBeakerLiquidVolumeColor, m_OtherBeakerLiquidVolumeColor, m_FlaskLiquidVolumeColor;
     public GameObject m_FumeHood2BlowerSwitchObj;
     public GameObject m_FumeHood2LampSwitchObj;
     public GameObject m_FumeHood2LampOnObj;

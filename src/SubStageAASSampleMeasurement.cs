@@ -12,6 +12,7 @@ using HighlightingSystem;
 
 public partial class SubStageAASSampleMeasurement : MonoBehaviour
 {
+  	private Vector3 m_FlaskOriginPosition;
 
   	#region INSPECTOR
 	public GameObject m_AcetyleneGasValveObj;

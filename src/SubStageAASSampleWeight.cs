@@ -10,6 +10,7 @@ using HighlightingSystem;
 
 public partial class SubStageAASSampleWeight : MonoBehaviour
 {
+    private Vector3 m_SpoonTableOriginPosition;
     public GameObject m_FirstBeakerObj;
     public GameObject m_SecondBeakerObj;
     public GameObject m_ThirdBeakerObj;

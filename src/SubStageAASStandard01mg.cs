@@ -13,6 +13,8 @@ using LiquidVolumeFX;
 
 public partial class SubStageAASStandard01mg : MonoBehaviour 
 {
+	private Vector3 m_Pipet100OriginPos, m_Pipet5000OriginPos, m_PipetOriginRotate = new Vector3(65.0f, 0.0f, 0.0f);
+	private Vector3 m_DistilledWaterOriginPosition, m_DistilledWaterOriginRotate;
 	/*------------------------------------*  
 	 * 실험단계 세부학습 STD-01mg
 	 * 

@@ -10,6 +10,8 @@ using LiquidVolumeFX;
 
 public partial class SubStageAASStandard05mg : MonoBehaviour
 {
+    private Vector3 m_Pipet1000OriginPos, m_Pipet5000OriginPos, m_PipetOriginRotate;
+    private Vector3 m_DistilledWaterOriginPosition, m_DistilledWaterOriginRotate;
     private enum STDBLABKSTATE
     {
         PREPARE_SUBSTAGE,

@@ -9,6 +9,8 @@ using UnityEngine.UI;
 
 public partial class SubStageAASStandard1mg : MonoBehaviour
 {
+    private Vector3 m_Pipet1000OriginPos, m_Pipet5000OriginPos, m_PipetOriginRotate;
+    private Vector3 m_DistilledWaterOriginPosition, m_DistilledWaterOriginRotate;
     private enum STDBLABKSTATE
     {
         PREPARE_SUBSTAGE,

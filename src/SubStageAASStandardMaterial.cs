@@ -8,6 +8,8 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 public partial class SubStageAASStandardMaterial : MonoBehaviour {
+    private Vector3 m_Pipet5000OriginPos, m_PipetOriginRotate = new Vector3(65.0f, 0.0f, 0.0f);
+    private Vector3 m_DistilledWaterOriginPosition, m_DistilledWaterOriginRotate;
     //-- State
     enum STDBLABKSTATE
     {

@@ -83,6 +83,7 @@ public partial class SubStageFumeHood : MonoBehaviour
 
     public delegate void CompleteHandler();
 
+    #if false // repeats the top-level ObjectOriginTransform (ObjectOriginTransform.cs), which these calls fit
     public partial class ObjectOriginTransform
     {
         private GameObject m_Object;
@@ -112,6 +113,7 @@ public partial class SubStageFumeHood : MonoBehaviour
             get { return m_EulerAngle; }
         }
     }
+    #endif
 
     /// <summary>
     /// Neither this dictionary nor the saved origin transforms are read back anywhere in the code

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 public partial class SubStageHotPlate : MonoBehaviour
 {
+    private Vector3 m_TongsHandleOriginPosition;
     // Const Variable
     private const float DEFAULT_MOVE_TIME = 1.5f;
     private const float MAX_ROTATION_TIME = 1.5f;

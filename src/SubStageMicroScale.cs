@@ -9,6 +9,7 @@ using Pixelplacement;
 using HighlightingSystem;
 
 public partial class SubStageMicroScale : MonoBehaviour {
+    private Vector3 m_ClosePosition = Vector3.zero, m_SpoonOriginPosition;
 
     public GameObject m_CameraDirector;
     public GameObject m_GlasswareGroup01;           

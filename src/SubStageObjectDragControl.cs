@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public partial class SubStageObjectDragControl : MonoBehaviour {
+    Vector3 screenPoint, offset, curScreenPoint, curPoint, clickScreenPoint, clickMoveScreenPoint;
+    Vector3 startPosition, targetPos, near, m_targetOriginPosition;
     /// <summary>
     /// True while an object slides to a slot or back to its origin. Mouse down, drag and up are all
     /// ignored until it clears.

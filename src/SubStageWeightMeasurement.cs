@@ -8,6 +8,8 @@ using UnityEngine.Events;
 
 public partial class SubStageWeightMeasurement : MonoBehaviour
 {
+    private Vector3 m_OpenPosition = new Vector3(0f, 0.15f, 0f), m_ClosePosition = Vector3.zero;
+    private Vector3 m_SpoonOriginPosition, spoonDeployPosition;
 
     /**
 	* Studio information

@@ -433,7 +433,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         StartCoroutine(AnimationBeakerPourLiquidVolume(obj, m_LastSelectObject, AnimationBeakerPourLiquidVolumeCompleted));
     } 
 
-    private IEnumerator AnimationScale(GameObject target, float totalTime, bool isCamera, Action callback)
+    private IEnumerator AnimationScale(GameObject target, float totalTime = 1f, bool isCamera = false, Action callback = null)
     {
         Vector3 zero = Vector3.zero;
         Rect cameraRect = Camera.main.rect; 
@@ -597,7 +597,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         }
     }
 
-    private IEnumerator RotateObj(GameObject obj, Vector3 endPos, Action<GameObject> callback)
+    private IEnumerator RotateObj(GameObject obj, Vector3 endPos, Action<GameObject> callback = null)
     {
         float ElapsedTime = 0f;
 
@@ -609,7 +609,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         if (callback != null) callback(obj);
     }
 
-    private IEnumerator RotateObj(Transform source, Vector3 endPos, Action<GameObject> callback, float delayTime = 0f)
+    private IEnumerator RotateObj(Transform source, Vector3 endPos, Action<GameObject> callback = null, float delayTime = 0f)
     {
         float ElapsedTime = 0f;
         float clacTotalTime = 1.5f;
@@ -880,7 +880,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         }
     }
 
-    private IEnumerator AnimationFilterPaper(Action callback)
+    private IEnumerator AnimationFilterPaper(Action callback = null)
     {
         // Both filter paper clips are held at 0.29 s with speed 0. They are released together
         // after 1.25 s and stopped once clip 1 passes 3.0 s.

@@ -7,7 +7,6 @@ using HedgehogTeam.EasyTouch;
 using EPOOutline;
 using SWS;
 
-using ActionState = SingleSceneObject<LCSP01_T001_AAS_exam_analysis_of_copper>.ActionState;
 
 public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 {

@@ -7,6 +7,84 @@ using Pixelplacement;
 
 public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 {
+    #region Members the pieces use
+
+    public GameObject MoveButtonObj;
+
+    public Animation m_FilterPaperAnimation_1, m_FilterPaperAnimation_2;
+
+    private Vector3 m_TongsHandleOriginPosition, m_BeakerTableOriginRotate, m_DistilledWaterBottleOriginPosition;
+
+    private Vector3 m_DishTableOriginPosition, m_SpoonTableOriginPosition, m_OriginEmptyBeakerPosition, m_OriginEmptyBeakerRotate;
+
+    private Vector3 m_OriginFullFilterPaperPosition, m_OriginHalfFilterPaperPosition, m_OriginFoldFilterPaperPosition;
+
+    private Vector3 endPos, target;
+
+    private bool m_IsPlay = default;
+
+    private bool SouthPoleMoving = default;
+
+    private static class Constant
+    {
+        public enum ScoreType { SCORE_NONE = 0, SCORE_2 = 2, SCORE_3 = 3, SCORE_5 = 5 }
+    }
+
+    private void TongsOpen()
+    {
+        TiltTongsHandle();
+    }
+
+    private void TongsClose()
+    {
+        ResetTongsHandle();
+    }
+
+    // The balance's button sounds are silenced while its door moves.
+    private void MicroScaleSound(bool on)
+    {
+        m_PowerButton_AudioSource.mute = !on;
+        m_ZeroButton_AudioSource.mute = !on;
+    }
+
+    // Once the beaker holds a full dropper's share, that dropper's stream stops.
+    private void CheckBeaerLiquidVolume(string spoidName, float level)
+    {
+        if (level < FILL_BEAKER_FULLLEVEL)
+            return;
+
+        switch (spoidName) {
+            case "HydrochoricAcid_Spoid" :
+                m_HydrochoricAcidSpoidEmitterObj.SetActive(false);
+                break;
+            case "NitricAcid_Spoid" :
+                m_NitricAcidSpoidEmitterObj.SetActive(false);
+                break;
+            case "DistilledWater_Spoid" :
+                m_DistilledWaterSpoidEmitterObj.SetActive(false);
+                break;
+        }
+    }
+
+    private void UpdateEvaluationState()
+    {
+        UpdateStatus();
+    }
+
+    // Resets the given object's entered-name marker; the current holder is cleared only if it is that object.
+    private void SetEnterObjectDefault(GameObject obj)
+    {
+        Transform enter_observe = obj.transform.Find("EnterObject");
+        if (enter_observe == null)
+            return;
+
+        enter_observe.GetChild(0).gameObject.name = "None";
+        if (m_CurrentEnterObject == obj)
+            m_CurrentEnterObject = null;
+    }
+
+    #endregion
+
     #region Public Object
 
     /// <summary>
@@ -320,6 +398,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     private string m_MicroscalePositionName = default;
 
+    #if false // repeats ZeroButton_State of SubstageAASExamAnalysisSamples.10.cs, whose values the callers use
     /// <summary>
     /// The zero button has three steps. An unset field of this enum starts at First, because that
     /// is the enum's zero value.
@@ -330,6 +409,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         Second,
         Third
     }
+    #endif
 
 
     /// <summary>
@@ -917,6 +997,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     #region SpoidSample GameObject
 
+    #if false // repeats Spoid_State of SubstageAASExamAnalysisSamples.10.cs, whose values the callers use
     /// <summary>
     /// An unset Spoid_State field starts at HYDROCHORICACIDSPOID, because that is the first member.
     /// </summary>
@@ -926,6 +1007,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         NITRICACIDSPOID,
         DISTILLEDWATERSPOID
     }
+    #endif
 
     /// <summary>
     /// This defaults to HYDROCHORICACIDSPOID.
@@ -966,6 +1048,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     private const float MAX_SAMPLE_FALLING_TIME = 3f;
 
+    #if false // repeats DISTILLEDWATER_STATE of SubstageAASExamAnalysisSamples.10.cs, whose values the callers use
     /// <summary>
     /// The distilled water pour has two phases. An unset field starts at PREPARE.
     /// </summary>
@@ -974,6 +1057,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         PREPARE,
         POUR,
     }
+    #endif
 
     private DISTILLEDWATER_STATE m_DistilledWaterState = default;
 

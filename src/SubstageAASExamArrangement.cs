@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Pixelplacement;
 
 public partial class SubstageAASExamArrangement : MonoBehaviour {
+    private Vector3 m_Pipet1000OriginPosition, m_Pipet1000OriginRotate;
 
     public Vector3      m_MoveObjectRotation = Vector3.zero;  
 

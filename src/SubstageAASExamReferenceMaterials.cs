@@ -6,6 +6,7 @@ using LiquidVolumeFX;
 using System.Collections.Generic;
 
 public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
+	private Vector3 m_Pipet100OriginPos, m_Pipet1000OriginPos, m_Pipet5000OriginPos, m_OriginDistilledWaterRotate;
 	public GameObject m_FlaskBlankObj;
 	public GameObject m_Flask01mlObj;
 	public GameObject m_Flask05mlObj;

@@ -10,6 +10,8 @@ using HighlightingSystem;
 
 public partial class SubstageAASLaboratoryCheck : MonoBehaviour
 {
+    private Vector3 m_CurrentObjOriginPos, m_CurrentObjOriginAngle, m_CurrentObjPos, m_CurrentSampleObjAngle;
+    private Quaternion m_CurrentObjRotation;
     /* 
      * Animation 속도 변수 설정 
      * */

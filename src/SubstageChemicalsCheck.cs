@@ -6,6 +6,7 @@ using UnityEngine.Events;
 
 public partial class SubstageChemicalsCheck : MonoBehaviour
 {
+    private Vector3 m_CurrentSampleObjAngle;
     #region Public Members
     public GameObject m_CameraDirector;
     public GameObject m_GlasswareGroup01;

@@ -8,6 +8,8 @@ using Pixelplacement;
 
 public partial class SubstageColorReagent : MonoBehaviour
 {
+	private Vector3 m_OpenPosition = new Vector3(0f, 0.15f, 0f), m_ClosePosition = Vector3.zero;
+	private Vector3 m_SpoonOriginPosition, m_Spoon2OriginPosition, m_TongsHandleOriginPosition;
 	/// <summary>
 	/// Values are ordered by step and compared numerically in HeatUp. Inserting a stage shifts
 	/// every value after it.

@@ -920,7 +920,7 @@ public class SubstageFTIRPracticeLaboratoryArrangements : MonoBehaviour
         }
         else
         {
-            m_ProctorProctorBaseObj.GetComponent<ProctorLaboratoryArrangement>().UpdateStatus("SAMPLE.ARRANGEMENT", true);
+            m_ProctorProctorBaseObj.GetComponent<ProctorLaboratoryArrangement>().UpdateStatus("SAMPLE.ARRANGEMENT", true, 0);
         }
 
         if(m_EvaluationFTIR.TABLE_ACETONE_ARRANGEMENT)
@@ -929,7 +929,7 @@ public class SubstageFTIRPracticeLaboratoryArrangements : MonoBehaviour
         }
         else
         {
-            m_ProctorProctorBaseObj.GetComponent<ProctorLaboratoryArrangement>().UpdateStatus("ACETONE.ARRANGEMENT", true);
+            m_ProctorProctorBaseObj.GetComponent<ProctorLaboratoryArrangement>().UpdateStatus("ACETONE.ARRANGEMENT", true, 0);
         }
 
     }

@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
 {
+    private Vector3 m_CurrentObjOriginPos, m_CurrentObjOriginAngle, m_CurrentObjPos, m_CurrentSampleObjAngle;
+    private Quaternion m_CurrentObjRotation;
     public enum AnimationType
     {
         NONE,
@@ -2449,6 +2451,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
     
     private partial class ExperimentResidueCleanupObjectInfo
     {
+        private Vector3 m_OriginPos, m_TargetPos;
         /// <summary>
         /// Holds one tool's original position, its target object and its reserved slot position for
         /// the cleanup step.

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public partial class SubstageGlasswareCheck : MonoBehaviour
 {
+    private Vector3 m_CurrentObjOriginPos, m_CurrentObjOriginAngle;
     // 실험 장비 배치 객체
     public GameObject m_CameraDirector;
     public GameObject m_GlasswareGroup01;

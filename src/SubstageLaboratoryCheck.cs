@@ -11,6 +11,8 @@ using HighlightingSystem;
 
 public partial class SubstageLaboratoryCheck : MonoBehaviour
 {
+	private Vector3 m_CurrentObjOriginPos, m_CurrentObjOriginAngle, m_CurrentObjPos, m_CurrentSampleObjAngle;
+	private Quaternion m_CurrentObjRotation;
 	private const float MAX_ENLARGE_ANIMATION_TIME = 0.7f;
 	private const float MAX_ROTATION_INTERVAL = 1.5f;
 	private const float MAX_TRANSLATION_TIME = 0.5f;
@@ -2335,6 +2337,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 	partial class ExperimentResidueCleanupObjectInfo
 	{
+		private Vector3 m_OriginPos, m_TargetPos;
 		private GameObject m_Object;
 		private GameObject m_TargetObj;
 

@@ -223,6 +223,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
     }
 
 
+    #if false // repeats SetPipetStatus, SetPipetEjectorStatus of SubstagePracticePreparationOfAnalysisSample.9.cs, the copy callers fit
     private void SetPipetStatus(GameObject obj,Pipette_Stat status)
     {
         obj.GetComponent<Pipette>().m_Pipet_Stat = status;
@@ -232,6 +233,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
     {
         obj.GetComponent<Pipette>().m_Ejector_Stat = status;
     }
+    #endif
 
 
     /// <summary>

@@ -3,6 +3,7 @@ using LiquidVolumeFX;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Pauser = UnityEngine.Object; // the calls are Object.DestroyImmediate
 
 public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 {
@@ -538,7 +539,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
     }
 
     //저울 텍스트 설정 영역
-    public void SetMicroScaleText(string value, bool random)
+    public void SetMicroScaleText(string value, bool random = false)
     {
         base.StopAllCoroutines();
 

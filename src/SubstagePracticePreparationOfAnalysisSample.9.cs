@@ -230,7 +230,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         }
     }
 
-    IEnumerator RotateObj(GameObject obj, Vector3 endPos, System.Action<GameObject> callback)
+    IEnumerator RotateObj(GameObject obj, Vector3 endPos, System.Action<GameObject> callback = null)
     {
         float elapsedTime = 0;
         while (elapsedTime <= 1.5f)
@@ -390,7 +390,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
     /// The loop is a do-while, so it runs at least one frame even when totalTime is 0. In that case
     /// t becomes a division by zero, which yields infinity, and Lerp clamps that to 1.
     /// </summary>
-    IEnumerator AnimationScale(GameObject target, float totalTime, bool isCamera, System.Action callback)
+    IEnumerator AnimationScale(GameObject target, float totalTime, bool isCamera, System.Action callback = null)
     {
         float timer = 0;
 

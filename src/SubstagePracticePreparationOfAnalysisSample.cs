@@ -622,6 +622,22 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 
 	private const float MIN_LIQUIDVOLUME_TURBULENCE = 0.1f;
 
+	private const float TURBULENCE2_VALUE = 0.1f;
+
+	private const float DURATION_TIME_FAST = 1f, DURATION_TIME_MIDDLE_FAST = 2f, DURATION_TIME_MIDDLE = 2f, DURATION_TIME_SLOW = 4f;
+
+	private const float FILL_FLASK100_EMPTY_DISCOLOR_LEVEL = 0f, FILL_FLASK1000_EMPTY_DISCOLOR_LEVEL = 0f, FILL_BEAKER250_EMPTY_DISCOLOR_LEVEL = 0f, FILL_BEAKER500_EMPTY_DISCOLOR_LEVEL = 0f, FILL_BEAKER1000_EMPTY_DISCOLOR_LEVEL = 0.4f;
+
+	private const float FILL_FLASK500_TARGET350_LEVEL = 0.62f, FILL_FLASK500_TARGET500_LEVEL = 0.8f;
+
+	private readonly Color NORMAL_LIQUID_COLOR, COLOR_REAGENT_ALHPA50, COLOR_REAGENT_ALHPA40, COLOR_REAGENT_ALHPA30, COLOR_REAGENT_ALHPA25, COLOR_REAGENT_ALHPA20, COLOR_REAGENT_ALHPA15;
+
+	private Vector3 m_PipetStandRotate, m_PipetOriginRotate, m_FumeHoodRotate, m_TableRotate, m_UVVISTableRotate, m_MoveObjectRotation;
+
+	private Vector3 m_OpenPosition, m_ClosePosition = Vector3.zero;
+
+	private Vector3 m_Pipet5000OriginPos, m_SpoonOriginPosition, m_DishOriginPosition, m_Dish2OriginPosition, m_Dish3OriginPosition;
+
 	/// <summary>
 	/// Temperature readings are compared against this value, just under 100, rather than against
 	/// 100 itself.

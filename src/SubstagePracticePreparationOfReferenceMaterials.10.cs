@@ -6,65 +6,6 @@ using UnityEngine;
 
 public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehaviour
 {
-    public AudioSource m_FumeHood1_Blower_AudioSource;
-    public AudioSource m_FumeHood2_Blower_AudioSource;
-    public AudioSource m_FumeHood3_Blower_AudioSource;
-    
-    public GameObject m_FumeHood1_Lamp_On;
-    public GameObject m_FumeHood1_Lamp_Off;
-    public GameObject m_FumeHood2_Lamp_On;
-    public GameObject m_FumeHood2_Lamp_Off;
-    public GameObject m_FumeHood3_Lamp_On;
-    public GameObject m_FumeHood3_Lamp_Off;
-
-    public FumeHoodDoorOpenCloser m_Hood1DoorOpenCloser;
-    public FumeHoodDoorOpenCloser m_Hood2DoorOpenCloser;
-    public FumeHoodDoorOpenCloser m_Hood3DoorOpenCloser;
-
-    public GameObject m_Pipet5000Obj;
-    public GameObject m_WasteBasketObj;
-    public Spline m_SpoidSpline;
-
-    GameObject m_PowderParticle;
-    GameObject m_PowderParticleMetaVanadate;
-    GameObject m_PowderParticleMolybdate;
-    GameObject m_PowderParticleMonoAmmonium;
-    GameObject m_LastSelectObject;
-    [ReadOnly(false)] public GameObject m_OriginObject;
-
-    /// <summary>
-    /// Liquid fill levels for a 100 mL flask and a 500 mL beaker. Levels are matched by exact
-    /// equality, so changing one means changing every place that sets or compares it.
-    /// </summary>
-    const float FILL_FLASK100_TARGET70_LEVEL = 0.640f;
-    const float FILL_FLASK100_TARGET75_LEVEL = 0.630f;
-    const float FILL_FLASK100_TARGET80_LEVEL = 0.661f;
-    const float FILL_FLASK100_TARGET85_LEVEL = 0.681f;
-    const float FILL_FLASK100_TARGET90_LEVEL = 0.71f;
-    const float FILL_FLASK100_FULL_LEVEL = 0.8075f;
-    const float FILL_BEAKER500_TARGET97_LEVEL = 0.1751f;
-
-    SubstagePracticePreparationOfReferenceMaterials.SampleType m_Sampletype;
-    Pipette_Stat m_PipetState;
-    Pipette_Ejector_Stat m_PipetEjectorState;
-
-    //Hood1, Hood2, Hood3_Door: use
-    bool Hood1DoorState { get; set; } = false;
-    bool Hood2DoorState { get; set; } = false;
-    bool Hood3DoorState { get; set; } = false;
-
-    //Hood1, Hood2, Hood3_FumeHood_Lamp: use
-    bool Hood1LampState { get; set; } = false;
-    bool Hood2LampState { get; set; } = false;
-    bool Hood3LampState { get; set; } = false;
-
-    //Hood1, Hood2, Hood3_FumeHood_Blower: use
-    bool Hood1BlowerState { get; set; } = false;
-    bool Hood2BlowerState { get; set; } = false;
-    bool Hood3BlowerState { get; set; } = false;
-
-    bool HoodSwitchRotateState { get; set; } = false;
-
     /// <summary>
     /// Chooses a pour or return angle by tool type and by where the tool stands. rotating true
     /// tilts the tool toward target, and false brings it back upright. Each call starts its own
@@ -261,7 +202,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
     /// rotation, not the start, so the motion eases out. Quaternion.Lerp clamps t to 1, so the
     /// frame after elapsedTime passes 1.5 lands exactly on endPos. The callback may be null.
     /// </summary>
-    IEnumerator RotateObj(GameObject obj, Vector3 endPos, System.Action<GameObject> callback)
+    IEnumerator RotateObj(GameObject obj, Vector3 endPos, System.Action<GameObject> callback = null)
     {
         float elapsedTime = 0f;
         while (elapsedTime <= 1.5f)
@@ -274,7 +215,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
     }
 
     //Pipette_Tip, Spoid rotated
-    IEnumerator RotateObj(GameObject obj, Vector3 endPos, bool state, System.Action<GameObject> callback)
+    IEnumerator RotateObj(GameObject obj, Vector3 endPos, bool state, System.Action<GameObject> callback = null)
     {
         float elapsedTime = 0f;
         while (elapsedTime <= 1.5f)
@@ -423,7 +364,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
     /// Scales from the current scale toward zero (shrink), or toward one when isCamera is true.
     /// Vector3.Lerp clamps, so the last frame lands exactly on the end value.
     /// </summary>
-    IEnumerator AnimationScale(GameObject target, float totalTime, bool isCamera, System.Action callback)
+    IEnumerator AnimationScale(GameObject target, float totalTime, bool isCamera, System.Action callback = null)
     {
         float timer = 0f;
 
@@ -448,7 +389,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 
             yield return null;
         }
-        callback();
+        callback?.Invoke();
     }
 
     //Hood1, Hood2, Hood3_Door: open/close

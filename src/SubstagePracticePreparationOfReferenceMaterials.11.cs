@@ -198,7 +198,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 	/// state chooses the end point. True goes to the tip's PositionMountPipette and false goes to
 	/// PositionUnMountPipette. This tween takes 0.5 s, where the other moves take 1.5 s.
 	/// </summary>
-	private void MountPipetTip(GameObject pipetObj, GameObject tipObj, Spline spline, Action<GameObject> callback, bool state)
+	private void MountPipetTip(GameObject pipetObj, GameObject tipObj, Spline spline, Action<GameObject> callback, bool state = true)
 	{
 		SplineAnchor[] splineAnchor = spline.GetComponentsInChildren<SplineAnchor>();
 		foreach (SplineAnchor anchor in splineAnchor)

@@ -229,6 +229,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 			callback();
 	}
 
+	#if false // repeats SetPipetStatus, SetPipetEjectorStatus of SubstagePracticePreparationOfReferenceMaterials.10.cs, the copy callers fit
 	/// <summary>
 	/// Steps the pipette through FirstStop, then ReleasePosition, then SecondStop, then None. Each
 	/// step starts the next one from its completion delegate after 0.5 seconds.
@@ -289,6 +290,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		}
 
 	}
+	#endif
 
 	/// <summary>
 	/// Moves obj in local space from startPos to endPos. Lerp clamps at 1, so the final frame lands

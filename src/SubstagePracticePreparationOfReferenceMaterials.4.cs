@@ -519,7 +519,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		}
 	}
 
-	public void SetMicroScaleText(string value, bool random)
+	public void SetMicroScaleText(string value, bool random = false)
 	{
 		// This stops every coroutine on this behaviour, not only the scale's random-weight one.
 		// Any other running coroutine ends whenever the scale text changes.

@@ -451,6 +451,18 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
     private const float MAX_LIQUIDVOLUME_TURBULENCE = 0.3f;
     private const float MIN_LIQUIDVOLUME_TURBULENCE = 0.1f;
 
+    private readonly Color NORMAL_LIQUID_COLOR = new Color(0.2509804f, 0.2509804f, 0.2509804f, 0.05882353f);
+    private readonly Color COLOR_REAGENT_ALHPA50 = new Color(1f, 1f, 0.07058824f, 0.19607843f);
+    private readonly Color COLOR_REAGENT_ALHPA40 = new Color(1f, 1f, 0.07058824f, 0.15686275f);
+    private readonly Color COLOR_REAGENT_ALHPA30 = new Color(1f, 1f, 0.07058824f, 0.11764706f);
+    private readonly Color COLOR_REAGENT_ALHPA20 = new Color(1f, 1f, 0.07058824f, 0.078431375f);
+    private readonly Color COLOR_REAGENT_ALHPA15 = new Color(1f, 1f, 0.07058824f, 0.05882353f);
+
+    private Vector3 m_PipetStandRotate = new Vector3(90f, 0f, 0f), m_PipetOriginRotate = new Vector3(65f, 0f, 0f);
+    private Vector3 m_FumeHoodRotate = new Vector3(-90f, 0f, 90f), m_TableRotate = new Vector3(-90f, 0f, 0f);
+    private Vector3 m_OpenPosition, m_ClosePosition = Vector3.zero, endPos;
+    private Vector3 m_Pipet5000OriginPos, m_SpoonOriginPosition, m_DishOriginPosition, m_Dish2OriginPosition, m_Dish3OriginPosition;
+
     /// <summary>
     /// This is the temperature treated as boiling for distilled water, just under 100.
     /// </summary>

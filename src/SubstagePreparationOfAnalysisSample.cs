@@ -11,6 +11,8 @@ using LiquidVolumeFX;
 
 public partial class SubstagePreparationOfAnalysisSample : MonoBehaviour
 {
+    readonly Vector3 m_ClosePosition = Vector3.zero;
+    private Vector3 m_OriginDishPosition, m_OriginSpoonPosition, m_Pipet5000OriginPos;
     public enum PreparationOfAnalysisSample
     {
         /// <summary>

@@ -13,6 +13,7 @@ using UnityEngine.UI;
 
 public partial class SubstageReferenceMaterialsDilution : MonoBehaviour
 {
+    private Vector3 m_OriginDistilledWaterPosition, m_Pipet5000OriginPos;
     public enum ReferenceMaterialsDilutionStage
     {
         NONE = -1,

@@ -7,6 +7,8 @@ using UnityEngine.Events;
 
 public partial class SubstageSafetyKitCheck : MonoBehaviour
 {
+	private Vector3 m_CurrentObjPos;
+	private Quaternion m_CurrentObjRotation;
 	private const float MAX_ROTATION_INTERVAL = 3.0f;
 	private const float MAX_TRANSLATION_TIME = 0.5f;
 	private const float DEFAULT_ROTATION_TIME = 0.4f;

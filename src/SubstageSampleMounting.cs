@@ -9,6 +9,7 @@ using LiquidVolumeFX;
 
 public partial class SubstageSampleMounting : MonoBehaviour
 {
+    private Vector3 m_OriginSpoidPosition, m_Origin5ppmSpoidPosition, m_Origin10ppmSpoidPosition, m_Origin15ppmSpoidPosition, m_OriginSampleSpoidPosition;
 
     /// <summary>
     /// Used as the cuvette fill time, so a cuvette reaches 3 mL in 1 s.
@@ -2208,6 +2209,7 @@ public partial class SubstageSampleMounting : MonoBehaviour
 
 
 
+    #if false // repeats the top-level ObjectOriginTransform (ObjectOriginTransform.cs), which these calls fit
     public partial class ObjectOriginTransform
     {
         private GameObject m_Object;
@@ -2241,4 +2243,5 @@ public partial class SubstageSampleMounting : MonoBehaviour
             set { m_EulerAngle = value; }
         }
     }
+    #endif
 }

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public partial class SubstageUseDistilledWater : MonoBehaviour
 {
+    private Vector3 m_DistilledWaterBottleOriginPosition, m_DistilledWaterBottlePourRotate;
     public GameObject m_FlaskObj;
     public GameObject m_DistilledwaterBottleObj;
     public GameObject m_DistilledWaterEmitterObj;

@@ -11,6 +11,7 @@ using UnityEngine.UI;
 
 public partial class SubstageUsePipet : MonoBehaviour
 {
+    private Vector3 m_Pipet1000OriginPos;
     public GameObject m_Pipet1000Obj;
     public GameObject m_Pipet1000VolumeButtonObj;
     public GameObject m_Pipet1000EjectButtonObj;

@@ -8,6 +8,11 @@ public class TableTargetLocationControl : SingleSceneObject<TableTargetLocationC
 {
 
     public GameObject[] m_LocationList;
+    /// <summary>
+    /// Slots whose placed object is shown on the info panel; lifting such an object shows the free
+    /// slots again.
+    /// </summary>
+    public System.Collections.Generic.List<int> m_InfoPanelPosIndexList = new System.Collections.Generic.List<int>();
     void Start()
     {
 
@@ -261,6 +266,15 @@ public class TableTargetLocationControl : SingleSceneObject<TableTargetLocationC
                 m_LocationList[i].GetComponent<MeshCollider>().enabled = false;
             }
         }
+    }
+
+    /// <summary>
+    /// The slot index that belongs to the named object in ObjectLocationControl's object list, or
+    /// -1 when it has none.
+    /// </summary>
+    public int GetObjectPositionIndex(string m_name)
+    {
+        return SingleSceneObject<ObjectLocationControl>.G.GetObjectListPositionIndex(m_name);
     }
 
     /// <summary>

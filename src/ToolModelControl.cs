@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class ToolModelControl : MonoBehaviour
 {
+    Vector3 m_StartPos, m_EndPos, m_StartScale, m_EndScale;
     /// <summary>
     /// Moves and scales a tool model into a center pose or back to its rest pose, and switches its
     /// camera and extra objects to match.

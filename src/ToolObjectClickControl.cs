@@ -569,7 +569,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "SafetyWearing":
                 {
                     StoryStage PracticeSW = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageSafetyWearing SubPracticeSW = ((StagePracticeSafetyWearingCheck)PracticeSW).m_SubStageSafetyWearingObj.GetComponent<SubstageSafetyWearing>() as SubstageSafetyWearing;
+                    SubstageFTIRPracticeSafetyWearing SubPracticeSW = ((StagePracticeSafetyWearingCheck)PracticeSW).m_SubStageSafetyWearingObj.GetComponent<SubstageFTIRPracticeSafetyWearing>() as SubstageFTIRPracticeSafetyWearing;
                     if (SubPracticeSW)
                     {
                         SubPracticeSW.OnClickEvent(this.gameObject);

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class ObjectPosition
 {
+    private Vector3 m_OrgPosition, m_OrgScale, m_MovePosition, m_MoveScale;
     /// <summary>
     /// Holds a tool model's name together with its rest pose and its focused pose.
     /// </summary>

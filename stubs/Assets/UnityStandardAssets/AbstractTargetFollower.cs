@@ -1,0 +1,91 @@
+// Stand-in for UnityStandardAssets.Cameras.AbstractTargetFollower: base of a component that
+// follows a target Transform, calling FollowTarget once a frame in the update chosen by
+// m_UpdateType; with m_AutoTargetPlayer and no target it takes the object tagged "Player".
+using UnityEngine;
+
+namespace UnityStandardAssets.Cameras
+{
+    public abstract class AbstractTargetFollower : MonoBehaviour
+    {
+        public enum UpdateType
+        {
+            Update,
+            LateUpdate,
+            FixedUpdate
+        }
+
+        [SerializeField] protected Transform m_Target;
+        [SerializeField] private bool m_AutoTargetPlayer = true;
+        [SerializeField] private UpdateType m_UpdateType = UpdateType.LateUpdate;
+
+        // State of a follower that turns toward its target, as the derived LooksTarget reads and
+        // writes it: the turn limits (x pitch, y yaw, degrees), the rest pose, the smoothed angles
+        // and their velocity, and an extra rotation applied after the turn.
+        [SerializeField] protected Vector2 m_RotationRange = new Vector2(70f, 70f);
+        [SerializeField] protected Vector3 m_AfterRotate;
+        protected Quaternion m_OriginalRotation;
+        protected Vector3 m_FollowAngles;
+        protected Vector3 m_FollowVelocity;
+
+        public Transform Target
+        {
+            get { return m_Target; }
+        }
+
+        protected virtual void Start()
+        {
+            if (m_AutoTargetPlayer)
+            {
+                FindAndTargetPlayer();
+            }
+        }
+
+        protected abstract void FollowTarget(float deltaTime);
+
+        public virtual void SetTarget(Transform newTransform)
+        {
+            m_Target = newTransform;
+        }
+
+        void Update()
+        {
+            Follow(UpdateType.Update, Time.deltaTime);
+        }
+
+        void LateUpdate()
+        {
+            Follow(UpdateType.LateUpdate, Time.deltaTime);
+        }
+
+        void FixedUpdate()
+        {
+            Follow(UpdateType.FixedUpdate, Time.fixedDeltaTime);
+        }
+
+        /// <summary>A follower without a target stands still.</summary>
+        void Follow(UpdateType when, float deltaTime)
+        {
+            if (m_AutoTargetPlayer)
+            {
+                FindAndTargetPlayer();
+            }
+            if (m_UpdateType == when && m_Target != null)
+            {
+                FollowTarget(deltaTime);
+            }
+        }
+
+        void FindAndTargetPlayer()
+        {
+            if (m_Target != null)
+            {
+                return;
+            }
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if (player != null)
+            {
+                SetTarget(player.transform);
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.Application: the running player's paths and state; Quit goes to the host.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+
+        // <program folder>/Program_Data, with forward slashes as Unity gives it.
+        public static string dataPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Program_Data").Replace('\\', '/'); }
+        }
+
+        // A folder under the system temp folder (PlayerPrefs.Save writes there).
+        public static string persistentDataPath
+        {
+            get { return Path.Combine(Path.GetTempPath(), "Program").Replace('\\', '/'); }
+        }
+
+        public static void Quit() { Host.Quit(); }
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for UnityEngine.AnimationCurve: keyframes evaluated by cubic Hermite interpolation of their
+// tangents, clamped to the first and last key outside their time range.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class AnimationCurve
+    {
+        private List<Keyframe> m_Keys = new List<Keyframe>();
+
+        public AnimationCurve() { }
+
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+        public Keyframe[] keys
+        {
+            get { return m_Keys.ToArray(); }
+            set
+            {
+                m_Keys = new List<Keyframe>(value ?? new Keyframe[0]);
+                m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
+            }
+        }
+
+        public int length { get { return m_Keys.Count; } }
+
+        public Keyframe this[int index] { get { return m_Keys[index]; } }
+
+        // Adds a key and returns its index, or -1 when a key already sits at that time.
+        public int AddKey(Keyframe key)
+        {
+            int i = 0;
+            while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
+            if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
+            m_Keys.Insert(i, key);
+            return i;
+        }
+
+        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
+
+        public float Evaluate(float time)
+        {
+            int n = m_Keys.Count;
+            if (n == 0) return 0f;
+            if (time <= m_Keys[0].time) return m_Keys[0].value;
+            if (time >= m_Keys[n - 1].time) return m_Keys[n - 1].value;
+            int i = 1;
+            while (m_Keys[i].time < time) i++;
+            Keyframe k0 = m_Keys[i - 1], k1 = m_Keys[i];
+            float dt = k1.time - k0.time;
+            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value; // stepped
+            float t = (time - k0.time) / dt;
+            float t2 = t * t, t3 = t2 * t;
+            float h00 = 2f * t3 - 3f * t2 + 1f;
+            float h10 = t3 - 2f * t2 + t;
+            float h01 = -2f * t3 + 3f * t2;
+            float h11 = t3 - t2;
+            return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
+            float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+        }
+
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
+        }
+
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
+        }
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in for UnityEngine.LayerMask: a 32-bit layer mask, with Unity's built-in layer names.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct LayerMask
+    {
+        private static readonly string[] s_Names =
+        {
+            "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI"
+        };
+
+        private int m_Mask;
+
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+
+        public static implicit operator LayerMask(int intVal)
+        {
+            LayerMask mask;
+            mask.m_Mask = intVal;
+            return mask;
+        }
+
+        public static string LayerToName(int layer)
+        {
+            return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
+        }
+
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            return Array.IndexOf(s_Names, layerName);
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string name in layerNames)
+            {
+                int layer = NameToLayer(name);
+                if (layer != -1) mask |= 1 << layer;
+            }
+            return mask;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.AI.NavMeshAgent: a navigation agent's settings and destination as state;
+// there is no navigation mesh, so it never moves.
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        public Vector3 destination { get; set; }
+        public float speed { get; set; } = 3.5f;
+        public bool isStopped { get; set; }
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.RigidbodyConstraints: which axes a rigidbody may move or turn on.
+namespace UnityEngine
+{
+    [System.Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0,
+        FreezePositionX = 2,
+        FreezePositionY = 4,
+        FreezePositionZ = 8,
+        FreezePosition = 14,
+        FreezeRotationX = 16,
+        FreezeRotationY = 32,
+        FreezeRotationZ = 64,
+        FreezeRotation = 112,
+        FreezeAll = 126,
+    }
+}

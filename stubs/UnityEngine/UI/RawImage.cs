@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.UI.RawImage: holds the texture it would show.
+namespace UnityEngine.UI
+{
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField]
+        private Texture m_Texture;
+
+        public Texture texture
+        {
+            get { return m_Texture; }
+            set { m_Texture = value; }
+        }
+    }
+}
