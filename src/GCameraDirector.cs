@@ -53,10 +53,28 @@ public class GCameraDirector : SingleSceneObject<GCameraDirector>, IRunPlayActor
         get { return m_ShootLocation; }
         set
         {
+            Transform old = m_ShootLocation;
             m_ShootLocation = value;
             if (m_ShootLocation && m_TargetCamera && !IsWalking)
                 OrbitFromCamera(m_ShootLocation.position);
+            if (old != m_ShootLocation)
+                LookAtChanged(old);
         }
+    }
+
+    /// <summary>
+    /// The location looked at is the activated one, and the locations drop-down shows it.
+    /// </summary>
+    private void LookAtChanged(Transform old)
+    {
+        LocatableProvider provider = old ? old.GetComponent<LocatableProvider>() : null;
+        if (provider)
+            provider.Activated = false;
+        provider = m_ShootLocation ? m_ShootLocation.GetComponent<LocatableProvider>() : null;
+        if (provider)
+            provider.Activated = true;
+        if (GLocatableManager.Exist)
+            GLocatableManager.G.OnLookAtChanged(m_ShootLocation);
     }
 
     public MoveControlMode MoveMode
@@ -79,13 +97,15 @@ public class GCameraDirector : SingleSceneObject<GCameraDirector>, IRunPlayActor
 
     /// <summary>
     /// Entering LOOK_AT takes the current camera pose as the orbit around ShootLocation, so the
-    /// camera does not jump.
+    /// camera does not jump. The toolbar's move buttons follow the mode.
     /// </summary>
     public void SetMoveMode(MoveControlMode mode)
     {
         m_MoveMode = mode;
         if (mode == MoveControlMode.LOOK_AT && m_TargetCamera && m_ShootLocation && !IsWalking)
             OrbitFromCamera(m_ShootLocation.position);
+        if (PelraRixToolbarControl.Exist)
+            PelraRixToolbarControl.G.OnMoveModeChanged(IsFreeMove);
     }
 
     public void Lock()
@@ -345,7 +365,7 @@ public class GCameraDirector : SingleSceneObject<GCameraDirector>, IRunPlayActor
         Transform origin = FindOrigin(screenPlay);
         Vector3 pivot = origin ? origin.position : (screenPlay.Origin == StoryScreenPlay.EWalkOrigin.FREE ? Vector3.zero : m_Pivot);
         if (origin || screenPlay.Origin == StoryScreenPlay.EWalkOrigin.FREE)
-            m_ShootLocation = origin;
+            ShootLocation = origin;
 
         float time = m_TransitionTime, speed = 0;
         int angleCount = 0, distanceCount = 0;

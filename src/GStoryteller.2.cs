@@ -272,8 +272,11 @@ public class GStoryteller : SingleSceneObject<GStoryteller>
 	
 	public void StoryPrevious()
 	{ 
-		// No lower bound is checked here, so range handling rests with PelraRixManager.
-		SingleSceneObject<PelraRixManager>.G.ActiveStoryOutlineIndex--;
+		// On the first outline this does nothing.
+		if(SingleSceneObject<PelraRixManager>.G.HasPreviousStoryOutline)
+		{
+			SingleSceneObject<PelraRixManager>.G.ActiveStoryOutlineIndex--;
+		}
 	}
 
 	public void StoryReplay()

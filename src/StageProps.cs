@@ -149,9 +149,7 @@ public class StageProps : MonoBehaviour, IRunPlayActor
         } 
 
         HighlightingSystem.Highlighter h = gameObject.AddComponent<HighlightingSystem.Highlighter>();
-        // The highlighter is added disabled, so it stays off until the highlight action enables
-        // it.
-        h.enabled = false;
+        h.enabled = true;
         m_InstantHighlight = true;
         h.constant = true;
         h.overlay = true;

@@ -134,9 +134,8 @@ public class StoryLineTitleControl : MonoBehaviour {
 
     public void OnStorySelectedButton()
     {
-        // Selection by button is ignored while the storyteller state is below PAUSED in the enum
-        // order.
-        if(GStoryteller.G.m_State < GStoryteller.EStatus.PAUSED)
+        // Selection by button is ignored until the storyteller is ready.
+        if(GStoryteller.G.m_State < GStoryteller.EStatus.READY)
         {
             return;
         }

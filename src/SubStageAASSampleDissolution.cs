@@ -823,18 +823,18 @@ public partial class SubStageAASSampleDissolution : MonoBehaviour
                     switch (obj.name)
                     {
                         case "HydrochoricAcid_Spoid":
-                            obiScript = m_HydrochoricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                             m_HydrochoricAcidSpoidEmitterObj.SetActive(true);
+                            obiScript = m_HydrochoricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                             break;
 
                         case "NitricAcid_Spoid":
-                            obiScript = m_NitricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                             m_NitricAcidSpoidEmitterObj.SetActive(true);
+                            obiScript = m_NitricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                             break;
 
                         case "DistilledWater_Spoid":
-                            obiScript = m_DistilledWaterSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                             m_DistilledWaterSpoidEmitterObj.SetActive(true);
+                            obiScript = m_DistilledWaterSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                             break;
                     }
 

@@ -600,8 +600,8 @@ public partial class SubStageAASSampleMake : MonoBehaviour
                 {
                     HighlightObj(m_CurrentUseObject, false, null);
                     DestroySubStageObjectLongPressControl(m_CurrentUseObject);
-                    LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     liquidFlow.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                     liquidFlow.Show();
 
@@ -805,26 +805,26 @@ public partial class SubStageAASSampleMake : MonoBehaviour
         switch (m_SelectBeakerState)
         {
             case SELECTBEAKERSTATE.BLANK:
-                LiquidFlow liquidFlow1 = m_FunnelsGlass1EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass1EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow1 = m_FunnelsGlass1EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow1.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow1.Show();
                 break;
             case SELECTBEAKERSTATE.FIRST:
-                LiquidFlow liquidFlow2 = m_FunnelsGlass2EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass2EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow2 = m_FunnelsGlass2EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow2.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow2.Show();
                 break;
             case SELECTBEAKERSTATE.SECOND:
-                LiquidFlow liquidFlow3 = m_FunnelsGlass3EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass3EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow3 = m_FunnelsGlass3EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow3.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow3.Show();
                 break;
             case SELECTBEAKERSTATE.THIRD:
-                LiquidFlow liquidFlow4 = m_FunnelsGlass4EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass4EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow4 = m_FunnelsGlass4EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow4.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow4.Show();
                 break;
@@ -836,26 +836,26 @@ public partial class SubStageAASSampleMake : MonoBehaviour
         switch (m_SelectFunnelState)
         {
             case SELECTFUNNELSTATE.BLANK:
-                LiquidFlow liquidFlow1 = m_FunnelsGlass1EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass1EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow1 = m_FunnelsGlass1EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow1.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow1.Show();
                 break;
             case SELECTFUNNELSTATE.FIRST:
-                LiquidFlow liquidFlow2 = m_FunnelsGlass2EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass2EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow2 = m_FunnelsGlass2EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow2.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow2.Show();
                 break;
             case SELECTFUNNELSTATE.SECOND:
-                LiquidFlow liquidFlow3 = m_FunnelsGlass3EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass3EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow3 = m_FunnelsGlass3EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow3.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow3.Show();
                 break;
             case SELECTFUNNELSTATE.THIRD:
-                LiquidFlow liquidFlow4 = m_FunnelsGlass4EmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_FunnelsGlass4EmitterObj.SetActive(true);
+                LiquidFlow liquidFlow4 = m_FunnelsGlass4EmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow4.Init(m_FunnelsGlassObiStartLifeSpanTime, m_FunnelsGlassObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow4.Show();
                 break;
@@ -960,8 +960,8 @@ public partial class SubStageAASSampleMake : MonoBehaviour
                 // like one long press. CompleteAnimateLiquidVolume resets the sum to 0 once the
                 // funnel is full.
                 m_CalcPressTime = m_CalcPressTime + pressTime;
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 liquidFlow.Show();
 

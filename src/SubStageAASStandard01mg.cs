@@ -1202,8 +1202,8 @@ public partial class SubStageAASStandard01mg : MonoBehaviour
             case STDBLABKSTATE.FILL_DISTILLEDWATER_TO_FLASK:
             {
                 m_CalcPressTime = pressTime;
-                LiquidFlow LiquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow LiquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 LiquidFlow.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);
                 LiquidFlow.Show();
                 // Each press event feeds its duration into the fill. LiquidVolumeComplete fires

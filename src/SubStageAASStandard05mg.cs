@@ -1166,8 +1166,8 @@ public partial class SubStageAASStandard05mg : MonoBehaviour
             case STDBLABKSTATE.FILL_DISTILLEDWATER_TO_FLASK:
                 m_CalcPressTime = pressTime;
 
-                LiquidFlow orginWaterLiquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow orginWaterLiquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 // The flow effect is started again on every press event, using the start and end
                 // lifespans and the four-second fill time.
                 orginWaterLiquidFlow.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);

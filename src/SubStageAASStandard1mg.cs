@@ -1232,8 +1232,8 @@ public partial class SubStageAASStandard1mg : MonoBehaviour
                 m_CalcPressTime = pressTime;
 
                 {
-                    LiquidFlow LiquidFlowObj = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow LiquidFlowObj = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     LiquidFlowObj.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, 4);
                     LiquidFlowObj.Show();
                 }

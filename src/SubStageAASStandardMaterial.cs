@@ -1558,8 +1558,8 @@ public partial class SubStageAASStandardMaterial : MonoBehaviour {
         {
             case STDBLABKSTATE.FILL_DISTILLEDWATER_TO_FLASK:
                 m_CalcPressTime = pressTime;
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 // The emitter is re-initialised and shown on every press event; ObiCompleted hides
                 // it when the fill ends or the button is released.
                 liquidFlow.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, 4f);

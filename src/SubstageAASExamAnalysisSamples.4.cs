@@ -579,16 +579,16 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
                                             switch (obj.name)
                                             {
                                                 case "HydrochoricAcid_Spoid":
-                                                    liquidFlow = m_HydrochoricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                                                     m_HydrochoricAcidSpoidEmitterObj.SetActive(true);
+                                                    liquidFlow = m_HydrochoricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                                                     break;
                                                 case "NitricAcid_Spoid":
-                                                    liquidFlow = m_NitricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                                                     m_NitricAcidSpoidEmitterObj.SetActive(true);
+                                                    liquidFlow = m_NitricAcidSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                                                     break;
                                                 case "DistilledWater_Spoid":
-                                                    liquidFlow = m_DistilledWaterSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                                                     m_DistilledWaterSpoidEmitterObj.SetActive(true);
+                                                    liquidFlow = m_DistilledWaterSpoidEmitterObj.GetComponentInChildren<LiquidFlow>();
                                                     break;
                                             }
                                             // This assumes each dropper's emitter has a LiquidFlow
@@ -689,8 +689,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
                     FallingSamplesState = true;
 
-                    LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     liquidFlow.Init(0.3f, m_DistilledWaterObiEndLifeSpan, 4f);
                     liquidFlow.Show();
 
@@ -717,8 +717,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         switch (target.name)
         {
             case "DistilledWaterBottle":
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow.Init(0.3f, m_DistilledWaterObiEndLifeSpan, 4f);
                 liquidFlow.Show();
 

@@ -950,8 +950,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
             case "Funnels_Glass_1":
                 {
                     Debug.Log(" ### SetObiInit m_FunnelsGlass1EmitterObj obj.name = " + obj.name);
-                    LiquidFlow flow_control = m_FunnelsGlass1EmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_FunnelsGlass1EmitterObj.SetActive(true);
+                    LiquidFlow flow_control = m_FunnelsGlass1EmitterObj.GetComponentInChildren<LiquidFlow>();
                     // Each funnel's emitter must be activated before Init and Show so that the
                     // flow component runs.
                     flow_control.Init(0.3f, m_FunnelsGlassObiEndLifeSpan, 4f);
@@ -961,8 +961,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
             case "Funnels_Glass_2":
                 {
-                    LiquidFlow flow_control = m_FunnelsGlass2EmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_FunnelsGlass2EmitterObj.SetActive(true);
+                    LiquidFlow flow_control = m_FunnelsGlass2EmitterObj.GetComponentInChildren<LiquidFlow>();
                     flow_control.Init(0.3f, m_FunnelsGlassObiEndLifeSpan, 4f);
                     flow_control.Show();
                 }
@@ -970,8 +970,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
             case "Funnels_Glass_3":
                 {
-                    LiquidFlow flow_control = m_FunnelsGlass3EmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_FunnelsGlass3EmitterObj.SetActive(true);
+                    LiquidFlow flow_control = m_FunnelsGlass3EmitterObj.GetComponentInChildren<LiquidFlow>();
                     flow_control.Init(0.3f, m_FunnelsGlassObiEndLifeSpan, 4f);
                     flow_control.Show();
                 }
@@ -979,8 +979,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
             case "Funnels_Glass_4":
                 {
-                    LiquidFlow flow_control = m_FunnelsGlass4EmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_FunnelsGlass4EmitterObj.SetActive(true);
+                    LiquidFlow flow_control = m_FunnelsGlass4EmitterObj.GetComponentInChildren<LiquidFlow>();
                     flow_control.Init(0.3f, m_FunnelsGlassObiEndLifeSpan, 4f);
                     flow_control.Show();
                 }

@@ -797,8 +797,8 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 		switch (target.name) {
 			case "DistilledWater":
 				m_CalcPressTime = pressTime;
-				LiquidFlow lf = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
 				m_DistilledWaterEmitterObj.SetActive(true);
+				LiquidFlow lf = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
 				// The emitter is re-initialised on every press event, with a stream lifetime up to
 				// the 4 second fill time.
 				lf.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, OK_LIQUIDVOLUME_TIME);

@@ -184,8 +184,8 @@ public partial class SubstageUsePipet : MonoBehaviour
 
         TestUsePipetMouseOverControl(false);
 
-        LiquidVolume liquidVolume = m_BlankBeakerObj.GetComponentInChildren<LiquidVolume>();
-        // Empties the blank beaker that the second-stop steps filled.
+        // Empties the blank beaker that the second-stop steps filled (hidden just above).
+        LiquidVolume liquidVolume = m_BlankBeakerObj.GetComponentInChildren<LiquidVolume>(true);
         liquidVolume.level = 0.0f;
 
         foreach (ObjectOriginTransform originTransform in m_OriginTransformList)

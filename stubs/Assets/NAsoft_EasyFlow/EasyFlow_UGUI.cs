@@ -38,6 +38,7 @@ namespace NAsoft_EasyFlow
             {
                 GameObject go = new GameObject("Cover" + coverList.Count);
                 go.transform.SetParent(transform, false);
+                go.AddComponent<UnityEngine.UI.RawImage>();
                 coverList.Add(go.AddComponent<EasyFlowCover_UGUI>());
             }
             currentIndex = ClampIndex(currentIndex);

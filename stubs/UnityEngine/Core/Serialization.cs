@@ -133,7 +133,7 @@ namespace UnityEngine
             if (t.IsValueType || v is string || v is Delegate || depth >= kMaxDepth)
                 return v;
             if (v is UnityEventBase e)
-                return e.CloneForInstantiate();
+                return e.CloneForInstantiate(map);
             if (v is Array a)
             {
                 var copy = Array.CreateInstance(t.GetElementType(), a.Length);

@@ -32,11 +32,12 @@ namespace UnityEngine.Events
             return all;
         }
 
-        // The copy an Instantiate makes: persistent listeners are kept, runtime ones are not.
-        internal UnityEventBase CloneForInstantiate()
+        // The copy an Instantiate makes: persistent listeners are kept (retargeted to the clone of an
+        // object inside the original), runtime ones are not.
+        internal UnityEventBase CloneForInstantiate(Dictionary<Object, Object> map)
         {
             var copy = (UnityEventBase)MemberwiseClone();
-            copy.m_Persistent = new List<Delegate>(m_Persistent);
+            copy.m_Persistent = m_Persistent.ConvertAll(d => d.Target is Object o && map.TryGetValue(o, out var m) ? Delegate.CreateDelegate(d.GetType(), m, d.Method) : d);
             copy.m_Calls = new List<Delegate>();
             return copy;
         }

@@ -1,0 +1,267 @@
+using HighlightingSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Job 10: the basics (theory) stages, the UV-VIS basics panel flow, and the tool usage stages of the
+// UV-VIS lab.
+public class UVVISBasicsTests : StorySession
+{
+    static StoryStage Active => GStageDirector.G.ActiveStage;
+    static GameObject Find(string name) => Host.FindAny(name);
+
+    static void OpenBasics(int story, string outline)
+    {
+        OpenCourse("UV-VIS Basics", "CourseSummary", story, "TheoryScene");
+        RunUntilTelling(outline);
+    }
+
+    [Fact]
+    public void ABasicsOutlineIsToldOnItsStageToTheEnd()
+    {
+        OpenBasics(0, "Synopsis");
+        Assert.Equal("Synopsis", Active.m_StageName);
+        Assert.True(Active.IsReady);
+        Assert.True(Find("SynopsisPanel").activeSelf);
+        Assert.True(Find("ValvavoUVModel").activeSelf);
+        Assert.False(Find("ToolPanel").activeSelf);
+        Assert.False(Find("ToolModels").activeSelf);
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the outline told");
+        // A basics outline stays where it ended; the learner moves on.
+        Host.Step(120);
+        Assert.Equal("Synopsis", Teller.m_StoryOutlineName);
+        Assert.Equal("Synopsis", Active.m_StageName);
+    }
+
+    [Fact]
+    public void TheToolOverviewOpensAToolOnlyAfterItsSplashAndClosesItBack()
+    {
+        OpenBasics(3, "PROLOGUE");
+        Assert.Equal("Tool", Active.m_StageName);
+        // The tools are picked only once the splash has played to its end.
+        Assert.Null(Find("Micro_Scale").GetComponent<ModelClickControl>());
+        RunUntil(() => Find("Micro_Scale").GetComponent<ModelClickControl>() != null, "clickable tools", 120);
+        Assert.True(Find("FumeHood3").GetComponent<Highlighter>().enabled);
+
+        Click("Micro_Scale");
+        RunUntilTelling("MicroScale");
+        RunUntil(() => Active.IsReady, "the copy centred");
+        // The centred copy turns with the mouse and takes no clicks.
+        var copy = Object.FindObjectOfType<ObjectRotateControl>().gameObject;
+        Assert.Equal("MicroScale", copy.name);
+        Assert.Null(copy.GetComponentInChildren<ModelClickControl>());
+        Assert.Equal(Find("MicroScaleCenter").transform.localScale, copy.transform.localScale);
+        Assert.False(Find("MicroScaleModel").activeSelf);
+        Assert.True(Find("MicroScaleTheoryPanel").activeSelf);
+        Assert.False(Find("BeakerTheoryPanel").activeSelf);
+
+        Click("MicroScaleCloseButton");
+        RunUntilTelling("PROLOGUE");
+        Assert.Null(Object.FindObjectOfType<ObjectRotateControl>());
+        Assert.True(Find("MicroScaleModel").activeSelf);
+        Assert.True(Find("BeakerModel").activeSelf);
+        Assert.False(Find("MicroScaleTheoryPanel").activeSelf);
+    }
+
+    [Fact]
+    public void LeavingTheToolStageEndsOnlyWhenTheSplashHasRewound()
+    {
+        OpenBasics(3, "PROLOGUE");
+        RunUntil(() => Find("Beaker1000").GetComponent<ModelClickControl>() != null, "clickable tools", 120);
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        RunUntil(() => Active.Status == StoryStage.EStatus.STOPPING, "the tool stage stopping");
+        var splash = Find("ToolModels").GetComponent<Animation>();
+        Assert.True(splash.isPlaying);
+        Assert.True(splash["ToolSplash"].speed < 0f);
+        Host.Step(30);
+        Assert.Equal("Tool", Active.m_StageName);
+        Assert.True(Active.IsBusy);
+        RunUntilTelling("Beer");
+        Assert.Equal("Beer", Active.m_StageName);
+        Assert.Null(Find("Beaker1000").GetComponent<ModelClickControl>());
+        Assert.False(Find("ToolModels").activeSelf);
+    }
+
+    [Fact]
+    public void TheBasicsPanelFlowWalksTheToolsOneAtATime()
+    {
+        OpenBasics(0, "Synopsis");
+        var flow = Object.FindObjectOfType<UVBasicsFlowControl>();
+        var beaker = Find("UVBasicsFlowControl/ToolModelsObj/BeakerModel").transform;
+        var pipet = Find("UVBasicsFlowControl/ToolModelsObj/DigitalPipetModel").transform;
+        Vector3 beakerRest = beaker.localPosition;
+        // Back from the first panel does nothing.
+        Click("BasicsPreButton");
+        Assert.Equal(LearningType.SYNOPSIS, flow.m_CurLearningType);
+        for (int i = 0; i < 3; i++)
+            Click("BasicsNextButton");
+        Assert.Equal(LearningType.TOOL, flow.m_CurLearningType);
+        Assert.Equal(ToolType.BEAKER, flow.m_CurToolType);
+        Assert.True(flow.m_ToolModelsObj.activeSelf);
+        Assert.False(flow.m_UVModelObj.activeSelf);
+        Host.Step(100);
+        Assert.Equal(Vector3.one * 1.5f, beaker.localScale);
+        Assert.Equal(new Vector3(-0.022f, -0.7600f, -0.4070f), beaker.localPosition);
+
+        Click("BasicsNextButton");
+        Host.Step(100);
+        Assert.Equal(ToolType.DIGITALPIPET, flow.m_CurToolType);
+        Assert.Equal(beakerRest, beaker.localPosition);
+        Assert.Equal(Vector3.one * 1.5f, pipet.localScale);
+
+        Click("BasicsPreButton");
+        Host.Step(100);
+        Assert.Equal(ToolType.BEAKER, flow.m_CurToolType);
+        Assert.Equal(Vector3.one, pipet.localScale);
+        Assert.Equal(Vector3.one * 1.5f, beaker.localScale);
+    }
+
+    // ---- The tool usage stages, told by the UV-VIS exercise course.
+
+    // The course at a tool usage story, its prologue closed, the hands-on outline telling.
+    static void OpenToolUsage(int story, string tool, string outline)
+    {
+        OpenCourse("UV-VIS Exercise", "CourseSummary", story, "ExcerciseScene");
+        RunUntilTelling(outline == "BeakerFlaskUsage" ? "Prologue" : "PROLOGUE");
+        RunUntil(() => Find(tool + "UsagePrologue").activeInHierarchy, "the prologue shown");
+        Click(tool + "PrologueCloseButton");
+        RunUntilTelling(outline);
+    }
+
+    static void ClickWhenItTakes<T>(string part) where T : Component
+    {
+        RunUntil(() => Find(part).GetComponent<T>() != null, part + " ready to take a click");
+        Click(part);
+    }
+
+    [Fact]
+    public void TheHotPlateHeatsToItsSettingBeforeTheStepEnds()
+    {
+        OpenToolUsage(4, "HotPlate", "HotPlate");
+        ClickWhenItTakes<SubStageObjectClickControl>("Beaker1000ml_2");
+        ClickWhenItTakes<SubStageObjectClickControl>("HotPlate_PowerButton");
+        var current = Find("HotPlate_CurrentTemperature").GetComponent<Text>();
+        Assert.Equal("0", current.text);
+        Assert.Equal("100", Find("HotPlate_SettingTemperature").GetComponent<Text>().text);
+
+        RunUntil(() => Find("HotPlate_TemperatureDial").GetComponent<HotPlateTemperatureControl>() != null, "the dial");
+        Send("HotPlate_TemperatureDial", "OnMouseExit");
+        var sub = Find("Substage HotPlate").GetComponent<SubStageHotPlate>();
+        Assert.Equal(HotPlateStageStatus.SET_TEMPERATURE, sub.GetStageStatus());
+        Host.Step(120); // 25 degrees a second
+        Assert.InRange(float.Parse(current.text), 45f, 55f);
+        RunUntil(() => Find("HotPlate_TemperatureDial").GetComponent<HotPlateTemperatureControl>() == null, "the setting reached", 240);
+        Assert.Equal("100", current.text);
+        // The step ends a second after the setting is reached.
+        Host.Step(50);
+        Assert.Null(Find("HotPlate_PowerButton").GetComponent<SubStageObjectClickControl>());
+        RunUntil(() => Find("HotPlate_PowerButton").GetComponent<SubStageObjectClickControl>() != null, "the power off step", 600);
+
+        Click("HotPlate_PowerButton");
+        Assert.Equal(string.Empty, current.text);
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the outline told");
+    }
+
+    [Fact]
+    public void AFumeHoodSwitchTurnsOnlyTheWayItIsNotSet()
+    {
+        OpenToolUsage(5, "FumeHood", "FumeHood");
+        var sub = Find("Substage FumeHood").GetComponent<SubStageFumeHood>();
+        var lamp = Find("FumeHood1_LampSwitch");
+        RunUntil(() => lamp.GetComponent<FumeHoodSwitchControl>() != null, "the lamp switch");
+        Scroll(lamp, -0.1f); // the lamp is off: turning it off again does nothing
+        Assert.NotNull(lamp.GetComponent<FumeHoodSwitchControl>());
+        Assert.True(lamp.GetComponent<Highlighter>().enabled);
+
+        Scroll(lamp, 0.1f);
+        Assert.Null(lamp.GetComponent<FumeHoodSwitchControl>());
+        Assert.True(Find("FumeHood1_LampOn").activeSelf);
+        Assert.Equal(SubStageFumeHood.FumeHoodLampStatus.POWER_OFF, sub.GetLampPowerStatus());
+        Host.Step(130); // the switch turns for two seconds
+        Assert.Equal(SubStageFumeHood.FumeHoodLampStatus.POWER_ON, sub.GetLampPowerStatus());
+
+        var blower = Find("FumeHood1_BlowerSwitch");
+        RunUntil(() => blower.GetComponent<FumeHoodSwitchControl>() != null, "the blower switch");
+        Scroll(blower, 0.1f);
+        Assert.True(blower.GetComponent<AudioSource>().isPlaying);
+        ClickWhenItTakes<SubStageObjectClickControl>("FumeHood_Door");
+        Assert.Equal(SubStageFumeHood.FumeHoodDoorStatus.OPEN, sub.GetDoorStatus());
+    }
+
+    static void Scroll(GameObject over, float wheel)
+    {
+        Host.Axis("Mouse ScrollWheel", wheel);
+        Host.Step();
+        Host.Send(over, "OnMouseOver");
+        Host.Step();
+    }
+
+    [Fact]
+    public void APipetteTakesOnlyTheVolumeTheStepAsksFor()
+    {
+        OpenToolUsage(2, "Pipette", "Pipette");
+        ClickWhenItTakes<SubStageObjectClickControl>("Pipette20");
+        ClickWhenItTakes<SubStageObjectClickControl>("Pipette Yellow Tips Box");
+        RunUntil(() => Find("Pipette20").GetComponent<PipetVolumeControl>() != null, "the volume control");
+        Assert.NotNull(Find("Pipette20").transform.Find("Pipette_Tips"));
+        // The learner stands at the pipette's location when turning its volume.
+        GCameraDirector.G.ShootLocation = Find("PipetteStand").transform;
+
+        SetVolume(3); // 20 down to 17
+        Assert.Equal("17.00", Find("Volume Text").GetComponent<Text>().text);
+        Assert.True(Find("PipetteWarningBox").activeSelf);
+        Assert.True(Find("Volume lock1").GetComponent<Highlighter>().enabled);
+        Assert.Equal(PipetteStageStatus.PIPETTE_VOLUME_LOCK_CLICK, Find("Substage Pipette").GetComponent<SubStagePipette>().GetStageStatus());
+        Click("PipetteWarningCloseButton");
+        Assert.False(Find("PipetteWarningBox").activeSelf);
+
+        SetVolume(2); // 17 down to 15
+        Assert.False(Find("PipetteWarningBox").activeSelf);
+        Assert.False(Find("Volume lock1").GetComponent<Highlighter>().enabled);
+        Host.Step(2);
+        Assert.Null(Find("Pipette20").GetComponent<PipetVolumeControl>());
+    }
+
+    // Holds L over the pipette, turns the volume button down one step a notch, and lets go.
+    static void SetVolume(int notches)
+    {
+        Host.PointerOver = Find("Pipette20");
+        Host.Step();
+        Host.Key(KeyCode.L, true);
+        Host.Step(2);
+        Host.PointerOver = Find("Digital_Pipet_Button1");
+        Host.Step();
+        for (int i = 0; i < notches; i++)
+        {
+            Host.Axis("Mouse ScrollWheel", -0.1f);
+            Host.Step();
+        }
+        Host.Key(KeyCode.L, false);
+        Host.PointerOver = null;
+        Host.Step(90);
+    }
+
+    [Fact]
+    public void AMassflaskIsFilledToItsMarkWithTheSpoid()
+    {
+        OpenToolUsage(6, "MassflaskUsage", "BeakerFlaskUsage");
+        var sub = Find("Substage MassflaskUsage").GetComponent<SubstageMassflaskUsage>();
+        RunUntil(() => sub.m_FlaskCalibrationMarkObj.activeSelf, "the calibration mark");
+        Assert.Equal(0.8f, sub.m_BeakerLiquidVolume.level);
+        Click("FlaskUsageCloseButton");
+        ClickWhenItTakes<ObjectClickManager>("Massflask100ml");
+        ClickWhenItTakes<ObjectClickManager>("DistilledWaterOpener");
+        Assert.True(Find("DistilledWaterEmitter").activeSelf);
+        Host.Step(250); // four seconds to the first level
+        Assert.Equal(0.37f, sub.m_FlaskLiquidVolume.level, 3);
+        ClickWhenItTakes<ObjectClickManager>("Pipette");
+        ClickWhenItTakes<ObjectLongPressManager>("Pipette");
+        ClickWhenItTakes<ObjectLongPressManager>("Pipette");
+        Host.Step(150);
+        Assert.Equal(0.41f, sub.m_FlaskLiquidVolume.level, 3);
+        Assert.Equal(0.75f, sub.m_BeakerLiquidVolume.level, 3);
+        RunUntil(() => sub.m_FlaskCalibrationMarkObj.activeSelf, "the mark shown again");
+        Click("FlaskUsageCloseButton");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the usage told");
+    }
+}
