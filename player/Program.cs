@@ -3,7 +3,12 @@
 //   frames N                     run N frames
 //   send <object> <Method> [arg] call a method by name on the object's scripts (arg: int, float, bool or text)
 //   click <object>               click the object (its Button, pointer handlers or OnMouseDown)
-//   key <KeyCode>                type a key
+//   key <KeyCode> [down|up]      type a key, or hold it down / let it up
+//   press <object>               press the left button on the object and hold it (OnMouseDown, then OnMouseDrag each frame)
+//   release                      release the held button (OnMouseUp, and the click if still on the object)
+//   point <x> <y>                move the mouse to screen pixels x, y (origin at the bottom left)
+//   hover [object]               move the pointer onto the object (OnMouseEnter, then OnMouseOver each frame), or off
+//   scroll <delta>               turn the mouse wheel (the "Mouse ScrollWheel" axis) for the next frame
 //   scene                        print the active scene and its objects
 //   quit                         quit (so does the end of the input)
 // <object> is a name or a path as GameObject.Find takes it; inactive objects are found too.
@@ -58,11 +63,54 @@ public static class Program
                     Console.WriteLine("nothing took the click on " + target.name);
                 break;
             case "key":
-                ran = Enum.TryParse(rest, true, out KeyCode key) && Enum.IsDefined(typeof(KeyCode), key);
-                if (ran)
+                // key <KeyCode> types the key; key <KeyCode> down|up holds or releases it.
+                var keyArgs = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                KeyCode key = KeyCode.None;
+                ran = keyArgs.Length >= 1 && keyArgs.Length <= 2 && Enum.TryParse(keyArgs[0], true, out key) && Enum.IsDefined(typeof(KeyCode), key)
+                    && (keyArgs.Length == 1 || keyArgs[1] == "down" || keyArgs[1] == "up");
+                if (!ran)
+                    Console.WriteLine("unknown key: " + rest);
+                else if (keyArgs.Length == 1)
                     Host.Key(key);
                 else
-                    Console.WriteLine("unknown key: " + rest);
+                    Host.Key(key, keyArgs[1] == "down");
+                break;
+            case "press":
+                var pressed = Find(rest);
+                ran = pressed != null;
+                if (ran && !Host.Press(pressed))
+                    Console.WriteLine("nothing took the press on " + pressed.name);
+                break;
+            case "release":
+                ran = true;
+                Host.Release();
+                break;
+            case "point":
+                var xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                    && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+                {
+                    Host.MousePosition = new Vector3(x, y, 0f);
+                    ran = true;
+                }
+                else
+                {
+                    Console.WriteLine("point needs x and y in screen pixels");
+                    ran = false;
+                }
+                break;
+            case "hover":
+                var over = rest.Length > 0 ? Find(rest) : null;
+                ran = rest.Length == 0 || over != null;
+                if (ran)
+                    Host.PointerOver = over;
+                break;
+            case "scroll":
+                ran = float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float delta);
+                if (ran)
+                    Host.Axis("Mouse ScrollWheel", delta);
+                else
+                    Console.WriteLine("scroll needs a wheel delta");
                 break;
             case "scene":
                 Console.Write(Host.Describe());

@@ -1,4 +1,4 @@
-// Scene table part: the AAS exercise and practice (exam) stages of "AASExerciseScene" and
+// Scene table part: the AAS exercise and practice (exam) stages of "AASExcerciseScene" and
 // "AASPracticeScene": the stages the storyboards name, their substages and props, and the lab objects
 // the substages reach. Those are one set under "Laboratory", shared by name as in the one lab scene:
 // a field's object is named after the field (m_ZincCapObj -> ZincCap) unless the code looks it up
@@ -93,9 +93,10 @@ public static partial class SceneTable
     {
         { "NitricAcid", new[] { "PipetPosition", "OpenCapPosition", "CloseCapPosition", "SpoidPosition", "Wiper_Position" } },
         { "AAS_ZN_bottle", new[] { "PipetPosition" } },
-        { "DistilledWater", new[] { "SpoidPosition", "DistilledWaterPosition" } },
+        { "DistilledWater", new[] { "SpoidPosition", "DistilledWaterPosition", "DistilledWater_Emitter" } },
         { "WasteBasket", new[] { "PipetReadyPosition" } },
-        { "Copper_Bottle", new[] { "OpenCapPosition", "UpSpoonPosition", "DownSpoonPosition" } },
+        { "Copper_Bottle", new[] { "OpenCapPosition", "CloseCapPosition", "UpSpoonPosition", "DownSpoonPosition" } },
+        { "Zinc", new[] { "PipetPosition", "OpenCapPosition", "CloseCapPosition" } },
         { "AAS_Spoon", new[] { "Wiper_Position" } },
         { "AAS_Dish", new[] { "SpoonPosition" } },
         { "MicroScale", new[] { "DishPosition" } },
@@ -106,16 +107,31 @@ public static partial class SceneTable
 
     static Dictionary<string, string[]> AASParts(Dictionary<string, string[]> parts)
     {
-        var s_AASParts = parts;
         foreach (var beaker in new[] { "BlankBeaker", "AAS_Beaker250ml_05mg_01", "AAS_Beaker250ml_05mg_02", "AAS_Beaker250ml_05mg_03" })
-            s_AASParts[beaker] = new[] { "DishPosition", "SpoidPosition", "WatchGlassPosition", "TongsHandlePosition", "OpenWatchGlassPosition", "Liquid" };
+            parts[beaker] = new[] { "DishPosition", "SpoidPosition", "WatchGlassPosition", "TongsHandlePosition", "OpenWatchGlassPosition", "Liquid" };
         foreach (var spoid in new[] { "HydrochoricAcid_Spoid", "NitricAcid_Spoid", "DistilledWater_Spoid" })
-            s_AASParts[spoid] = new[] { "Wiper_Position", "Liquid" };
+            parts[spoid] = new[] { "Wiper_Position", "UseSolution", "Liquid" };
         foreach (var funnel in new[] { "Blank", "First", "Second", "Third" })
         {
-            s_AASParts["Funnels_Glass_" + funnel] = new[] { "FilterPaperPosition", "BeakerPosition", "DistilledWaterPosition", "ThisBackPosition", "Liquid" };
-            s_AASParts["Sample" + funnel + "Flask"] = new[] { "ThisFrontPosition", "DistilledWaterPosition", "CloseCapPosition", "OpenCapPosition", "ShakePosition", "Liquid" };
+            parts["Funnels_Glass_" + funnel] = new[] { "FilterPaperPosition", "BeakerPosition", "DistilledWaterPosition", "ThisBackPosition", "Liquid" };
+            parts["Sample" + funnel + "Flask"] = new[] { "ThisFrontPosition", "DistilledWaterPosition", "CloseCapPosition", "OpenCapPosition", "ShakePosition", "Liquid" };
         }
+        // The exam's reference flasks on table 3: what stands in each (EnterObject) and its liquid.
+        foreach (var flask in new[] { "blank", "01", "05", "1" })
+            parts["F.T3.100_" + flask] = new[] { "PipetPosition", "DistilledWaterPosition", "OpenCapPosition", "CloseCapPosition", "EnterObject", "Liquid" };
+        parts["EnterObject"] = new[] { "None" };
+        // The exam's samples: beakers on table 3, funnels and flasks in fume hood 2, the instrument's
+        // standards and samples.
+        foreach (var beaker in new[] { "blank", "1", "2", "3" })
+        {
+            parts["B.T3.250_" + beaker] = new[] { "DishPosition", "SpoidPosition", "WatchGlassPosition", "TongsHandlePosition", "BeakerPosition", "Liquid" };
+            parts["F.H2.100_" + beaker] = new[] { "ThisFrontPosition", "ThisOriginPosition", "DistilledWaterPosition", "OpenCapPosition", "CloseCapPosition", "Liquid" };
+        }
+        foreach (var flask in new[] { "STD.blank", "STD.01", "STD.05", "STD.1", "blank", "1", "2", "3" })
+            parts["F.AT.100." + flask] = new[] { "OpenCapPosition", "CloseCapPosition", "Liquid" };
+        for (int i = 1; i <= 4; i++)
+            parts["Funnels_Glass_" + i] = new[] { "FilterPaperPosition", "BeakerPosition", "DistilledWaterPosition", "ThisBackPosition", "ThisOriginPosition", "Liquid" };
+        parts["DistilledWaterBeaker"] = new[] { "SpoidPosition", "Liquid" };
         return parts;
     }
 
@@ -175,22 +191,29 @@ public static partial class SceneTable
 
         foreach (var stage in new StoryStage[] { reference, sample, analysis, arrangement })
             AASLabWire(stage);
-        AASLabObject("WarningMessageBox").SetActive(false);
-        AASJoinSlots(false);
+        foreach (var hidden in new[] { "WarningMessageBox", "Prologue", "ReferenceMaterialsPrologue", "AnalysisSamplePrologue", "InstrumentalAnalysisPrologue" })
+            AASLabObject(hidden).SetActive(false);
+        AASJoinSlots(null);
     }
 
     // Once the lab tools are in (AddLabTools comes after the stages): in the exercise, the table's
     // free slots take the click that puts a selected object down (MovePositionClickControl), as the
-    // lab scene's slots carry it; the practice adds it where it offers a slot.
-    static void AASJoinSlots(bool practice)
+    // lab scene's slots carry it (the practice adds it where it offers a slot); in the practice, the
+    // laboratory check's residues go back to their slots on the table.
+    static void AASJoinSlots(SubstageAASLaboratoryCheck check)
     {
         UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> join = null;
         join = (loaded, mode) =>
         {
             UnityEngine.SceneManagement.SceneManager.sceneLoaded -= join;
-            if (practice)
+            var slots = UnityEngine.Object.FindObjectOfType<TableTargetLocationControl>().m_LocationList;
+            if (check)
+            {
+                GameObject Slot(string name) => Array.Find(slots, slot => slot.name == name);
+                check.m_TargetPositionObjList = new[] { Slot("Target Pos18"), Slot("Target Pos14"), Slot("Target Pos35") };
                 return;
-            foreach (var slot in UnityEngine.Object.FindObjectOfType<TableTargetLocationControl>().m_LocationList)
+            }
+            foreach (var slot in slots)
                 if (slot.name.StartsWith("AAS_Table_Dummy") || slot.name.StartsWith("Table Position"))
                     slot.AddComponent<MovePositionClickControl>();
         };
@@ -309,20 +332,54 @@ public static partial class SceneTable
         "SafetyEquipmentGroup/Position_GasMask", "SafetyEquipmentGroup/Position_Suit", "SafetyEquipmentGroup/Position_Goggle",
         "SafetyEquipmentGroup/Position_Mask", "SafetyEquipmentGroup/Position_Globes",
         "GlasswareGroup/B.T1.1000_1", "GlasswareGroup/F.T1.100_1", "GlasswareGroup/B.T1.500_2", "GlasswareGroup/F.T1.1000_4", "D.T1.1",
-        "EquipmentContent/HowtouserTitle", "EquipmentContent/SummaryText",
+        "VideoPlayer:RectTransform", "VideoPlayer/Video:RectTransform,VideoPlayer,RawImage,VideoPlayControl",
+        "VideoPlayer/Video/PlayButton", "VideoPlayer/Video/StopButton",
+        "ScrollView:Scrollbar", "Scrollbar:Scrollbar",
     };
 
     static partial void AddAASPracticeStages(CourseScene scene)
     {
         AASLabBegin();
         s_AASPractice = true;
-        foreach (var path in s_AASPracticeLab)
-            AASLabObject(path);
+        foreach (var entry in s_AASPracticeLab)
+        {
+            var spec = entry.Split(':');
+            var go = AASLabObject(spec[0]);
+            foreach (var type in spec.Length > 1 ? spec[1].Split(',') : new string[0])
+                go.AddComponent(AASType(type));
+        }
+        // The safety kit's description of each piece, and the check list's items.
+        foreach (var equipment in new[] { "Breather", "FireBlenket", "FirstAidKit", "GasMask", "Suit", "Goggle", "Mask", "Globes" })
+        {
+            AASLabObject("EquipmentContent/" + equipment + "/SummaryText").AddComponent<RectTransform>();
+            AASLabObject("EquipmentContent/" + equipment + "/HowtouserTitle").AddComponent<RectTransform>();
+            AASLabObject("CheckItems/" + equipment).AddComponent<Toggle>();
+        }
         var camera = UnityEngine.Object.FindObjectOfType<GCameraDirector>().m_TargetCamera;
         new GameObject("SafekitObjectPosition").transform.SetParent(camera, false);
         foreach (var pipette in new[] { 5000, 1000, 100 })
             AASPipette(pipette, "Pipette" + pipette + "TipMounted");
+        // The exam's tip boxes: the box takes the click, and the pipette goes to its marks to take a
+        // tip off the rack and to stand ready.
+        foreach (var color in new[] { "GreenBlue", "Blue", "Yellow" })
+        {
+            string box = "Pipette " + color + " Tips Box";
+            s_AASPracticeNames["PipetTip" + color + "Container"] = box;
+            s_AASPracticeNames["PipetTips" + color] = box + "/PipetTips" + color;
+            for (int i = 0; i < 4; i++)
+                new GameObject("Pipette_Tips").transform.SetParent(AASLabObject(box + "/PipetTips" + color).transform, false);
+            AASLabObject(box + "/TipMountPosition");
+            AASLabObject(box + "/PipetReadyPosition");
+        }
         AASBottleLine();
+
+        // The chemicals stand on table slots (ObjectLocationControl finds a sample's place by its name),
+        // from slot 20 on; the lab tools fill the other slots.
+        var location = UnityEngine.Object.FindObjectOfType<ObjectLocationControl>() ?? Add<ObjectLocationControl>("ObjectLocationControl");
+        location.m_ObjectList = new List<GameObject>(new GameObject[20]);
+        foreach (var chemical in new[] { "Potassium", "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone",
+            "SampleGroup/Nitric_Acid_Group", "SampleGroup/Hydrochoric_Group" })
+            location.m_ObjectList.Add(AASLabObject(chemical));
 
         var proctors = UnityEngine.Object.FindObjectOfType<GProctor>();
         var labCheck = UVPracticeProctor<ProctorLaboratoryCheck>(proctors, EProctor.STEP_LABORATORYCHECK, "실험실 점검",
@@ -353,7 +410,8 @@ public static partial class SceneTable
         var materials = AASStage<StageAASPracticeReferenceMaterials>(scene, "AASPracticeReferenceMaterials");
         materials.m_SubStageAASExamReferenceMaterialsObj = AASExam<SubstageAASExamReferenceMaterials, SubstageAASExamReferenceMaterialsProps>(materials, reference);
         var samples = AASStage<StageAASPracticeAnalysisSamples>(scene, "AASPracticeAnalysisSamples");
-        samples.m_SubStageAASExamAnalysisSamplesObj = AASExam<SubstageAASExamAnalysisSamples, SubstageAASExamAnalysisSamplesProps>(samples, sample);
+        samples.m_SubStageAASExamAnalysisSamplesObj = AASSubstage<SubstageAASExamAnalysisSamples, SubstageAASExamAnalysisSamplesProps>(samples,
+            "SubstageAASExamAnalysisSamples", sample, "FlaskBlank", "F.H2.100_blank", "FlaskBlankCap", "F.H2.100_blank/F.H2.100_blank_Cap");
         var analysis = AASStage<StageAASPracticeInstrumentalAnalysis>(scene, "AASPracticeInstrumentalAnalysis");
         analysis.m_SubStageAASExamInstrumentalAnalysisObj = AASExam<SubstageAASExamInstrumentalAnalysis, SubstageAASExamInstrumentalAnalysisProps>(analysis, instrumental);
         var cleanup = AASStage<StageAASPracticeArrangement>(scene, "AASPracticeArrangement");
@@ -370,7 +428,7 @@ public static partial class SceneTable
             "EquipmentDescription", "SafetyCheckList", "Avartar/AvatarSuit", "Avartar/AvatarGoggle", "Avartar/AvatarGlobes", "Avartar/AvatarMask" })
             AASLabObject(hidden).SetActive(false);
         s_AASPractice = false;
-        AASJoinSlots(true);
+        AASJoinSlots(check.m_SubStageAASLaboratoryCheckObj.GetComponent<SubstageAASLaboratoryCheck>());
     }
 
     // An exam substage: its props (named after it, as the storyboards' TargetName) and the proctor
@@ -379,6 +437,14 @@ public static partial class SceneTable
         where TSubstage : MonoBehaviour where TProps : StageProps
     {
         return AASSubstage<TSubstage, TProps>(stage, typeof(TSubstage).Name, proctor);
+    }
+
+    static Type AASType(string name)
+    {
+        foreach (var space in new[] { "UnityEngine.", "UnityEngine.UI.", "UnityEngine.Video." })
+            if (typeof(GameObject).Assembly.GetType(space + name) is Type engine)
+                return engine;
+        return typeof(GProctor).Assembly.GetType(name);
     }
 
     static T AASStage<T>(CourseScene scene, string stageName) where T : StoryStage
@@ -528,7 +594,6 @@ public static partial class SceneTable
     // its cap, whose opening clip tells the substage when it is off.
     static void AASFlask(string name, string capOpened)
     {
-        var flask = AASLabObject(name);
         foreach (var part in new[] { "PipetPosition", "DistilledWaterPosition", "ZoomInPosition", "OpenCapPosition", "CloseCapPosition" })
             AASLabObject(name + "/" + part);
         AASLabObject(name + "/Liquid");
@@ -564,8 +629,9 @@ public static partial class SceneTable
         return clip;
     }
 
-    // A digital pipette "Pipette<volume>": the plunger (its first child), the volume wheel, lock and
-    // display, the tip ejector, and the clips that take it to the tip box and mount a tip.
+    // A digital pipette "Pipette<volume>": the plunger (its first child), the volume wheel, the tip
+    // ejector (its third child), the volume lock and display, and the clips that take it to the tip
+    // box and mount a tip, whose ends ReceivePipetteAniEvent hands to the substage.
     static void AASPipette(int volume, string mounted)
     {
         string name = "Pipette" + volume;
@@ -574,10 +640,10 @@ public static partial class SceneTable
         var wheel = AASLabObject(name + "/Digital_Pipet_Button");
         wheel.AddComponent<Highlighter>();
         wheel.AddComponent<MeshCollider>();
+        AASLabObject(name + "/Pipette_Ejector_Button").AddComponent<Highlighter>();
         AASLabObject(name + "/Volume lock").AddComponent<Highlighter>();
         AASLabObject(name + "/Volume Text").AddComponent<Text>().text = volume < 1000 ? volume + ".00" : volume + ".0";
         AASLabObject(name + "/ZoomInPosition");
-        AASLabObject(name + "/Pipette_Ejector_Button").AddComponent<Highlighter>();
         pipette.AddComponent<ReceivePipetteAniEvent>();
         var animation = pipette.AddComponent<Animation>();
         animation.AddClip(AASClip(name + "_MoveToTipBox", "AnimationEventString", name + "MoveToTipBox"), name + "_MoveToTipBox");

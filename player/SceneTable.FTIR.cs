@@ -52,7 +52,12 @@ public static partial class SceneTable
         var check = FTIRStage<StageFTIRPracticeLaboratoryCheck>(scene, "FTIRPracticeLaboratoryCheck");
         check.m_PrologueObj = FTIRSubstage<SubstageFTIRPracticePrologue, SubstageFTIRPracticePrologueProps>(check, null);
         check.m_SubStageLaboratoryCheckObj = FTIRSubstage<SubstageFTIRPracticeLaboratoryCheck, SubstageFTIRPracticeLaboratoryCheckProps>(check, labCheck);
-        FTIRLocations(check.m_SubStageLaboratoryCheckObj.GetComponent<SubstageFTIRPracticeLaboratoryCheck>());
+        // The glass a cracked glassware shows during the check, and the fader a discarded one fades by.
+        var checkScript = check.m_SubStageLaboratoryCheckObj.GetComponent<SubstageFTIRPracticeLaboratoryCheck>();
+        checkScript.m_NormalGlassMaterial = new Material(Shader.Find("Standard")) { name = "Glass" };
+        checkScript.m_CrackGlassMaterial = new Material(Shader.Find("Standard")) { name = "CrackGlass" };
+        checkScript.gameObject.AddComponent<ModelFader>();
+        FTIRLocations(checkScript);
         FTIREndStage(check);
 
         var wearing = FTIRStage<StageFTIRPracticeSafetyWearingCheck>(scene, "FTIRPracticeSafetyWearingCheck");
@@ -115,7 +120,7 @@ public static partial class SceneTable
                 if (f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract))
                     continue;
                 var go = field == "CameraDirector" ? Object.FindObjectOfType<GCameraDirector>().gameObject : field == "MainCameraObj" ? Camera.main.gameObject
-                    : (SingleOf(f.FieldType) as Component)?.gameObject ?? FTIRLabPath(kFTIRPaths.TryGetValue(t.Name + "." + field, out var own) ? own
+                    : SingleOf(f.FieldType)?.gameObject ?? FTIRLabPath(kFTIRPaths.TryGetValue(t.Name + "." + field, out var own) ? own
                     : kFTIRPaths.TryGetValue(field, out var path) ? path : field);
                 f.SetValue(script, f.FieldType == typeof(GameObject) ? go : go.GetComponent(f.FieldType) ?? go.AddComponent(f.FieldType));
             }
@@ -146,7 +151,8 @@ public static partial class SceneTable
     }
 
     // The object the lab field of that name (less m_) is, where the code knows it by another name;
-    // "Substage.field" for one substage's own.
+    // "Substage.field" for one substage's own. The program's panels and fields are added as the lab is
+    // made.
     static readonly Dictionary<string, string> kFTIRPaths = new Dictionary<string, string>
     {
         { "FTIR_Handle", "FTIRGroup/IR_SpectrumHandle" }, { "FTIR_Mount", "FTIRGroup/IR_SpectrumMount" },
@@ -203,8 +209,9 @@ public static partial class SceneTable
     static readonly string[] kFTIRChemicals = { "Potassium", "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone", "MonoAmmonium Phosphate", "Nitric_Acid_Group", "Hydrochoric_Group" };
     static readonly string[] kFTIRSafetyKit = { "Breather", "FireBlenket", "FirstAidKit", "GasMask", "Suit", "Goggle", "Mask", "Globes" };
 
-    // The lab before the substages read it: the parts whose names, children and components the code
-    // takes, the placement slots, and the panels that start hidden.
+    // The lab of both scenes before the substages read it: the instrument and its program, the bench
+    // to clear up, the parts whose names, children and components the code takes, and the panels that
+    // start hidden.
     static void FTIRLab(CourseScene scene)
     {
         s_FTIRLab = scene.Root;
@@ -232,13 +239,12 @@ public static partial class SceneTable
             blink.m_TargetImage = blink.gameObject.AddComponent<Image>();
             kFTIRPaths[highlight + "HighlightObj"] = "MonitorDisplayPopup/" + highlight + "Highlight";
         }
-        // The program's input fields; the text each shows follows what is typed in it.
+        // The program's input fields, each showing its text on the Text under it.
         foreach (string input in new[] { "StartWaveLength", "EndWaveLength", "Accumulations", "SampleID" })
         {
             string path = "MonitorDisplayPopup/Program Start Popup Panel/" + input + "InputField";
-            var field = FTIRNeed<InputField>(path);
-            var text = FTIRNeed<Text>(path + "/Text");
-            Host.AddPersistentListener(field.onValueChanged, value => text.text = value);
+            FTIRNeed<InputField>(path);
+            FTIRNeed<Text>(path + "/Text");
             kFTIRPaths[input + "InputField"] = path;
             kFTIRPaths[input + "InputText"] = path + "/Text";
         }
@@ -324,11 +330,13 @@ public static partial class SceneTable
     // residues go back, and the acetone's place, which the exercise expects clickable.
     static void FTIRLocations(SubstageFTIRPracticeLaboratoryCheck check)
     {
-        var slots = new List<GameObject>(new GameObject[65]);
+        var location = Object.FindObjectOfType<ObjectLocationControl>() ?? Add<ObjectLocationControl>("ObjectLocationControl", s_FTIRLab);
+        var slots = location.m_ObjectList ?? (location.m_ObjectList = new List<GameObject>());
+        while (slots.Count < 65)
+            slots.Add(null);
         for (int i = 0; check && i < 12; i++)
             slots[i] = FTIRLabPath(i < 9 ? "SampleGroup/" + kFTIRChemicals[i] : kFTIRResidues[i - 9]);
         slots[64] = FTIRLabPath("Table/Acetone_2");
-        (Object.FindObjectOfType<ObjectLocationControl>() ?? Add<ObjectLocationControl>("ObjectLocationControl", s_FTIRLab)).m_ObjectList = slots;
 
         UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> join = null;
         join = (scene, mode) =>

@@ -15,7 +15,7 @@ public static partial class SceneTable
 {
     // The camera locations of each scene: the names the code and the locator files give (the files
     // hold their titles and shots), where they stand in the lab.
-    static readonly (StoryType scene, string name, Vector3 at)[] kLocatables =
+    static readonly (StoryType course, string name, Vector3 at)[] kLocatables =
     {
         (StoryType.TURORIAL, "TutorialStart", new Vector3(0f, 1.2f, -3f)),
         (StoryType.TURORIAL, "MoveStart", new Vector3(0f, 1.2f, -1.5f)),
@@ -61,9 +61,6 @@ public static partial class SceneTable
         cursor.m_DefaultCursorTexture = new Texture2D(32, 32) { name = "DefaultCursor" };
         cursor.m_PressCursorTexture = new Texture2D(32, 32) { name = "PressCursor" };
 
-        var bar = UnityEngine.Object.FindObjectOfType<AuxiliaryControl>();
-        if (bar && bar.SettingsLayer)
-            AddSettings(bar.SettingsLayer);
         AddVolumes();
         SoundApply<GMessageBoxTitle>();
         SoundApply<GMessageBoxStory>();

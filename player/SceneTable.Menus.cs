@@ -122,6 +122,7 @@ public static partial class SceneTable
         bar.SettingsLayer = new GameObject("SettingsLayer");
         bar.SettingsLayer.transform.SetParent(t, false);
         bar.SettingsLayer.SetActive(false);
+        AddSettings(bar.SettingsLayer);
         return Wire(bar);
     }
 

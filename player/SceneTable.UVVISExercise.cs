@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using HighlightingSystem;
-using LiquidVolumeFX;
 using Pixelplacement;
 using UnityEngine;
 using UnityEngine.Events;
@@ -70,8 +69,8 @@ public static partial class SceneTable
             { "m_Messzylinder_NitricAcid_25ml", "Messzylinder NitricAcid 25ml" },
             { "m_SuitObj", "Suit" }, { "m_GoggleObj", "Goggle" }, { "m_GlobeObj", "Globes" }, { "m_MaskObj", "Mask" },
             { "m_AvartarObj", "Avatar" },
-            { "m_Pipet5000Obj", "Pipette5000" }, { "m_Pipet5000PlungerObj", "Digital_Pipet_Button5" },
-            { "m_Pipet5000EjectorObj", "Ejection Button5" }, { "m_PipetTipGreenBlueContainerObj", "Pipette GreenBlue Tips Box" },
+            { "m_Pipet5000Obj", "Pipette5000" }, { "m_Pipet5000PlungerObj", "Pipette5000/Digital_Pipet_Button5" },
+            { "m_Pipet5000EjectorObj", "Pipette5000/Ejection Button5" }, { "m_Pipet5000LockObj", "Pipette5000/Volume lock" }, { "m_PipetTipGreenBlueContainerObj", "Pipette GreenBlue Tips Box" },
             { "m_Flask_blank", "Flask_100ml_blank" }, { "m_Flask_5ppm", "Flask_100ml_5ppm" }, { "m_Flask_10ppm", "Flask_100ml_10ppm" },
             { "m_Flask_15ppm", "Flask_100ml_15ppm" }, { "m_Flask_blank_Cap", "Flask_100ml_blank/Flask_100ml_blank_Cap" },
             { "m_Flask_5ppm_Cap", "Flask_100ml_5ppm/Flask_100ml_5ppm_Cap" }, { "m_Flask_10ppm_Cap", "Flask_100ml_10ppm/Flask_100ml_10ppm_Cap" },
@@ -86,11 +85,12 @@ public static partial class SceneTable
             { "SubstagePreparationOfAnalysisSample.m_Messzylinder_ColorReagent", "Messzylinder ColorReagent" },
             { "SubstagePreparationOfAnalysisSample.m_Flask", "Flask_1000ml" },
             { "SubstagePreparationOfAnalysisSample.m_Flask_Cap", "Flask_1000ml/Flask_Cap" },
+            { "m_Flask_Table", "Flask_Table|Flask_1000ml" },
             { "m_Messzylinder_HydrochoricAcid", "Messzylinder HydrochoricAcid" }, { "m_Messzylinder_NitricAcid", "Messzylinder NitricAcid" },
             { "m_Spoid_5ppm", "Spoid 5ppm" }, { "m_Spoid_10ppm", "Spoid 10ppm" }, { "m_Spoid_15ppm", "Spoid 15ppm" },
             { "m_Spoid_sample", "Spoid Sample" }, { "m_CuvetteBlank", "Cuvette Blank" }, { "m_Cuvette5ppm", "Cuvette 5ppm" },
             { "m_Cuvette10ppm", "Cuvette 10ppm" }, { "m_Cuvette15ppm", "Cuvette 15ppm" }, { "m_CuvetteSample", "Cuvette Sample" },
-            { "m_UVVIS_Cover", "Optizen_UV_Cover" }, { "m_ErlenmeyerFlaskBlank", "Erlenmeyer Flask Blank" },
+            { "m_UVVIS_Cover", "Optizen_UV_Cover" }, { "m_CommunicationButton", "Button_6" }, { "m_ErlenmeyerFlaskBlank", "Erlenmeyer Flask Blank" },
             { "m_ErlenmeyerFlask5ppm", "Erlenmeyer Flask 5ppm" }, { "m_ErlenmeyerFlask10ppm", "Erlenmeyer Flask 10ppm" },
             { "m_ErlenmeyerFlask15ppm", "Erlenmeyer Flask 15ppm" }, { "m_ErlenmeyerFlaskSample", "Erlenmeyer Flask Sample" },
             { "m_ErlenmeyerFlaskBlank_Cap", "Erlenmeyer Flask Blank/Erlenmeyer Flask Blank_Cap" }, { "m_ErlenmeyerFlask5ppm_Cap", "Erlenmeyer Flask 5ppm/Erlenmeyer Flask 5ppm_Cap" },
@@ -113,12 +113,20 @@ public static partial class SceneTable
 
         // The lab object of that name, made under parent (the lab when null) on first use. Panels,
         // pop-ups and message boxes of the lab start hidden, as the scene has them until a substage
-        // shows them.
-        // A name "A/B" is B on the object A.
+        // shows them. A name "A/B" is B on the object A; "K|N" is an object named N known as K
+        // (another object of a name the code compares).
         static GameObject Obj(string name, Transform parent = null)
         {
             if (s_Objects.TryGetValue(name, out var go) && go)
                 return go;
+            int bar = name.IndexOf('|');
+            if (bar > 0)
+            {
+                go = Obj(name.Substring(0, bar), parent);
+                go.name = name.Substring(bar + 1);
+                s_Objects[name] = go;
+                return go;
+            }
             int slash = name.LastIndexOf('/');
             if (slash > 0)
             {
@@ -196,9 +204,10 @@ public static partial class SceneTable
                     }
                     var go = Obj(ObjectName(f));
                     if (type == typeof(GameObject))
+                    {
                         Decorate(go, f.Name);
-                    if (type == typeof(GameObject))
                         f.SetValue(script, go);
+                    }
                     else if (type == typeof(Transform))
                         f.SetValue(script, go.transform);
                     else
@@ -218,7 +227,12 @@ public static partial class SceneTable
         static void Decorate(GameObject go, string field)
         {
             if (field.EndsWith("HighlightObj"))
-                Need<MarkTargetBlink>(go);
+            {
+                // A blinking mark over what the user is to use next.
+                var blink = Need<MarkTargetBlink>(go);
+                blink.m_TargetImage = Need<Image>(go);
+                blink.m_TargetImage.enabled = false;
+            }
             else if (field.EndsWith("ButtonObj") || field == "m_ClosePopupObj")
                 Need<Button>(go);
             else if (field.EndsWith("TextObj") || field.EndsWith("TitleObj") || field.EndsWith("TextObject") || field == "m_PrologueTitleText"
@@ -252,8 +266,8 @@ public static partial class SceneTable
             return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
 
-        // The shared parts: the camera director's and main camera's objects, and the instrument groups
-        // whose children the substages switch.
+        // The objects of the scene the substages name too: the lab itself (where objects are put
+        // back), the camera director's and the main camera's.
         static void AddShared()
         {
             s_Shared = new HashSet<GameObject>();
@@ -268,12 +282,17 @@ public static partial class SceneTable
         }
 
         // The marks on the lab objects the substages move things to, by the names they find them.
+        static readonly string[] kFlaskMarks = { "Position_Cap_Close", "Position_Cap_Open", "Position_DistilledWater", "Position_Messzylinder", "Position_Pipet" };
+        static readonly string[] kCylinderMarks = { "Position_Flask100", "Position_Flask500", "Position_DistilledWater", "Position_Messzylinder" };
         static readonly Dictionary<string, string[]> kMarks = new Dictionary<string, string[]>
         {
             { "Potassium", new[] { "Position_Spoon", "Position_SpoonOnSample", "Position Cap Close", "Position Cap Open" } },
             { "Dish", new[] { "Position_Spoon" } }, { "Dish2", new[] { "Position_Spoon" } },
             { "MetaVanadate", new[] { "Position_SpoonOnSample" } }, { "Molybdate", new[] { "Position_SpoonOnSample" } },
-            { "Beaker250ml", new[] { "Position_TongsHandle" } }, { "Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder" } },
+            { "Beaker250ml", new[] { "Position_TongsHandle" } }, { "Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder", "Position_Pipet" } },
+            { "Messzylinder NitricAcid", new[] { "Position_NitricAcid" } }, { "Messzylinder HydrochoricAcid", new[] { "Position_HydrochoricAcid" } },
+            { "Messzylinder ColorReagent", new[] { "Position_Flask500" } }, { "Flask_Table|Flask_1000ml", new[] { "Position_DishOnFlask" } },
+            { "MicroScale", new[] { "Position_Dish" } }, { "Flask_100ml", new[] { "Position_DistilledWater", "Position_Pipet" } },
             { "Messzylinder NitricAcid 100ml", new[] { "Position_NitricAcid" } }, { "Messzylinder NitricAcid 25ml", new[] { "Position_NitricAcid" } },
             { "Messzylinder", new[] { "Position_FlaskOnMesszylinder", "Position_SpoidOnMesszylinder" } },
             { "Beaker1000ml", new[] { "Position_MesszylinderOnBeaker" } },
@@ -281,11 +300,9 @@ public static partial class SceneTable
             { "Flask_100ml_blank", kFlaskMarks }, { "Flask_100ml_5ppm", kFlaskMarks }, { "Flask_100ml_10ppm", kFlaskMarks },
             { "Flask_100ml_15ppm", kFlaskMarks }, { "Flask_100ml_ReferenceMaterials", kFlaskMarks }, { "Flask_500ml_colorReagent", kFlaskMarks },
             { "Messzylinder_100ppmStandard", kCylinderMarks }, { "Messzylinder_colorReagent", kCylinderMarks },
-            { "WasteBasket", new[] { "PositionUnMountPipette" } }, { "Pipette GreenBlue Tips Box", new[] { "PositionUnMountPipette" } },
+            { "WasteBasket", new[] { "PositionUnMountPipette" } }, { "Pipette GreenBlue Tips Box", new[] { "PositionMountPipette", "PositionUnMountPipette" } },
         };
 
-        static readonly string[] kFlaskMarks = { "Position_Cap_Close", "Position_Cap_Open", "Position_DistilledWater", "Position_Messzylinder", "Position_Pipet" };
-        static readonly string[] kCylinderMarks = { "Position_Flask100", "Position_Flask500", "Position_DistilledWater", "Position_Messzylinder" };
 
         // Where the lab objects stand at the start: ObjectLocationControl's placement slots they occupy
         // (the code finds an object's slot by its name; slots below 40 are the objects' own places,
@@ -293,7 +310,7 @@ public static partial class SceneTable
         static readonly (int slot, string name)[] kStanding =
         {
             (0, "Beaker1000ml"), (1, "Flask_1000ml"), (2, "Messzylinder"), (3, "Beaker500ml"), (4, "Beaker250ml"),
-            (5, "Flask_500ml"), (10, "Flask_Table"), (20, "Potassium"), (21, "Molybdate"), (22, "MetaVanadate"),
+            (5, "Flask_500ml"), (10, "Flask_Table|Flask_1000ml"), (20, "Potassium"), (21, "Molybdate"), (22, "MetaVanadate"),
             (23, "NitricAcid"), (24, "HydrochoricAcid"), (25, "Acetone"), (26, "Nitric_Acid_Group"),
             (27, "Hydrochoric_Group"), (30, "Pipette"), (31, "Spoid"), (34, "Dish"), (35, "Dish2"), (37, "Spoon"), (38, "Spoon2"),
         };
@@ -312,18 +329,25 @@ public static partial class SceneTable
             location.m_ObjectList = list;
         }
 
-        // The lab tools' placement slots of those numbers ("Target Pos42" ...), the ones found.
-        static GameObject[] Slots(int from, int to, string prefix = "Target Pos")
+        // The lab tools' placement slots of those numbers ("Target Pos42" ...), which the substages
+        // look up by name. When the lab tools have not made them yet, hidden marks of those names
+        // stand for them.
+        static GameObject[] Slots(int from, int to)
         {
-            var slots = new List<GameObject>();
             var table = UnityEngine.Object.FindObjectOfType<TableTargetLocationControl>();
+            var slots = new List<GameObject>();
             for (int i = from; i <= to; i++)
             {
-                string name = prefix + i.ToString("00");
+                string name = "Target Pos" + i.ToString("00");
+                GameObject slot = null;
                 if (table && table.m_LocationList != null)
-                    foreach (var slot in table.m_LocationList)
-                        if (slot && slot.name == name)
-                            slots.Add(slot);
+                    slot = Array.Find(table.m_LocationList, each => each && each.name == name);
+                if (!slot)
+                {
+                    slot = Obj(name, Obj("SlotNames").transform);
+                    slot.transform.parent.gameObject.SetActive(false);
+                }
+                slots.Add(slot);
             }
             return slots.ToArray();
         }
@@ -345,11 +369,11 @@ public static partial class SceneTable
             Set(stage, "m_Props", s_Props.ToArray());
         }
 
-        // A substage on its own object under the stage, named after its props (the TargetName the
-        // storyboards give), carrying those props.
+        // A substage on its own object under the stage, carrying its props, named as the storyboards'
+        // TargetName gives them.
         static TSub Sub<TSub, TProps>(StoryStage stage, string name) where TSub : MonoBehaviour where TProps : StageProps
         {
-            var sub = Add<TSub>(name, stage.transform);
+            var sub = Add<TSub>(typeof(TSub).Name, stage.transform);
             var props = sub.gameObject.AddComponent<TProps>();
             props.PropsName = name;
             s_Props.Add(props);
@@ -404,6 +428,15 @@ public static partial class SceneTable
             tips.transform.SetParent(box.transform, false);
             for (int i = 0; i < 5; i++)
                 Marks(Child(tips, "Pipette_Tips"), "PositionMountPipette", "PositionUnMountPipette");
+        }
+
+        // The digital pipette's volume display (its set volume, in microlitres; found by "Volume Text"
+        // in its name).
+        static void VolumeText(GameObject pipette)
+        {
+            string name = pipette.name + " Volume Text";
+            if (!pipette.transform.Find(name))
+                Child(pipette, name).AddComponent<Text>().text = "1000.0";
         }
 
         // The marks on an object the substages move things to (found by name under it).
@@ -676,8 +709,6 @@ public static partial class SceneTable
             weight.m_Sample_Cap = Cap("Potassium/Potassium_Cap", "Potassium_Cap_Open", "OpenPotassiumCap", "Potassium_Cap_Close", "ClosePotassiumCap");
             weight.m_Sample_Cap.AddComponent<receiveAniEvent>().m_SubStageWeightMeasurementScript = weight;
             LabWire(weight);
-            Marks(weight.m_Sample, "Position_Spoon", "Position_SpoonOnSample");
-            Marks(weight.m_Dish, "Position_Spoon");
             var m1000 = Sub<SubStageReferenceMaterial1000mg, ReferenceMaterial1000mgProps>(stage, "ReferenceMaterial1000mg");
             m1000.m_TargetPositionObjList = Slots(41, 60);
             LabWire(m1000);
@@ -692,6 +723,7 @@ public static partial class SceneTable
             LabWire(dilution);
             DistilledWater(dilution.m_DistilledWater);
             PipetTips(dilution.m_PipetTipGreenBlueContainerObj, dilution.m_PipetTipsGreenBlueObj);
+            VolumeText(dilution.m_Pipet5000Obj);
             foreach (var cylinder in new[] { dilution.m_Messzylinder_ReferenceMaterials, dilution.m_Messzylinder_ColorReagent })
                 if (!cylinder.transform.Find("Emitter"))
                     Flow(Child(cylinder, "Emitter", false));
@@ -722,6 +754,8 @@ public static partial class SceneTable
             sample.m_TargetPositionObjList = Slots(41, 60);
             LabWire(sample);
             DistilledWater(sample.m_DistilledWater);
+            PipetTips(sample.m_PipetTipGreenBlueContainerObj, sample.m_PipetTipsGreenBlueObj);
+            VolumeText(sample.m_Pipet5000Obj);
 
             stage.m_PrologueObj = prologue.gameObject;
             stage.m_AnalysisSampleObj = sample.gameObject;
@@ -744,6 +778,7 @@ public static partial class SceneTable
 
             var mounting = Sub<SubstageSampleMounting, SampleMountingProps>(stage, "SampleMounting");
             LabWire(mounting);
+            Btn("CuvetteUsageCloseButton", mounting.OnClickCuvetteUsageCloseButton, mounting.m_CuvetteWarningMessageBoxObj.transform);
             var absorbance = Sub<SubstageAbsorbanceMeasurement, AbsorbanceMeasurementProps>(stage, "AbsorbanceMeasurement");
             MonitorPanels();
             LabWire(absorbance);
@@ -798,6 +833,27 @@ public static partial class SceneTable
         {
             var stage = Stage<StageLaboratoryArrangements>(root, "LaboratoryArrangements");
             var sub = Sub<SubstageLaboratoryArrangements, LaboratoryArrangementsProps>(stage, "LaboratoryArrangements");
+            // The tools put back on their places, the used flasks and spoids, and the waste bottles
+            // (each with the place a flask pours from) and box.
+            sub.m_ExperimentResidueObjList = new[] { Obj("Potassium"), Obj("Dish"), Obj("Spoon") };
+            sub.m_TargetPositionObjList = Slots(41, 60);
+            // The used flasks and spoids on the bench are other objects than the ones mounted
+            // before, of the same names.
+            foreach (string flask in new[] { "Blank", "5ppm", "10ppm", "15ppm", "Sample" })
+            {
+                Marks(Obj("Erlenmeyer Flask " + flask), "Glove_hands_ErlenmeyerFlask");
+                Decorate(Obj("Used Flask " + flask + "|Erlenmeyer Flask " + flask, Obj("FlaskGroup").transform), "Flask");
+            }
+            foreach (string spoid in new[] { "Spoid", "Spoid 5ppm", "Spoid 10ppm", "Spoid 15ppm", "Spoid Sample" })
+                Decorate(Obj("Used " + spoid + "|" + spoid, Obj("SpoidGroup").transform), "Spoid");
+            var bottles = Obj("WasteBottleGroup|WastLiquidBottle_Group");
+            foreach (string bottle in new[] { "WasteLiquidBottle_Acid", "WasteLiquidBottle_Alkali", "WasteLiquidBottle_Halogenatied", "WasteLiquidBottle_WasteOrganicSolvent" })
+            {
+                var waste = Obj(bottle, bottles.transform);
+                Decorate(waste, bottle);
+                Marks(waste, "FlaskPosition");
+            }
+            sub.m_WasteBottleAcidCover = Obj("WasteLiquidBottle_Acid/WasteLiquidBottle_Acid_Cover");
             LabWire(sub);
             stage.m_LaboratoryArrangementsObj = sub.gameObject;
             EndStage(stage);

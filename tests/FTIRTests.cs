@@ -282,4 +282,34 @@ public class FTIRTests : Session
         Assert.Equal("성공", Status(proctor, "ACETONE.ARRANGEMENT"));
         Assert.Equal("10 / 100", GameObject.Find("UIRatingPanel/TotalScore").GetComponent<Text>().text);
     }
+
+    // Clearing up in the exercise: the acetone goes back to its place on the table, and the used
+    // sample only into the waste box; a waste bottle is refused with a warning and the sample stays
+    // in hand.
+    [Fact]
+    public void TheExerciseClearsTheAcetoneAndTheSampleOnlyIntoTheWasteBox()
+    {
+        OpenStory("FT-IR Exercise", "FTIRCourseSummary", "FTIRExcerciseScene", 2);
+        Until(() => Host.FindAny("Acetone_2").GetComponent<ToolObjectClickControl>());
+        Click("MOVE_OBJECT");
+        Click("Acetone_2");
+        Host.Step(80);
+        Assert.True(Host.FindAny("Target Pos65").GetComponent<HighlightingSystem.Highlighter>().enabled);
+        Click("MOVE_OBJECT");
+        Click("Target Pos65");
+        Until(() => Host.FindAny("FTIRSample").GetComponent<ToolObjectClickControl>());
+        Assert.Equal("Acetone_2", Find<ObjectLocationControl>().GetPositionName(64));
+
+        Click("MOVE_OBJECT");
+        Click("FTIRSample");
+        Host.Step(80);
+        Click("MOVE_OBJECT");
+        Click("WasteLiquidBottle_Acid");
+        Assert.True(Host.FindAny("WarningMessageBox").activeSelf);
+        Assert.Equal("HoldPoint", Host.FindAny("FTIRSample").transform.parent.name);
+        Click("WarningMessageBox/CloseButton");
+        Click("WasteBox");
+        Until(() => GStoryteller.G.Status == GStoryteller.EStatus.DONE);
+        Assert.Equal("WasteBox", Host.FindAny("FTIRSample").transform.parent.name);
+    }
 }

@@ -155,4 +155,29 @@ public class UVVISPracticeTests : PracticeSession
         Assert.False(GEvaluationUVVIS.G.MOLYBDATE_WEIGHT);
         Assert.Equal(5, proctor.Score);
     }
+
+    // The residues set out on the reserved slots go back to their own slots; the tools count only
+    // when all three are back, the waste only when poured into the acid bottle.
+    [Fact]
+    public void TheArrangementExamRatesTheToolsPutBack()
+    {
+        OpenExam(5);
+        var slots = ObjectLocationControl.G;
+        var residues = Object.FindObjectOfType<SubstagePracticeLaboratoryArrangements>().m_ExperimentResidueObjList;
+        var homes = Object.FindObjectOfType<SubstagePracticeLaboratoryArrangements>().m_TargetPositionObjList;
+        for (int i = 0; i < residues.Length; i++)
+        {
+            Assert.Equal(43 + i, slots.GetPositionIndex(residues[i].name));
+            Click(residues[i].name);
+            Click(homes[i].name);
+            Host.Step(100);
+            Assert.Equal(System.Array.IndexOf(TableTargetLocationControl.G.m_LocationList, homes[i]), slots.GetPositionIndex(residues[i].name));
+        }
+
+        Click("PelraRixBrowser/NEXT");
+        RunUntilOutline("Evaluation");
+        var proctor = Proctor<ProctorLaboratoryArrangement>();
+        Assert.Equal(("성공", 5), (Row(proctor, "TOOL.ARRANGEMENT").Status, Row(proctor, "TOOL.ARRANGEMENT").CheckCount));
+        Assert.Equal("실패", Row(proctor, "LIQUID.ARRANGEMENT").Status);
+    }
 }

@@ -4,7 +4,7 @@
 // frame loop; HostWorld.cs the object registry and lifecycle; HostCoroutines.cs coroutines and Invoke.
 //
 // A frame (Step): Time advances; pending Starts; FixedUpdate for each fixed step due (then
-// WaitForFixedUpdate coroutines); Update; due Invokes; coroutines; LateUpdate; EngineUpdate of engine
+// WaitForFixedUpdate coroutines); OnMouseOver to the object under the pointer; Update; due Invokes; coroutines; LateUpdate; EngineUpdate of engine
 // components; OnGUI; end of frame: WaitForEndOfFrame coroutines, queued destroys, scene loading.
 using System;
 using System.Collections.Generic;
@@ -111,9 +111,11 @@ namespace UnityEngine
         static partial void ResetUI();
         static partial void ResetMedia();
         static partial void ResetPhysics();
+        static partial void RunPointer();
 
         // The active scene and the hierarchy of loaded objects, one line each: name, [inactive] when not
-        // active itself, and its components (Transform left out; "(off)" marks a disabled Behaviour).
+        // active itself, and its components (Transform left out; "(off)" marks a disabled Behaviour; a
+        // Text shows its text).
         public static string Describe()
         {
             var sb = new StringBuilder();
@@ -138,7 +140,8 @@ namespace UnityEngine
             var names = new List<string>();
             foreach (var c in go.m_Components)
                 if (!(c.GetType() == typeof(Transform)))
-                    names.Add(c.GetType().Name + (c is Behaviour b && !b.m_Enabled ? "(off)" : ""));
+                    names.Add(c.GetType().Name + (c is Behaviour b && !b.m_Enabled ? "(off)" : "")
+                        + (c is UI.Text t && !string.IsNullOrEmpty(t.text) ? " \"" + t.text.Replace("\n", " ") + "\"" : ""));
             if (names.Count > 0)
                 sb.Append(" (").Append(string.Join(", ", names)).Append(')');
             sb.Append('\n');
@@ -151,6 +154,7 @@ namespace UnityEngine
             Time.BeginFrame(DeltaTime);
             RunStarts();
             RunFixedSteps();
+            RunPointer();
             RunMessage("Update");
             RunInvokes();
             RunCoroutines(false);

@@ -84,11 +84,13 @@ namespace UnityEngine.EventSystems
             SetSelectedGameObject(selected, null);
         }
 
-        // True while the host has the pointer over an active UI object (Host.PointerOver).
+        // True while the host has the pointer over an active UI object (Host.PointerOver): one laid out by a
+        // RectTransform or holding a UI graphic or control.
         public bool IsPointerOverGameObject()
         {
             GameObject over = Host.PointerOver;
-            return over != null && over.activeInHierarchy && over.transform is RectTransform;
+            return over != null && over.activeInHierarchy
+                && (over.transform is RectTransform || over.GetComponent<UI.Graphic>() != null || over.GetComponent<UI.Selectable>() != null);
         }
 
         // The object under the pointer, if any; nothing is drawn, so it is the host's pointer target.

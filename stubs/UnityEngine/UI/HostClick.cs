@@ -1,4 +1,5 @@
-// Stand-in for the mouse over the UI and the scene: Host.PointerOver (what the pointer is over) and Host.Click (a left click on an object).
+// Stand-in for the mouse over the UI and the scene: Host.PointerOver (what the pointer is over), Host.Click (a
+// left click on an object), and Host.Press / Host.Release (a press held across frames).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -52,64 +53,105 @@ namespace UnityEngine
             }
         }
 
-        // A left click on go: pointer down, OnMouseDown, pointer up, OnMouseUp, OnMouseUpAsButton and
-        // pointer click, routed as Unity's input module routes them (to the first object from go
-        // upwards that handles each). No UI pointer enter is sent; if the pointer is not already
-        // over go, it gets OnMouseEnter before the press and OnMouseExit after it, as a mouse
-        // moving onto a collider would. Returns whether anything received the click.
+        // Each frame, OnMouseOver to the object under the pointer, as Unity sends it while the mouse stays
+        // there, and OnMouseDrag to the pressed object while the button is held.
+        static partial void RunPointer()
+        {
+            if (s_PointerOver != null && s_PointerOver.activeInHierarchy)
+                s_PointerOver.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+            if (s_Pressed != null && s_Pressed.activeInHierarchy)
+                s_Pressed.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+        }
+
+        // A left click on go: Press then Release. Returns whether anything received the click.
         public static bool Click(GameObject go)
         {
+            return Press(go) | Release();
+        }
+
+        // The press in progress (Press to Release).
+        private static GameObject s_Pressed, s_PressedHandler, s_ClickHandler;
+        private static PointerEventData s_PressData;
+        private static bool s_Arrived, s_PressedUI, s_PressReceived;
+
+        // Presses the left button on go: pointer down and OnMouseDown, routed as Unity's input module routes
+        // them (to the first object from go upwards that handles each); go then gets OnMouseDrag each frame
+        // until Release. No UI pointer enter is sent; if the pointer is not already over go, it gets
+        // OnMouseEnter before the press (and OnMouseExit after the release), as a mouse moving onto a
+        // collider would. Returns whether anything received the press.
+        public static bool Press(GameObject go)
+        {
+            Release();
             if (go == null || !go.activeInHierarchy)
                 return false;
 
             bool received = false;
-            bool arrives = s_PointerOver != go;
-            bool ui = ReachesUI(go);
-            PointerEventData eventData = NewPointerData(go);
+            s_Pressed = go;
+            s_Arrived = s_PointerOver != go;
+            s_PressedUI = ReachesUI(go);
+            s_PressData = NewPointerData(go);
+            MouseButton(0, true);
 
-            if (arrives)
+            if (s_Arrived)
                 go.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
 
-            GameObject pressed = null;
-            GameObject clickHandler = null;
-            if (ui)
+            if (s_PressedUI)
             {
                 // Pressing something that is not the selection (or a child of it) deselects it.
                 EventSystem eventSystem = EventSystem.current;
                 if (eventSystem != null && ExecuteEvents.GetEventHandler<ISelectHandler>(go) != eventSystem.currentSelectedGameObject)
-                    eventSystem.SetSelectedGameObject(null, eventData);
+                    eventSystem.SetSelectedGameObject(null, s_PressData);
 
-                eventData.rawPointerPress = go;
-                pressed = ExecuteEvents.ExecuteHierarchy(go, eventData, ExecuteEvents.pointerDownHandler);
-                clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
-                received |= pressed != null;
-                eventData.pointerPress = pressed ?? clickHandler;
+                s_PressData.rawPointerPress = go;
+                s_PressedHandler = ExecuteEvents.ExecuteHierarchy(go, s_PressData, ExecuteEvents.pointerDownHandler);
+                s_ClickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+                received |= s_PressedHandler != null;
+                s_PressData.pointerPress = s_PressedHandler ?? s_ClickHandler;
             }
             received |= SendMouseMessage(go, "OnMouseDown");
+            s_PressReceived = received;
+            return received;
+        }
 
-            if (ui)
+        // Releases the press: pointer up, OnMouseUp, OnMouseUpAsButton and pointer click. Returns whether
+        // anything received them; false with no press in progress.
+        public static bool Release()
+        {
+            GameObject go = s_Pressed;
+            if (s_PressData == null)
+                return false;
+            bool received = false;
+            PointerEventData eventData = s_PressData;
+            s_PressData = null;
+            s_Pressed = null;
+            MouseButton(0, false);
+
+            if (s_PressedUI)
                 received |= ExecuteEvents.Execute(eventData.pointerPress, eventData, ExecuteEvents.pointerUpHandler);
             received |= SendMouseMessage(go, "OnMouseUp");
             received |= SendMouseMessage(go, "OnMouseUpAsButton");
 
             // The click goes to the click handler found at the press if go still leads to it.
-            if (ui && clickHandler != null && ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) == clickHandler)
+            if (s_PressedUI && s_ClickHandler != null && go != null && ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) == s_ClickHandler)
             {
                 eventData.clickCount = 1;
-                received |= ExecuteEvents.Execute(clickHandler, eventData, ExecuteEvents.pointerClickHandler);
+                received |= ExecuteEvents.Execute(s_ClickHandler, eventData, ExecuteEvents.pointerClickHandler);
             }
             eventData.pointerPress = null;
             eventData.rawPointerPress = null;
+            s_PressedHandler = s_ClickHandler = null;
 
-            if (arrives && go != null)
+            if (s_Arrived && go != null)
                 go.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
-            return received;
+            return received || s_PressReceived;
         }
 
         // Host.Reset: no pointer target, nothing hovered, no event system.
         static partial void ResetUI()
         {
             s_PointerOver = null;
+            s_Pressed = s_PressedHandler = s_ClickHandler = null;
+            s_PressData = null;
             s_Hovered.Clear();
             EventSystem.ResetAll();
         }

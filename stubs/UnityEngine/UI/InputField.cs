@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine.UI.InputField: holds the text, fires onValueChanged when it changes and onEndEdit when editing ends (on deselect).
+// Stand-in for UnityEngine.UI.InputField: holds the text and shows it on its text component (the Text set, else
+// the Text under it, as Unity's default field holds one), fires onValueChanged when it changes and onEndEdit when
+// editing ends (on deselect).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -21,6 +23,15 @@ namespace UnityEngine.UI
         protected string m_Text = string.Empty;
 
         [SerializeField]
+        private Text m_TextComponent;
+
+        public Text textComponent
+        {
+            get { return m_TextComponent != null ? m_TextComponent : (m_TextComponent = GetComponentInChildren<Text>(true)); }
+            set { m_TextComponent = value; }
+        }
+
+        [SerializeField]
         private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         [SerializeField]
@@ -36,6 +47,8 @@ namespace UnityEngine.UI
                 if (m_Text == value)
                     return;
                 m_Text = value ?? string.Empty;
+                if (textComponent != null)
+                    textComponent.text = m_Text;
                 m_OnValueChanged.Invoke(m_Text);
             }
         }

@@ -1,0 +1,266 @@
+using System;
+using StoryMaker;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The AAS courses as the user takes them: a course opened from its catalog, a story picked in the
+// storyline browser, the lab objects clicked, hovered and scrolled, the program's fields typed in.
+public abstract class AASSession : StorySession
+{
+    protected static void OpenExercise(int story) => OpenCourse("AAS Exercise", "AASCourseSummary", story, "AASExcerciseScene");
+
+    protected static void OpenPractice(int story) => OpenCourse("AAS Practice", "AASCourseSummary", story, "AASPracticeScene");
+
+    // Picks a story of the storyline in its browser and runs until it is told.
+    protected static void Pick(string outline)
+    {
+        Click(outline);
+        RunUntilTelling(outline);
+    }
+
+    // With the pointer over an object, holds L (the volume lock) and turns the wheel by the steps.
+    protected static void TurnVolume(string pipette, params float[] steps)
+    {
+        Host.PointerOver = Host.FindAny(pipette + "/Digital_Pipet_Button");
+        Host.Key(KeyCode.L, true);
+        Host.Step(2);
+        foreach (float step in steps)
+        {
+            Host.Axis("Mouse ScrollWheel", step);
+            Host.Step();
+        }
+        Host.Key(KeyCode.L, false);
+        Host.PointerOver = null;
+        Host.Step(120);
+    }
+
+    // What the storyboard's play actor asks of a substage's props, with the story's done callback.
+    protected static Func<bool> Act(string props, string command)
+    {
+        bool done = false;
+        GStageDirector.G.ActiveStage.FindProps(props).RunPlayActor(
+            new StoryPlayActor { TargetName = props, Category = StoryPlayActor.EActionCategory.PROPS, Command = EActionCommand.CUSTOM, CustomCommand = command },
+            () => done = true);
+        Host.Step();
+        return () => done;
+    }
+
+    // Puts the offered tools on the table's free slots, one after another, as the story asks.
+    protected static void MoveToTable(params string[] tools)
+    {
+        for (int i = 0; i < tools.Length; i++)
+        {
+            RunUntil(() => Has<ToolObjectClickControl>(tools[i]), tools[i] + " offered");
+            Click(tools[i]);
+            Click(i < 5 ? "AAS_Table_Dummy0" + (i + 1) : "Table Position0" + (i - 4));
+            Host.Step(100);
+        }
+    }
+
+    protected static bool Has<T>(string path) where T : Component => Host.FindAny(path).GetComponent<T>() != null;
+
+    protected static string TextOf(string path) => Host.FindAny(path).GetComponent<Text>().text;
+
+    protected static string InputOf(string path) => Host.FindAny(path).GetComponent<InputField>().text;
+
+    // Types into a program field as the user does: the field gets the focus, takes the text and
+    // loses the focus again.
+    protected static void Type(string field, string text)
+    {
+        var input = Host.FindAny(field).GetComponent<InputField>();
+        input.ActivateInputField();
+        input.text = text;
+        input.DeactivateInputField();
+        Host.Step();
+    }
+
+    protected static ProctorItem Row<T>(string id) where T : ProctorBase
+        => Array.Find(UnityEngine.Object.FindObjectOfType<T>().ProctorItems, item => item.ID == id);
+}
+
+// Job 13: the AAS exercise stages.
+public class AASExerciseTests : AASSession
+{
+    // The standard solutions story prepares its stage, tells the prologue until it is closed, and
+    // each step of the blank standard waits for the user's move and hands on to the next.
+    [Fact]
+    public void TheStandardSolutionsAreToldStepByStepAsTheUserWorks()
+    {
+        OpenExercise(1);
+        RunUntilTelling("PROLOGUE");
+        Assert.Equal("AASReferenceMaterials", GStageDirector.G.ActiveStage.m_StageName);
+        RunUntil(() => Host.FindAny("ReferenceMaterialsPrologue").activeSelf, "the prologue shown");
+        Click("CloseButton");
+
+        RunUntilTelling("StandardBlank");
+        MoveToTable("NitricAcid", "AAS_Flask_100ml_blank", "DistilledWater");
+        // Shot 3: the cap is to be opened; its clip's end opens the flask's cap next.
+        RunUntil(() => Has<SubStageObjectClickControl>("NitricAcidCap"), "the cap offered");
+        Click("NitricAcidCap");
+        RunUntil(() => Has<SubStageObjectClickControl>("AAS_Flask_100ml_blank/FlaskCap"), "the flask's cap offered");
+    }
+
+    // The 0.5 mg/L standard takes 500 µL of the zinc stock: the 1000 µL pipette's own 1000 is
+    // refused with a warning and the lock stays offered; turned down to 500 it goes on to the tips.
+    [Fact]
+    public void TheDilutionPipetteMustBeSetToTheStandardsVolume()
+    {
+        OpenExercise(1);
+        RunUntilTelling("PROLOGUE");
+        Pick("Standard05mg");
+        MoveToTable("NitricAcid", "AAS_ZN_bottle", "AAS_Flask_100ml_05mg", "DistilledWater");
+        var set = Act("AASStandard05mg", "Set 1000Pipet Volume");
+
+        TurnVolume("Pipette1000");
+        Assert.True(Host.FindAny("WarningMessageBox").activeSelf);
+        Assert.Equal("설정한 값이 0.5ml(500μl)가 아닙니다. 다시 설정해 주세요.", TextOf("MessageText"));
+        Click("MessageButton");
+        Assert.True(Has<PipetVolumeControl>("Pipette1000"));
+
+        TurnVolume("Pipette1000", -0.4f, -0.4f, -0.4f, -0.4f, -0.4f);
+        Assert.Equal("500.0", TextOf("Pipette1000/Volume Text"));
+        Assert.False(Host.FindAny("WarningMessageBox").activeSelf);
+        RunUntil(() => Has<SubStageObjectClickControl>("Pipette Blue Tips Box"), "the blue tips offered");
+        Assert.False(set());
+    }
+
+    // The balance reads as it is used: switched on, with the dish put on, and zeroed with it.
+    [Fact]
+    public void TheBalanceReadsTheDishAndIsZeroedWithIt()
+    {
+        OpenExercise(2);
+        RunUntilTelling("PROLOGUE");
+        Pick("SampleWeight");
+        MoveToTable("AAS_Beaker250ml_05mg_01", "AAS_Beaker250ml_05mg_02", "AAS_Beaker250ml_05mg_03", "Copper_Bottle", "AAS_Spoon", "AAS_Dish");
+
+        RunUntil(() => Has<SubStageObjectClickControl>("MicroScalePowerButton"), "the balance's switch offered");
+        Click("MicroScalePowerButton");
+        Assert.Equal("0.1234", TextOf("MicroScaleWeightText"));
+        RunUntil(() => Has<SubStageObjectClickControl>("AAS_Dish"), "the dish offered");
+        Click("AAS_Dish");
+        RunUntil(() => Has<SubStageObjectClickControl>("MicroScaleZeroButton"), "the zero button offered");
+        Assert.Equal("2.5144", TextOf("MicroScaleWeightText"));
+        Click("MicroScaleZeroButton");
+        Assert.Equal("0.0000", TextOf("MicroScaleWeightText"));
+        RunUntil(() => Has<SubStageObjectClickControl>("Copper_Bottle/CopperBottleCap"), "the copper's cap offered");
+    }
+
+    // The method takes the standards 0.1, 0.5 and 1.0 mg/L; anything else is refused.
+    [Fact]
+    public void TheMethodTakesOnlyTheStandardsConcentrations()
+    {
+        OpenExercise(3);
+        RunUntilTelling("PROLOGUE");
+        Pick("SettingMethod");
+        var input = Act("AASSettingMethod", "Input Setting");
+        Type("StandardFirstValueInputField", "0.1");
+        Type("StdandardSecondValueInputField", "0.2");
+        Type("StandardThirdValueInputField", "1.0");
+        Click("ProgramDevelopPanelOKBtn");
+        Assert.Equal("표준 원액의 용량이 맞지 않습니다.", TextOf("MessageText"));
+        Click("MessageButton");
+        Host.Step();
+        Assert.False(input());
+
+        Type("StdandardSecondValueInputField", "0.5");
+        Click("ProgramDevelopPanelOKBtn");
+        Host.Step(2);
+        Assert.True(input());
+        Assert.False(Host.FindAny("ProgramDevelop").activeSelf);
+    }
+
+    // The samples' copper contents: the reading times the flask's volume over the weighed mass, in
+    // mg/kg; a weight left at 0.0 is not taken.
+    [Fact]
+    public void TheSampleConcentrationsFollowTheWeightsAndVolumesEntered()
+    {
+        OpenExercise(3);
+        RunUntilTelling("PROLOGUE");
+        Pick("SampleMeasurement");
+        var input = Act("AASSampleMeasurement", "Input SampleWeight");
+        Click("ProgramLabelsBtn");
+        Type("SampleFirstWeightValueInputField", "0.0");
+        Assert.True(Host.FindAny("SampleFirstWeightValueInputField/Hand").activeSelf);
+        Type("SampleFirstWeightValueInputField", "0.5");
+        Type("SampleFirstVolumeValueInputField", "50");
+        Type("SampleSecondWeightValueInputField", "0.25");
+        Type("SampleSecondVolumeValueInputField", "50");
+        Type("SampleThirdWeightValueInputField", "0.5");
+        Type("SampleThirdVolumeValueInputField", "100");
+        Click("ProgramAnalysisBtn");
+        Host.Step(2);
+
+        Assert.Equal(("43.66m", "87.32m", "87.32m"), (InputOf("SampleFirstMeasurementValueInputField"),
+            InputOf("SampleSecondMeasurementValueInputField"), InputOf("SampleThirdMeasurementValueInputField")));
+        Assert.True(input());
+    }
+}
+
+// Job 14: the AAS practice (exam) stages.
+public class AASPracticeTests : AASSession
+{
+    // The safety wearing exam: the kit's doors opened, the suit and the goggles put on by double
+    // clicks; going on to the next exam rates it.
+    [Fact]
+    public void TheSafetyWearingExamRatesWhatIsPutOn()
+    {
+        OpenPractice(1);
+        RunUntilTelling("AASSafetyWearing");
+        Assert.Equal("AASPracticeSafetyWearingCheck", GStageDirector.G.ActiveStage.m_StageName);
+        Click("Upper_SafeKit_Door/Handle");
+        Click("Bottom_SafeKit_Door/Handle");
+        Host.Step(100);
+        Click("Suit");
+        Click("Suit");
+        Click("Goggle");
+        Click("Goggle");
+        Assert.True(GameObject.Find("AvatarSuit").activeSelf);
+
+        Click("NextStory");
+        RunUntilTelling("AASExamReferenceMaterials");
+        Assert.Equal(("성공", 1), (Row<ProctorSafetyWearing>("SUIT.WEARING").Status, Row<ProctorSafetyWearing>("SUIT.WEARING").CheckCount));
+        Assert.Equal(("성공", 2), (Row<ProctorSafetyWearing>("GOGLE.WEARING").Status, Row<ProctorSafetyWearing>("GOGLE.WEARING").CheckCount));
+        Assert.Equal("실패", Row<ProctorSafetyWearing>("MASK.WEARING").Status);
+        Assert.Equal(3, UnityEngine.Object.FindObjectOfType<ProctorSafetyWearing>().Score);
+    }
+
+    // The laboratory check: every chemical's MSDS read and the door opened score, the cracked
+    // glassware left in place does not; the evaluation at the end adds the exams up.
+    [Fact]
+    public void TheLaboratoryCheckRatesTheMsdsReadAndTheDoorAndTheEvaluationAddsUp()
+    {
+        OpenPractice(0);
+        RunUntilTelling("Prologue");
+        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
+        Click("CloseButton");
+        RunUntilTelling("AASLaboratoryCheck");
+        foreach (var chemical in new[] { "Potassium", "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone", "Nitric_Acid_Group", "Hydrochoric_Group" })
+        {
+            Click(chemical);
+            Host.Step(120);
+            Assert.True(Host.FindAny("SampleDetailDescription").activeSelf, chemical);
+            Click("ConfirmBtn");
+            Host.Step(120);
+        }
+        Click("Door_Handle");
+        Host.Step(100);
+
+        Click("NextStory");
+        RunUntilTelling("AASSafetyWearing");
+        Assert.Equal(("성공", 4), (Row<ProctorLaboratoryCheck>("SAMPLE.MSDS").Status, Row<ProctorLaboratoryCheck>("SAMPLE.MSDS").CheckCount));
+        Assert.Equal("성공", Row<ProctorLaboratoryCheck>("DOOR.CHECK").Status);
+        Assert.Equal(("실패", 0), (Row<ProctorLaboratoryCheck>("GLASSES.CHECK").Status, Row<ProctorLaboratoryCheck>("GLASSES.CHECK").CheckCount));
+        Assert.Equal(8, UnityEngine.Object.FindObjectOfType<ProctorLaboratoryCheck>().Score);
+
+        while (Teller.m_StoryOutlineName != "AASExamEvaluation")
+        {
+            string outline = Teller.m_StoryOutlineName;
+            Click("NextStory");
+            RunUntil(() => Teller.m_StoryOutlineName != outline, "past " + outline);
+            RunUntilTelling(Teller.m_StoryOutlineName);
+        }
+        Assert.True(Host.FindAny("UIRatingPanel").activeSelf);
+        Assert.StartsWith("8 / ", TextOf("UIRatingPanel/TotalScore"));
+    }
+}
