@@ -194,6 +194,7 @@ public static partial class SceneTable
         foreach (var hidden in new[] { "WarningMessageBox", "Prologue", "ReferenceMaterialsPrologue", "AnalysisSamplePrologue", "InstrumentalAnalysisPrologue" })
             AASLabObject(hidden).SetActive(false);
         AASJoinSlots(null);
+        AddLaboratoryCheckStage(scene);
     }
 
     // Once the lab tools are in (AddLabTools comes after the stages): in the exercise, the table's

@@ -17,6 +17,7 @@ public static partial class SceneTable
 
     static partial void AddFTIRExerciseStages(CourseScene scene)
     {
+        AddLaboratoryCheckStage(scene);
         FTIRLab(scene);
 
         var experiment = FTIRStage<StageFTIRSpectroscopyExperiment>(scene, "FTIRSpectroscopyExperiment");

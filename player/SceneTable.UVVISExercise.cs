@@ -18,6 +18,12 @@ public static partial class SceneTable
         UVExercise.Build(scene);
     }
 
+    // The lab check (StageLaboratoryCheck), which the FT-IR and AAS exercises tell too, in its own lab.
+    static void AddLaboratoryCheckStage(CourseScene scene)
+    {
+        UVExercise.Build(scene, labCheckOnly: true);
+    }
+
     static class UVExercise
     {
         static Transform s_Lab;
@@ -25,13 +31,21 @@ public static partial class SceneTable
         static List<StageProps> s_Props;
         static HashSet<GameObject> s_Shared;
 
-        public static void Build(CourseScene scene)
+        public static void Build(CourseScene scene, bool labCheckOnly = false)
         {
             s_Lab = new GameObject("UVExerciseLab").transform;
             s_Lab.SetParent(scene.Root, false);
             s_Objects = new Dictionary<string, GameObject>();
             AddShared();
             scene.Stages.Add(LaboratoryCheck(scene.Root));
+            if (labCheckOnly)
+            {
+                StandOnSlots();
+                s_Lab = null;
+                s_Objects = null;
+                s_Shared = null;
+                return;
+            }
             scene.Stages.Add(SafetyEquipmentWearing(scene.Root));
             scene.Stages.Add(PreparationOfReferenceMaterials(scene.Root));
             scene.Stages.Add(PreparationOfAnalysisSample(scene.Root));
