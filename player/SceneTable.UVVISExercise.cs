@@ -685,7 +685,7 @@ public static partial class SceneTable
             wearing.m_SafetyEquipmentGroup = SafetyKitCabinet(out wearing.m_DoorList);
             var avatar = Obj("Avatar");
             foreach (string name in new[] { "Suit", "Goggle", "Globes", "Mask" })
-                Obj("Avatar_" + name, avatar.transform);
+                Obj("Avatar_" + name, avatar.transform).SetActive(false);
             LabWire(wearing);
 
             stage.m_PrologueObj = prologue.gameObject;

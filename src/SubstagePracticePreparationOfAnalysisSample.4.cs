@@ -100,10 +100,10 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
                     // "DistilledWater_Emitter", and .gameObject would then throw, so every object
                     // reaching these cases must carry that child.
                     m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                    LiquidFlow liquidFlow_2 = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     // The emitter is activated before Init and Show so the LiquidFlow found on it
                     // runs on an active object.
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow liquidFlow_2 = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     // All four distilled water cases start the stream with the same turbulence,
                     // FILL_BEAKER250_TARGET25_LEVEL and 1.0, whichever vessel is being filled.
                     liquidFlow_2.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1.0f);
@@ -119,8 +119,8 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 
                 case PreparationOfAnalysisSample.MOVE_DISTILLEDWATER_TO_FLASK500:
                     m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                    LiquidFlow liquidFlow_3 = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow liquidFlow_3 = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     liquidFlow_3.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1.0f);
                     liquidFlow_3.Show();
 
@@ -132,8 +132,8 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 
                 case PreparationOfAnalysisSample.FILL_DISTILLEDWATER_TO_FLASK:
                     m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                    LiquidFlow liquidFlow_1 = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow liquidFlow_1 = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     liquidFlow_1.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1.0f);
                     liquidFlow_1.Show();
 
@@ -145,8 +145,8 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 
                 case PreparationOfAnalysisSample.FILL_DISTILLEDWATER_TO_BEAKER:
                     m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                    LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     m_DistilledWaterEmitterObj.SetActive(true);
+                    LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                     liquidFlow.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1.0f);
                     liquidFlow.Show();
 

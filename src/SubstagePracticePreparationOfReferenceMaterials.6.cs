@@ -118,8 +118,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
             case ReferenceMaterialStage.MOVE_DISTILLEDWATER_TO_MESSZYLINDER_IN_HOOD1:
             {
                 m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 // The stream is set up with the turbulence and level constants before Show, so it
                 // appears with those settings.
                 liquidFlow.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1f);
@@ -140,8 +140,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
             case ReferenceMaterialStage.MOVE_DISTILLEDWATER_TO_FLASK500:
             {
                 m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1f);
                 liquidFlow.Show();
 
@@ -154,8 +154,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
             case ReferenceMaterialStage.FILL_DISTILLEDWATER_TO_FLASK:
             {
                 m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1f);
                 liquidFlow.Show();
 
@@ -168,8 +168,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
             case ReferenceMaterialStage.FILL_DISTILLEDWATER_TO_BEAKER:
             {
                 m_DistilledWaterEmitterObj = obj.transform.Find("DistilledWater_Emitter").gameObject;
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 liquidFlow.Init(MAX_LIQUIDVOLUME_TURBULENCE, FILL_BEAKER250_TARGET25_LEVEL, 1f);
                 liquidFlow.Show();
 

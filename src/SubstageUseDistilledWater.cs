@@ -381,8 +381,8 @@ public partial class SubstageUseDistilledWater : MonoBehaviour
                     m_DistilledWaterNoSelected = true;
                 }
 
-                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 m_DistilledWaterEmitterObj.SetActive(true);
+                LiquidFlow liquidFlow = m_DistilledWaterEmitterObj.GetComponentInChildren<LiquidFlow>();
                 // The stream is re-activated and re-initialised on every press event, and
                 // LiquidVolumeControl turns it off again when a pour ends.
                 liquidFlow.Init(m_DistilledWaterObiStartLifeSpanTime, m_DistilledWaterObiEndLifeSpan, 4.0f);
