@@ -119,19 +119,22 @@ public static partial class SceneTable
         // The exam's reference flasks on table 3: what stands in each (EnterObject) and its liquid.
         foreach (var flask in new[] { "blank", "01", "05", "1" })
             parts["F.T3.100_" + flask] = new[] { "PipetPosition", "DistilledWaterPosition", "OpenCapPosition", "CloseCapPosition", "EnterObject", "Liquid" };
+        // What stands in a vessel (EnterObject) or was drawn into a dropper (UseSolution): "None" when empty.
         parts["EnterObject"] = new[] { "None" };
+        parts["UseSolution"] = new[] { "None" };
         // The exam's samples: beakers on table 3, funnels and flasks in fume hood 2, the instrument's
         // standards and samples.
         foreach (var beaker in new[] { "blank", "1", "2", "3" })
         {
-            parts["B.T3.250_" + beaker] = new[] { "DishPosition", "SpoidPosition", "WatchGlassPosition", "TongsHandlePosition", "BeakerPosition", "Liquid" };
-            parts["F.H2.100_" + beaker] = new[] { "ThisFrontPosition", "ThisOriginPosition", "DistilledWaterPosition", "OpenCapPosition", "CloseCapPosition", "Liquid" };
+            parts["B.T3.250_" + beaker] = new[] { "DishPosition", "SpoidPosition", "WatchGlassPosition", "TongsHandlePosition", "BeakerPosition", "EnterObject", "Liquid" };
+            parts["F.H2.100_" + beaker] = new[] { "ThisFrontPosition", "ThisOriginPosition", "DistilledWaterPosition", "OpenCapPosition", "CloseCapPosition", "EnterObject", "Liquid" };
         }
         foreach (var flask in new[] { "STD.blank", "STD.01", "STD.05", "STD.1", "blank", "1", "2", "3" })
             parts["F.AT.100." + flask] = new[] { "OpenCapPosition", "CloseCapPosition", "Liquid" };
         for (int i = 1; i <= 4; i++)
-            parts["Funnels_Glass_" + i] = new[] { "FilterPaperPosition", "BeakerPosition", "DistilledWaterPosition", "ThisBackPosition", "ThisOriginPosition", "Liquid" };
-        parts["DistilledWaterBeaker"] = new[] { "SpoidPosition", "Liquid" };
+            parts["Funnels_Glass_" + i] = new[] { "FilterPaperPosition", "BeakerPosition", "DistilledWaterPosition", "ThisBackPosition", "ThisOriginPosition", "EnterObject", "Liquid" };
+        parts["DistilledWaterBeaker"] = new[] { "SpoidPosition", "EnterObject", "Liquid" };
+        parts["AASPowerButton"] = new[] { "PowerOnRotate", "PowerOffRotate" };
         return parts;
     }
 
@@ -200,7 +203,8 @@ public static partial class SceneTable
     // Once the lab tools are in (AddLabTools comes after the stages): in the exercise, the table's
     // free slots take the click that puts a selected object down (MovePositionClickControl), as the
     // lab scene's slots carry it (the practice adds it where it offers a slot); in the practice, the
-    // laboratory check's residues go back to their slots on the table.
+    // laboratory check's residues go back to their slots on the table, and the AAS lab's fume hoods
+    // hold the hot plate's four places (79-82) and the funnel stand's flasks (96-99).
     static void AASJoinSlots(SubstageAASLaboratoryCheck check)
     {
         UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> join = null;
@@ -212,6 +216,11 @@ public static partial class SceneTable
             {
                 GameObject Slot(string name) => Array.Find(slots, slot => slot.name == name);
                 check.m_TargetPositionObjList = new[] { Slot("Target Pos18"), Slot("Target Pos14"), Slot("Target Pos35") };
+                for (int i = 1; i <= 4; i++)
+                {
+                    slots[78 + i].name = "FumeHood1 Hotplate Target Pos" + i.ToString("00");
+                    slots[95 + i].name = "FumeHood2 Stand Target Pos Flask " + i;
+                }
                 return;
             }
             foreach (var slot in slots)
@@ -273,6 +282,12 @@ public static partial class SceneTable
             { "WasteORGANICHopper", "OrganicHopper" },
             { "WasteHALOGENHopper", "HalogenHopper" },
         };
+        for (int i = 1; i <= 3; i++)
+        {
+            names["FumeHood" + i + "Door"] = "FumeHood" + i + "_Door";
+            names["FumeHood" + i + "Lamp"] = "FumeHood" + i + "_LampSwitch";
+            names["FumeHood" + i + "Blower"] = "FumeHood" + i + "_BlowerSwitch";
+        }
         foreach (var hopper in new[] { "Acid", "Alkali", "Organic", "Halogen" })
         {
             names["Waste" + hopper.ToUpper() + "HopperCap"] = hopper + "Hopper/" + hopper + "Hopper_Cap";
@@ -373,6 +388,22 @@ public static partial class SceneTable
             AASLabObject(box + "/PipetReadyPosition");
         }
         AASBottleLine();
+        // The exam's stock bottles, waste basket and weighing dish take a pipette, a dropper or the
+        // spoon in (EnterObject).
+        foreach (var vessel in new[] { "NitricAcid", "HydrochoricAcid", "Zinc", "Copper_Bottle", "WasteBasket", "AAS_Dish" })
+            AASLabObject(vessel + "/EnterObject");
+        // The fume hoods' lamp and blower switches, the hot plate's dial and the gas valves turn with
+        // the wheel.
+        AASLabObject("HotPlateTemperatureDial").AddComponent<HotPlateTemperatureControl>();
+        AASLabObject("AcetyleneValve").AddComponent<MouserWheelEventControl>();
+        AASLabObject("AirValve").AddComponent<MouserWheelEventControl>();
+        for (int i = 1; i <= 3; i++)
+            foreach (var device in new[] { "_LampSwitch", "_BlowerSwitch" })
+                AASLabObject("FumeHood" + i + device).AddComponent<FumeHoodSwitchControl>();
+        // The sample preparation's move button: the first sample through a funnel turns it off.
+        AASLabObject("MoveButton/Button").AddComponent<Button>();
+        // The spoon carries the copper it scoops, hidden until then.
+        AASLabObject("AAS_Spoon/Copper").SetActive(false);
 
         // The chemicals stand on table slots (ObjectLocationControl finds a sample's place by its name),
         // from slot 20 on; the lab tools fill the other slots.
@@ -381,6 +412,10 @@ public static partial class SceneTable
         foreach (var chemical in new[] { "Potassium", "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone",
             "SampleGroup/Nitric_Acid_Group", "SampleGroup/Hydrochoric_Group" })
             location.m_ObjectList.Add(AASLabObject(chemical));
+        // The sample flasks stand under the funnels of fume hood 2 (slots 96-99).
+        location.m_ObjectList.AddRange(new GameObject[96 - location.m_ObjectList.Count]);
+        foreach (var flask in new[] { "blank", "1", "2", "3" })
+            location.m_ObjectList.Add(AASLabObject("F.H2.100_" + flask));
 
         var proctors = UnityEngine.Object.FindObjectOfType<GProctor>();
         var labCheck = UVPracticeProctor<ProctorLaboratoryCheck>(proctors, EProctor.STEP_LABORATORYCHECK, "실험실 점검",
@@ -426,7 +461,9 @@ public static partial class SceneTable
             AASLabWire(stage);
         }
         foreach (var hidden in new[] { "WarningMessageBox", "Prologue", "SampleDetailDescription", "AbrogationConfirmMsgBox",
-            "EquipmentDescription", "SafetyCheckList", "Avartar/AvatarSuit", "Avartar/AvatarGoggle", "Avartar/AvatarGlobes", "Avartar/AvatarMask" })
+            "EquipmentDescription", "SafetyCheckList", "Avartar/AvatarSuit", "Avartar/AvatarGoggle", "Avartar/AvatarGlobes", "Avartar/AvatarMask",
+            "WeightSetPanel", "VolumeSetPanel", "FumeHood1_Lamp_On", "FumeHood2_Lamp_On", "FumeHood3_Lamp_On", "FullFilterPaper", "HalfFilterPaper",
+            "FoldFilterPaper", "Funnels_Glass_1/Filter_Paper_1", "Funnels_Glass_2/Filter_Paper_2", "Funnels_Glass_3/Filter_Paper_3", "Funnels_Glass_4/Filter_Paper_4" })
             AASLabObject(hidden).SetActive(false);
         s_AASPractice = false;
         AASJoinSlots(check.m_SubStageAASLaboratoryCheckObj.GetComponent<SubstageAASLaboratoryCheck>());

@@ -297,7 +297,7 @@ public static partial class SceneTable
                 child.transform.SetParent(tool.transform, false);
                 if (mark == "Liquid")
                     child.AddComponent<LiquidVolume>();
-                else if (mark == "EnterObject")
+                else if (mark == "EnterObject" || mark == "UseSolution")
                     new GameObject("None").transform.SetParent(child.transform, false);
             }
             return tool;
@@ -311,6 +311,17 @@ public static partial class SceneTable
                 Add<SplineAnchor>("EndAnchor", spline.transform);
                 Set(substage, field, spline);
             }
+        }
+        // A liquid stream: LiquidFlow on its Obi emitter and particle renderer, off until poured.
+        GameObject Stream(Transform parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            go.AddComponent<Obi.ObiEmitter>();
+            go.AddComponent<Obi.ObiParticleRenderer>();
+            go.AddComponent<LiquidFlow>();
+            go.SetActive(false);
+            return go;
         }
         void Warning(MonoBehaviour substage)
         {
@@ -340,9 +351,11 @@ public static partial class SceneTable
         var pipet = stage.m_UsePipetScript;
         var at = pipet.transform;
         pipet.m_Pipet1000Obj = Tool(at, "Pipette1000");
-        pipet.m_Pipet1000VolumeButtonObj = Tool(pipet.m_Pipet1000Obj.transform, "VolumeButton");
+        // The volume control finds the plunger and the volume text by these names.
+        pipet.m_Pipet1000VolumeButtonObj = Tool(pipet.m_Pipet1000Obj.transform, "Digital_Pipet_Button");
         pipet.m_Pipet1000EjectButtonObj = Tool(pipet.m_Pipet1000Obj.transform, "EjectButton");
-        pipet.m_Pipet1000VolumeText = Add<Text>("VolumeText", pipet.m_Pipet1000Obj.transform);
+        pipet.m_Pipet1000VolumeText = Add<Text>("Volume Text", pipet.m_Pipet1000Obj.transform);
+        pipet.m_Pipet1000VolumeText.text = "1000.0";
         pipet.m_PipetTipBlueContainerObj = Tool(at, "Pipette Blue Tips Box", "PipetReadyPosition", "TipMountPosition");
         pipet.m_PipetTipsBlueObj = new GameObject("Pipette Blue Tips");
         pipet.m_PipetTipsBlueObj.transform.SetParent(pipet.m_PipetTipBlueContainerObj.transform, false);
@@ -359,9 +372,19 @@ public static partial class SceneTable
         var spoid = stage.m_UseSpoidScript;
         at = spoid.transform;
         spoid.m_SpoidObj = Tool(at, "DistilledWater_Spoid", "Liquid", "UseSolution", "Wiper_Position");
-        spoid.m_DistilledWaterSpoidEmitterObj = Add<LiquidFlow>("SpoidEmitter", at).gameObject;
-        spoid.m_DistilledWaterBeakerObj = Tool(at, "DistilledWaterBeaker", "Liquid", "SpoidPosition");
-        spoid.m_BlankBeakerObj = Tool(at, "BlankBeaker", "Liquid", "SpoidPosition");
+        spoid.m_DistilledWaterSpoidEmitterObj = Stream(at, "SpoidEmitter");
+        spoid.m_DistilledWaterBeakerObj = Tool(at, "DistilledWaterBeaker", "Liquid", "EnterObject", "SpoidPosition");
+        spoid.m_BlankBeakerObj = Tool(at, "BlankBeaker", "Liquid", "EnterObject", "SpoidPosition");
+        // The volume panel: its field reports each change of the typed volume.
+        spoid.m_VolumeSetPanelObj = new GameObject("VolumeSetPanel");
+        spoid.m_VolumeSetPanelObj.transform.SetParent(at, false);
+        spoid.m_VolumeValueInputField = Add<InputField>("VolumeValueInputField", spoid.m_VolumeSetPanelObj.transform);
+        Add<Text>("Text", spoid.m_VolumeValueInputField.transform);
+        spoid.m_VolumeValueInputField.text = "5";
+        Host.AddPersistentListener(spoid.m_VolumeValueInputField.onValueChanged, _ => spoid.OnSpoidValueUpdate());
+        spoid.m_VolumeSetPanelMarkTagetObj = Add<Image>("VolumeSetPanelMark", spoid.m_VolumeSetPanelObj.transform).gameObject;
+        spoid.m_VolumeSetPanelMarkTagetObj.SetActive(false);
+        spoid.m_VolumeSetPanelObj.SetActive(false);
         spoid.m_WiperObj = Tool(at, "Wiper");
         foreach (var tool in new[] { spoid.m_SpoidObj, spoid.m_DistilledWaterBeakerObj, spoid.m_BlankBeakerObj, spoid.m_WiperObj })
             tool.SetActive(false);
@@ -372,7 +395,7 @@ public static partial class SceneTable
         at = water.transform;
         water.m_FlaskObj = Tool(at, "DistilledWater_Flask", "Liquid", "EnterObject", "DistilledWaterPosition");
         water.m_DistilledwaterBottleObj = Tool(at, "DistilledWaterBottle");
-        water.m_DistilledWaterEmitterObj = Add<LiquidFlow>("DistilledWaterEmitter", at).gameObject;
+        water.m_DistilledWaterEmitterObj = Stream(at, "DistilledWaterEmitter");
         water.m_FlaskObj.SetActive(false);
         water.m_DistilledwaterBottleObj.SetActive(false);
         Warning(water);
@@ -383,6 +406,7 @@ public static partial class SceneTable
         plate.m_BeakerObj = Tool(at, "DistilledWaterBeaker", "Liquid", "TongsHandlePosition");
         plate.m_HotplatePowerButtonObj = Tool(at, "HotPlate_PowerButton");
         plate.m_HotPlateTemperatureDialObj = Tool(at, "HotPlate_TemperatureDial");
+        plate.m_HotPlateTemperatureDialObj.AddComponent<HotPlateTemperatureControl>();
         plate.m_TongsHandleObj = Tool(at, "TongsHandle");
         plate.m_BeakerObj.SetActive(false);
         plate.m_HideObjectList = new List<GameObject>();
@@ -402,6 +426,9 @@ public static partial class SceneTable
             slots.Add(slot);
             objects.m_ObjectList.Add(slot);
         }
+        // The fume hood's hot plate slots (79-82), which the lesson offers and tells by their name.
+        for (int i = 79; i < 83; i++)
+            slots[i].name = "FumeHood1 Hotplate Target Pos" + (i - 78).ToString("00");
         targets.m_LocationList = slots.ToArray();
         foreach (var slot in slots)
             slot.AddComponent<MovePositionClickControl>();

@@ -94,6 +94,19 @@ public static partial class SceneTable
             { "SubstageReferenceMaterialsDilution.m_Flask_ColorReagent", "Flask_500ml_colorReagent" },
             { "SubstageReferenceMaterialsDilution.m_Flask_ColorReagent_Cap", "Flask_500ml_colorReagent/Flask_500ml_colorReagent_Cap" },
             { "SubstageReferenceMaterialsDilution.m_Messzylinder_ColorReagent", "Messzylinder_colorReagent" },
+            // The liquids the dilution pours into a flask are the flask's own (found under it).
+            { "m_FlaskBlankLiquidVolume", "Flask_100ml_blank/Liquid" }, { "m_Flask5ppmLiquidVolume", "Flask_100ml_5ppm/Liquid" },
+            { "m_Flask10ppmLiquidVolume", "Flask_100ml_10ppm/Liquid" }, { "m_Flask15ppmLiquidVolume", "Flask_100ml_15ppm/Liquid" },
+            { "SubstagePreparationOfAnalysisSample.m_Flask_100mlLiquidVolume", "Flask_100ml/Liquid" },
+            { "m_ErlenmeyerFlaskBlankLiquidVolume", "Erlenmeyer Flask Blank/Liquid" }, { "m_ErlenmeyerFlask5ppmLiquidVolume", "Erlenmeyer Flask 5ppm/Liquid" },
+            { "m_ErlenmeyerFlask10ppmLiquidVolume", "Erlenmeyer Flask 10ppm/Liquid" }, { "m_ErlenmeyerFlask15ppmLiquidVolume", "Erlenmeyer Flask 15ppm/Liquid" },
+            { "m_ErlenmeyerFlaskSampleLiquidVolume", "Erlenmeyer Flask Sample/Liquid" },
+            // The colour reagent's nitric acid, 500 mL beaker and distilled water are its own (it puts
+            // them away when it starts and ends); the analysis sample and the dilution use the lab's.
+            { "SubstageColorReagent.m_NitricAcid", "ColorReagentNitricAcid|NitricAcid" },
+            { "SubstageColorReagent.m_NitricAcid_Cap", "ColorReagentNitricAcid/NitricAcid_Cap" },
+            { "SubstageColorReagent.m_Beaker500", "ColorReagentBeaker500ml|Beaker500ml" },
+            { "SubstageColorReagent.m_DistilledWater", "ColorReagentDistilledWater|DistilledWater" },
             { "SubstagePreparationOfAnalysisSample.m_Flask_ColorReagent", "Flask_500ml ColorReagent" },
             { "SubstagePreparationOfAnalysisSample.m_Flask_ColorReagent_Cap", "Flask_500ml ColorReagent/Flask_500ml ColorReagent_Cap" },
             { "SubstagePreparationOfAnalysisSample.m_Messzylinder_ColorReagent", "Messzylinder ColorReagent" },
@@ -304,6 +317,7 @@ public static partial class SceneTable
             { "Dish", new[] { "Position_Spoon" } }, { "Dish2", new[] { "Position_Spoon" } },
             { "MetaVanadate", new[] { "Position_SpoonOnSample" } }, { "Molybdate", new[] { "Position_SpoonOnSample" } },
             { "Beaker250ml", new[] { "Position_TongsHandle" } }, { "Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder", "Position_Pipet" } },
+            { "ColorReagentBeaker500ml|Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder" } },
             { "Messzylinder NitricAcid", new[] { "Position_NitricAcid" } }, { "Messzylinder HydrochoricAcid", new[] { "Position_HydrochoricAcid" } },
             { "Messzylinder ColorReagent", new[] { "Position_Flask500" } }, { "Flask_Table|Flask_1000ml", new[] { "Position_DishOnFlask" } },
             { "MicroScale", new[] { "Position_Dish" } }, { "Flask_100ml", new[] { "Position_DistilledWater", "Position_Pipet" } },
@@ -738,9 +752,10 @@ public static partial class SceneTable
             DistilledWater(dilution.m_DistilledWater);
             PipetTips(dilution.m_PipetTipGreenBlueContainerObj, dilution.m_PipetTipsGreenBlueObj);
             VolumeText(dilution.m_Pipet5000Obj);
-            foreach (var cylinder in new[] { dilution.m_Messzylinder_ReferenceMaterials, dilution.m_Messzylinder_ColorReagent })
-                if (!cylinder.transform.Find("Emitter"))
-                    Flow(Child(cylinder, "Emitter", false));
+            // The cylinders and the stock flasks pour through their own streams.
+            foreach (var vessel in new[] { dilution.m_Messzylinder_ReferenceMaterials, dilution.m_Messzylinder_ColorReagent, dilution.m_Flask_ReferenceMaterials, dilution.m_Flask_ColorReagent })
+                if (!vessel.transform.Find("Emitter"))
+                    Flow(Child(vessel, "Emitter", false));
 
             stage.m_PrologueObj = prologue.gameObject;
             stage.m_WeightObj = weight.gameObject;
@@ -869,6 +884,9 @@ public static partial class SceneTable
             }
             sub.m_WasteBottleAcidCover = Obj("WasteLiquidBottle_Acid/WasteLiquidBottle_Acid_Cover");
             LabWire(sub);
+            // The analysis sample flask stands with its 100 mL of sample (the substage fills only the
+            // standards' flasks).
+            sub.m_ErlenmeyerFlaskSampleLiquidVolume.level = 0.6332f;
             stage.m_LaboratoryArrangementsObj = sub.gameObject;
             EndStage(stage);
             return stage;

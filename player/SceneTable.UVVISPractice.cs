@@ -1,7 +1,8 @@
 // Scene table part: the UV-VIS practice (exam) stages of "PracticeScene": the stages the storyboards
 // name, their substages and props, the proctors that score each exam under GProctor, and the results
 // panel of the last stage. The lab objects the substages reference are one set under "Laboratory",
-// shared by field name, as in the one lab scene.
+// shared by field name, as in the one lab scene, named as the code compares them and standing on
+// the placement slots, with the parts the hands-on steps use (marks, liquids, streams, caps).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,8 +17,7 @@ public static partial class SceneTable
     {
         s_UVPracticeLab = scene.Root;
         UVPracticeLabLayout();
-        foreach (string tool in kUVPracticeTools)
-            UVPracticeLabPath(kUVPracticeLabAliases[tool]).AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+        UVPracticeBench();
 
         // The exam's records: the safety wearing exam (SubstageFTIRPracticeSafetyWearing) keeps its
         // own in GEvaluationFTIR.
@@ -141,11 +141,16 @@ public static partial class SceneTable
 
     static object UVPracticeLabObject(string qualified, string field, Type type)
     {
-        var go = UVPracticeLabPath(kUVPracticeLabAliases.TryGetValue(qualified, out var path) || kUVPracticeLabAliases.TryGetValue(field, out path) ? path : field);
+        string path = kUVPracticeLabAliases.TryGetValue(qualified, out var alias) || kUVPracticeLabAliases.TryGetValue(field, out alias) ? alias : field;
+        var go = UVPracticeLabPath(path);
         if (type == typeof(GameObject))
             return go;
         if (type == typeof(Transform))
             return go.transform;
+        // A path the code moves things along runs from its start to its end anchor.
+        if (type == typeof(Pixelplacement.Spline) && !go.GetComponent(type))
+            foreach (string anchor in new[] { "StartAnchor", "EndAnchor" })
+                UVPracticeLabPath(path + "/" + anchor).AddComponent<Pixelplacement.SplineAnchor>();
         return go.GetComponent(type) ?? go.AddComponent(type);
     }
 
@@ -267,7 +272,63 @@ public static partial class SceneTable
             { "DoorHandleObj", "LaboratoryDoor/Door_Handle" },
             { "B.T1.1000_1", "GlasswareGroupObj/B.T1.1000_1" },
             { "F.T1.100_1", "GlasswareGroupObj/F.T1.100_1" },
+            // The bench of the preparation exams (UVPracticeBench), named as the code compares them.
+            { "PowerButton", "MicroScale/MicroScalePowerButton" },
+            { "ZeroButton", "MicroScale/ZeroButton" },
+            { "Scale_Text", "MicroScale/Scale_Text" },
+            { "MicroScale_Door", "MicroScale/MicroScale_Door" },
+            { "WeightValueInputField", "WeightPanel/WeightValueInputField" },
+            { "VolumeValueInputField", "VolumePanel/VolumeValueInputField" },
+            { "DistilledWaterOpenerObj", "Distilled_Water_Opener" },
+            { "Pipet5000Obj", "PipetteGroup/Pipette5000" },
+            { "Pipet5000PlungerObj", "PipetteGroup/Pipette5000/Digital_Pipet_Button5" },
+            { "Pipet5000EjectorObj", "PipetteGroup/Pipette5000/Ejection Button5" },
+            { "Pipet5000LockObj", "PipetteGroup/Pipette5000/Volume lock" },
+            { "WasteBasketObj", "WasteBasket" },
+            { "Beaker250", "GlasswareGroup/B.T1.250_1" },
+            { "Beaker500", "GlasswareGroup/B.T1.500_1" },
+            { "Beaker1000_1", "GlasswareGroupObj/B.T1.1000_1" },
+            { "Beaker1000_2", "GlasswareGroup/B.T1.1000_2" },
+            { "Messzylinder100_1", "GlasswareGroup/C.T1.100_1" },
+            { "Messzylinder100_2", "GlasswareGroup/C.T1.100_2" },
+            { "Messzylinder100_3", "DilutionStepGroup/C.T3.100_1_STD" },
+            { "Messzylinder100_4", "DilutionStepGroup/C.T3.100_2_ColorReagent" },
+            { "DistilledWater_T1", "GlasswareGroup/DistilledWater" },
+            { "DistilledWater_T3", "DilutionStepGroup/DistilledWater.T3" },
+            { "Beaker500mlLiquidVolume", "GlasswareGroup/B.T1.500_1" },
+            { "Beaker250mlLiquidVolume", "GlasswareGroup/B.T1.250_1" },
+            { "FlaskLiquidVolume", "GlasswareGroup/F.T1.100_5" },
+            { "MesszylinderLiquidVolume", "GlasswareGroup/C.T1.100_1" },
+            { "BeakerLiquidVolume", "GlasswareGroupObj/B.T1.1000_1" },
+            { "FlaskSample1000", "GlasswareGroup/F.T1.1000_1" },
+            { "FlaskSample1000_Cap", "GlasswareGroup/F.T1.1000_1/F.T1.1000_1_Cap" },
+            { "MonoAmmonium", "SampleGroup/MonoAmmonium Phosphate" },
+            { "Hood1_NitricAcid", "Hood1Obj/NitricAcid.H1" },
+            { "Hood1_DistilledWater", "Hood1Obj/DistilledWater.H1" },
+            { "Hood2_NitricAcid", "Hood2Obj/NitricAcid.H2" },
+            { "Hood2_HydrochoricAcid", "Hood2Obj/HydrochoricAcid.H2" },
+            { "Hood2_DistilledWater", "Hood2Obj/DistilledWater.H2" },
+            { "Hood2_Flask100", "Hood2Obj/F.H2.100_1" },
+            { "Hood2_Flask100_Cap", "Hood2Obj/F.H2.100_1/F.H2.100_1_Cap" },
+            { "Hood2_Beaker500", "Hood2Obj/B.H2.500_1" },
         };
+        // The tip boxes and their tips.
+        foreach (string tips in new[] { "GreenBlue", "Blue", "Yellow" })
+        {
+            aliases["PipetTip" + tips + "ContainerObj"] = "Pipette " + tips + " Tips Box";
+            aliases["PipetTips" + tips + "Obj"] = "Pipette " + tips + " Tips Box/Tips";
+        }
+        // The reagent bottles' caps, on their bottles.
+        foreach (string bottle in new[] { "Potassium", "MetaVanadate", "Molybdate", "MonoAmmonium Phosphate" })
+            aliases[bottle.Split(' ')[0] + "CapObj"] = "SampleGroup/" + bottle + "/" + bottle + "_Cap";
+        foreach (string bottle in new[] { "Hood1_NitricAcid", "Hood2_NitricAcid", "Hood2_HydrochoricAcid" })
+            aliases[bottle + "CapObj"] = aliases[bottle] + "/" + aliases[bottle].Substring(9) + "_Cap";
+        // The hoods' cylinders.
+        for (int i = 1; i <= 4; i++)
+        {
+            aliases["Hood1_Messzylinder100_" + i] = "Hood1Obj/C.H1.100_" + i;
+            aliases["Hood2_Messzylinder100_" + i] = "Hood2Obj/C.H2.100_" + i;
+        }
         // The UV-VIS program's input fields, each showing its text in a child Text.
         for (int i = 1; i <= 5; i++)
         {
@@ -281,14 +342,23 @@ public static partial class SceneTable
             aliases["FlaskSTD" + kind[0]] = "DilutionStepGroup/" + kind[1];
             aliases["FlaskSTD" + kind[0] + "_Cap"] = "DilutionStepGroup/" + kind[1] + "/" + kind[1] + "_Cap";
         }
-        // The Erlenmeyer flasks of the standards and the sample, each with its cap and liquid.
+        // The UV-VIS bench's container (whose objects the spectroscopy exam makes clickable): the
+        // Erlenmeyer flasks of the standards and the sample, each with its cap and liquid, the
+        // cuvettes and the spoids, each holding its liquid.
         foreach (string kind in new[] { "Blank", "5ppm", "10ppm", "15ppm", "Sample" })
         {
-            string flask = "FlaskGroupObj/Erlenmeyer Flask " + kind;
+            string flask = "UVVISContainer/Erlenmeyer Flask " + kind;
             aliases["ErlenmeyerFlask" + kind] = flask;
             aliases["ErlenmeyerFlask" + kind + "_Cap"] = flask + "/Erlenmeyer Flask " + kind + "_Cap";
             aliases["ErlenmeyerFlask" + kind + "LiquidVolume"] = flask + "/Liquid";
+            aliases["Cuvette" + kind] = aliases["Cuvette" + kind + "LiquidVolume"] = "UVVISContainer/Cuvette " + kind;
+            string spoid = "UVVISContainer/Spoid" + (kind == "Blank" ? "" : " " + kind);
+            aliases[kind == "Blank" ? "Spoid" : "Spoid_" + (kind == "Sample" ? "sample" : kind)] = aliases["Spoid" + kind + "LiquidVolume"] = spoid;
         }
+        aliases["UVVIS_Cover"] = "Optizen_UV_Cover";
+        aliases["CommunicationButton"] = "Button_6";
+        aliases["SubstagePracticeSpectroscopyExperiment.SpoidSpline"] = "UVVISSpoidSpline";
+        aliases["WasteBottleAcidCover"] = "WasteBottleGroupObj/WasteLiquidBottle_Acid/WasteLiquidBottle_Acid_Cover";
         return aliases;
     }
 
@@ -311,10 +381,8 @@ public static partial class SceneTable
         "VideoPlayerObj/VideoPlayer/PlayButton", "VideoPlayerObj/VideoPlayer/StopButton",
         "AutoZeroButtonObj:Button", "ClosePopupObj:Button", "MeasureButtonObj:Button", "MessageButtonObj:Button",
         "MonitorButtonObj:Button", "NewSTCButtonObj:Button", "STCButtonObj:Button", "STCManagerButtonObj:Button",
-        "ScrollViewObj:Scrollbar", "ScrollbarObj:Scrollbar", "Hood2_Beaker500:Highlighter", "WasteBasketObj:Highlighter",
-        "FlaskGroupObj/Erlenmeyer Flask Blank/Glove_hands_ErlenmeyerFlask", "FlaskGroupObj/Erlenmeyer Flask 5ppm/Glove_hands_ErlenmeyerFlask",
-        "FlaskGroupObj/Erlenmeyer Flask 10ppm/Glove_hands_ErlenmeyerFlask", "FlaskGroupObj/Erlenmeyer Flask 15ppm/Glove_hands_ErlenmeyerFlask",
-        "FlaskGroupObj/Erlenmeyer Flask Sample/Glove_hands_ErlenmeyerFlask", "Pipet5000Obj/Pipette_Tips", "MainCameraObj/SafekitObjectPosition", "DishPipetteGroup/Spoon/Wiper_Position",
+        "ScrollViewObj:Scrollbar", "ScrollbarObj:Scrollbar",
+        "MainCameraObj/SafekitObjectPosition", "DishPipetteGroup/Spoon/Wiper_Position",
         // The UV-VIS program's panels and popups, with the texts they show.
         "MeasurePopupObj/Wavelength Text:Text", "AutoZeroPanelObj/Wavelength Text:Text", "NewSTCPanelObj/Wavelength Text:Text",
         "STCPanelObj/Wavelength Text:Text", "STCPanelObj/Wavelength Text Right:Text", "STCPopupObj/Wavelength Text:Text",
@@ -328,13 +396,142 @@ public static partial class SceneTable
         "STCResultPopupObj/Wavelength Text:Text", "STCResultPopupObj/ConcentrationText#8:Text", "STCResultPopupObj/AbsorbanceText#8:Text",
     };
 
-    // The lab tools the substages find in the placement slots (ObjectLocationControl) by name, from
-    // the first table slot kUVPracticeToolSlot on; the slots' markers (TableTargetLocationControl) are
-    // where the residues of an experiment go back. The slots are the lab tools' (AddLabTools, which the
-    // course scene adds after the stages), so the tools take their places once the scene is built.
-    const int kUVPracticeToolSlot = 20;
-    static readonly string[] kUVPracticeTools = { "Spoon", "D.T1.1", "D.T1.2", "D.T1.3", "B.T1.1000_1", "F.T1.100_1", "Potassium",
-        "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone", "MonoAmmonium Phosphate", "Nitric_Acid_Group", "Hydrochoric_Group" };
+    // The lab tools the substages find in the placement slots (ObjectLocationControl) by name, with
+    // the slot each stands on: the table's (0-72), fume hood 1's (73-84) and fume hood 2's (85-99).
+    // The slots' markers (TableTargetLocationControl) are where the residues of an experiment go
+    // back. The slots are the lab tools' (AddLabTools, which the course scene adds after the stages),
+    // so the tools take their places once the scene is built.
+    static readonly (string path, int slot)[] kUVPracticeStands =
+    {
+        ("GlasswareGroupObj/B.T1.1000_1", 0), ("GlasswareGroup/B.T1.1000_2", 1), ("GlasswareGroup/F.T1.1000_5", 2),
+        ("GlasswareGroup/F.T1.1000_1", 3), ("GlasswareGroup/F.T1.100_5", 4), ("GlasswareGroupObj/F.T1.100_1", 5),
+        ("GlasswareGroup/B.T1.250_1", 6), ("GlasswareGroup/B.T1.500_1", 7), ("GlasswareGroup/C.T1.100_1", 8),
+        ("GlasswareGroup/C.T1.100_2", 9), ("GlasswareGroup/DistilledWater", 10), ("GlasswareGroup/F.H1.500_1", 11),
+        ("DilutionStepGroup/F.T3.100_1_blank", 12), ("DilutionStepGroup/F.T3.100_2_5ppm", 13), ("DilutionStepGroup/F.T3.100_3_10ppm", 14),
+        ("DilutionStepGroup/F.T3.100_4_15ppm", 15), ("DilutionStepGroup/C.T3.100_1_STD", 16), ("DilutionStepGroup/C.T3.100_2_ColorReagent", 17),
+        ("DilutionStepGroup/DistilledWater.T3", 18), ("SampleGroup/Potassium", 20), ("SampleGroup/Molybdate", 21),
+        ("SampleGroup/MetaVanadate", 22), ("SampleGroup/NitricAcid", 23), ("SampleGroup/HydrochoricAcid", 24), ("SampleGroup/Acetone", 25),
+        ("SampleGroup/Nitric_Acid_Group", 26), ("SampleGroup/Hydrochoric_Group", 27), ("SampleGroup/MonoAmmonium Phosphate", 28),
+        ("PipetteGroup/Pipette5000", 30), ("DishPipetteGroup/D.T1.1", 34), ("DishPipetteGroup/D.T1.2", 35), ("DishPipetteGroup/D.T1.3", 36),
+        ("DishPipetteGroup/Spoon", 37),
+        ("Hood1Obj/C.H1.100_1", 73), ("Hood1Obj/C.H1.100_2", 74), ("Hood1Obj/C.H1.100_3", 75), ("Hood1Obj/C.H1.100_4", 78),
+        ("Hood1Obj/DistilledWater.H1", 79), ("Hood1Obj/NitricAcid.H1", 80),
+        ("Hood2Obj/C.H2.100_1", 85), ("Hood2Obj/C.H2.100_2", 86), ("Hood2Obj/C.H2.100_3", 87), ("Hood2Obj/C.H2.100_4", 88),
+        ("Hood2Obj/DistilledWater.H2", 89), ("Hood2Obj/NitricAcid.H2", 90), ("Hood2Obj/HydrochoricAcid.H2", 91),
+        ("Hood2Obj/F.H2.100_1", 92), ("Hood2Obj/B.H2.500_1", 93),
+    };
+
+    // The glassware the preparation exams pour between, each holding its liquid, with its pouring stream and
+    // the marks the code moves things to; the reagent bottles with their caps and the marks of the
+    // spoon and the cap; the wash bottles with their streams.
+    static readonly string[] kUVPracticeVesselMarks = { "Position Cap Close", "Position Cap Open", "Position_Dish", "Position_Spoid",
+        "Position_DistilledWater", "Position_Messzylinder", "Position_Pipet", "Position_Beaker250", "Position_Beaker500",
+        "Position_Beaker1000", "Position_Flask", "Position_Flask100", "Position_Flask500", "Position_NitricAcid",
+        "Position_HydrochoricAcid", "Position_TongsHandle" };
+
+    static void UVPracticeBench()
+    {
+        var lab = s_UVPracticeLab;
+        foreach (var (path, _) in kUVPracticeStands)
+        {
+            var tool = UVPracticeLabPath(path);
+            tool.AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+            tool.AddComponent<BoxCollider>();
+            string name = tool.name;
+            if (name.StartsWith("F.") || name.StartsWith("B.") || name.StartsWith("C."))
+            {
+                foreach (string mark in kUVPracticeVesselMarks)
+                    UVPracticeLabPath(path + "/" + mark);
+                tool.AddComponent<LiquidVolumeFX.LiquidVolume>();
+                UVPracticeStream(path + "/Emitter");
+                if (name.StartsWith("F."))
+                    UVPracticeLabPath(path + "/" + name + "_Cap");
+            }
+            else if (name.StartsWith("D."))
+                UVPracticeLabPath(path + "/Position_Spoon");
+            else if (name.StartsWith("DistilledWater"))
+            {
+                UVPracticeStream(path + "/DistilledWater_Emitter");
+                UVPracticeStream(path + "/Emitter");
+            }
+            else if (name.Contains("Acid.") || path.StartsWith("SampleGroup/") && !name.Contains("_"))
+            {
+                foreach (string mark in new[] { "Position Cap Close", "Position Cap Open", "Position_Spoon", "Position_Spoid" })
+                    UVPracticeLabPath(path + "/" + mark);
+                UVPracticeLabPath(path + "/" + name + "_Cap");
+                UVPracticeStream(path + "/Emitter");
+            }
+        }
+        // The scale's door opens by its clip, scrubbed by the substages.
+        var door = UVPracticeLabPath("MicroScale/MicroScale_Door").AddComponent<Animation>();
+        door.clip = new AnimationClip { name = "FumeHoodDoorAnimation" };
+        door.AddClip(door.clip, door.clip.name);
+        // The weight and volume panels with their fields (a field shows its text in its Text).
+        foreach (string panel in new[] { "WeightPanel/WeightValueInputField", "VolumePanel/VolumeValueInputField" })
+        {
+            UVPracticeLabPath(panel).AddComponent<InputField>();
+            UVPracticeLabPath(panel + "/Text").AddComponent<Text>();
+            UVPracticeLabPath(panel).transform.parent.gameObject.SetActive(false);
+        }
+        // The pipette, its tip boxes (tips are mounted by taking the box's first one) and the basket.
+        UVPracticeLabPath("PipetteGroup/Pipette5000/Digital_Pipet_Button5");
+        UVPracticeLabPath("PipetteGroup/Pipette5000/Ejection Button5");
+        UVPracticeLabPath("PipetteGroup/Pipette5000/Volume Text").AddComponent<Text>().text = "5000.0";
+        foreach (string tips in new[] { "GreenBlue", "Blue", "Yellow" })
+        {
+            var box = UVPracticeLabPath("Pipette " + tips + " Tips Box");
+            box.AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+            foreach (string mark in new[] { "PositionMountPipette", "PositionUnMountPipette" })
+                UVPracticeLabPath(box.name + "/" + mark);
+            for (int i = 0; i < 4; i++)
+            {
+                var tip = new GameObject("Pipette_Tips");
+                tip.transform.SetParent(UVPracticeLabPath(box.name + "/Tips").transform, false);
+                tip.AddComponent<Rigidbody>().isKinematic = true;
+            }
+        }
+        var basket = UVPracticeLabPath("WasteBasket");
+        basket.AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+        UVPracticeLabPath("WasteBasket/PositionUnMountPipette");
+
+        // The UV-VIS bench: the flasks (filled as the scene has them), the cuvettes and the spoids,
+        // the spoids' path, the instrument's cover and its start button.
+        foreach (string kind in new[] { "Blank", "5ppm", "10ppm", "15ppm", "Sample" })
+        {
+            string flask = "UVVISContainer/Erlenmeyer Flask " + kind;
+            foreach (string part in new[] { "/Position Spoid", "/Glove_hands_ErlenmeyerFlask", "/Erlenmeyer Flask " + kind + "_Cap" })
+                UVPracticeLabPath(flask + part);
+            UVPracticeLabPath(flask + "/Liquid").AddComponent<LiquidVolumeFX.LiquidVolume>().level = 0.5f;
+            UVPracticeLabPath("UVVISContainer/Cuvette " + kind + "/Position Spoid");
+            foreach (string tool in new[] { flask, "UVVISContainer/Cuvette " + kind, "UVVISContainer/Spoid" + (kind == "Blank" ? "" : " " + kind) })
+                UVPracticeLabPath(tool).AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+        }
+        var spoidPath = UVPracticeLabPath("UVVISSpoidSpline").AddComponent<Pixelplacement.Spline>();
+        foreach (string anchor in new[] { "SpoidAnchor", "TargetAnchor" })
+            UVPracticeLabPath("UVVISSpoidSpline/" + anchor).AddComponent<Pixelplacement.SplineAnchor>();
+        foreach (string part in new[] { "Optizen_UV_Cover", "Button_6" })
+            UVPracticeLabPath(part).AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+
+        // The waste bottles of the arrangement exam, each with its cover and the spot a flask is
+        // poured from.
+        foreach (string bottle in new[] { "Acid", "Alkali" })
+        {
+            string path = "WasteBottleGroupObj/WasteLiquidBottle_" + bottle;
+            UVPracticeLabPath(path).AddComponent<HighlightingSystem.Highlighter>().enabled = false;
+            UVPracticeLabPath(path + "/WasteLiquidBottle_" + bottle + "_Cover");
+            UVPracticeLabPath(path + "/FlaskPosition");
+        }
+    }
+
+    // A liquid stream (LiquidFlow on its Obi emitter and particle renderer), off until poured.
+    static void UVPracticeStream(string path)
+    {
+        var go = UVPracticeLabPath(path);
+        go.AddComponent<Obi.ObiEmitter>();
+        go.AddComponent<Obi.ObiParticleRenderer>();
+        go.AddComponent<LiquidFlow>();
+        go.SetActive(false);
+    }
 
     static void UVPracticeLocations(SubstageLaboratoryCheck check, SubstagePracticeLaboratoryArrangements arrangement)
     {
@@ -344,13 +541,13 @@ public static partial class SceneTable
             UnityEngine.SceneManagement.SceneManager.sceneLoaded -= place;
             var slots = UnityEngine.Object.FindObjectOfType<ObjectLocationControl>().m_ObjectList;
             var markers = UnityEngine.Object.FindObjectOfType<TableTargetLocationControl>().m_LocationList;
-            for (int i = 0; i < kUVPracticeTools.Length; i++)
+            foreach (var (path, slot) in kUVPracticeStands)
             {
-                var tool = UVPracticeLabPath(kUVPracticeLabAliases[kUVPracticeTools[i]]);
-                tool.transform.position = markers[kUVPracticeToolSlot + i].transform.position;
-                slots[kUVPracticeToolSlot + i] = tool;
+                var tool = UVPracticeLabPath(path);
+                tool.transform.position = markers[slot].transform.position;
+                slots[slot] = tool;
             }
-            GameObject Home(string tool) => markers[kUVPracticeToolSlot + Array.IndexOf(kUVPracticeTools, tool)];
+            GameObject Home(string tool) => markers[Array.Find(kUVPracticeStands, stand => stand.path.EndsWith("/" + tool)).slot];
             check.m_TargetPositionObjList = new[] { Home("D.T1.1"), Home("B.T1.1000_1"), Home("F.T1.100_1") };
             arrangement.m_TargetPositionObjList = new[] { Home("D.T1.1"), Home("Potassium"), Home("Spoon") };
         };

@@ -597,13 +597,13 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
                                             liquidFlow.Init(m_SpoidObiStartLifeSpanTime, 0.05f, 4f);
                                             liquidFlow.Show();
                                             StartCoroutine(AnimateSpoidLiquidVolume(obj, 0.3f, 0.0f, 1f, true, AnimateSpoidLiquidVolumeCompleted, SpoidObiComplete));
-                                            // # Beaker 내부 LiquidVolume 업데이트
-                                            StartCoroutine(AnimateBeakerLiquidVolume(SpoidCurrentStayObject, obj, 0.0f, 0.05f, 1f, true, AnimateBeakerLiquidVolumeCompleted));
                                             // The dropper's contents are merged into the entered
                                             // object first and only then removed from the dropper.
                                             // The reverse order would lose the solution data.
                                             SingleSceneObject<GLaboratoryToolInfo>.G.CombineLaboratoryToolInfo(obj, m_CurrentEnterObject);
                                             SingleSceneObject<GLaboratoryToolInfo>.G.RemoveLaboratoryToolInfo(obj.name);
+                                            // # Beaker 내부 LiquidVolume 업데이트
+                                            StartCoroutine(AnimateBeakerLiquidVolume(SpoidCurrentStayObject, obj, 0.0f, 0.05f, 1f, true, AnimateBeakerLiquidVolumeCompleted));
                                             break;
                                         default:
                                             break;
@@ -1038,8 +1038,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
         HotPlateHeatUpStartState = true;
         // The heat-up lasts COPPER_DISSOLUTION_TIME, and the start flag stays raised until the
-        // coroutine's callbacks run.
-        StartCoroutine(HeatUp(COPPER_DISSOLUTION_TIME, CompleteTemperature, CompleteHeatUp));
+        // coroutine's callback runs.
+        StartCoroutine(HotPlateHeatUp(COPPER_DISSOLUTION_TIME, CompleteHeatUp));
     }
 
     /// <summary>

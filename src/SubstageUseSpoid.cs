@@ -359,8 +359,8 @@ public class SubstageUseSpoid : MonoBehaviour {
 								LiquidFlow flow = null;
 								switch (obj.name) {
 								case "DistilledWater_Spoid":
-									flow = m_DistilledWaterSpoidEmitterObj.GetComponentInChildren<LiquidFlow> ();
 									m_DistilledWaterSpoidEmitterObj.SetActive (true);
+									flow = m_DistilledWaterSpoidEmitterObj.GetComponentInChildren<LiquidFlow> ();
 									break;
 								}
 								// flow is set only for DistilledWater_Spoid, and the outer switch

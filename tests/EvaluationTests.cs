@@ -48,6 +48,33 @@ public class EvaluationTests : PracticeSession
         Assert.Equal(("-", "-"), (details[1].m_Status.text, details[1].m_Count.text));
     }
 
+    // The sample flask, its cap off, is held up with the move tool and poured into a waste bottle:
+    // only the acid bottle counts, and the rating shows on the results and in the exam's details.
+    [Theory]
+    [InlineData("WasteLiquidBottle_Acid", "1 / 2", "5 / 10", "성공", "5")]
+    [InlineData("WasteLiquidBottle_Alkali", "0 / 2", "0 / 10", "실패", "-")]
+    public void TheWastePouredInTheArrangementExamReachesTheResults(string bottle, string count, string score, string status, string points)
+    {
+        OpenExam(5);
+        Click("Erlenmeyer Flask Sample_Cap");
+        Host.Step(150);
+        Click("MOVE_OBJECT");
+        Click("Erlenmeyer Flask Sample");
+        Host.Step(100);
+        Click("MOVE_OBJECT");
+        Click(bottle);
+        Host.Step(600);
+        Assert.Equal(0f, GameObject.Find("Erlenmeyer Flask Sample/Liquid").GetComponent<LiquidVolumeFX.LiquidVolume>().level);
+
+        var panel = OpenResults();
+        var arrangement = Rows(panel)["실험실 정리"];
+        Assert.Equal((count, score, "실패"), (arrangement.m_Count.text, arrangement.m_Score.text, arrangement.m_Status.text));
+        Assert.True(Host.Click(arrangement.transform.Find("DetailsButton").gameObject));
+        Host.Step();
+        var liquid = panel.m_DetailContent.GetComponentsInChildren<PracticeDetailItem>()[1];
+        Assert.Equal(("폐액 처리", status, points), (liquid.m_Title.text, liquid.m_Status.text, liquid.m_Count.text));
+    }
+
     // A passed row is kept; a failed one may be rated again, a fail adding its deduction; an unknown
     // row changes nothing; a reset clears the rows and the score.
     [Fact]

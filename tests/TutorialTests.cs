@@ -1,4 +1,7 @@
+using HighlightingSystem;
+using LiquidVolumeFX;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Job 16: the tutorial stage.
@@ -106,5 +109,197 @@ public class TutorialTests : StorySession
         RunUntil(() => places.GetPositionName(sixth) == "F.T3.100_01", "the flask on the sixth slot");
         Assert.Equal(string.Empty, places.GetPositionName(fifth));
         RunUntilTelling("Guide02UsePipet");
+    }
+
+    static GameObject Find(string path) => Host.FindAny(path);
+
+    // The content guide from the second main story on, and the lesson picked in the storyline index.
+    static void OpenLesson(string lesson)
+    {
+        OpenTutorial();
+        RunUntilTelling("TutorialStart");
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        RunUntilTelling("Guide01ClickNClick", 2400);
+        Click(lesson);
+        RunUntilTelling(lesson);
+    }
+
+    // Runs until the lesson's step lights the part (a pulsing highlight), then clicks it.
+    static void WhenLit(string path)
+    {
+        var part = Find(path).GetComponent<Highlighter>();
+        RunUntil(() => part.enabled && part.tween, path + " lit", 2400);
+    }
+
+    static void Hold(string path, int frames)
+    {
+        Assert.True(Host.Press(Find(path)), "nothing took the press on " + path);
+        Host.Step(frames);
+        Host.Release();
+        Host.Step();
+    }
+
+    static float Level(string path) => Find(path).GetComponentInChildren<LiquidVolume>(true).level;
+
+    [Fact]
+    public void ThePipetLessonTakesOnlyHalfAMillilitreAndEndsWithTheTipInTheBasket()
+    {
+        OpenLesson("Guide02UsePipet");
+        WhenLit("Pipette1000");
+        Click("Pipette1000");
+        WhenLit("Pipette Blue Tips Box");
+        Click("Pipette Blue Tips Box");
+        WhenLit("Pipette1000");
+        Assert.NotNull(Find("Pipette1000/Pipette_Tips"));
+        Host.PointerOver = Find("Pipette1000");
+        RunUntil(() => Find("Pipette1000").GetComponent<PracticePipetVolumeControl>() != null, "the L key step");
+        Host.Step();
+        Host.Key(KeyCode.L, true);
+        WhenLit("Pipette1000/Digital_Pipet_Button");
+
+        // Letting L go at 1000 is not the half millilitre asked for: a warning, and the lesson waits.
+        Host.Key(KeyCode.L, false);
+        Host.Step();
+        Assert.True(Find("SubstageUsePipet/WarningMessageBox").activeSelf);
+        Click("SubstageUsePipet/WarningMessageBox/OK");
+        Host.PointerOver = Find("Pipette1000/Digital_Pipet_Button");
+        Host.Step();
+        Host.Key(KeyCode.L, true);
+        Host.Step();
+        for (int i = 0; i < 5; i++)
+        {
+            Host.Axis("Mouse ScrollWheel", -0.4f);
+            Host.Step();
+        }
+        Assert.Equal("500.0", Find("Pipette1000/Volume Text").GetComponent<Text>().text);
+        Host.Key(KeyCode.L, false);
+        Host.PointerOver = null;
+
+        RunUntil(() => Find("SubstageUsePipet/DistilledWaterBeaker").activeSelf, "the beakers");
+        WhenLit("Pipette1000");
+        Click("Pipette1000");
+        Click("SubstageUsePipet/DistilledWaterBeaker");
+        WhenLit("Pipette1000/Digital_Pipet_Button");
+        Hold("Pipette1000/Digital_Pipet_Button", 100);
+        WhenLit("Pipette1000");
+        Click("Pipette1000");
+        Click("SubstageUsePipet/BlankBeaker");
+        WhenLit("Pipette1000/Digital_Pipet_Button");
+        Hold("Pipette1000/Digital_Pipet_Button", 100);
+        WhenLit("Pipette1000");
+        Assert.Equal(0.05f, Level("SubstageUsePipet/BlankBeaker"), 3);
+        Click("Pipette1000");
+        Click("WasteBasket");
+        WhenLit("Pipette1000/EjectButton");
+        Hold("Pipette1000/EjectButton", 100);
+        RunUntilTelling("Guide03UseSpoid");
+        Assert.Null(Find("Pipette1000/Pipette_Tips"));
+        Assert.NotNull(Find("WasteBasket/Pipette_Tips"));
+    }
+
+    [Fact]
+    public void TheSpoidLessonDrawsTheTypedSixAndDropsItIntoTheBlankBeaker()
+    {
+        OpenLesson("Guide03UseSpoid");
+        WhenLit("DistilledWater_Spoid");
+        Click("DistilledWater_Spoid");
+        WhenLit("SubstageUseSpoid/DistilledWaterBeaker");
+        Click("SubstageUseSpoid/DistilledWaterBeaker");
+        RunUntil(() => Find("VolumeSetPanel").activeSelf, "the volume panel");
+
+        // Only the text "6" sets the volume.
+        Send("VolumeValueInputField", "set_text", "6.0");
+        Host.Step(60);
+        Assert.True(Find("VolumeSetPanelMark").activeSelf);
+        Send("VolumeValueInputField", "set_text", "6");
+        Assert.False(Find("VolumeSetPanelMark").activeSelf);
+
+        WhenLit("DistilledWater_Spoid");
+        Hold("DistilledWater_Spoid", 70);
+        Host.Step(70);
+        Assert.Equal(0.3f, Level("DistilledWater_Spoid"), 3);
+        Assert.NotNull(Find("DistilledWater_Spoid/UseSolution/DistilledWaterBeaker"));
+        RunUntilPrompt("스포이드를 빈 비커로 옮기세요.");
+        Click("DistilledWater_Spoid");
+        Click("SubstageUseSpoid/BlankBeaker");
+        RunUntilPrompt("스포이드를 다시 눌러 증류수를 떨어뜨리세요.");
+        Hold("DistilledWater_Spoid", 70);
+        RunUntil(() => Level("SubstageUseSpoid/BlankBeaker") >= 0.11f, "the drops in the blank beaker", 120);
+        RunUntilTelling("Guide04UseDistilledWater");
+    }
+
+    [Fact]
+    public void TheDistilledWaterLessonGoesOnOnlyOnceTheFlaskIsFull()
+    {
+        OpenLesson("Guide04UseDistilledWater");
+        WhenLit("SubstageUseDistilledWater/DistilledWaterBottle");
+        Click("SubstageUseDistilledWater/DistilledWaterBottle");
+        WhenLit("DistilledWater_Flask");
+        Click("DistilledWater_Flask");
+        WhenLit("SubstageUseDistilledWater/DistilledWaterBottle");
+
+        // Half a second of holding before the water runs; a pour that stops short is not enough.
+        Hold("SubstageUseDistilledWater/DistilledWaterBottle", 120);
+        Assert.InRange(Level("DistilledWater_Flask"), 0.1f, 0.2f);
+        Host.Step(400);
+        Assert.Equal("Guide04UseDistilledWater", Teller.m_StoryOutlineName);
+        Hold("SubstageUseDistilledWater/DistilledWaterBottle", 240);
+        Assert.Equal(0.421f, Level("DistilledWater_Flask"), 3);
+
+        RunUntilPrompt("증류수 병을 실험대 위로 되돌려 놓으세요.");
+        Click("SubstageUseDistilledWater/DistilledWaterBottle");
+        Click("AAS_T3.Table_Dummy_05");
+        RunUntilTelling("Guide05UseHotPlate");
+        Assert.Equal(Find("AAS_T3.Table_Dummy_05").transform.position, Find("SubstageUseDistilledWater/DistilledWaterBottle").transform.position);
+        Assert.Equal(0f, Level("DistilledWater_Flask"));
+    }
+
+    [Fact]
+    public void TheHotPlateLessonHeatsOnlyAtOneHundredThirtyAndEndsTheTutorial()
+    {
+        OpenLesson("Guide05UseHotPlate");
+        WhenLit("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("FumeHood1 Hotplate Target Pos01");
+        WhenLit("HotPlate_PowerButton");
+        var places = Object.FindObjectOfType<ObjectLocationControl>();
+        Assert.Equal("DistilledWaterBeaker", places.GetPositionName(79));
+        Click("HotPlate_PowerButton");
+        var setting = Find("HotPlateSettingTemperatureText").GetComponent<Text>();
+        var current = Find("HotPlateCurrentTemperatureText").GetComponent<Text>();
+        Assert.Equal("100", setting.text);
+        WhenLit("HotPlate_TemperatureDial");
+
+        // Leaving the dial at 100 starts nothing.
+        Host.PointerOver = Find("HotPlate_TemperatureDial");
+        Host.Step();
+        Host.PointerOver = null;
+        Host.Step();
+        Assert.True(Find("SubstageUseHotPlate/WarningMessageBox").activeSelf);
+        Click("SubstageUseHotPlate/WarningMessageBox/OK");
+        Assert.Equal("0", current.text);
+
+        Host.PointerOver = Find("HotPlate_TemperatureDial");
+        for (int i = 0; i < 30; i++)
+        {
+            Host.Axis("Mouse ScrollWheel", 0.1f);
+            Host.Step();
+        }
+        Assert.Equal("130", setting.text);
+        Host.PointerOver = null;
+        Host.Step(90);
+        Assert.InRange(float.Parse(current.text), 60f, 130f);
+        WhenLit("HotPlate_PowerButton");
+        Assert.Equal("130", current.text);
+        Click("HotPlate_PowerButton");
+        Assert.Equal(string.Empty, current.text);
+
+        RunUntilPrompt("비커를 실험대 위로 옮기세요.");
+        Click("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("Target Pos11 Hood1");
+        RunUntil(() => places.GetPositionName(83) == "DistilledWaterBeaker", "the beaker back in the hood");
+        Assert.Equal(0f, Find("SubstageUseHotPlate/DistilledWaterBeaker").GetComponentInChildren<LiquidVolume>().turbulence2);
+        RunUntilTelling("EndOfTutorial");
     }
 }

@@ -145,7 +145,11 @@ public class UVVISBasicsTests : StorySession
         Assert.Equal("100", Find("HotPlate_SettingTemperature").GetComponent<Text>().text);
 
         RunUntil(() => Find("HotPlate_TemperatureDial").GetComponent<HotPlateTemperatureControl>() != null, "the dial");
-        Send("HotPlate_TemperatureDial", "OnMouseExit");
+        // The pointer passes over the dial and leaves it at the set 100 degrees.
+        Host.PointerOver = Find("HotPlate_TemperatureDial");
+        Host.Step();
+        Host.PointerOver = null;
+        Host.Step();
         var sub = Find("Substage HotPlate").GetComponent<SubStageHotPlate>();
         Assert.Equal(HotPlateStageStatus.SET_TEMPERATURE, sub.GetStageStatus());
         Host.Step(120); // 25 degrees a second
@@ -160,6 +164,23 @@ public class UVVISBasicsTests : StorySession
         Click("HotPlate_PowerButton");
         Assert.Equal(string.Empty, current.text);
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the outline told");
+    }
+
+    [Fact]
+    public void TheMicroScaleWeighsTheSpoonfulOnTheZeroedDish()
+    {
+        OpenToolUsage(3, "MicroScale", "MicroScale");
+        var display = Find("MicroScale_Text").GetComponent<Text>();
+        Assert.Equal("0.1234", display.text);
+        ClickWhenItTakes<SubStageObjectClickControl>("Dish_2");
+        RunUntil(() => display.text == "2.5144", "the dish weighed");
+        Assert.Equal(Find("MicroScale_DishPosition").transform.position, Find("Dish_2").transform.position);
+        ClickWhenItTakes<SubStageObjectClickControl>("ZeroButton");
+        Assert.Equal("0.0000", display.text);
+        ClickWhenItTakes<SubStageObjectClickControl>("Spoon");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the usage told");
+        Assert.Equal("1.9177", display.text);
+        Assert.Equal("Dish_2", Find("Powder_Potassium(Clone)").transform.parent.name);
     }
 
     [Fact]
@@ -186,26 +207,39 @@ public class UVVISBasicsTests : StorySession
         Assert.True(blower.GetComponent<AudioSource>().isPlaying);
         ClickWhenItTakes<SubStageObjectClickControl>("FumeHood_Door");
         Assert.Equal(SubStageFumeHood.FumeHoodDoorStatus.OPEN, sub.GetDoorStatus());
+
+        // After the work: the lamp and the blower off, the door closed.
+        RunUntil(() => lamp.GetComponent<FumeHoodSwitchControl>() != null, "the lamp switch again");
+        Scroll(lamp, -0.1f);
+        RunUntil(() => blower.GetComponent<FumeHoodSwitchControl>() != null, "the blower switch again");
+        Scroll(blower, -0.1f);
+        Assert.False(blower.GetComponent<AudioSource>().isPlaying);
+        ClickWhenItTakes<SubStageObjectClickControl>("FumeHood_Door");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the usage told");
+        Assert.Equal(SubStageFumeHood.FumeHoodLampStatus.POWER_OFF, sub.GetLampPowerStatus());
+        Assert.Equal(SubStageFumeHood.FumeHoodDoorStatus.CLOSE, sub.GetDoorStatus());
     }
 
+    // Turns the wheel one notch with the pointer over the part, then takes the pointer off.
     static void Scroll(GameObject over, float wheel)
     {
+        Host.PointerOver = over;
         Host.Axis("Mouse ScrollWheel", wheel);
         Host.Step();
-        Host.Send(over, "OnMouseOver");
+        Host.PointerOver = null;
         Host.Step();
     }
 
     [Fact]
-    public void APipetteTakesOnlyTheVolumeTheStepAsksFor()
+    public void APipetteTakesOnlyTheVolumeTheStepAsksForAndEndsWithTheTipInTheBasket()
     {
         OpenToolUsage(2, "Pipette", "Pipette");
+        // The learner stands at the table (the toolbar's locations); the volume's zoom comes back there.
+        Send("LOCATABLES/Dropdown", "set_value", 1);
         ClickWhenItTakes<SubStageObjectClickControl>("Pipette20");
         ClickWhenItTakes<SubStageObjectClickControl>("Pipette Yellow Tips Box");
         RunUntil(() => Find("Pipette20").GetComponent<PipetVolumeControl>() != null, "the volume control");
         Assert.NotNull(Find("Pipette20").transform.Find("Pipette_Tips"));
-        // The learner stands at the pipette's location when turning its volume.
-        GCameraDirector.G.ShootLocation = Find("PipetteStand").transform;
 
         SetVolume(3); // 20 down to 17
         Assert.Equal("17.00", Find("Volume Text").GetComponent<Text>().text);
@@ -220,6 +254,26 @@ public class UVVISBasicsTests : StorySession
         Assert.False(Find("Volume lock1").GetComponent<Highlighter>().enabled);
         Host.Step(2);
         Assert.Null(Find("Pipette20").GetComponent<PipetVolumeControl>());
+
+        // Draw from the sample, let it out into the target beaker, drop the tip into the basket.
+        ClickWhenItTakes<SubStageObjectClickControl>("Beaker1000ml_3");
+        HoldWhenItTakes("Digital_Pipet_Button1");
+        ClickWhenItTakes<SubStageObjectClickControl>("Beaker1000ml_4");
+        HoldWhenItTakes("Digital_Pipet_Button1");
+        ClickWhenItTakes<SubStageObjectClickControl>("WasteBasket");
+        HoldWhenItTakes("Tip Ejector");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the usage told");
+        Assert.Null(Find("Pipette20").transform.Find("Pipette_Tips"));
+    }
+
+    // Holds the left button on the part for three seconds once its step lights it.
+    static void HoldWhenItTakes(string part)
+    {
+        RunUntil(() => Find(part).GetComponent<Highlighter>().enabled, part + " ready to be pressed");
+        Assert.True(Host.Press(Find(part)));
+        Host.Step(180);
+        Host.Release();
+        Host.Step();
     }
 
     // Holds L over the pipette, turns the volume button down one step a notch, and lets go.

@@ -136,24 +136,220 @@ public class UVVISPracticeTests : PracticeSession
         Assert.Equal(10, proctor.Score);
     }
 
-    // The standards are rated from what the flasks hold when the exam ends, amounts matched exactly.
-    [Fact]
-    public void TheReferenceMaterialsExamRatesTheFlasksContents()
+    // The scale is on and zeroed with a dish on it; a spoonful of the reagent goes into the dish
+    // with the weight the panel shows (or one typed over it), then the dish into the vessel.
+    // Returns what the scale read with the reagent in the dish.
+    static string WeighInto(string dish, string bottle, string vessel, string typed = null)
+    {
+        Click(dish);
+        Click("Target Pos49");
+        Host.Step(200);
+        Click(bottle + "_Cap");
+        Host.Step(120);
+        Click("Spoon");
+        Click(bottle);
+        Host.Step(200);
+        Click("Spoon");
+        if (typed != null)
+            Send("WeightValueInputField", "set_text", typed);
+        Click(dish);
+        Host.Step(600);
+        string reading = GameObject.Find("Scale_Text").GetComponent<UnityEngine.UI.Text>().text;
+        Click(dish);
+        Click(vessel);
+        Host.Step(600);
+        return reading;
+    }
+
+    // Pours from a bottle or cylinder into a vessel (caps opened as named).
+    static void Pour(string from, string into, params string[] caps)
+    {
+        foreach (string cap in caps)
+        {
+            Click(cap);
+            Host.Step(120);
+        }
+        Click(from);
+        Click(into);
+        Host.Step(400);
+    }
+
+    // Turns a hood switch on: the wheel turned up with the pointer over it.
+    static void TurnOn(string hoodSwitch)
+    {
+        Host.PointerOver = GameObject.Find(hoodSwitch);
+        Host.Axis("Mouse ScrollWheel", 1f);
+        Host.Step(40);
+        Host.PointerOver = null;
+    }
+
+    // The potassium standard counts only weighed exactly on the zeroed scale into the standard
+    // flask; a weight typed over the panel's goes into the flask as typed.
+    [Theory]
+    [InlineData(null, "성공", 5)]
+    [InlineData("1.9000", "실패", 0)]
+    public void TheReferenceMaterialsExamRatesThePotassiumWeighedIntoTheStandardFlask(string typed, string status, int points)
     {
         OpenExam(2);
-        var tools = GLaboratoryToolInfo.G;
-        tools.AddLaboratoryToolInfo(GameObject.Find("F.T1.1000_5"), new SolutionInfo("제1인산칼륨", 1.9177f));
-        var reagent = GameObject.Find("F.H1.500_1");
-        tools.AddLaboratoryToolInfo(reagent, new SolutionInfo("메타바나드산암모늄", 0.56f));
-        tools.AddLaboratoryToolInfo(reagent, new SolutionInfo("몰리브덴산암모늄", 13.4f));
+        Click("MicroScalePowerButton");
+        Click("ZeroButton");
+        Click("F.T1.1000_5_Cap");
+        Assert.Equal(typed ?? "1.9177", WeighInto("D.T1.1", "Potassium", "F.T1.1000_5", typed));
 
         NextExam();
         var proctor = Proctor<ProctorReferenceMaterials>();
-        Assert.Equal(("성공", 5), (Row(proctor, "REFERENCEMATERIALS.POTASSIUM").Status, Row(proctor, "REFERENCEMATERIALS.POTASSIUM").CheckCount));
-        Assert.Equal("실패", Row(proctor, "REFERENCEMATERIALS.COLORREAGENT").Status);
-        Assert.True(GEvaluationUVVIS.G.METAVANADATE_WEIGHT);
-        Assert.False(GEvaluationUVVIS.G.MOLYBDATE_WEIGHT);
-        Assert.Equal(5, proctor.Score);
+        Assert.Equal((status, points), (Row(proctor, "REFERENCEMATERIALS.POTASSIUM").Status, Row(proctor, "REFERENCEMATERIALS.POTASSIUM").CheckCount));
+        Assert.Equal(points, proctor.Score);
+    }
+
+    // The colour reagent's metavanadate and molybdate weighed into their beakers and the nitric acid
+    // measured 100 + 25 in the hood, with the hood's lamp and blower on; the water poured from a
+    // filled cylinder into a 100 mL flask; the pipette dialled (L held, wheel over the dial), a
+    // tip mounted, a standard drawn and given into the 5 ppm flask. The dilution never passes: the
+    // pipetted standard is recorded, the colour reagent in the standards' flasks never is.
+    [Fact]
+    public void TheReferenceMaterialsExamRatesTheColourReagentTheHoodAndTheWater()
+    {
+        OpenExam(2);
+        TurnOn("FumeHood1_LampSwitch");
+        TurnOn("FumeHood1_BlowerSwitch");
+        Click("MicroScalePowerButton");
+        Click("ZeroButton");
+        WeighInto("D.T1.2", "MetaVanadate", "B.T1.500_1");
+        WeighInto("D.T1.3", "Molybdate", "B.T1.250_1");
+        Pour("NitricAcid.H1", "C.H1.100_1", "NitricAcid.H1_Cap");
+        Pour("NitricAcid.H1", "C.H1.100_2");
+
+        Pour("DistilledWater", "C.T1.100_1");
+        Host.Press(GameObject.Find("DistilledWater"));
+        Host.Step(150);
+        Host.Release();
+        Host.Step(130);
+        Assert.True(GameObject.Find("C.T1.100_1").GetComponent<LiquidVolumeFX.LiquidVolume>().level > 0.4f);
+        Pour("C.T1.100_1", "F.T1.100_5", "F.T1.100_5_Cap");
+        Host.Step(150);
+
+        Click("Pipette5000");
+        Click("Pipette GreenBlue Tips Box");
+        Host.Step(200);
+        Host.PointerOver = GameObject.Find("Pipette5000");
+        Host.Key(KeyCode.L, true);
+        Host.Step();
+        Host.PointerOver = GameObject.Find("Digital_Pipet_Button5");
+        for (int i = 0; i < 2; i++)
+        {
+            Host.Axis("Mouse ScrollWheel", -0.4f);
+            Host.Step(2);
+        }
+        Host.Key(KeyCode.L, false);
+        Host.PointerOver = null;
+        Host.Step();
+        Assert.Equal("4800.0", GameObject.Find("Volume Text").GetComponent<UnityEngine.UI.Text>().text);
+        Pour("Pipette5000", "F.T1.100_5");
+        foreach (string flask in new[] { null, "F.T3.100_2_5ppm" })
+        {
+            if (flask != null)
+                Pour("Pipette5000", flask, flask + "_Cap");
+            Host.Press(GameObject.Find("Digital_Pipet_Button5"));
+            Host.Step(100);
+            Host.Release();
+            Host.Step(80);
+        }
+        Assert.True(GEvaluationUVVIS.G.STD_5PPM_VOLUME);
+
+        NextExam();
+        var proctor = Proctor<ProctorReferenceMaterials>();
+        foreach (string row in new[] { "COLORREAGENT", "SWITCH", "DISTILLEDWATER" })
+            Assert.Equal(("성공", 5), (Row(proctor, "REFERENCEMATERIALS." + row).Status, Row(proctor, "REFERENCEMATERIALS." + row).CheckCount));
+        Assert.Equal("실패", Row(proctor, "REFERENCEMATERIALS.DILUTION").Status);
+        Assert.Equal(15, proctor.Score);
+    }
+
+    // The sample's monoammonium phosphate weighed into its flask with the nitric and hydrochloric
+    // acid measured in hood 2 and poured in, the hood's lamp and blower on. The acids count only
+    // both poured; the melting is never rated right (no step records it).
+    [Theory]
+    [InlineData(true, "성공", 15)]
+    [InlineData(false, "실패", 5)]
+    public void TheAnalysisSampleExamRatesTheReagentsAndTheHood(bool bothAcids, string status, int score)
+    {
+        OpenExam(3);
+        TurnOn("FumeHood2_LampSwitch");
+        TurnOn("FumeHood2_BlowerSwitch");
+        Click("MicroScalePowerButton");
+        Click("ZeroButton");
+        Click("F.T1.1000_1_Cap");
+        WeighInto("D.T1.1", "MonoAmmonium Phosphate", "F.T1.1000_1");
+        Pour("NitricAcid.H2", "C.H2.100_2", "NitricAcid.H2_Cap");
+        Pour("C.H2.100_2", "F.T1.1000_1");
+        if (bothAcids)
+        {
+            Pour("HydrochoricAcid.H2", "C.H2.100_3", "HydrochoricAcid.H2_Cap");
+            Pour("C.H2.100_3", "F.T1.1000_1");
+        }
+
+        NextExam();
+        var proctor = Proctor<ProctorAnalysisSamples>();
+        Assert.Equal(status, Row(proctor, "ANALYSISSAMPLES.CAPACITY").Status);
+        Assert.Equal(("성공", 5), (Row(proctor, "ANALYSISSAMPLES.SWITCH").Status, Row(proctor, "ANALYSISSAMPLES.SWITCH").CheckCount));
+        Assert.Equal("실패", Row(proctor, "ANALYSISSAMPLES.MELTING").Status);
+        Assert.Equal(score, proctor.Score);
+    }
+
+    // The cuvettes go into their cells with the cover open, each is filled from its flask with its
+    // own spoid, and the measurement starts only with the cover closed; the program then runs from
+    // the wavelength to the new standard curve, and the absorbances typed right are rated.
+    [Fact]
+    public void TheSpectroscopyExamMountsFillsAndMeasuresTheCuvettes()
+    {
+        OpenExam(4);
+        string[] kinds = { "Blank", "5ppm", "10ppm", "15ppm", "Sample" };
+        Click("Optizen_UV_Cover");
+        Host.Step(130);
+        for (int i = 0; i < kinds.Length; i++)
+        {
+            Click("Cuvette " + kinds[i]);
+            Click("UVVIS Target Pos" + (6 + i).ToString("00"));
+            Host.Step(250);
+        }
+        foreach (string kind in kinds)
+        {
+            string spoid = kind == "Blank" ? "Spoid" : "Spoid " + kind;
+            Pour(spoid, "Erlenmeyer Flask " + kind, "Erlenmeyer Flask " + kind + "_Cap");
+            foreach (string into in new[] { "Cuvette " + kind, null })
+            {
+                Host.Press(GameObject.Find(spoid));
+                Host.Step(70);
+                Host.Release();
+                Host.Step(into == null ? 250 : 130);
+                if (into != null)
+                    Click(into);
+                Host.Step(130);
+            }
+            Assert.Equal(0.67f, GameObject.Find("Cuvette " + kind).GetComponent<LiquidVolumeFX.LiquidVolume>().level);
+        }
+
+        Click("Button_6");
+        Assert.Equal("분광분석기기의 커버가 열려 있습니다.", GameObject.Find("MessageText").GetComponent<UnityEngine.UI.Text>().text);
+        Click("Optizen_UV_Cover");
+        Host.Step(130);
+        Click("Button_6");
+        Click("MonitorButtonObj");
+        Type("WavelengthInputField", "400");
+        foreach (string toggle in new[] { "ToggleB", "Toggle1", "Toggle2", "Toggle3", "Toggle4" })
+            Click(toggle);
+        foreach (string step in new[] { "AutoZeroButtonObj", "MeasureButtonObj", "STCManagerButtonObj", "NewSTCButtonObj" })
+            Click(step);
+        Assert.True(GameObject.Find("STCPopupObj").activeSelf);
+
+        string[] absorbances = { "0.017", "0.122", "0.231", "0.339", "0.178" };
+        for (int i = 0; i < absorbances.Length; i++)
+            Type("AbsorbanceorbanceInputField" + (i + 1), absorbances[i]);
+        var proctor = Proctor<ProctorSpectroscopyExperiment>();
+        Assert.Equal(string.Empty, Row(proctor, "UVVIS.VALUE").Status);
+        Type("AbsorbanceorbanceInputField5", "0.187");
+        Assert.Equal(("성공", 10), (Row(proctor, "UVVIS.VALUE").Status, Row(proctor, "UVVIS.VALUE").CheckCount));
+        Assert.Equal(15, proctor.Score);
     }
 
     // The residues set out on the reserved slots go back to their own slots; the tools count only
