@@ -146,11 +146,13 @@ public static class Program
         return false;
     }
 
+    // A number that prints back as typed is passed as a number, other text as typed ("1.0" stays text for
+    // an InputField; a method taking a number still gets it converted).
     static object ParseArg(string text)
     {
-        if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i))
+        if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) && i.ToString(CultureInfo.InvariantCulture) == text)
             return i;
-        if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f))
+        if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) && f.ToString(CultureInfo.InvariantCulture) == text)
             return f;
         if (bool.TryParse(text, out bool b))
             return b;

@@ -135,6 +135,8 @@ public static partial class SceneTable
             parts["Funnels_Glass_" + i] = new[] { "FilterPaperPosition", "BeakerPosition", "DistilledWaterPosition", "ThisBackPosition", "ThisOriginPosition", "EnterObject", "Liquid" };
         parts["DistilledWaterBeaker"] = new[] { "SpoidPosition", "EnterObject", "Liquid" };
         parts["AASPowerButton"] = new[] { "PowerOnRotate", "PowerOffRotate" };
+        foreach (var hopper in new[] { "Acid", "Alkali", "Organic", "Halogen" })
+            parts[hopper + "Hopper"] = new[] { "FlaskPosition" };
         return parts;
     }
 
@@ -203,8 +205,9 @@ public static partial class SceneTable
     // Once the lab tools are in (AddLabTools comes after the stages): in the exercise, the table's
     // free slots take the click that puts a selected object down (MovePositionClickControl), as the
     // lab scene's slots carry it (the practice adds it where it offers a slot); in the practice, the
-    // laboratory check's residues go back to their slots on the table, and the AAS lab's fume hoods
-    // hold the hot plate's four places (79-82) and the funnel stand's flasks (96-99).
+    // laboratory check's residues go back to their slots on the table, the AAS lab's fume hoods
+    // hold the hot plate's four places (79-82) and the funnel stand's flasks (96-99), and the AAS
+    // table the instrument's place.
     static void AASJoinSlots(SubstageAASLaboratoryCheck check)
     {
         UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> join = null;
@@ -221,6 +224,11 @@ public static partial class SceneTable
                     slots[78 + i].name = "FumeHood1 Hotplate Target Pos" + i.ToString("00");
                     slots[95 + i].name = "FumeHood2 Stand Target Pos Flask " + i;
                 }
+                // The instrument's place on the AAS table, where its default bottle stands.
+                var machine = Slot("AAS_Table_Dummy05");
+                machine.name = "AAS_Table Machinee Target Pos01";
+                UnityEngine.Object.FindObjectOfType<ObjectLocationControl>().m_ObjectList[Array.IndexOf(slots, machine)] =
+                    UnityEngine.Object.FindObjectOfType<SubstageAASExamInstrumentalAnalysis>().m_AASDefaultBottleObj;
                 return;
             }
             foreach (var slot in slots)

@@ -101,12 +101,13 @@ public static partial class SceneTable
             { "m_ErlenmeyerFlaskBlankLiquidVolume", "Erlenmeyer Flask Blank/Liquid" }, { "m_ErlenmeyerFlask5ppmLiquidVolume", "Erlenmeyer Flask 5ppm/Liquid" },
             { "m_ErlenmeyerFlask10ppmLiquidVolume", "Erlenmeyer Flask 10ppm/Liquid" }, { "m_ErlenmeyerFlask15ppmLiquidVolume", "Erlenmeyer Flask 15ppm/Liquid" },
             { "m_ErlenmeyerFlaskSampleLiquidVolume", "Erlenmeyer Flask Sample/Liquid" },
-            // The colour reagent's nitric acid, 500 mL beaker and distilled water are its own (it puts
-            // them away when it starts and ends); the analysis sample and the dilution use the lab's.
-            { "SubstageColorReagent.m_NitricAcid", "ColorReagentNitricAcid|NitricAcid" },
-            { "SubstageColorReagent.m_NitricAcid_Cap", "ColorReagentNitricAcid/NitricAcid_Cap" },
-            { "SubstageColorReagent.m_Beaker500", "ColorReagentBeaker500ml|Beaker500ml" },
-            { "SubstageColorReagent.m_DistilledWater", "ColorReagentDistilledWater|DistilledWater" },
+            // The colour reagent's nitric acid, 500 mL beaker and distilled water are its own, in its
+            // group (it puts them away when it starts and ends); the analysis sample and the dilution
+            // use the lab's.
+            { "SubstageColorReagent.m_NitricAcid", "ColorReagentGroup/NitricAcid" },
+            { "SubstageColorReagent.m_NitricAcid_Cap", "ColorReagentGroup/NitricAcid/NitricAcid_Cap" },
+            { "SubstageColorReagent.m_Beaker500", "ColorReagentGroup/Beaker500ml" },
+            { "SubstageColorReagent.m_DistilledWater", "ColorReagentGroup/DistilledWater" },
             { "SubstagePreparationOfAnalysisSample.m_Flask_ColorReagent", "Flask_500ml ColorReagent" },
             { "SubstagePreparationOfAnalysisSample.m_Flask_ColorReagent_Cap", "Flask_500ml ColorReagent/Flask_500ml ColorReagent_Cap" },
             { "SubstagePreparationOfAnalysisSample.m_Messzylinder_ColorReagent", "Messzylinder ColorReagent" },
@@ -317,7 +318,7 @@ public static partial class SceneTable
             { "Dish", new[] { "Position_Spoon" } }, { "Dish2", new[] { "Position_Spoon" } },
             { "MetaVanadate", new[] { "Position_SpoonOnSample" } }, { "Molybdate", new[] { "Position_SpoonOnSample" } },
             { "Beaker250ml", new[] { "Position_TongsHandle" } }, { "Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder", "Position_Pipet" } },
-            { "ColorReagentBeaker500ml|Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder" } },
+            { "ColorReagentGroup/Beaker500ml", new[] { "Position_TongsHandle", "Position_Messzylinder" } },
             { "Messzylinder NitricAcid", new[] { "Position_NitricAcid" } }, { "Messzylinder HydrochoricAcid", new[] { "Position_HydrochoricAcid" } },
             { "Messzylinder ColorReagent", new[] { "Position_Flask500" } }, { "Flask_Table|Flask_1000ml", new[] { "Position_DishOnFlask" } },
             { "MicroScale", new[] { "Position_Dish" } }, { "Flask_100ml", new[] { "Position_DistilledWater", "Position_Pipet" } },
@@ -744,8 +745,13 @@ public static partial class SceneTable
             m100.m_TargetPositionObjList = Slots(41, 60);
             LabWire(m100);
             var reagent = Sub<SubstageColorReagent, ColorReagentProps>(stage, "ColorReagent");
+            // The lab's distilled water bottle stands before the colour reagent's own.
+            Obj("DistilledWater");
             LabWire(reagent);
             DistilledWater(reagent.m_DistilledWater);
+            // Its own bottles and beaker stand out of sight until it brings them out.
+            foreach (var own in new[] { reagent.m_NitricAcid, reagent.m_Beaker500, reagent.m_DistilledWater })
+                own.SetActive(false);
             var dilution = Sub<SubstageReferenceMaterialsDilution, ReferenceMaterialsDilutionProps>(stage, "ReferenceMaterialsDilution");
             dilution.m_TargetPositionObjList = Slots(41, 60);
             LabWire(dilution);

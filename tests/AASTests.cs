@@ -58,6 +58,37 @@ public abstract class AASSession : StorySession
         }
     }
 
+    // Selects an object and clicks where it goes, then runs the frames its move takes.
+    protected static void Move(string what, string where, int frames)
+    {
+        Click(what);
+        Click(where);
+        Host.Step(frames);
+    }
+
+    // Holds the left button on an object for the frames and lets it go.
+    protected static void Hold(string path, int frames)
+    {
+        Assert.True(Host.Press(Host.FindAny(path)), "nothing took the press on " + path);
+        Host.Step(frames);
+        Host.Release();
+        Host.Step();
+    }
+
+    // Turns the mouse wheel over an object by the steps.
+    protected static void Wheel(string path, params float[] steps)
+    {
+        Host.PointerOver = Host.FindAny(path);
+        Host.Step();
+        foreach (float step in steps)
+        {
+            Host.Axis("Mouse ScrollWheel", step);
+            Host.Step();
+        }
+        Host.PointerOver = null;
+        Host.Step(200);
+    }
+
     protected static bool Has<T>(string path) where T : Component => Host.FindAny(path).GetComponent<T>() != null;
 
     protected static string TextOf(string path) => Host.FindAny(path).GetComponent<Text>().text;
@@ -99,6 +130,40 @@ public class AASExerciseTests : AASSession
         RunUntil(() => Has<SubStageObjectClickControl>("NitricAcidCap"), "the cap offered");
         Click("NitricAcidCap");
         RunUntil(() => Has<SubStageObjectClickControl>("AAS_Flask_100ml_blank/FlaskCap"), "the flask's cap offered");
+
+        // The 5000 µL pipette, already at 5 ml, takes a tip and carries the nitric acid over.
+        Click("AAS_Flask_100ml_blank/FlaskCap");
+        RunUntil(() => Has<SubStageObjectClickControl>("Pipette5000"), "the pipette offered");
+        Click("Pipette5000");
+        RunUntil(() => Has<PipetVolumeControl>("Pipette5000"), "the volume offered");
+        TurnVolume("Pipette5000");
+        RunUntil(() => Has<SubStageObjectClickControl>("Pipette GreenBlue Tips Box"), "the tips offered");
+        Click("Pipette GreenBlue Tips Box");
+        RunUntil(() => Has<SubStageObjectClickControl>("Laboratory/NitricAcid"), "the acid offered");
+        Click("Laboratory/NitricAcid");
+        RunUntil(() => Has<PipetPlungerButtonControl>("Pipette5000/Pipette_Plunger_Button"), "the plunger offered");
+        Host.Step(100);
+        Hold("Pipette5000/Pipette_Plunger_Button", 110);
+        RunUntil(() => Has<SubStageObjectClickControl>("AAS_Flask_100ml_blank"), "the flask offered");
+        Click("AAS_Flask_100ml_blank");
+        Host.Step(200);
+        Hold("Pipette5000/Pipette_Plunger_Button", 110);
+        RunUntil(() => Has<SubStageObjectClickControl>("WasteBasket"), "the waste basket offered");
+        Click("WasteBasket");
+        RunUntil(() => Has<PracticePipetTipEjectorButtonControl>("Pipette5000/Pipette_Ejector_Button"), "the ejector offered");
+        Host.Step(150);
+        Hold("Pipette5000/Pipette_Ejector_Button", 120);
+
+        // The wash bottle fills the flask while its button is held: a short press is not enough,
+        // four seconds in all reach the mark and end the blank.
+        RunUntil(() => Has<SubStageObjectClickControl>("DistilledWater"), "the wash bottle offered");
+        Click("DistilledWater");
+        RunUntil(() => Has<ButtonPressTimeChecker>("DistilledWater"), "the wash bottle's button offered");
+        Hold("DistilledWater", 120);
+        Host.Step(60);
+        Assert.Equal("StandardBlank", Teller.m_StoryOutlineName);
+        Hold("DistilledWater", 150);
+        RunUntilTelling("Standard01mg");
     }
 
     // The 0.5 mg/L standard takes 500 µL of the zinc stock: the 1000 µL pipette's own 1000 is
@@ -262,5 +327,201 @@ public class AASPracticeTests : AASSession
         }
         Assert.True(Host.FindAny("UIRatingPanel").activeSelf);
         Assert.StartsWith("8 / ", TextOf("UIRatingPanel/TotalScore"));
+    }
+    // Draws with a digital pipette: a tip from its box, the stock's volume at the first stop and
+    // back, all of it into the vessel at the second stop, the tip off over the waste basket.
+    static void Pipette(string pipette, string tips, string from, string to)
+    {
+        Move(pipette, tips, 180);
+        Move(pipette, from, 120);
+        Hold(pipette + "/Pipette_Plunger_Button", 100);
+        Host.Step(70);
+        Move(pipette, to, 120);
+        Hold(pipette + "/Pipette_Plunger_Button", 100);
+        Host.Step(40);
+        Move(pipette, "WasteBasket", 120);
+        Hold(pipette + "/Pipette_Ejector_Button", 100);
+        Host.Step(130);
+    }
+
+    // The standards exam: nitric acid in each flask and each filled to the mark score those items;
+    // with no zinc stock drawn, neither the zinc nor the pipette volume item does.
+    [Fact]
+    public void TheReferenceMaterialsExamRatesWhatWentIntoEachFlask()
+    {
+        OpenPractice(2);
+        RunUntilTelling("AASExamReferenceMaterials");
+        string[] flasks = { "F.T3.100_blank", "F.T3.100_01", "F.T3.100_05", "F.T3.100_1" };
+        foreach (var cap in new[] { "NitricAcid_Cap", "F.T3.100_blank_Cap", "F.T3.100_01_Cap", "F.T3.100_05_Cap", "F.T3.100_1_Cap" })
+        {
+            Click(cap);
+            Host.Step(100);
+        }
+        foreach (var flask in flasks)
+            Pipette("Laboratory/Pipette5000", "Pipette GreenBlue Tips Box", "NitricAcid", flask);
+        // Held over a flask the wash bottle fills it to the mark; it stays in hand for the next.
+        Click("Laboratory/DistilledWater");
+        foreach (var flask in flasks)
+        {
+            Click(flask);
+            Host.Step(200);
+            Hold("Laboratory/DistilledWater", 250);
+            Host.Step(40);
+        }
+        Click("Laboratory/DistilledWater");
+
+        Click("NextStory");
+        RunUntilTelling("AASExamAnalysisSamples");
+        Assert.Equal("성공", Row<ProctorReferenceMaterials>("MATERIALS.USENITRICACIDVOLUME").Status);
+        Assert.Equal("성공", Row<ProctorReferenceMaterials>("MATERIALS.FLASKMARK").Status);
+        Assert.Equal("실패", Row<ProctorReferenceMaterials>("MATERIALS.USEZINCVOLUME").Status);
+        Assert.Equal("실패", Row<ProctorReferenceMaterials>("MATERIALS.SETPIPETVOLUME").Status);
+        Assert.Equal(8, UnityEngine.Object.FindObjectOfType<ProctorReferenceMaterials>().Score);
+    }
+
+    // The sample exam with one sample: copper weighed into its beaker, the three liquids dropped
+    // in, the hoods on, heated until the copper is gone, poured through a filter into its flask.
+    // The flask holds all of it; the hoods, the temperature and the dissolution score, while the
+    // items that need every sample and the blank do not.
+    [Fact]
+    public void TheSampleExamFollowsOneSampleIntoItsFlask()
+    {
+        OpenPractice(3);
+        RunUntilTelling("AASExamAnalysisSamples");
+        Click("MicroScalePowerButton");
+        Move("AAS_Dish", "Target Pos AAS_Right_Scale", 150);
+        Click("ZeroButton");
+        Click("Copper_Bottle_Cap");
+        Move("Laboratory/AAS_Spoon", "Copper_Bottle", 150);
+        Type("WeightValueInputField", "0.5");
+        Move("Laboratory/AAS_Spoon", "AAS_Dish", 500);
+        Move("AAS_Dish", "B.T3.250_1", 500);
+
+        string[] liquids = { "HydrochoricAcid", "NitricAcid", "DistilledWater" };
+        for (int i = 0; i < liquids.Length; i++)
+        {
+            string liquid = liquids[i], spoid = "Laboratory/" + liquid + "_Spoid";
+            if (liquid != "DistilledWater")
+                Click(liquid + "_Cap");
+            Move(spoid, "Laboratory/" + (liquid == "DistilledWater" ? "DistilledWaterBeaker" : liquid), 150);
+            Type("VolumeValueInputField", "5");
+            Hold(spoid, 90);
+            Host.Step(30);
+            Click("B.T3.250_1");
+            Host.Step(120);
+            Hold(spoid, 90);
+            Host.Step(60);
+            Move(spoid, "Target Pos0" + (i + 1), 150);
+        }
+        foreach (var hood in new[] { "FumeHood1", "FumeHood2" })
+        {
+            Wheel(hood + "_LampSwitch", 1f);
+            Wheel(hood + "_BlowerSwitch", 1f);
+        }
+        Move("B.T3.250_1", "FumeHood1 Hotplate Target Pos01", 300);
+        Click("HotPlate_PowerButton");
+        Host.PointerOver = Host.FindAny("HotPlateTemperatureDial");
+        Host.Step();
+        Host.PointerOver = null;
+        RunUntil(() => Host.FindAny("WarningMessageBox").activeSelf, "the copper dissolved", 900);
+        Assert.Equal("구리합금(Cu)의 용해가 완료되었습니다.", TextOf("MessageText"));
+        Click("MessageButton");
+        Move("Click_Filter_paper", "Funnels_Glass_2", 300);
+        Move("B.T3.250_1", "Funnels_Glass_2", 500);
+        var flask = SingleSceneObject<GLaboratoryToolInfo>.G.GetLaboratoryToolInfo("F.H2.100_1").GetAllSolutionInfo();
+        Assert.Equal(new[] { "Cu", "HydrochoricAcid", "NitricAcid", "DistilledWaterBeaker" }, flask.ConvertAll(item => item.Name));
+
+        Click("NextStory");
+        RunUntilTelling("AASExamInstrumentalAnalysis");
+        foreach (var id in new[] { "ANALYSIS.HUMEHOODSWITCH", "ANALYSIS.SETTEMPERATURE", "ANALYSIS.CUDISSOLUTION" })
+            Assert.Equal("성공", Row<ProctorAnalysisSamples>(id).Status);
+        foreach (var id in new[] { "ANALYSIS.USECUVOLUME", "ANALYSIS.SOLUTIONRATIO", "ANALYSIS.USEFILTERPAPER" })
+            Assert.Equal("실패", Row<ProctorAnalysisSamples>(id).Status);
+    }
+
+    // The instrument exam: gas, power and flame, the standards typed in order, the standards and
+    // then the samples measured in their turn (a sample first is refused), the curve looked at and
+    // the concentrations worked out.
+    [Fact]
+    public void TheInstrumentExamMeasuresTheStandardsBeforeTheSamples()
+    {
+        OpenPractice(4);
+        RunUntilTelling("AASExamInstrumentalAnalysis");
+        Wheel("AcetyleneValve", 1f, 1f, 1f, 1f);
+        Wheel("AirValve", 1f, 1f, 1f, 1f);
+        Click("AASPowerButton");
+        Host.Step(100);
+        Click("AASFireOn");
+        Click("MoniterScreenBtn");
+        Click("ProgramWorksheetBtn");
+        Type("Standard1InputInputField", "0.1");
+        Type("Standard2InputInputField", "0.5");
+        Type("Standard3InputInputField", "1");
+        Click("ProgramDevelopPanelOKBtn");
+        Click("ProgramAnalysisStartBtn");
+        Move("AAS Machine Bottle", "Target Pos40", 250);
+
+        Click("F.AT.100.1_Cap");
+        Host.Step(100);
+        Move("F.AT.100.1", "AAS_Table Machinee Target Pos01", 1);
+        Assert.Equal("표준용액 Blank를 측정해야 합니다.", TextOf("MessageText"));
+        Click("MessageButton");
+        Click("F.AT.100.1");
+
+        int slot = 41;
+        foreach (var flask in new[] { "STD.blank", "STD.01", "STD.05", "STD.1", "blank", "1", "2", "3" })
+        {
+            if (flask != "1")
+                Click("F.AT.100." + flask + "_Cap");
+            Host.Step(100);
+            Move("F.AT.100." + flask, "AAS_Table Machinee Target Pos01", 200);
+            Click("MoniterScreenBtn");
+            Click("ProgramConfirmOKBtn");
+            Host.Step(150);
+            if (flask == "STD.1")
+            {
+                Click("MoniterScreenBtn");
+                Click("CalibrationCurveGraphBtn");
+                Click("CalibrationCurveOKBtn");
+                Click("ProgramAnalysisStartBtn");
+            }
+            Move("F.AT.100." + flask, "Target Pos" + slot++, 200);
+        }
+        Click("MoniterScreenBtn");
+        Click("LabelsTabBtn");
+        foreach (var sample in new[] { "First", "Second", "Third" })
+        {
+            Type("Sample" + sample + "WeightValueInputField", "0.5");
+            Type("Sample" + sample + "VolumeValueInputField", "50");
+        }
+        Click("AnalysisTabBtn");
+
+        Click("NextStory");
+        RunUntilTelling("AASExamArrangement");
+        Assert.All(UnityEngine.Object.FindObjectOfType<ProctorSpectroscopyExperiment>().ProctorItems, item => Assert.Equal(item.ID + " 성공", item.ID + " " + item.Status));
+    }
+
+    // The arrangement exam: the pipette home, both gas valves shut, a used flask emptied into a
+    // waste hopper with the move tool; the results panel shows its rating.
+    [Fact]
+    public void TheArrangementExamIsRatedOnTheResultsPanel()
+    {
+        OpenPractice(5);
+        RunUntilTelling("AASExamArrangement");
+        Click("Pipette1000");
+        Host.Step(120);
+        Wheel("AcetyleneValve", -1f, -1f, -1f, -1f);
+        Wheel("AirValve", -1f, -1f, -1f, -1f);
+        Click("MOVE_OBJECT");
+        Click("F.AT.100.STD.blank");
+        Host.Step(150);
+        Click("MOVE_OBJECT");
+        Click("AcidHopper");
+        Host.Step(400);
+
+        Click("NextStory");
+        RunUntilTelling("AASExamEvaluation");
+        Assert.Equal(10, UnityEngine.Object.FindObjectOfType<ProctorLaboratoryArrangement>().Score);
+        Assert.Equal("10 / 100", TextOf("UIRatingPanel/TotalScore"));
     }
 }

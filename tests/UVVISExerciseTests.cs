@@ -33,6 +33,25 @@ public class UVVISExerciseTests : StorySession
         RunUntil(() => Find(path) != null && Shown(path), path + " shown", maxFrames);
     }
 
+    // Waits until the story offers the object (lit), then clicks it.
+    static void Use(string path, int maxFrames = 1500)
+    {
+        RunUntil(() => Find(path) != null && Shown(path) && Find(path).GetComponent<HighlightingSystem.Highlighter>().enabled, path + " offered", maxFrames);
+        Click(path);
+    }
+
+    // Holds the left button on the offered button past its one second, then lets it go.
+    static void Hold(string path)
+    {
+        RunUntil(() => Find(path).GetComponent<HighlightingSystem.Highlighter>().enabled, path + " offered");
+        Assert.True(Host.Press(Find(path)));
+        Host.Step(120);
+        Host.Release();
+        Host.Step();
+    }
+
+    static float Level(string path) => Find(path).GetComponent<LiquidVolumeFX.LiquidVolume>().level;
+
     static void Type(string field, string text)
     {
         var input = Find(field).GetComponent<InputField>();
@@ -129,6 +148,31 @@ public class UVVISExerciseTests : StorySession
         RunUntilTelling("DoorOpenCheck", 1500);
     }
 
+    // The equipment is put on (a double click) only as the story asks for it.
+    [Fact]
+    public void TheSafetyEquipmentIsWornInTheOrderAsked()
+    {
+        OpenExercise(1, "PROLOGUE");
+        WaitFor("SEPrologueCloseButton");
+        Click("SEPrologueCloseButton");
+        RunUntilTelling("SafetyEquipment");
+        Use("UpperDoor/UpperDoorLeaf/Handle");
+        Click("BottomDoor/BottomDoorLeaf/Handle");
+        RunUntil(() => Find("Suit").GetComponent<HighlightingSystem.Highlighter>().enabled, "the suit asked for");
+        Click("Goggle");
+        Click("Goggle");
+        Assert.Contains("착용할 안전보호구가 아닙니다", TextOf("MessageText"));
+        Assert.False(Find("Avatar/Avatar_Goggle").activeSelf);
+        Click("MessageButton");
+        foreach (string item in new[] { "Suit", "Goggle", "Globes", "Mask" })
+        {
+            Use(item);
+            Click(item);
+            Assert.True(Find("Avatar/Avatar_" + item).activeSelf, item);
+        }
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the wearing told");
+    }
+
     [Fact]
     public void WeighingReadsTheScaleAtEachStepAndWeighsFromZero()
     {
@@ -217,5 +261,153 @@ public class UVVISExerciseTests : StorySession
         Assert.Equal("8", TextOf("STCResultPanel/Concentration4 Text"));
         Assert.Equal("0.187", TextOf("STCResultPanel/ABS4 Text"));
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the calculation told");
+    }
+
+    [Fact]
+    public void TheDilutionPipettesTheVolumeSetUnderTheLKeyAndDropsTheTip()
+    {
+        OpenExercise(7, "ReferenceMaterialsDilution");
+        string[] flasks = { "Flask_100ml_blank", "Flask_100ml_5ppm", "Flask_100ml_10ppm", "Flask_100ml_15ppm" };
+        for (int i = 0; i < flasks.Length; i++)
+        {
+            Use(flasks[i]);
+            Click("Target Pos4" + (i + 1));
+            Use(flasks[i] + "_Cap");
+        }
+        Use("Messzylinder_100ppmStandard");
+        Click("Target Pos45");
+        Use("Messzylinder_colorReagent");
+        Click("Target Pos46");
+        Use("DistilledWater");
+        Click("Target Pos47");
+        Use("Flask_100ml_ReferenceMaterials_Cap");
+        Use("Pipette5000");
+        Use("Pipette GreenBlue Tips Box");
+        RunUntil(() => Find("Pipette5000/Pipette_Tips") != null && Find("Pipette5000").GetComponent<PracticePipetVolumeControl>() != null, "the tip on");
+
+        // The dial turns only while L is held over it.
+        Host.PointerOver = Find("Pipette5000/Digital_Pipet_Button5");
+        Host.Axis("Mouse ScrollWheel", 0.4f);
+        Host.Step();
+        Assert.Equal("1000.0", TextOf("Pipette5000 Volume Text"));
+        Host.Key(KeyCode.L, true);
+        for (int i = 0; i < 40; i++)
+        {
+            Host.Axis("Mouse ScrollWheel", 0.4f);
+            Host.Step();
+        }
+        Host.Key(KeyCode.L, false);
+        Host.PointerOver = null;
+        Assert.Equal("5000.0", TextOf("Pipette5000 Volume Text"));
+
+        // 5 mL into the 5 mg/L flask, then twice 5 mL into the 10 mg/L flask.
+        for (int portion = 0; portion < 3; portion++)
+        {
+            Use("Pipette5000");
+            Hold("Pipette5000/Digital_Pipet_Button5");
+            Use("Pipette5000");
+            Hold("Pipette5000/Digital_Pipet_Button5");
+            RunUntil(() => Level(portion == 0 ? "Flask_100ml_5ppm/Liquid" : "Flask_100ml_10ppm/Liquid") == (portion < 2 ? 0.454f : 0.51f), "the portion in");
+        }
+        Use("Pipette5000");
+        Use("WasteBasket");
+        Hold("Pipette5000/Ejection Button5");
+        RunUntil(() => Find("WasteBasket/Pipette_Tips") != null, "the tip dropped");
+        Assert.Null(Find("Pipette5000/Pipette_Tips"));
+        RunUntil(() => Find("Flask_100ml_ReferenceMaterials").GetComponent<HighlightingSystem.Highlighter>().enabled, "the 15 mL step");
+        Assert.Equal((0.454f, 0.51f), (Level("Flask_100ml_5ppm/Liquid"), Level("Flask_100ml_10ppm/Liquid")));
+    }
+
+    // After the colour reagent (which puts its own nitric acid, beaker and water away), the analysis
+    // sample is made from the lab's; its pipette goes through the move tool.
+    [Fact]
+    public void TheAnalysisSampleIsPipettedThroughTheMoveToolAfterTheColourReagent()
+    {
+        OpenExercise(7, "ColorReagent");
+        Click("NextStory");
+        RunUntilTelling("ReferenceMaterialsDilution");
+        Click("NextStory");
+        WaitFor("AnalysisSamplePrologueCloseButton");
+        Click("AnalysisSamplePrologueCloseButton");
+        RunUntilTelling("PreparationOfAnalysisSamples");
+        foreach (string step in new[] { "Potassium", "Target Pos41", "Potassium_Cap", "Dish", "Target Pos42", "Spoon", "Target Pos43",
+            "Flask_1000ml", "Target Pos44", "MicroScalePowerButton", "Dish", "Target Pos49", "ZeroButton", "Spoon", "Spoon", "Dish", "Dish",
+            "NitricAcid_Cap", "NitricAcid", "HydrochoricAcid_Cap", "HydrochoricAcid", "Flask_1000ml/Flask_Cap", "Messzylinder NitricAcid",
+            "Messzylinder HydrochoricAcid", "DistilledWater", "DistilledWater", "Flask_1000ml", "Flask_500ml ColorReagent_Cap",
+            "Flask_500ml ColorReagent", "Messzylinder", "Messzylinder ColorReagent", "Pipette5000", "Pipette GreenBlue Tips Box" })
+            Use(step);
+        var sample = Object.FindObjectOfType<SubstagePreparationOfAnalysisSample>();
+        RunUntil(() => sample.GetStageStatus() == SubstagePreparationOfAnalysisSample.PreparationOfAnalysisSample.MOVE_PIPETTE_TO_BEAKER500ML, "the tip on");
+
+        // 3 mL on the dial.
+        Host.PointerOver = Find("Pipette5000/Digital_Pipet_Button5");
+        Host.Key(KeyCode.L, true);
+        for (int i = 0; i < 20; i++)
+        {
+            Host.Axis("Mouse ScrollWheel", 0.4f);
+            Host.Step();
+        }
+        Host.Key(KeyCode.L, false);
+        Host.PointerOver = null;
+
+        // Taken up with the move tool and laid at the beaker.
+        Click("MOVE_OBJECT");
+        Click("Pipette5000");
+        RunUntil(() => PelraRixToolbar.G.GetMoveObjectButtonState() == ToolbarButtonState.HOLD_OBJECT, "the pipette held");
+        Assert.Equal("HoldPoint", Find("Pipette5000").transform.parent.name);
+        Click("MOVE_OBJECT");
+        Click("Beaker500ml");
+        Use("Flask_100ml_Cap");
+        Hold("Pipette5000/Digital_Pipet_Button5");
+        Use("Pipette5000");
+        Hold("Pipette5000/Digital_Pipet_Button5");
+        RunUntil(() => Level("Flask_100ml/Liquid") == 0.475f, "3 mL in the flask");
+
+        RunUntil(() => sample.GetStageStatus() == SubstagePreparationOfAnalysisSample.PreparationOfAnalysisSample.MOVE_PIPETTE_TO_WASTEBASKET, "the pipette to put away");
+        Click("MOVE_OBJECT");
+        Click("Pipette5000");
+        RunUntil(() => PelraRixToolbar.G.GetMoveObjectButtonState() == ToolbarButtonState.HOLD_OBJECT, "the pipette held");
+        Assert.Equal("HoldPoint", Find("Pipette5000").transform.parent.name);
+        Click("MOVE_OBJECT");
+        Click("WasteBasket");
+        Hold("Pipette5000/Ejection Button5");
+        Use("DistilledWater");
+        Assert.Null(Find("Pipette5000/Pipette_Tips"));
+    }
+
+    // Clearing up: the reagent goes only to its own place; the sample flask, its stopper off, is
+    // emptied only into the acid waste bottle and then set down.
+    [Fact]
+    public void ClearingUpPutsTheToolsBackAndTheSampleOnlyIntoTheAcidWaste()
+    {
+        OpenExercise(10, "LaboratoryArrangements");
+        Use("Potassium");
+        Click("Target Pos42");
+        Assert.Contains("제1인산칼륨의 원래 위치가 아닙니다", TextOf("MessageText"));
+        Click("MessageButton");
+        Click("Target Pos41");
+        Use("Dish");
+        Click("Target Pos42");
+        Use("Spoon");
+        Click("Target Pos43");
+
+        Use("Erlenmeyer Flask Sample_Cap");
+        Use("Erlenmeyer Flask Sample");
+        Click("MOVE_OBJECT");
+        Click("Erlenmeyer Flask Sample");
+        RunUntil(() => PelraRixToolbar.G.GetMoveObjectButtonState() == ToolbarButtonState.HOLD_OBJECT, "the flask held");
+        Click("MOVE_OBJECT");
+        Click("WasteLiquidBottle_Alkali");
+        Assert.Contains("폐액통이 아닙니다", TextOf("MessageText"));
+        Click("MessageButton");
+        Assert.Equal("HoldPoint", Find("Erlenmeyer Flask Sample").transform.parent.name);
+
+        Click("WasteLiquidBottle_Acid");
+        RunUntil(() => Level("Erlenmeyer Flask Sample/Liquid") == 0f, "the flask emptied");
+        // The flask comes back to hand and the bottle's cover closes.
+        Host.Step(240);
+        Assert.Equal("LaboratoryArrangements", Teller.m_StoryOutlineName);
+        Click("UVVIS Target Pos11");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the clearing up told");
     }
 }
