@@ -33,17 +33,22 @@ public class UVVISExerciseTests : StorySession
         RunUntil(() => Find(path) != null && Shown(path), path + " shown", maxFrames);
     }
 
-    // Waits until the story offers the object (lit), then clicks it.
-    static void Use(string path, int maxFrames = 1500)
+    // Runs until the story offers the object (lights it).
+    static void Offered(string path)
     {
-        RunUntil(() => Find(path) != null && Shown(path) && Find(path).GetComponent<HighlightingSystem.Highlighter>().enabled, path + " offered", maxFrames);
+        RunUntil(() => Find(path) != null && Shown(path) && Find(path).GetComponent<HighlightingSystem.Highlighter>().enabled, path + " offered");
+    }
+
+    static void Use(string path)
+    {
+        Offered(path);
         Click(path);
     }
 
     // Holds the left button on the offered button past its one second, then lets it go.
     static void Hold(string path)
     {
-        RunUntil(() => Find(path).GetComponent<HighlightingSystem.Highlighter>().enabled, path + " offered");
+        Offered(path);
         Assert.True(Host.Press(Find(path)));
         Host.Step(120);
         Host.Release();
@@ -158,7 +163,7 @@ public class UVVISExerciseTests : StorySession
         RunUntilTelling("SafetyEquipment");
         Use("UpperDoor/UpperDoorLeaf/Handle");
         Click("BottomDoor/BottomDoorLeaf/Handle");
-        RunUntil(() => Find("Suit").GetComponent<HighlightingSystem.Highlighter>().enabled, "the suit asked for");
+        Offered("Suit");
         Click("Goggle");
         Click("Goggle");
         Assert.Contains("착용할 안전보호구가 아닙니다", TextOf("MessageText"));
@@ -263,6 +268,8 @@ public class UVVISExerciseTests : StorySession
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the calculation told");
     }
 
+    // The digital pipette, set to 5 mL under the L key, takes 5 mL into the 5 mg/L flask and twice
+    // 5 mL into the 10 mg/L one, then leaves its tip in the waste basket.
     [Fact]
     public void TheDilutionPipettesTheVolumeSetUnderTheLKeyAndDropsTheTip()
     {
@@ -314,7 +321,7 @@ public class UVVISExerciseTests : StorySession
         Hold("Pipette5000/Ejection Button5");
         RunUntil(() => Find("WasteBasket/Pipette_Tips") != null, "the tip dropped");
         Assert.Null(Find("Pipette5000/Pipette_Tips"));
-        RunUntil(() => Find("Flask_100ml_ReferenceMaterials").GetComponent<HighlightingSystem.Highlighter>().enabled, "the 15 mL step");
+        Offered("Flask_100ml_ReferenceMaterials");
         Assert.Equal((0.454f, 0.51f), (Level("Flask_100ml_5ppm/Liquid"), Level("Flask_100ml_10ppm/Liquid")));
     }
 
@@ -371,7 +378,7 @@ public class UVVISExerciseTests : StorySession
         Click("MOVE_OBJECT");
         Click("WasteBasket");
         Hold("Pipette5000/Ejection Button5");
-        Use("DistilledWater");
+        Offered("DistilledWater");
         Assert.Null(Find("Pipette5000/Pipette_Tips"));
     }
 
@@ -392,7 +399,7 @@ public class UVVISExerciseTests : StorySession
         Click("Target Pos43");
 
         Use("Erlenmeyer Flask Sample_Cap");
-        Use("Erlenmeyer Flask Sample");
+        Offered("Erlenmeyer Flask Sample");
         Click("MOVE_OBJECT");
         Click("Erlenmeyer Flask Sample");
         RunUntil(() => PelraRixToolbar.G.GetMoveObjectButtonState() == ToolbarButtonState.HOLD_OBJECT, "the flask held");
