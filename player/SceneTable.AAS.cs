@@ -198,7 +198,7 @@ public static partial class SceneTable
             AASLabWire(stage);
         foreach (var hidden in new[] { "WarningMessageBox", "Prologue", "ReferenceMaterialsPrologue", "AnalysisSamplePrologue", "InstrumentalAnalysisPrologue" })
             AASLabObject(hidden).SetActive(false);
-        AASJoinSlots(null);
+        AASJoinSlots(scene, null);
         AddLaboratoryCheckStage(scene);
     }
 
@@ -208,12 +208,10 @@ public static partial class SceneTable
     // laboratory check's residues go back to their slots on the table, the AAS lab's fume hoods
     // hold the hot plate's four places (79-82) and the funnel stand's flasks (96-99), and the AAS
     // table the instrument's place.
-    static void AASJoinSlots(SubstageAASLaboratoryCheck check)
+    static void AASJoinSlots(CourseScene scene, SubstageAASLaboratoryCheck check)
     {
-        UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> join = null;
-        join = (loaded, mode) =>
+        scene.JoinLab.Add(() =>
         {
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= join;
             var slots = UnityEngine.Object.FindObjectOfType<TableTargetLocationControl>().m_LocationList;
             if (check)
             {
@@ -234,8 +232,7 @@ public static partial class SceneTable
             foreach (var slot in slots)
                 if (slot.name.StartsWith("AAS_Table_Dummy") || slot.name.StartsWith("Table Position"))
                     slot.AddComponent<MovePositionClickControl>();
-        };
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += join;
+        });
     }
 
     // The practice lab's objects the code names, by field (less m_ and Obj).
@@ -474,7 +471,7 @@ public static partial class SceneTable
             "FoldFilterPaper", "Funnels_Glass_1/Filter_Paper_1", "Funnels_Glass_2/Filter_Paper_2", "Funnels_Glass_3/Filter_Paper_3", "Funnels_Glass_4/Filter_Paper_4" })
             AASLabObject(hidden).SetActive(false);
         s_AASPractice = false;
-        AASJoinSlots(check.m_SubStageAASLaboratoryCheckObj.GetComponent<SubstageAASLaboratoryCheck>());
+        AASJoinSlots(scene, check.m_SubStageAASLaboratoryCheckObj.GetComponent<SubstageAASLaboratoryCheck>());
     }
 
     // An exam substage: its props (named after it, as the storyboards' TargetName) and the proctor

@@ -28,7 +28,7 @@ public static partial class SceneTable
         var arrangements = FTIRStage<StageFTIRLaboratoryArrangements>(scene, "FTIRLaboratoryArrangements");
         arrangements.m_LaboratoryArrangementsObj = FTIRSubstage<SubstageFTIRLaboratoryArrangements, SubstageFTIRLaboratoryArrangementsProps>(arrangements, null);
         FTIREndStage(arrangements);
-        FTIRLocations(null);
+        FTIRLocations(scene, null);
     }
 
     static partial void AddFTIRPracticeStages(CourseScene scene)
@@ -58,7 +58,7 @@ public static partial class SceneTable
         checkScript.m_NormalGlassMaterial = new Material(Shader.Find("Standard")) { name = "Glass" };
         checkScript.m_CrackGlassMaterial = new Material(Shader.Find("Standard")) { name = "CrackGlass" };
         checkScript.gameObject.AddComponent<ModelFader>();
-        FTIRLocations(checkScript);
+        FTIRLocations(scene, checkScript);
         FTIREndStage(check);
 
         var wearing = FTIRStage<StageFTIRPracticeSafetyWearingCheck>(scene, "FTIRPracticeSafetyWearingCheck");
@@ -327,9 +327,9 @@ public static partial class SceneTable
     // an object's slot by its name): in the practice the reagent bottles and the residues, and the
     // acetone on slot 64 ("Target Pos65"), its place on the table. The slots' markers
     // (TableTargetLocationControl) are the lab tools' (AddLabTools, which the course scene adds after
-    // the stages), so the markers the substages take are joined once the scene is built: where the
+    // the stages), so the markers the substages take are joined once those are in (CourseScene.JoinLab): where the
     // residues go back, and the acetone's place, which the exercise expects clickable.
-    static void FTIRLocations(SubstageFTIRPracticeLaboratoryCheck check)
+    static void FTIRLocations(CourseScene scene, SubstageFTIRPracticeLaboratoryCheck check)
     {
         var location = Object.FindObjectOfType<ObjectLocationControl>() ?? Add<ObjectLocationControl>("ObjectLocationControl", s_FTIRLab);
         var slots = location.m_ObjectList ?? (location.m_ObjectList = new List<GameObject>());
@@ -339,15 +339,12 @@ public static partial class SceneTable
             slots[i] = FTIRLabPath(i < 9 ? "SampleGroup/" + kFTIRChemicals[i] : kFTIRResidues[i - 9]);
         slots[64] = FTIRLabPath("Table/Acetone_2");
 
-        UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> join = null;
-        join = (scene, mode) =>
+        scene.JoinLab.Add(() =>
         {
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= join;
             var markers = Object.FindObjectOfType<TableTargetLocationControl>().m_LocationList;
             markers[64].AddComponent<MovePositionClickControl>();
             if (check)
                 check.m_TargetPositionObjList = new[] { markers[9], markers[10], markers[11] };
-        };
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += join;
+        });
     }
 }

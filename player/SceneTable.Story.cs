@@ -14,7 +14,7 @@ public static partial class SceneTable
 {
     static partial void RegisterStoryScenes()
     {
-        Host.RegisterScene("Tutorial", () => BuildCourseScene("Tutorial", typeof(SceneTutorialControl), AddTutorialStage, null, AddTutorialLab));
+        Host.RegisterScene("Tutorial", () => BuildCourseScene("Tutorial", typeof(SceneTutorialControl), AddTutorialStage));
         Host.RegisterScene("TheoryScene", () => BuildCourseScene("TheoryScene", typeof(SceneBasicsControl), s => AddUVVISBasicsStages(s)));
         Host.RegisterScene("ExcerciseScene", () => BuildCourseScene("ExcerciseScene", typeof(SceneExcerciseControl), s => AddUVVISExerciseStages(s)));
         Host.RegisterScene("PracticeScene", () => BuildCourseScene("PracticeScene", typeof(ScenePracticeControl), s => AddUVVISPracticeStages(s), typeof(GEvaluationUVVIS)));
@@ -30,7 +30,7 @@ public static partial class SceneTable
     // stages, the lab tools and what the stages' substages need of them, the stage director's lists,
     // and the scene control last, so that its Awake and Start come after those of the objects it
     // drives.
-    static void BuildCourseScene(string name, Type control, Action<CourseScene> addStages, Type evaluation = null, Action<CourseScene> joinLab = null)
+    static void BuildCourseScene(string name, Type control, Action<CourseScene> addStages, Type evaluation = null)
     {
         BuildCommon();
         Add<PelraRixManager>("PelraRixManager");
@@ -57,7 +57,8 @@ public static partial class SceneTable
         var scene = new CourseScene { Name = name, Root = new GameObject("Laboratory").transform };
         addStages(scene);
         AddLabTools(scene);
-        joinLab?.Invoke(scene);
+        foreach (var join in scene.JoinLab)
+            join();
 
         Set(director, "m_Stages", scene.Stages.ToArray());
         Set(director, "m_StageHelper", scene.Helpers.ToArray());
@@ -241,6 +242,7 @@ public static partial class SceneTable
     // content guide, each with the props the storyboards command by name.
     static void AddTutorialStage(CourseScene scene)
     {
+        scene.JoinLab.Add(() => AddTutorialLab(scene));
         var stage = Add<StageTutorial>("StageTutorial", scene.Root);
         stage.m_StageName = "Tutorial";
         stage.m_ScreenGuide = TutorialPanels("ScreenGuide", stage.transform, "Intro", "MainScreen", "MenuScreen", "CourseScreen", "Basic", "Exercise", "Practice");

@@ -68,7 +68,7 @@ public static partial class SceneTable
         arrangementStage.m_SubStageEvaluationObj = UVPracticeSubstage<SubstageEvaluation, SubstageEvaluationProps>(arrangementStage, null);
         arrangementStage.m_SubStageEvaluationObj.GetComponent<SubstageEvaluation>().RatingPanel = UVPracticeRatingPanel(scene.Root).gameObject;
 
-        UVPracticeLocations(checkStage.m_SubStageLaboratoryCheckObj.GetComponent<SubstageLaboratoryCheck>(),
+        UVPracticeLocations(scene, checkStage.m_SubStageLaboratoryCheckObj.GetComponent<SubstageLaboratoryCheck>(),
             arrangementStage.m_SubStageObj.GetComponent<SubstagePracticeLaboratoryArrangements>());
         foreach (var stage in new StoryStage[] { checkStage, safetyStage, referenceStage, sampleStage, spectroscopyStage, arrangementStage })
             UVPracticeLabWire(stage);
@@ -400,7 +400,7 @@ public static partial class SceneTable
     // the slot each stands on: the table's (0-72), fume hood 1's (73-84) and fume hood 2's (85-99).
     // The slots' markers (TableTargetLocationControl) are where the residues of an experiment go
     // back. The slots are the lab tools' (AddLabTools, which the course scene adds after the stages),
-    // so the tools take their places once the scene is built.
+    // so the tools take their places once those are in (CourseScene.JoinLab).
     static readonly (string path, int slot)[] kUVPracticeStands =
     {
         ("GlasswareGroupObj/B.T1.1000_1", 0), ("GlasswareGroup/B.T1.1000_2", 1), ("GlasswareGroup/F.T1.1000_5", 2),
@@ -533,12 +533,10 @@ public static partial class SceneTable
         go.SetActive(false);
     }
 
-    static void UVPracticeLocations(SubstageLaboratoryCheck check, SubstagePracticeLaboratoryArrangements arrangement)
+    static void UVPracticeLocations(CourseScene scene, SubstageLaboratoryCheck check, SubstagePracticeLaboratoryArrangements arrangement)
     {
-        UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> place = null;
-        place = (loaded, mode) =>
+        scene.JoinLab.Add(() =>
         {
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= place;
             var slots = UnityEngine.Object.FindObjectOfType<ObjectLocationControl>().m_ObjectList;
             var markers = UnityEngine.Object.FindObjectOfType<TableTargetLocationControl>().m_LocationList;
             foreach (var (path, slot) in kUVPracticeStands)
@@ -550,8 +548,7 @@ public static partial class SceneTable
             GameObject Home(string tool) => markers[Array.Find(kUVPracticeStands, stand => stand.path.EndsWith("/" + tool)).slot];
             check.m_TargetPositionObjList = new[] { Home("D.T1.1"), Home("B.T1.1000_1"), Home("F.T1.100_1") };
             arrangement.m_TargetPositionObjList = new[] { Home("D.T1.1"), Home("Potassium"), Home("Spoon") };
-        };
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += place;
+        });
     }
 
     // The results panel: a summary row template (PracticeItem) with its details button, and a
