@@ -656,6 +656,10 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 				GEvaluationUVVIS.G.HYDROCHORICACID_MSDS_VIEW = true;
 				break;
 
+			case "Acetone":
+				GEvaluationUVVIS.G.ACETONE_MSDS_VIEW = true;
+				break;
+
 			case "MonoAmmonium Phosphate":
 				GEvaluationUVVIS.G.MONOAMMONIUMPHOSPHATE_MSDS_VIEW = true;
 				break;
