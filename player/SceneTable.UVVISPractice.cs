@@ -50,6 +50,11 @@ public static partial class SceneTable
         var checkStage = UVPracticeStage<StagePracticeLaboratoryCheck>(scene, "PracticeLaboratoryCheck");
         checkStage.m_PrologueObj = UVPracticeSubstage<SubstageFTIRPracticePrologue, SubstageFTIRPracticePrologueProps>(checkStage, null);
         checkStage.m_SubStageLaboratoryCheckObj = UVPracticeSubstage<SubstageLaboratoryCheck, StageProps>(checkStage, labCheck);
+        // The glass a cracked glassware shows during the check, and the fader a discarded one fades by.
+        var checkScript = checkStage.m_SubStageLaboratoryCheckObj.GetComponent<SubstageLaboratoryCheck>();
+        checkScript.m_NormalGlassMaterial = new Material(Shader.Find("Standard")) { name = "Glass" };
+        checkScript.m_CrackGlassMaterial = new Material(Shader.Find("Standard")) { name = "CrackGlass" };
+        checkScript.gameObject.AddComponent<ModelFader>();
 
         var safetyStage = UVPracticeStage<StagePracticeSafetyWearingCheck>(scene, "PracticeSafetyWearingCheck");
         safetyStage.m_SubStageSafetyWearingObj = UVPracticeSubstage<SubstageFTIRPracticeSafetyWearing, SubstageFTIRPracticeSafetyWearingProps>(safetyStage, safety);
@@ -270,8 +275,19 @@ public static partial class SceneTable
             { "Hydrochoric_Group", "SampleGroup/Hydrochoric_Group" },
             { "HydrochoricGroupObj", "SampleGroup/Hydrochoric_Group" },
             { "DoorHandleObj", "LaboratoryDoor/Door_Handle" },
-            { "B.T1.1000_1", "GlasswareGroupObj/B.T1.1000_1" },
-            { "F.T1.100_1", "GlasswareGroupObj/F.T1.100_1" },
+            { "B.T1.1000_1", "GlasswareGroup/B.T1.1000_1" },
+            { "F.T1.100_1", "GlasswareGroup/F.T1.100_1" },
+            // The lab check's boxes, each holding its buttons (the checklist its items), shown by the code.
+            { "ConfirmBtn", "SampleDetailDescriptionObj/ConfirmBtn" },
+            { "CancelBtn", "SampleDetailDescriptionObj/CancelBtn" },
+            { "CrackGlassOKBtn", "AbrogationConfirmMsgBoxObj/CrackGlassOKBtn" },
+            { "CrackGlassAbrogationBtn", "AbrogationConfirmMsgBoxObj/CrackGlassAbrogationBtn" },
+            { "CheckEquipmentBtn", "CheckEquipmentBtnObj" },
+            { "CheckItemsObj", "SafetyCheckListObj/CheckItemsObj" },
+            { "SafetyCheckListOKBtn", "SafetyCheckListObj/SafetyCheckListOKBtn" },
+            { "SafetyCheckListCancelBtn", "SafetyCheckListObj/SafetyCheckListCancelBtn" },
+            { "EquipmentOKBtn", "EquipmentDescriptionObj/EquipmentOKBtn" },
+            { "EquipmentCancelBtn", "EquipmentDescriptionObj/EquipmentCancelBtn" },
             // The bench of the preparation exams (UVPracticeBench), named as the code compares them.
             { "PowerButton", "MicroScale/MicroScalePowerButton" },
             { "ZeroButton", "MicroScale/ZeroButton" },
@@ -287,7 +303,7 @@ public static partial class SceneTable
             { "WasteBasketObj", "WasteBasket" },
             { "Beaker250", "GlasswareGroup/B.T1.250_1" },
             { "Beaker500", "GlasswareGroup/B.T1.500_1" },
-            { "Beaker1000_1", "GlasswareGroupObj/B.T1.1000_1" },
+            { "Beaker1000_1", "GlasswareGroup/B.T1.1000_1" },
             { "Beaker1000_2", "GlasswareGroup/B.T1.1000_2" },
             { "Messzylinder100_1", "GlasswareGroup/C.T1.100_1" },
             { "Messzylinder100_2", "GlasswareGroup/C.T1.100_2" },
@@ -299,7 +315,7 @@ public static partial class SceneTable
             { "Beaker250mlLiquidVolume", "GlasswareGroup/B.T1.250_1" },
             { "FlaskLiquidVolume", "GlasswareGroup/F.T1.100_5" },
             { "MesszylinderLiquidVolume", "GlasswareGroup/C.T1.100_1" },
-            { "BeakerLiquidVolume", "GlasswareGroupObj/B.T1.1000_1" },
+            { "BeakerLiquidVolume", "GlasswareGroup/B.T1.1000_1" },
             { "FlaskSample1000", "GlasswareGroup/F.T1.1000_1" },
             { "FlaskSample1000_Cap", "GlasswareGroup/F.T1.1000_1/F.T1.1000_1_Cap" },
             { "MonoAmmonium", "SampleGroup/MonoAmmonium Phosphate" },
@@ -366,13 +382,17 @@ public static partial class SceneTable
     static readonly Dictionary<string, string[]> kUVPracticeLabLists = new Dictionary<string, string[]>
     {
         { "DoorList", new[] { "SafetyEquipmentGroup/UpperDoor", "SafetyEquipmentGroup/BottomDoor" } },
+        { "CrackGlasswares", new[] { "GlasswareGroupObj/F.T1.1000_4", "GlasswareGroupObj/B.T1.500_2" } },
         { "SubstagePracticeLaboratoryArrangements.ExperimentResidueObjList", new[] { "DishPipetteGroup/D.T1.1", "SampleGroup/Potassium", "DishPipetteGroup/Spoon" } },
-        { "SubstageLaboratoryCheck.ExperimentResidueObjList", new[] { "DishPipetteGroup/D.T1.1", "GlasswareGroupObj/B.T1.1000_1", "GlasswareGroupObj/F.T1.100_1" } },
+        { "SubstageLaboratoryCheck.ExperimentResidueObjList", new[] { "DishPipetteGroup/D.T1.1", "GlasswareGroup/B.T1.1000_1", "GlasswareGroup/F.T1.100_1" } },
     };
 
     static readonly string[] kUVPracticeLab =
     {
         "SafetyEquipmentGroup/Suit", "SafetyEquipmentGroup/Goggle", "SafetyEquipmentGroup/Globes", "SafetyEquipmentGroup/Mask",
+        // The marks the safety kit's equipment goes back to after its description.
+        "SafetyEquipmentGroup/Position_Suit", "SafetyEquipmentGroup/Position_Goggle", "SafetyEquipmentGroup/Position_Globes",
+        "SafetyEquipmentGroup/Position_Mask",
         "SafetyEquipmentGroup/UpperDoor/Upper_SafeKit_Door/Handle", "SafetyEquipmentGroup/BottomDoor/Bottom_SafeKit_Door/Handle",
         "AvartarObj/AvatarSuit!", "AvartarObj/AvatarGoggle!", "AvartarObj/AvatarGlobes!", "AvartarObj/AvatarMask!",
         "SampleDetailDescriptionObj!", "PrologueObj!", "PrologueObj/PracticePrologue!", "WarningMessageBoxObj!",
@@ -383,6 +403,16 @@ public static partial class SceneTable
         "MonitorButtonObj:Button", "NewSTCButtonObj:Button", "STCButtonObj:Button", "STCManagerButtonObj:Button",
         "ScrollViewObj:Scrollbar", "ScrollbarObj:Scrollbar",
         "MainCameraObj/SafekitObjectPosition", "DishPipetteGroup/Spoon/Wiper_Position",
+        // The lab check's glassware to inspect (two of them cracked), the button that opens the
+        // checklist once both doors of the safety kit are open, and the checklist's items: the
+        // equipment the code knows, of which the kit holds some.
+        "GlasswareGroupObj/F.T1.1000_2:MeshRenderer,BoxCollider", "GlasswareGroupObj/F.T1.1000_3:MeshRenderer,BoxCollider",
+        "GlasswareGroupObj/F.T1.1000_4:MeshRenderer,BoxCollider", "GlasswareGroupObj/B.T1.250_2:MeshRenderer,BoxCollider",
+        "GlasswareGroupObj/B.T1.500_2:MeshRenderer,BoxCollider", "GlasswareGroupObj/B.T1.1000_3:MeshRenderer,BoxCollider",
+        "CheckEquipmentBtnObj:Button!", "SafetyCheckListObj/CheckItemsObj/Breather:Toggle", "SafetyCheckListObj/CheckItemsObj/FireBlenket:Toggle",
+        "SafetyCheckListObj/CheckItemsObj/FirstAidKit:Toggle", "SafetyCheckListObj/CheckItemsObj/GasMask:Toggle",
+        "SafetyCheckListObj/CheckItemsObj/Suit:Toggle", "SafetyCheckListObj/CheckItemsObj/Goggle:Toggle",
+        "SafetyCheckListObj/CheckItemsObj/Mask:Toggle", "SafetyCheckListObj/CheckItemsObj/Globes:Toggle",
         // The UV-VIS program's panels and popups, with the texts they show.
         "MeasurePopupObj/Wavelength Text:Text", "AutoZeroPanelObj/Wavelength Text:Text", "NewSTCPanelObj/Wavelength Text:Text",
         "STCPanelObj/Wavelength Text:Text", "STCPanelObj/Wavelength Text Right:Text", "STCPopupObj/Wavelength Text:Text",
@@ -403,8 +433,8 @@ public static partial class SceneTable
     // so the tools take their places once those are in (CourseScene.JoinLab).
     static readonly (string path, int slot)[] kUVPracticeStands =
     {
-        ("GlasswareGroupObj/B.T1.1000_1", 0), ("GlasswareGroup/B.T1.1000_2", 1), ("GlasswareGroup/F.T1.1000_5", 2),
-        ("GlasswareGroup/F.T1.1000_1", 3), ("GlasswareGroup/F.T1.100_5", 4), ("GlasswareGroupObj/F.T1.100_1", 5),
+        ("GlasswareGroup/B.T1.1000_1", 0), ("GlasswareGroup/B.T1.1000_2", 1), ("GlasswareGroup/F.T1.1000_5", 2),
+        ("GlasswareGroup/F.T1.1000_1", 3), ("GlasswareGroup/F.T1.100_5", 4), ("GlasswareGroup/F.T1.100_1", 5),
         ("GlasswareGroup/B.T1.250_1", 6), ("GlasswareGroup/B.T1.500_1", 7), ("GlasswareGroup/C.T1.100_1", 8),
         ("GlasswareGroup/C.T1.100_2", 9), ("GlasswareGroup/DistilledWater", 10), ("GlasswareGroup/F.H1.500_1", 11),
         ("DilutionStepGroup/F.T3.100_1_blank", 12), ("DilutionStepGroup/F.T3.100_2_5ppm", 13), ("DilutionStepGroup/F.T3.100_3_10ppm", 14),

@@ -89,7 +89,8 @@ public class UVVISPracticeTests : PracticeSession
     }
 
     // The glassware check gives 4 points less one a wrong disposal while fewer than four were wrong;
-    // four wrong disposals fail it. The door counts as it is left when the exam ends.
+    // four wrong disposals fail it. Each piece is picked up and discarded from its box. The door
+    // counts as it is left when the exam ends.
     [Theory]
     [InlineData(3, "성공", 1)]
     [InlineData(4, "실패", 0)]
@@ -98,10 +99,15 @@ public class UVVISPracticeTests : PracticeSession
         OpenExam(0);
         Click("CloseButton");
         RunUntilOutline("LaboratoryCheck");
-        var record = GEvaluationUVVIS.G;
-        record.CRACK_BEAKER_DISCARD = true;
-        record.CRACK_FLASK_DISCARD = true;
-        record.MISSING_DISCARD_COUNT = wrong;
+        string[] glassware = { "F.T1.1000_4", "B.T1.500_2", "F.T1.1000_2", "F.T1.1000_3", "B.T1.250_2", "B.T1.1000_3" };
+        for (int i = 0; i < 2 + wrong; i++)
+        {
+            Click("GlasswareGroupObj/" + glassware[i]);
+            Host.Step(40);
+            Click("CrackGlassAbrogationBtn");
+            Host.Step(40);
+            Assert.False(Host.FindAny("GlasswareGroupObj/" + glassware[i]).activeSelf);
+        }
         Click("Door_Handle");
         Click("Door_Handle");
 
@@ -110,6 +116,26 @@ public class UVVISPracticeTests : PracticeSession
         Assert.Equal((status, points), (Row(proctor, "GLASSES.CHECK").Status, Row(proctor, "GLASSES.CHECK").CheckCount));
         Assert.Equal("실패", Row(proctor, "DOOR.CHECK").Status);
         Assert.Equal(points, proctor.Score);
+    }
+
+    // A chemical's sheet counts once it is closed; the sheets pass with every bottle's, the acetone's too.
+    [Fact]
+    public void TheLaboratoryCheckRatesTheSheetsOfEveryBottle()
+    {
+        OpenExam(0);
+        Click("CloseButton");
+        RunUntilOutline("LaboratoryCheck");
+        foreach (string bottle in new[] { "Potassium", "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone", "Nitric_Acid_Group", "Hydrochoric_Group" })
+        {
+            Click("SampleGroup/" + bottle);
+            Host.Step(50);
+            Click("ConfirmBtn");
+            Host.Step(50);
+        }
+
+        NextExam();
+        var proctor = Proctor<ProctorLaboratoryCheck>();
+        Assert.Equal(("성공", 4), (Row(proctor, "SAMPLE.MSDS").Status, Row(proctor, "SAMPLE.MSDS").CheckCount));
     }
 
     // Only the exact wavelength and the exact standards in order are rated; a wrong entry leaves the
