@@ -281,7 +281,7 @@ public class GStoryteller : SingleSceneObject<GStoryteller>
 
 	public void StoryReplay()
 	{
-		
+		OnStoryOutlineChanged(ActiveStoryOutline);
 	}
 
      //유효한 Storyboard가 있을 때만 true

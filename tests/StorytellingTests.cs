@@ -114,6 +114,26 @@ public class StorytellingTests : StorySession
     }
 
     [Fact]
+    public void ReplayTellsTheActiveOutlineAgainFromItsStart()
+    {
+        OpenTutorial();
+        RunUntilTelling("TutorialStart");
+        var old = Teller.GetComponentInChildren<StoryboardTeller>();
+        var seen = new List<GStoryteller.EStatus>();
+        Teller.OnStatusChanged.AddListener(seen.Add);
+
+        Click("PelraRixBrowser/REPLAY");
+        Assert.True(old.m_bStopped);
+        RunUntilTelling("TutorialStart");
+        Assert.Equal(new[] { GStoryteller.EStatus.STOPPING, GStoryteller.EStatus.READY, GStoryteller.EStatus.PREPARING,
+            GStoryteller.EStatus.PREPARED, GStoryteller.EStatus.TELLING }, seen);
+        Assert.Equal(0, Manager.ActiveStoryOutlineIndex);
+        var script = Teller.transform.Find("TutorialStart Storyboard/Scenarios/0-TutorialStart/ShotTimeline/0-Shot01/StoryScripts/0-Script");
+        Assert.NotSame(old, script.GetComponentInParent<StoryboardTeller>());
+        Assert.Equal(EActionStatus.PLAYING, script.GetComponent<StoryScriptTeller>().m_StoryScript.Status);
+    }
+
+    [Fact]
     public void PreviousOnTheFirstOutlineKeepsTelling()
     {
         OpenTutorial();
