@@ -113,6 +113,10 @@ public static partial class SceneTable
     {
         var control = Add<PelraRixToolbarControl>("PelraRixToolbarControl");
         control.m_PanelBase = new[] { Add<PanelShowHider>("NormalPanel", control.transform).transform, Add<PanelShowHider>("HiddenPanel", control.transform).transform };
+        // Both panels slide up out of the screen; the hidden one (SHOW_TOOLBAR) starts there.
+        foreach (var panel in control.m_PanelBase)
+            Slide(panel.GetComponent<PanelShowHider>(), new Vector3(0f, 120f, 0f));
+        control.m_PanelBase[1].GetComponent<PanelShowHider>().PositionToHide();
         var templates = new GameObject("Templates");
         templates.transform.SetParent(control.transform, false);
         templates.SetActive(false);
@@ -150,7 +154,21 @@ public static partial class SceneTable
         var ids = new[] { StoryBrowserID.HIDE, StoryBrowserID.SHOW, StoryBrowserID.INDEX, StoryBrowserID.SCRIPT, StoryBrowserID.REPLAY,
             StoryBrowserID.PLAY, StoryBrowserID.STOP, StoryBrowserID.PREVIOUS, StoryBrowserID.NEXT, StoryBrowserID.FULLSCREEN };
         browser.m_Controls = Array.ConvertAll(ids, id => BrowserButton(id, browser.transform, browser.OnClickButton));
-        browser.m_Slider = Add<PanelShowHider>("Slider", browser.transform);
+        browser.m_Slider = Slide(Add<PanelShowHider>("Slider", browser.transform), new Vector3(0f, -120f, 0f));
+    }
+
+    // A sliding panel's two ends, stored as its context menus store them: the panel placed at the
+    // hide end (offset along x or y, the axes it moves) and at the show end, where it stays.
+    static PanelShowHider Slide(PanelShowHider slider, Vector3 hideOffset)
+    {
+        slider.m_X = hideOffset.x != 0f;
+        slider.m_Y = hideOffset.y != 0f;
+        var show = slider.transform.localPosition;
+        slider.transform.localPosition = show + hideOffset;
+        slider.UpdateHidePostion();
+        slider.transform.localPosition = show;
+        slider.UpdateShowPostion();
+        return slider;
     }
 
     static ToolbarButtonControl BrowserButton(StoryBrowserID id, Transform parent, UnityAction<StoryBrowserID> onClicked)
@@ -189,7 +207,7 @@ public static partial class SceneTable
     static void AddStorylineBrowser()
     {
         var browser = Add<GStorylineBrowser>("GStorylineBrowser");
-        var slider = browser.gameObject.AddComponent<PanelShowHider>();
+        var slider = Slide(browser.gameObject.AddComponent<PanelShowHider>(), new Vector3(-400f, 0f, 0f));
         Host.AddPersistentListener(slider.m_OnShow, browser.OnSHow);
         Host.AddPersistentListener(slider.m_OnHide, browser.OnHide);
         browser.m_StoryTitle = Add<TextAlphaAnimator>("StoryTitle", browser.transform);

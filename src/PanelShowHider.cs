@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 public partial class PanelShowHider : MonoBehaviour {
-    Vector3 m_ShowPosition, m_HidePosition;
+    [SerializeField] Vector3 m_ShowPosition, m_HidePosition;
     public bool m_X;
     public bool m_Y;
     public bool m_Z;

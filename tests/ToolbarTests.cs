@@ -44,10 +44,13 @@ public class ToolbarTests : StorySession
         Assert.Equal(EShowHide.SHOW, GStorylineBrowser.G.m_ShowState);
         var index = Host.FindAny("PelraRixBrowser/INDEX").GetComponent<ToolbarButtonControl>();
         Assert.True(index.Activated);
+        // The index slides for half a second each way.
         Click("PelraRixBrowser/INDEX");
+        Host.Step(40);
         Assert.Equal(EShowHide.HIDE, GStorylineBrowser.G.m_ShowState);
         Assert.False(index.Activated);
         Click("PelraRixBrowser/INDEX");
+        Host.Step(40);
         Assert.Equal(EShowHide.SHOW, GStorylineBrowser.G.m_ShowState);
         Assert.True(index.Activated);
 

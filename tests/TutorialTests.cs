@@ -119,6 +119,8 @@ public class TutorialTests : StorySession
         OpenTutorial();
         RunUntilTelling("TutorialStart");
         Send("GMainStoryBrowser", "OnNextMainStory");
+        // The index slides out (half a second) and is rebuilt for the new storyline before the next.
+        Host.Step(40);
         Send("GMainStoryBrowser", "OnNextMainStory");
         RunUntilTelling("Guide01ClickNClick", 2400);
         Click(lesson);
