@@ -79,6 +79,7 @@ public static partial class SceneTable
         box.m_IconPanel = new GameObject("IconPanel");
         box.m_IconPanel.transform.SetParent(box.m_CanvasPanel.transform, false);
         box.m_TargetIcon = Add<Image>("Icon", box.m_IconPanel.transform);
+        box.m_CancelHotkey = KeyCode.Escape;
         return Wire(box);
     }
 
