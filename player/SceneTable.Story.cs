@@ -47,7 +47,11 @@ public static partial class SceneTable
         AddScriptBrowser();
         AddStorylineBrowser();
         AddMainStoryBrowser();
-        AddAuxiliaryBar();
+        var bar = AddAuxiliaryBar();
+        // FULLSCREEN on the story browser and the toolbar: the aux bar's full screen, entered, or left
+        // when already full screen, as its two buttons do.
+        Host.AddPersistentListener(UnityEngine.Object.FindObjectOfType<PelraRixBrowser>().m_FullScreenAction, () => bar.OnFullScreen(!Screen.fullScreen));
+        Host.AddPersistentListener(UnityEngine.Object.FindObjectOfType<PelraRixToolbarControl>().m_FullScreenAction, () => bar.OnFullScreen(!Screen.fullScreen));
         if (evaluation != null)
         {
             new GameObject(evaluation.Name).AddComponent(evaluation);
