@@ -10,10 +10,10 @@
 //     value rules; { "ref": "Child/Path" } refers to an object of the prefab ("" is its root) as a
 //     GameObject, Transform or component of the member's type. Only name is required.
 //   <path>.json | .txt | .bytes | .xml | .csv  a TextAsset.
-//   <path>.asset.json  { "type": "Material" }: a blank asset of that type, named after the path.
-// Otherwise an art or data asset type (any UnityEngine.Object subclass with a parameterless constructor
-// other than Component, GameObject and TextAsset: Sprite, Texture2D, AudioClip, Material ...) gets a
-// blank placeholder named after the path; anything else is null, as in Unity. Loads are cached.
+//   <path>.asset.json  { "type": "Material" }: a blank asset of that type (an art or data asset type:
+//       a UnityEngine.Object subclass with a parameterless constructor other than Component, GameObject
+//       and TextAsset: Sprite, Texture2D, AudioClip, Material ...), named after the path.
+// A path with no file, or whose file is not of the asked type, is null, as in Unity. Loads are cached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,7 +56,7 @@ namespace UnityEngine
                     assetType = FindType(doc.RootElement.GetProperty("type").GetString(), typeof(Object));
                 return assetType != null && type.IsAssignableFrom(assetType) ? Cached("asset|" + path, () => Placeholder(assetType, name)) : null;
             }
-            return Cached(type.FullName + "|" + path, () => Placeholder(type, name));
+            return null;
         }
 
         // The same asset for the same path, as long as it is not destroyed.
