@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 public partial class RightUIPanelSlider : MonoBehaviour {
-    Vector3 m_ShowPosition, m_HidePosition;
+    [SerializeField] Vector3 m_ShowPosition, m_HidePosition;
     public enum SlideState {
         Show,
         Showing,
