@@ -79,6 +79,7 @@ public static partial class SceneTable
         catalog.nextButton = AddButton("NextButton", catalog.OnNext, t).gameObject;
         AddButton("StartButton", catalog.OnStartCurrent, t);
         AddButton("StartFirstButton", catalog.OnStartFirst, t);
+        AddLayoutTrigger(catalog);
 
         // The hover and click sounds the covers' UXHover play.
         Wire(Add<GUXEffect>("GUXEffect"));
@@ -138,6 +139,7 @@ public static partial class SceneTable
         var progress = Add<CourseProgressUpdater>("CourseProgress", tabs.transform);
         progress.m_ConnectedSlider = progress.gameObject.AddComponent<Slider>();
         progress.m_ConnectedSlider.maxValue = 100f;
+        AddProgressPercent(progress.m_ConnectedSlider);
         var buttonPrefab = Resources.Load<GameObject>("Prefabs/MainStoryButton");
         tabs.m_TabObjects = new TabObject[kInstruments.Length];
         for (int i = 0; i < kInstruments.Length; i++)

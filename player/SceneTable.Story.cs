@@ -59,6 +59,7 @@ public static partial class SceneTable
         AddLabTools(scene);
         foreach (var join in scene.JoinLab)
             join();
+        AddCourseUI(scene);
 
         Set(director, "m_Stages", scene.Stages.ToArray());
         Set(director, "m_StageHelper", scene.Helpers.ToArray());
