@@ -18,4 +18,15 @@ public class StartTests : Session
         Host.Step(60);
         Assert.Equal(0, GSceneLoader.G.transform.childCount);
     }
+
+    [Fact]
+    public void AfterItsLoadingTheStartSceneAsksForTheTutorialAndStartsIt()
+    {
+        Assert.True(Host.FindAny("LoadingProgress").activeSelf);
+        Host.Step(60);
+        Assert.False(Host.FindAny("LoadingProgress").activeSelf);
+        Assert.True(Host.FindAny("TutorialCheck").activeSelf);
+        Click("StartTutorial");
+        RunUntilScene("Tutorial");
+    }
 }
