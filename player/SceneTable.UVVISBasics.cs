@@ -193,21 +193,13 @@ public static partial class SceneTable
     }
 
     // The earlier panel-by-panel walk through the UV-VIS theory (previous/next), with its own panels
-    // and tool models; FindToolModel knows the models by these names.
+    // and models (SceneTable.Panels.cs): the tool panels' controls and the flow move the same tool
+    // models, which FindToolModel knows by their names.
     static void AddUVBasicsFlow(Transform root)
     {
         var flow = Add<UVBasicsFlowControl>("UVBasicsFlowControl", root);
-        string[] models = { "BeakerModel", "DigitalPipetModel", "MicroScaleModel", "HotplateModel", "FumeHoodModel" };
-        var tools = BasicsObject(flow.transform, "ToolModelsObj");
-        flow.m_ToolModelsObj = tools;
-        var fields = new[] { "m_BeakerModelObj", "m_DigitalPipetModelObj", "m_MicroScaleModelObj", "m_HotplateModelObj", "m_FumeHoodModelObj" };
-        for (int i = 0; i < models.Length; i++)
-        {
-            var model = BasicsObject(tools.transform, models[i]);
-            model.AddComponent<MoveScaleEffect>();
-            Set(flow, fields[i], model);
-        }
-        Wire(flow);
+        AddFlowModels(flow);
+        AddFlowPanels(flow);
         AddButton("BasicsPreButton", flow.PreButtonClick, flow.transform);
         AddButton("BasicsNextButton", flow.NextButtonClick, flow.transform);
     }

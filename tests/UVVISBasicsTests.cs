@@ -82,37 +82,48 @@ public class UVVISBasicsTests : StorySession
         Assert.False(Find("ToolModels").activeSelf);
     }
 
+    // The panel flow: a tool's panel, shown by next or previous, sends the model in focus back to its
+    // stand and brings its own to its centre target, hides its label and lets the tools' camera
+    // turn with a left drag.
     [Fact]
-    public void TheBasicsPanelFlowWalksTheToolsOneAtATime()
+    public void TheBasicsPanelFlowBringsEachToolIntoFocusInTurn()
     {
         OpenBasics(0, "Synopsis");
         var flow = Object.FindObjectOfType<UVBasicsFlowControl>();
-        var beaker = Find("UVBasicsFlowControl/ToolModelsObj/BeakerModel").transform;
-        var pipet = Find("UVBasicsFlowControl/ToolModelsObj/DigitalPipetModel").transform;
-        Vector3 beakerRest = beaker.localPosition;
+        var beaker = flow.m_BeakerModelObj.transform;
+        var pipet = flow.m_DigitalPipetModelObj.GetComponent<ToolModelControl>();
+        var camera = flow.m_ToolCamera.transform;
         // Back from the first panel does nothing.
         Click("BasicsPreButton");
-        Assert.Equal(LearningType.SYNOPSIS, flow.m_CurLearningType);
+        Assert.True(flow.m_SynopsisPanelObj.activeSelf);
         for (int i = 0; i < 3; i++)
             Click("BasicsNextButton");
-        Assert.Equal(LearningType.TOOL, flow.m_CurLearningType);
-        Assert.Equal(ToolType.BEAKER, flow.m_CurToolType);
-        Assert.True(flow.m_ToolModelsObj.activeSelf);
+        Assert.True(flow.m_ToolPanelObj.activeSelf);
         Assert.False(flow.m_UVModelObj.activeSelf);
         Host.Step(100);
         Assert.Equal(Vector3.one * 1.5f, beaker.localScale);
-        Assert.Equal(new Vector3(-0.022f, -0.7600f, -0.4070f), beaker.localPosition);
 
         Click("BasicsNextButton");
+        Assert.True(flow.m_DigitalPipetPanelObj.activeInHierarchy);
         Host.Step(100);
-        Assert.Equal(ToolType.DIGITALPIPET, flow.m_CurToolType);
-        Assert.Equal(beakerRest, beaker.localPosition);
-        Assert.Equal(Vector3.one * 1.5f, pipet.localScale);
+        Assert.Equal(Vector3.zero, beaker.localPosition);
+        Assert.Equal(Vector3.one, beaker.localScale);
+        Assert.Equal(pipet.m_CenterObj.transform.localPosition, pipet.transform.localPosition);
+        Assert.Equal(Vector3.one * 1.5f, pipet.transform.localScale);
+        Assert.False(pipet.m_HideObj[0].activeSelf);
+        // A 40 pixel drag to the right turns the camera 4 degrees a frame, easing to a stop.
+        Host.MousePosition = new Vector3(1000f, 500f, 0f);
+        Host.Step();
+        Host.MouseButton(0, true);
+        Host.MousePosition = new Vector3(1040f, 500f, 0f);
+        Host.Step(120);
+        Host.MouseButton(0, false);
+        Assert.Equal(4f * 0.85f / 0.15f, camera.eulerAngles.y, 2);
 
         Click("BasicsPreButton");
+        Assert.True(flow.m_BeakerPanelObj.activeInHierarchy);
         Host.Step(100);
-        Assert.Equal(ToolType.BEAKER, flow.m_CurToolType);
-        Assert.Equal(Vector3.one, pipet.localScale);
+        Assert.Equal(Vector3.one, pipet.transform.localScale);
         Assert.Equal(Vector3.one * 1.5f, beaker.localScale);
     }
 

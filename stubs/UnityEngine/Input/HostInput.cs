@@ -40,11 +40,17 @@ namespace UnityEngine
             Key(KeyCode.Mouse0 + button, down);
         }
 
-        // The mouse position in screen pixels, origin at the bottom left.
+        // The mouse position in screen pixels, origin at the bottom left. A move sets the next frame's
+        // "Mouse X" and "Mouse Y" axes to its distance, at Unity's default sensitivity (0.1 a pixel).
         public static Vector3 MousePosition
         {
             get { return Input.s_MousePosition; }
-            set { Input.s_MousePosition = value; }
+            set
+            {
+                Axis("Mouse X", (value.x - Input.s_MousePosition.x) * 0.1f);
+                Axis("Mouse Y", (value.y - Input.s_MousePosition.y) * 0.1f);
+                Input.s_MousePosition = value;
+            }
         }
 
         // Sets an axis ("Mouse ScrollWheel", "Mouse X", "Mouse Y" ...) for the next frame only.
