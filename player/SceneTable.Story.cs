@@ -386,6 +386,10 @@ public static partial class SceneTable
         Host.AddPersistentListener(spoid.m_VolumeValueInputField.onValueChanged, _ => spoid.OnSpoidValueUpdate());
         spoid.m_VolumeSetPanelMarkTagetObj = Add<Image>("VolumeSetPanelMark", spoid.m_VolumeSetPanelObj.transform).gameObject;
         spoid.m_VolumeSetPanelMarkTagetObj.SetActive(false);
+        // Its plus and minus buttons step the volume while pressed (SceneTable.Panels.cs).
+        var volume = spoid.m_VolumeSetPanelObj.AddComponent<VolumePanelControl>();
+        volume.Display = spoid.m_VolumeValueInputField;
+        AddStepButtons(spoid.m_VolumeSetPanelObj.transform, "Volume", volume.OnPointerDown, volume.OnPointerUp);
         spoid.m_VolumeSetPanelObj.SetActive(false);
         spoid.m_WiperObj = Tool(at, "Wiper");
         foreach (var tool in new[] { spoid.m_SpoidObj, spoid.m_DistilledWaterBeakerObj, spoid.m_BlankBeakerObj, spoid.m_WiperObj })

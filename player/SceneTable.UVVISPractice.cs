@@ -473,6 +473,10 @@ public static partial class SceneTable
             UVPracticeLabPath(panel + "/Text").AddComponent<Text>();
             UVPracticeLabPath(panel).transform.parent.gameObject.SetActive(false);
         }
+        // The weight panel's plus and minus buttons step the weight while pressed (SceneTable.Panels.cs).
+        var weight = UVPracticeLabPath("WeightPanel").AddComponent<WeightPanelControl>();
+        weight.Display = UVPracticeLabPath("WeightPanel/WeightValueInputField").GetComponent<InputField>();
+        AddStepButtons(weight.transform, "Weight", weight.OnPointerDown, weight.OnPointerUp);
         // The pipette, its tip boxes (tips are mounted by taking the box's first one) and the basket.
         UVPracticeLabPath("PipetteGroup/Pipette5000/Digital_Pipet_Button5");
         UVPracticeLabPath("PipetteGroup/Pipette5000/Ejection Button5");
