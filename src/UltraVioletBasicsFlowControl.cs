@@ -401,13 +401,13 @@ public class UVBasicsFlowControl : MonoBehaviour
         }
         else
         {
+            ShowHideControl(m_ToolModelsObj, true);
             ShowHideControl(m_ToolPanelObj, true);
             ShowHideControl(m_BeerPanelObj, false);
 
             m_CurLearningType = LearningType.TOOL;
             // Coming back from the absorbance panel starts again at the last tool, the fume hood.
             m_CurToolType = ToolType.FUMEHOOD;
-            ShowHideControl(m_ToolModelsObj, true);
             MoveScaleControl(m_FumeHoodModelObj, true);
         }
     }

@@ -84,7 +84,7 @@ public class UVVISBasicsTests : StorySession
 
     // The panel flow: a tool's panel, shown by next or previous, sends the model in focus back to its
     // stand and brings its own to its centre target, hides its label and lets the tools' camera
-    // turn with a left drag.
+    // turn with a left drag. Back from the absorbance panel, the fume hood's panel shows again.
     [Fact]
     public void TheBasicsPanelFlowBringsEachToolIntoFocusInTurn()
     {
@@ -92,6 +92,7 @@ public class UVVISBasicsTests : StorySession
         var flow = Object.FindObjectOfType<UVBasicsFlowControl>();
         var beaker = flow.m_BeakerModelObj.transform;
         var pipet = flow.m_DigitalPipetModelObj.GetComponent<ToolModelControl>();
+        var hood = flow.m_FumeHoodModelObj.GetComponent<ToolModelControl>();
         var camera = flow.m_ToolCamera.transform;
         // Back from the first panel does nothing.
         Click("BasicsPreButton");
@@ -120,11 +121,25 @@ public class UVVISBasicsTests : StorySession
         Host.MouseButton(0, false);
         Assert.Equal(4f * 0.85f / 0.15f, camera.eulerAngles.y, 2);
 
+        for (int i = 0; i < 4; i++)
+        {
+            Click("BasicsNextButton");
+            Host.Step(100);
+        }
+        Assert.True(flow.m_BeerPanelObj.activeSelf);
+        Assert.False(flow.m_ToolModelsObj.activeSelf);
         Click("BasicsPreButton");
-        Assert.True(flow.m_BeakerPanelObj.activeInHierarchy);
+        Assert.True(flow.m_FumeHoodPanelObj.activeInHierarchy);
         Host.Step(100);
-        Assert.Equal(Vector3.one, pipet.transform.localScale);
-        Assert.Equal(Vector3.one * 1.5f, beaker.localScale);
+        Assert.Equal(hood.m_CenterObj.transform.localPosition, hood.transform.localPosition);
+        Assert.False(hood.m_HideObj[0].activeSelf);
+        Assert.Equal(0f, camera.eulerAngles.y, 2);
+
+        Click("BasicsPreButton");
+        Host.Step(100);
+        Assert.Equal(Vector3.one, hood.transform.localScale);
+        Assert.True(hood.m_HideObj[0].activeSelf);
+        Assert.Equal(Vector3.one * 1.5f, flow.m_HotplateModelObj.transform.localScale);
     }
 
     // ---- The tool usage stages, told by the UV-VIS exercise course.
