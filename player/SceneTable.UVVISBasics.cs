@@ -193,21 +193,13 @@ public static partial class SceneTable
     }
 
     // The earlier panel-by-panel walk through the UV-VIS theory (previous/next), with its own panels
-    // and tool models; FindToolModel knows the models by these names.
+    // and models (SceneTable.Panels.cs): the tool panels' controls and the flow move the same tool
+    // models, which FindToolModel knows by their names.
     static void AddUVBasicsFlow(Transform root)
     {
         var flow = Add<UVBasicsFlowControl>("UVBasicsFlowControl", root);
-        string[] models = { "BeakerModel", "DigitalPipetModel", "MicroScaleModel", "HotplateModel", "FumeHoodModel" };
-        var tools = BasicsObject(flow.transform, "ToolModelsObj");
-        flow.m_ToolModelsObj = tools;
-        var fields = new[] { "m_BeakerModelObj", "m_DigitalPipetModelObj", "m_MicroScaleModelObj", "m_HotplateModelObj", "m_FumeHoodModelObj" };
-        for (int i = 0; i < models.Length; i++)
-        {
-            var model = BasicsObject(tools.transform, models[i]);
-            model.AddComponent<MoveScaleEffect>();
-            Set(flow, fields[i], model);
-        }
-        Wire(flow);
+        AddFlowModels(flow);
+        AddFlowPanels(flow);
         AddButton("BasicsPreButton", flow.PreButtonClick, flow.transform);
         AddButton("BasicsNextButton", flow.NextButtonClick, flow.transform);
     }
@@ -513,8 +505,12 @@ public static partial class SceneTable
             Lit(LabPart(scene, "Beaker1000ml_4", lab["GlasswareGroup01"])),
             Lit(LabPart(scene, "Beaker1000ml_3", lab["GlasswareGroup01"])),
         };
+        // Each beaker takes the pipette over to it when pressed (BeakerControl asks "Substage Pipette").
         foreach (var beaker in sub.m_Beaker1000ml)
+        {
             Liquid(beaker);
+            Has<BeakerControl>(beaker);
+        }
         sub.m_StagePosition = new[] { LabPart(scene, "Pipette_SampleBeakerPosition", scene.Root), LabPart(scene, "Pipette_TargetBeakerPosition", scene.Root) };
         sub.m_WasteBasketObj = Lit(LabPart(scene, "WasteBasket", scene.Root));
         PartChild(sub.m_WasteBasketObj, "PipetReadyPosition");
