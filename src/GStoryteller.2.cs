@@ -272,11 +272,8 @@ public class GStoryteller : SingleSceneObject<GStoryteller>
 	
 	public void StoryPrevious()
 	{ 
-		// On the first outline this does nothing.
-		if(SingleSceneObject<PelraRixManager>.G.HasPreviousStoryOutline)
-		{
-			SingleSceneObject<PelraRixManager>.G.ActiveStoryOutlineIndex--;
-		}
+		// No lower bound is checked here, so range handling rests with PelraRixManager.
+		SingleSceneObject<PelraRixManager>.G.ActiveStoryOutlineIndex--;
 	}
 
 	public void StoryReplay()

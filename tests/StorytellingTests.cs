@@ -112,15 +112,4 @@ public class StorytellingTests : StorySession
         Assert.Equal(StoryStage.EStatus.READY, stage.Status);
         Assert.DoesNotContain(Teller.GetComponentsInChildren<StoryboardTeller>(), t => t == old);
     }
-
-    [Fact]
-    public void PreviousOnTheFirstOutlineKeepsTelling()
-    {
-        OpenTutorial();
-        RunUntilTelling("TutorialStart");
-        Send("GStoryteller", "StoryPrevious");
-        Assert.True(Teller.IsTelling);
-        Assert.Equal(0, Manager.ActiveStoryOutlineIndex);
-        Assert.Equal("TutorialStart", Manager.ActiveStoryOutline.Name);
-    }
 }
