@@ -263,8 +263,7 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
             if (locatable.m_LocatableName == locatableName)
             {
                 director.ShootLocation = locatable.transform;
-                // This assigns MoveMode directly rather than calling SetMoveMode as ChangeLocation
-                // does.
+                // The MoveMode setter calls SetMoveMode, as ChangeLocation does.
                 director.MoveMode = (director.ShootLocation == null) ? MoveControlMode.FREE_MOVE : MoveControlMode.LOOK_AT;
                 if (director.ShootLocation)
                 {

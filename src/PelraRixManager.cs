@@ -76,7 +76,7 @@ public class PelraRixManager : SingleSceneObject<PelraRixManager>
     {
         get
         {
-            // This excludes NONE; StoryName instead accepts Tutorials and up, so NONE's value
+            // This excludes NONE; StoryName instead accepts TURORIAL and up, so NONE's value
             // decides whether it passes there.
             return (m_StoryType > StoryType.NONE && m_StoryType < StoryType.LENGTH);
         }

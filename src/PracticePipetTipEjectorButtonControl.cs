@@ -32,7 +32,7 @@ public class PracticePipetTipEjectorButtonControl : MonoBehaviour
 			if(m_IsSendEvent == true) return;
 
 			Pipette_Ejector_Stat PipetEjectorState = GetPipetEjectorStatus();
-			// The press is sent only while the substage reports the ejector Up, so a hold on an
+			// The press is sent only while the substage reports the ejector None, so a hold on an
 			// ejector that is already pressed sends nothing.
 			if(PipetEjectorState == Pipette_Ejector_Stat.None)
 			{
