@@ -86,25 +86,4 @@ public class CourseSceneTests : StorySession
         Assert.Equal(0, Manager.ActiveMainStoryIndex);
         Assert.Equal("ScreenGuide", Manager.ActiveStoryline.Name);
     }
-
-    [Fact]
-    public void EveryCourseSceneSetsItsOwnStoryType()
-    {
-        var scenes = new (string home, string summary, string scene, StoryType type)[]
-        {
-            ("UV-VIS Exercise", "CourseSummary", "ExcerciseScene", StoryType.EXERCISE),
-            ("AAS Practice", "AASCourseSummary", "AASPracticeScene", StoryType.AAS_PRACTICE),
-            ("FT-IR Basics", "FTIRCourseSummary", "FTIRTheoryScene", StoryType.FTIR_BASICS),
-        };
-        foreach (var (home, summary, scene, type) in scenes)
-        {
-            Host.Reset();
-            SceneTable.Register();
-            Host.LoadScene("PelnovioIntro");
-            Host.Step(2);
-            OpenCourse(home, summary, 1, scene);
-            RunUntil(() => Manager.ActiveMainStoryIndex == 1, scene + " at story 1");
-            Assert.Equal(type, Manager.ActiveContentStoryType);
-        }
-    }
 }

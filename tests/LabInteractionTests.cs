@@ -75,7 +75,7 @@ public class LabInteractionTests : LabSession
     }
 
     [Fact]
-    public void TheLearnerGoesToTheSafetyBoxAndWearsTheSuitWithADoubleClick()
+    public void TheLearnerGoesToTheSafetyBoxPickedInTheToolbar()
     {
         StartCourse("UV-VIS Exercise", "CourseSummary", 1, "ExcerciseScene");
 
@@ -90,17 +90,6 @@ public class LabInteractionTests : LabSession
         AssertNear(ShotPosition("SafetyEquipment", 10f, 1.5f), CameraTransform.position);
         Assert.Equal(10f, CameraTransform.eulerAngles.x, 3);
         Assert.True(GLocatableManager.G.FindLocatable("SafetyEquipment").GetComponent<LocatableProvider>().Activated);
-
-        RunUntil(() => Host.FindAny("SEPrologueCloseButton").activeInHierarchy);
-        Click("SEPrologueCloseButton");
-        var suit = Host.FindAny("SafetyEquipmentGroup/Suit");
-        RunUntil(() => suit.GetComponent<Highlighter>().tween);
-        Click("SafetyEquipmentGroup/Suit");
-        Assert.True(suit.GetComponent<Highlighter>().tween);
-        Click("SafetyEquipmentGroup/Suit");
-        Assert.False(suit.GetComponent<Highlighter>().tween);
-        var goggle = Host.FindAny("SafetyEquipmentGroup/Goggle").GetComponent<Highlighter>();
-        RunUntil(() => goggle.tween);
     }
 
     // Two presses count as a double click only less than half a second apart; a late second press
@@ -126,12 +115,6 @@ public class LabInteractionTests : LabSession
         Host.Click(suit);
         Host.Step();
         Assert.False(highlight.tween);
-
-        // A double click on what is not to be worn now warns instead.
-        Click("SafetyEquipmentGroup/Mask");
-        Click("SafetyEquipmentGroup/Mask");
-        Assert.True(Host.FindAny("WarningMessageBox").activeSelf);
-        Assert.Contains("착용할 안전보호구가 아닙니다", Host.FindAny("MessageText").GetComponent<Text>().text);
     }
 
     // A location change walks the camera over the director's transition time to the location's

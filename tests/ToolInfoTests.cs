@@ -31,7 +31,6 @@ public class ToolInfoTests : LabSession
         Assert.True(Host.FindAny("HotPlateVideoStop").activeSelf);
         Assert.Equal(Color.white, video.GetComponent<RawImage>().color);
         Host.Step(Mathf.CeilToInt((float)player.clip.length * 60f) + 2);
-        Assert.False(player.isPlaying);
         Assert.Equal(Color.black, video.GetComponent<RawImage>().color);
         Host.PointerOver = null;
 

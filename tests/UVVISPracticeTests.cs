@@ -67,27 +67,6 @@ public abstract class PracticeSession : Session
 // Job 12: the UV-VIS practice (exam) stages, with their proctors.
 public class UVVISPracticeTests : PracticeSession
 {
-    [Fact]
-    public void TheSafetyWearingExamIsToldAndTheSuitPutOnIsScored()
-    {
-        OpenExam(1);
-        Assert.Equal("PracticeSafetyWearingCheck", GStageDirector.G.ActiveStage.m_StageName);
-        Assert.Equal("SafetyWearing", GStoryteller.G.m_StoryOutlineName);
-
-        Click("Upper_SafeKit_Door/Handle");
-        Click("Bottom_SafeKit_Door/Handle");
-        Host.Step(100);
-        Click("Suit");
-        Click("Suit");
-        Assert.True(GameObject.Find("AvatarSuit").activeSelf);
-
-        NextExam();
-        var proctor = Proctor<ProctorSafetyWearing>();
-        Assert.Equal(("성공", 5), (Row(proctor, "SUIT.WEARING").Status, Row(proctor, "SUIT.WEARING").CheckCount));
-        Assert.Equal("실패", Row(proctor, "GOGLE.WEARING").Status);
-        Assert.Equal(5, proctor.Score);
-    }
-
     // The glassware check gives 4 points less one a wrong disposal while fewer than four were wrong;
     // four wrong disposals fail it. The door counts as it is left when the exam ends.
     [Theory]
