@@ -1,9 +1,10 @@
-// Stand-in for asset packages that scripts name in a using directive but of which they call
-// nothing: one empty namespace each, so that the using directives resolve. (A namespace GC at the
-// top level hides System.GC in this assembly: write System.GC there.)
+// Stand-in for asset packages and engine namespaces that scripts name in a using directive but of
+// which they call nothing: one empty namespace each, so that the using directives resolve. (A
+// namespace GC at the top level hides System.GC in this assembly: write System.GC there.)
 
 namespace cakeslice { }
 namespace DarkTonic.MasterAudio { }
+namespace DG.Tweening { }
 namespace Doozy.Engine.UI { }
 namespace EPOOutline { }
 namespace ezy.slip { }
@@ -20,6 +21,7 @@ namespace Markup { }
 namespace M4NetworkLogin { }
 namespace MovementEffects { }
 namespace MyBox { }
+namespace Pixelplacement.XefEditor { }
 namespace RenderHeads.Media.AVProVideo { }
 namespace RootMotion.FinalIK { }
 namespace SmartLocalization { }
@@ -29,6 +31,9 @@ namespace TMPro { }
 namespace UEPhysics { }
 namespace UniRx { }
 namespace UnityChan { }
+namespace UnityEngine.AI { }
+namespace UnityEngine.Networking { }
+namespace UnityEngine.PostProcessing { }
 namespace UnityStandardAssets.ImageEffects { }
 namespace Useful { }
 namespace Vectrosity { }
