@@ -18,20 +18,6 @@ namespace UnityStandardAssets.Cameras
         [SerializeField] private bool m_AutoTargetPlayer = true;
         [SerializeField] private UpdateType m_UpdateType = UpdateType.LateUpdate;
 
-        // State of a follower that turns toward its target, as the derived LooksTarget reads and
-        // writes it: the turn limits (x pitch, y yaw, degrees), the rest pose, the smoothed angles
-        // and their velocity, and an extra rotation applied after the turn.
-        [SerializeField] protected Vector2 m_RotationRange = new Vector2(70f, 70f);
-        [SerializeField] protected Vector3 m_AfterRotate;
-        protected Quaternion m_OriginalRotation;
-        protected Vector3 m_FollowAngles;
-        protected Vector3 m_FollowVelocity;
-
-        public Transform Target
-        {
-            get { return m_Target; }
-        }
-
         protected virtual void Start()
         {
             if (m_AutoTargetPlayer)

@@ -15,12 +15,6 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "Program_Data").Replace('\\', '/'); }
         }
 
-        // A folder under the system temp folder (PlayerPrefs.Save writes there).
-        public static string persistentDataPath
-        {
-            get { return Path.Combine(Path.GetTempPath(), "Program").Replace('\\', '/'); }
-        }
-
         public static void Quit() { Host.Quit(); }
     }
 }

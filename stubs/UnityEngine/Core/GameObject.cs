@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.GameObject: components, active state, tag and layer, messages and the scene lookups.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -25,12 +24,6 @@ namespace UnityEngine
             Host.RegisterObject(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var type in components)
-                AddComponent(type);
-        }
-
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
@@ -40,12 +33,6 @@ namespace UnityEngine
             get { return m_Tag; }
             set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
         }
-
-        public bool CompareTag(string tag) { return m_Tag == tag; }
-
-        public Scene scene { get { return IsDontDestroy() ? Host.s_DontDestroyScene : Host.s_ActiveScene; } }
-
-        internal bool IsDontDestroy() { return m_Transform.root.gameObject.m_DontDestroy; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -59,9 +46,6 @@ namespace UnityEngine
                 return true;
             }
         }
-
-        // Active and part of the running world (not a prefab asset, not destroyed).
-        internal bool IsLive { get { return !m_Destroyed && !m_IsAsset && activeInHierarchy; } }
 
         public void SetActive(bool value)
         {
@@ -201,7 +185,6 @@ namespace UnityEngine
         }
 
         // Messages go to every MonoBehaviour of an active GameObject, enabled or not.
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -211,28 +194,7 @@ namespace UnityEngine
             NoReceiver(received, methodName, options);
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            NoReceiver(Broadcast(methodName, parameter), methodName, options);
-        }
-
-        bool Broadcast(string methodName, object parameter)
-        {
-            if (!activeInHierarchy)
-                return false;
-            bool received = Messages.SendToAll(this, methodName, parameter);
-            foreach (var child in m_Transform.m_Children.ToArray())
-                received |= child.m_GameObject.Broadcast(methodName, parameter);
-            return received;
-        }
-
         public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
@@ -255,23 +217,12 @@ namespace UnityEngine
             return Host.FindByPath(name, false);
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in Host.LiveObjects())
                 if (go.m_Tag == tag && go.activeInHierarchy)
                     return go;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Host.LiveObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy)
-                    list.Add(go);
-            return list.ToArray();
         }
     }
 }

@@ -20,14 +20,13 @@ namespace UnityEngine
         const float kDefaultDeltaTime = 1f / 60f;
 
         static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
-        static readonly List<string> s_BuildOrder = new List<string>();
         static string s_PendingLoad;
         static AsyncOperation s_PendingOp;
         static string s_PendingOpScene;
         static int s_SceneHandles = 1;
 
-        internal static Scene s_ActiveScene = new Scene("", -1, 1);
-        internal static readonly Scene s_DontDestroyScene = new Scene("DontDestroyOnLoad", -1, -1);
+        internal static Scene s_ActiveScene = new Scene("", 1);
+        internal static readonly Scene s_DontDestroyScene = new Scene("DontDestroyOnLoad", -1);
 
         // The time one frame step advances (1/60 s by default).
         public static float DeltaTime { get; set; } = kDefaultDeltaTime;
@@ -38,8 +37,6 @@ namespace UnityEngine
         // Registers the builder that creates a scene's objects when the scene of that name is loaded.
         public static void RegisterScene(string name, Action build)
         {
-            if (!s_Builders.ContainsKey(name))
-                s_BuildOrder.Add(name);
             s_Builders[name] = build;
         }
 
@@ -73,8 +70,6 @@ namespace UnityEngine
         // Adds a listener as if wired in the inspector (counted by GetPersistentEventCount, kept by Instantiate).
         public static void AddPersistentListener(UnityEvent e, UnityAction call) { e.m_Persistent.Add(call); }
         public static void AddPersistentListener<T0>(UnityEvent<T0> e, UnityAction<T0> call) { e.m_Persistent.Add(call); }
-        public static void AddPersistentListener<T0, T1>(UnityEvent<T0, T1> e, UnityAction<T0, T1> call) { e.m_Persistent.Add(call); }
-        public static void AddPersistentListener<T0, T1, T2>(UnityEvent<T0, T1, T2> e, UnityAction<T0, T1, T2> call) { e.m_Persistent.Add(call); }
 
         // Destroys every object without messages and clears scenes, time, PlayerPrefs and pending work.
         public static void Reset()
@@ -87,13 +82,12 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Destroys.Clear();
             s_Builders.Clear();
-            s_BuildOrder.Clear();
             s_PendingLoad = null;
             s_PendingOp = null;
             s_PendingOpScene = null;
             s_DeferDepth = 0;
             s_AssetDepth = 0;
-            s_ActiveScene = new Scene("", -1, ++s_SceneHandles);
+            s_ActiveScene = new Scene("", ++s_SceneHandles);
             QuitRequested = false;
             DeltaTime = kDefaultDeltaTime;
             Time.Reset();
@@ -281,8 +275,7 @@ namespace UnityEngine
             }
             foreach (var root in s_ActiveScene.GetRootGameObjects())
                 DestroyNow(root);
-            s_ActiveScene = new Scene(name, s_BuildOrder.IndexOf(name), ++s_SceneHandles);
-            Time.s_LevelLoadTime = Time.s_Time;
+            s_ActiveScene = new Scene(name, ++s_SceneHandles);
             s_DeferDepth++;
             try
             {

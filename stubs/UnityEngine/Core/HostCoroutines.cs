@@ -1,8 +1,8 @@
-// Part of UnityEngine.Host (see Host.cs): coroutines and Invoke/InvokeRepeating. A coroutine runs at once
+// Part of UnityEngine.Host (see Host.cs): coroutines and Invoke. A coroutine runs at once
 // up to its first yield; then the frame loop resumes it when what it waits on is over: null or anything
 // else the next frame, WaitForSeconds when game time reaches it, WaitForFixedUpdate after a fixed step,
 // WaitForEndOfFrame at the end of the frame, a Coroutine when it finishes, an AsyncOperation when done.
-// A yielded IEnumerator (CustomYieldInstruction, WaitUntil ... too) runs nested inside the coroutine.
+// A yielded IEnumerator runs nested inside the coroutine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,13 +17,12 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public double due;
-            public float repeat;   // < 0: once
         }
 
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeCall> s_Invokes = new List<InvokeCall>();
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
                 throw new NullReferenceException("routine is null");
@@ -32,7 +31,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
+            var co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             owner.m_Coroutines.Add(co);
             s_Coroutines.Add(co);
@@ -149,9 +148,9 @@ namespace UnityEngine
                     Resume(co);
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            s_Invokes.Add(new InvokeCall { target = target, method = method, due = Time.s_Time + time, repeat = repeat });
+            s_Invokes.Add(new InvokeCall { target = target, method = method, due = Time.s_Time + time });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
@@ -159,12 +158,7 @@ namespace UnityEngine
             s_Invokes.RemoveAll(c => c.target == target && (method == null || c.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_Invokes.Exists(c => c.target == target && (method == null || c.method == method));
-        }
-
-        // Calls the due Invokes in the order of their due time; repeating ones are scheduled again.
+        // Calls the due Invokes in the order of their due time.
         static void RunInvokes()
         {
             var due = s_Invokes.FindAll(c => c.due <= Time.s_Time + kTimeEpsilon).OrderBy(c => c.due).ToList();
@@ -177,10 +171,7 @@ namespace UnityEngine
                     s_Invokes.Remove(call);
                     continue;
                 }
-                if (call.repeat > 0f)
-                    call.due += call.repeat;
-                else
-                    s_Invokes.Remove(call);
+                s_Invokes.Remove(call);
                 if (!Messages.Send(call.target, call.method))
                     Debug.LogError("Trying to Invoke method: " + call.target.GetType().Name + "." + call.method + " couldn't be called.");
             }

@@ -237,18 +237,5 @@ namespace UnityEngine
         {
             return FindByPath(path, false) ?? FindByPath(path, true);
         }
-
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (var go in s_Objects)
-                if (!go.m_Destroyed && go.m_Transform.m_Parent is null)
-                {
-                    if (ReferenceEquals(go.m_Transform, t))
-                        return i;
-                    i++;
-                }
-            return -1;
-        }
     }
 }

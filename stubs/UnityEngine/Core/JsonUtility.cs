@@ -1,12 +1,9 @@
 // Stand-in for UnityEngine.JsonUtility: JSON by Unity's rules (public and [SerializeField] fields of
 // serializable types, arrays and List<T>, enums as numbers, nested [Serializable] objects; no properties
-// or dictionaries), on System.Text.Json's reader and writer.
+// or dictionaries), on System.Text.Json's reader.
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
-using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -14,19 +11,6 @@ namespace UnityEngine
     public static class JsonUtility
     {
         static readonly JsonDocumentOptions kRead = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
-
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-                return "";
-            var stream = new MemoryStream();
-            var options = new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-            using (var writer = new Utf8JsonWriter(stream, options))
-                WriteObject(writer, obj, 0);
-            return Encoding.UTF8.GetString(stream.ToArray());
-        }
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
@@ -61,56 +45,6 @@ namespace UnityEngine
             {
                 throw new ArgumentException("JSON parse error: " + e.Message);
             }
-        }
-
-        static void WriteObject(Utf8JsonWriter w, object obj, int depth)
-        {
-            w.WriteStartObject();
-            if (depth < Serialization.kMaxDepth)
-                foreach (var f in Serialization.SerializedFields(obj.GetType()))
-                {
-                    w.WritePropertyName(f.Name);
-                    WriteValue(w, f.GetValue(obj), f.FieldType, depth);
-                }
-            w.WriteEndObject();
-        }
-
-        static void WriteValue(Utf8JsonWriter w, object v, Type t, int depth)
-        {
-            if (t == typeof(string))
-                w.WriteStringValue((string)v ?? "");
-            else if (t == typeof(bool))
-                w.WriteBooleanValue((bool)v);
-            else if (t == typeof(float))
-                w.WriteNumberValue((float)v);
-            else if (t == typeof(double))
-                w.WriteNumberValue((double)v);
-            else if (t == typeof(ulong))
-                w.WriteNumberValue((ulong)v);
-            else if (t.IsEnum || t.IsPrimitive)
-                w.WriteNumberValue(Convert.ToInt64(v));
-            else if (typeof(Object).IsAssignableFrom(t))
-            {
-                w.WriteStartObject();
-                w.WriteNumber("instanceID", Object.IsNull((Object)v) ? 0 : ((Object)v).GetInstanceID());
-                w.WriteEndObject();
-            }
-            else if (t.IsArray || v is IList)
-            {
-                var elementType = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                w.WriteStartArray();
-                if (v != null)
-                    foreach (var item in (IList)v)
-                        WriteValue(w, item, elementType, depth + 1);
-                w.WriteEndArray();
-            }
-            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
-            {
-                w.WriteStartArray();
-                w.WriteEndArray();
-            }
-            else
-                WriteObject(w, v ?? Serialization.Create(t), depth + 1);
         }
 
         static void Overwrite(object obj, JsonElement json)

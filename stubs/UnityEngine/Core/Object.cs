@@ -69,11 +69,6 @@ namespace UnityEngine
             return (T)Cloning.Instantiate(original, parent, false, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Cloning.Instantiate(original, parent, instantiateInWorldSpace, false);
-        }
-
         // Destroy acts at the end of the frame (or t seconds later); DestroyImmediate at once.
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 

@@ -1,8 +1,5 @@
-// Stand-in for UnityEngine.PlayerPrefs: preferences held in memory; Save writes them as JSON to
-// <Application.persistentDataPath>/PlayerPrefs.json (nothing is read back, so each run starts clean).
+// Stand-in for UnityEngine.PlayerPrefs: preferences held in memory (each run starts clean).
 using System.Collections.Generic;
-using System.IO;
-using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -12,21 +9,9 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return s_Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return s_Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { return s_Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { s_Values[key] = value; }
         public static void SetFloat(string key, float value) { s_Values[key] = value; }
-        public static void SetString(string key, string value) { s_Values[key] = value; }
-        public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_Values.Remove(key); }
         public static void DeleteAll() { s_Values.Clear(); }
-
-        public static void Save()
-        {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(s_Values));
-        }
     }
 }

@@ -10,11 +10,7 @@ namespace UnityEngine
         internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
-
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
 
         Rect ParentRect { get { return m_Parent is RectTransform p ? p.rect : new Rect(0f, 0f, 0f, 0f); } }
 
@@ -54,44 +50,6 @@ namespace UnityEngine
                 var r = AnchorReference;
                 m_LocalPosition = new Vector3(value.x + r.x, value.y + r.y, m_LocalPosition.z);
             }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { var a = anchoredPosition; return new Vector3(a.x, a.y, m_LocalPosition.z); }
-            set { anchoredPosition = new Vector2(value.x, value.y); m_LocalPosition.z = value.z; }
-        }
-
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-            set
-            {
-                var delta = value - offsetMin;
-                m_SizeDelta -= delta;
-                anchoredPosition += Vector2.Scale(delta, Vector2.one - m_Pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
-            set
-            {
-                var delta = value - offsetMax;
-                m_SizeDelta += delta;
-                anchoredPosition += Vector2.Scale(delta, m_Pivot);
-            }
-        }
-
-        // The four corners (bottom left, top left, top right, bottom right) in world space.
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            var r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
         }
 
         internal override void CopyLocalFrom(Transform source)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Space: the coordinate space of Transform.Translate and Rotate.
+// Stand-in for UnityEngine.Space: the coordinate space of Transform.Rotate.
 namespace UnityEngine
 {
     public enum Space

@@ -7,17 +7,11 @@ namespace UnityEngine
     {
         readonly byte[] m_Bytes;
 
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-
         internal TextAsset(byte[] bytes, string name)
         {
             m_Bytes = bytes;
             m_Name = name;
         }
-
-        public byte[] bytes { get { return m_Bytes; } }
 
         public string text
         {

@@ -20,29 +20,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return s_MousePosition; } }
 
-        // The scroll wheel as its axis reads it this frame.
-        public static Vector2 mouseScrollDelta { get { return new Vector2(0f, GetAxis("Mouse ScrollWheel")); } }
-
-        public static bool anyKey
-        {
-            get
-            {
-                foreach (KeyCode key in s_Keys.Keys)
-                    if (GetKey(key)) return true;
-                return false;
-            }
-        }
-
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (KeyCode key in s_Keys.Keys)
-                    if (GetKeyDown(key)) return true;
-                return false;
-            }
-        }
-
         public static bool GetKey(KeyCode key)
         {
             KeySpan span;
@@ -64,7 +41,6 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         // Any axis reads 0 unless the host set it for this frame.
         public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         private static System.Random s_Rng = new System.Random(0);
 
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-
         // Uniform in 0..1, both ends included.
         public static float value { get { return (float)(s_Rng.NextInt64(0, (1L << 24) + 1) / (double)(1L << 24)); } }
 
@@ -14,13 +12,6 @@ namespace UnityEngine
         public static float Range(float minInclusive, float maxInclusive)
         {
             return minInclusive + (maxInclusive - minInclusive) * value;
-        }
-
-        // Int range: max exclusive; an empty range gives min.
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            if (maxExclusive <= minInclusive) return minInclusive;
-            return s_Rng.Next(minInclusive, maxExclusive);
         }
     }
 }

@@ -31,18 +31,6 @@ namespace UnityEngine
             m_States.Add(new AnimationState(newName, clip, clip.wrapMode));
         }
 
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState state = m_States.Find(s => s.name == name);
-            return state != null ? state.clip : null;
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState state = m_States.Find(s => s.name == name);
-            return state != null && state.enabled;
-        }
-
         public bool Play()
         {
             return clip != null && Play(clip.name);
@@ -64,12 +52,6 @@ namespace UnityEngine
         {
             foreach (AnimationState state in m_States)
                 Stop(state);
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState state = m_States.Find(s => s.name == name);
-            if (state != null) Stop(state);
         }
 
         private void Stop(AnimationState state)

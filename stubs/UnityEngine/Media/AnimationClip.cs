@@ -11,7 +11,6 @@ namespace UnityEngine
         public AnimationClip() { }
 
         public float length { get; set; } = 1f;
-        public bool legacy { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         public AnimationEvent[] events

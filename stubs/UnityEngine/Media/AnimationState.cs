@@ -18,15 +18,8 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float time { get; set; }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
         public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip.length; } }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
     }
 }

@@ -8,13 +8,7 @@ namespace UnityEngine
 
         public int samples { get; private set; } = 44100;
         public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 1;
 
         public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-        }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         private bool m_Playing;
-        private bool m_Paused;
         private readonly List<float> m_OneShots = new List<float>(); // seconds left of each one-shot
         private int m_LastUpdateFrame = -2;
         private int m_LastUpdateId; // whose update m_LastUpdateFrame was (a clone copies the field)
@@ -20,14 +19,13 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
 
-        public bool isPlaying { get { return !m_Paused && (m_Playing || m_OneShots.Count > 0); } }
+        public bool isPlaying { get { return m_Playing || m_OneShots.Count > 0; } }
 
         public void Play()
         {
             if (clip == null)
                 return;
             m_Playing = true;
-            m_Paused = false;
             time = 0f;
         }
 
@@ -40,14 +38,9 @@ namespace UnityEngine
         public void Stop()
         {
             m_Playing = false;
-            m_Paused = false;
             m_OneShots.Clear();
             time = 0f;
         }
-
-        public void Pause() { m_Paused = true; }
-
-        public void UnPause() { m_Paused = false; }
 
         internal override void EngineUpdate()
         {
@@ -61,7 +54,7 @@ namespace UnityEngine
                 return;
             }
 
-            if (m_Paused || AudioListener.pause)
+            if (AudioListener.pause)
                 return;
             float step = Time.deltaTime * Mathf.Abs(pitch);
             for (int i = m_OneShots.Count - 1; i >= 0; i--)

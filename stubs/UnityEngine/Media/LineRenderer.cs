@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
 
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
-
         public void SetPositions(Vector3[] positions)
         {
             for (int i = 0; i < positions.Length && i < m_Positions.Length; i++)

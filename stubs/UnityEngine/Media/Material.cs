@@ -40,7 +40,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         // -1 means the shader's own queue, which is 2000 (geometry) for the stand-in's shaders.
         public int renderQueue
@@ -54,27 +53,14 @@ namespace UnityEngine
             return m_Floats.ContainsKey(name) || m_Colors.ContainsKey(name) || m_Vectors.ContainsKey(name)
                 || m_Textures.ContainsKey(name);
         }
-
-        public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-
-        public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetInt(string name, int value) { SetFloat(name, value); }
 
         public Color GetColor(string name) { Color v; return m_Colors.TryGetValue(name, out v) ? v : Color.clear; }
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
-
-        public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : Vector4.zero; }
-        public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
-
-        public Texture GetTexture(string name) { Texture v; return m_Textures.TryGetValue(name, out v) ? v : null; }
-        public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
-
-        public Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
 
         public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
     }
 }

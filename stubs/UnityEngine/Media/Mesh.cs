@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public class Mesh : Object
     {
-        public Mesh() { }
-
         public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
     }
 }

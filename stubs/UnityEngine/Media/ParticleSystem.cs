@@ -4,7 +4,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         private bool m_Playing;
-        private bool m_Paused;
 
         // The main module's values, read and written through MainModule handles.
         private MinMaxCurve m_GravityModifier = 0f;
@@ -12,29 +11,17 @@ namespace UnityEngine
         private float m_SimulationSpeed = 1f;
         private int m_MaxParticles = 1000;
 
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing; } }
-
         public MainModule main { get { return new MainModule(this); } }
 
         public void Play(bool withChildren = true)
         {
             m_Playing = true;
-            m_Paused = false;
             if (withChildren) ForChildren(p => p.Play(false));
-        }
-
-        public void Pause(bool withChildren = true)
-        {
-            if (m_Playing) m_Paused = true;
-            if (withChildren) ForChildren(p => p.Pause(false));
         }
 
         public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
             m_Playing = false;
-            m_Paused = false;
             if (withChildren) ForChildren(p => p.Stop(false, stopBehavior));
         }
 

@@ -49,17 +49,6 @@ namespace UnityEngine
             set { sharedMaterials = value; }
         }
 
-        // The world box around the object's mesh (a unit cube when it has none).
-        public Bounds bounds
-        {
-            get
-            {
-                MeshFilter filter = GetComponent<MeshFilter>();
-                Mesh mesh = filter != null ? filter.sharedMesh : null;
-                return Collider.WorldBounds(transform, mesh != null ? mesh.bounds : new Bounds(Vector3.zero, Vector3.one));
-            }
-        }
-
         // This renderer's own copy of a material slot, made on first use.
         private Material Instance(int index)
         {

@@ -14,21 +14,6 @@ namespace UnityEngine
             m_Pixels = new Color[width * height];
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
-            return m_Pixels[y * width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && x < width && y >= 0 && y < height)
-                m_Pixels[y * width + x] = color;
-        }
-
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
         public void SetPixels(Color[] colors)
         {
             if (colors == null || colors.Length != m_Pixels.Length)

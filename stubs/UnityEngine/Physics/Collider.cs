@@ -6,9 +6,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
-        // The rigidbody on this object or a parent, if any.
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-
         // The world axis-aligned box around the shape.
         public virtual Bounds bounds { get { return WorldBounds(transform, LocalBox()); } }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.ColorBlock: the tints a Selectable shows in its states.
+// Stand-in for UnityEngine.UI.ColorBlock: the tint a Selectable shows in its normal state.
 using System;
 
 namespace UnityEngine.UI
@@ -7,9 +7,6 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color normalColor;
-        public Color highlightedColor;
-        public Color pressedColor;
-        public Color disabledColor;
 
         public static ColorBlock defaultColorBlock
         {
@@ -17,10 +14,7 @@ namespace UnityEngine.UI
             {
                 return new ColorBlock
                 {
-                    normalColor = new Color32(255, 255, 255, 255),
-                    highlightedColor = new Color32(245, 245, 245, 255),
-                    pressedColor = new Color32(200, 200, 200, 255),
-                    disabledColor = new Color32(200, 200, 200, 128)
+                    normalColor = new Color32(255, 255, 255, 255)
                 };
             }
         }

@@ -13,9 +13,6 @@ namespace UnityEngine.UI
             [SerializeField]
             private string m_Text;
 
-            [SerializeField]
-            private Sprite m_Image;
-
             public OptionData()
             {
             }
@@ -29,12 +26,6 @@ namespace UnityEngine.UI
             {
                 get { return m_Text; }
                 set { m_Text = value; }
-            }
-
-            public Sprite image
-            {
-                get { return m_Image; }
-                set { m_Image = value; }
             }
         }
 
@@ -54,16 +45,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
-
-        public Text captionText
-        {
-            get { return m_CaptionText; }
-            set
-            {
-                m_CaptionText = value;
-                RefreshShownValue();
-            }
-        }
 
         public List<OptionData> options
         {

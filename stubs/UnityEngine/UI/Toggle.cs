@@ -20,15 +20,6 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                SetToggleGroup(value, true);
-            }
-        }
-
         public bool isOn
         {
             get { return m_IsOn; }

@@ -5,21 +5,16 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string m_Name;
-        internal int m_BuildIndex;
         internal int m_Handle;
 
-        internal Scene(string name, int buildIndex, int handle)
+        internal Scene(string name, int handle)
         {
             m_Name = name;
-            m_BuildIndex = buildIndex;
             m_Handle = handle;
         }
 
         public string name { get { return m_Name; } }
-        public int buildIndex { get { return m_BuildIndex; } }
-        public int handle { get { return m_Handle; } }
         public bool isLoaded { get { return m_Handle == Host.s_ActiveScene.m_Handle || m_Handle == Host.s_DontDestroyScene.m_Handle; } }
-        public bool IsValid() { return m_Name != null; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -31,8 +26,6 @@ namespace UnityEngine.SceneManagement
             return roots.ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) { return a.m_Handle == b.m_Handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_Handle != b.m_Handle; }
         public override bool Equals(object other) { return other is Scene s && s.m_Handle == m_Handle; }
         public override int GetHashCode() { return m_Handle; }
     }

@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.Video.VideoPlayer: plays a clip (or a url, as a 1 second placeholder)
-// silently in stand-in time. Preparation completes on the next frame; at the end loopPointReached
-// fires and the player loops (isLooping) or stops.
+// Stand-in for UnityEngine.Video.VideoPlayer: plays a clip silently in stand-in time. Preparation
+// completes on the next frame; at the end loopPointReached fires and the player loops (isLooping) or stops.
 namespace UnityEngine.Video
 {
     public class VideoPlayer : Behaviour
@@ -8,66 +7,33 @@ namespace UnityEngine.Video
         public delegate void EventHandler(VideoPlayer source);
 
         private bool m_Playing;
-        private bool m_Paused;
         private bool m_Preparing;
         private bool m_Started;
         private int m_LastUpdateFrame = -2;
         private int m_LastUpdateId; // whose update m_LastUpdateFrame was (a clone copies the field)
         private VideoClip m_Clip;
-        private string m_Url = "";
-        private VideoClip m_UrlMedia;
 
         public event EventHandler loopPointReached;
         public event EventHandler prepareCompleted;
         public event EventHandler started;
 
-        public VideoSource source { get; set; }
-        public VideoRenderMode renderMode { get; set; }
         public RenderTexture targetTexture { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isLooping { get; set; }
         public float playbackSpeed { get; set; } = 1f;
         public double time { get; set; }
         public bool isPrepared { get; private set; }
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
+        public bool isPlaying { get { return m_Playing; } }
 
         public VideoClip clip
         {
             get { return m_Clip; }
             set { if (value != m_Clip) { Stop(); m_Clip = value; } }
         }
-
-        public string url
-        {
-            get { return m_Url; }
-            set { if (value != m_Url) { Stop(); m_Url = value ?? ""; m_UrlMedia = null; } }
-        }
-
-        public long frame
-        {
-            get { return Media == null ? -1 : (long)(time * Media.frameRate); }
-            set { if (Media != null && Media.frameRate > 0.0) time = value / Media.frameRate; }
-        }
-
-        public ulong frameCount { get { return Media != null ? Media.frameCount : 0; } }
-        public float frameRate { get { return Media != null ? (float)Media.frameRate : 0f; } }
         public double length { get { return Media != null ? Media.length : 0.0; } }
 
-        // What the source points at: the clip, or a placeholder for a url.
-        private VideoClip Media
-        {
-            get
-            {
-                if (source != VideoSource.Url)
-                    return m_Clip == null ? null : m_Clip; // a destroyed clip reads as none
-                if (m_Url.Length == 0)
-                    return null;
-                if (m_UrlMedia == null)
-                    m_UrlMedia = new VideoClip { name = m_Url };
-                return m_UrlMedia;
-            }
-        }
+        // The clip to play; a destroyed clip reads as none.
+        private VideoClip Media { get { return m_Clip == null ? null : m_Clip; } }
 
         public void Prepare()
         {
@@ -83,22 +49,11 @@ namespace UnityEngine.Video
             if (!m_Playing && time >= length)
                 time = 0.0; // played to the end before: start again
             m_Playing = true;
-            m_Paused = false;
-        }
-
-        public void Pause()
-        {
-            if (Media == null)
-                return;
-            Prepare();
-            m_Playing = true;
-            m_Paused = true;
         }
 
         public void Stop()
         {
             m_Playing = false;
-            m_Paused = false;
             m_Preparing = false;
             m_Started = false;
             isPrepared = false;
