@@ -35,9 +35,9 @@ public static partial class SceneTable
         var colors = button.gameObject.AddComponent<EventTriggerTextColor>();
         colors.TargetText = Add<Text>("Text", button.transform);
         colors.TargetText.text = label;
-        colors.Highlighted = new Color(1f, 0.8f, 0.2f);
-        colors.Pressed = new Color(0.6f, 0.6f, 0.6f);
-        colors.Disabled = new Color(0.5f, 0.5f, 0.5f);
+        colors.Highlighted = new Color(1f, 0.8f, 0.2f, 1f);
+        colors.Pressed = new Color(0.6f, 0.6f, 0.6f, 1f);
+        colors.Disabled = new Color(0.5f, 0.5f, 0.5f, 1f);
     }
 
     // The course progress in percent, on its slider.

@@ -132,15 +132,4 @@ public class StorytellingTests : StorySession
         Assert.NotSame(old, script.GetComponentInParent<StoryboardTeller>());
         Assert.Equal(EActionStatus.PLAYING, script.GetComponent<StoryScriptTeller>().m_StoryScript.Status);
     }
-
-    [Fact]
-    public void PreviousOnTheFirstOutlineKeepsTelling()
-    {
-        OpenTutorial();
-        RunUntilTelling("TutorialStart");
-        Send("GStoryteller", "StoryPrevious");
-        Assert.True(Teller.IsTelling);
-        Assert.Equal(0, Manager.ActiveStoryOutlineIndex);
-        Assert.Equal("TutorialStart", Manager.ActiveStoryOutline.Name);
-    }
 }

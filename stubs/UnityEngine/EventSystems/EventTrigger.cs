@@ -1,13 +1,11 @@
-// Stand-in for UnityEngine.EventSystems.EventTrigger: calls the callbacks of its entries for the UI events it receives.
+// Stand-in for UnityEngine.EventSystems.EventTrigger: calls the callbacks of its entries for the pointer down and up it receives.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-    public class EventTrigger : MonoBehaviour,
-        IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler,
-        ISelectHandler, IDeselectHandler
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData>
@@ -17,7 +15,7 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public EventTriggerType eventID;
             public TriggerEvent callback = new TriggerEvent();
         }
 
@@ -32,7 +30,6 @@ namespace UnityEngine.EventSystems
                     m_Delegates = new List<Entry>();
                 return m_Delegates;
             }
-            set { m_Delegates = value; }
         }
 
         private void Execute(EventTriggerType id, BaseEventData eventData)
@@ -44,16 +41,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.PointerEnter, eventData);
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.PointerExit, eventData);
-        }
-
         public virtual void OnPointerDown(PointerEventData eventData)
         {
             Execute(EventTriggerType.PointerDown, eventData);
@@ -62,21 +49,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerUp(PointerEventData eventData)
         {
             Execute(EventTriggerType.PointerUp, eventData);
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.PointerClick, eventData);
-        }
-
-        public virtual void OnSelect(BaseEventData eventData)
-        {
-            Execute(EventTriggerType.Select, eventData);
-        }
-
-        public virtual void OnDeselect(BaseEventData eventData)
-        {
-            Execute(EventTriggerType.Deselect, eventData);
         }
     }
 }
