@@ -66,6 +66,8 @@ public static partial class SceneTable
         SoundApply<GMessageBoxStory>();
         SoundApply<GMessageBoxStoryline>();
         SoundApply<GMessageBoxStep>();
+        // The components on the lab's objects, once the stages have joined their lab (LabObjects).
+        scene.JoinLab.Add(() => AddLabObjects(scene));
     }
 
     // The scene's one T, added when no builder made it yet.
