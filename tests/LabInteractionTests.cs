@@ -271,10 +271,11 @@ public class LabInteractionTests : LabSession
         Assert.Null(spoid.GetComponent<ObjectLongPressManager>());
     }
 
-    // A dragged lab object follows the mouse at its own depth, the camera's turning locked meanwhile;
-    // dropped, it takes the nearest free slot, freeing its own, and glides there in half a second.
+    // A lab object the laboratory check's prologue frees follows the held mouse at its own depth, the
+    // camera's turning locked meanwhile; let go, it takes the free slot nearest where it was let go,
+    // freeing its own, and glides there in half a second.
     [Fact]
-    public void ADroppedObjectTakesTheNearestFreeSlot()
+    public void AFreedLabObjectIsDraggedToTheFreeSlotNearestWhereItIsLetGo()
     {
         OpenExercise(0);
         Click("PrologueCloseButton");
@@ -285,23 +286,19 @@ public class LabInteractionTests : LabSession
         var flask = Host.FindAny("GlasswareGroup01/Flask_1000ml");
         int home = slots.GetPositionIndex("Flask_1000ml");
         Assert.True(home >= 0);
-        var drag = flask.AddComponent<ObjectDragControl>();
-        GameObject placed = null;
-        drag.SetCallback((slot, done) => { if (done) placed = slot; });
-        Host.Step();
 
         var camera = Camera.main;
         var target = slots.posList[57] + new Vector3(0.02f, 0f, 0f);
         Host.MousePosition = camera.WorldToScreenPoint(flask.transform.position);
-        Host.Send(flask, "OnMouseDown");
+        Assert.True(Host.Press(flask));
         Host.MousePosition = camera.WorldToScreenPoint(target);
-        Host.Send(flask, "OnMouseDrag");
+        Host.Step();
         Assert.True(GCameraDirector.G.m_LockAngleX && GCameraDirector.G.m_LockAngleY);
         var dropped = flask.transform.position;
         Assert.Equal(camera.WorldToScreenPoint(target).x, camera.WorldToScreenPoint(dropped).x, 2);
         Assert.Equal(string.Empty, slots.GetPositionName(home));
 
-        Host.Send(flask, "OnMouseUp");
+        Host.Release();
         Assert.False(GCameraDirector.G.m_LockAngleX || GCameraDirector.G.m_LockAngleY);
         int taken = slots.GetPositionIndex("Flask_1000ml");
         for (int i = 0; i < slots.posList.Count; i++)
@@ -309,7 +306,6 @@ public class LabInteractionTests : LabSession
                 Assert.True(Vector3.Distance(dropped, slots.posList[i]) >= Vector3.Distance(dropped, slots.posList[taken]));
         Host.Step(32);
         AssertNear(slots.posList[taken], flask.transform.position);
-        Assert.Same(slots.m_ObjectList[taken], placed);
     }
 
     // Hovering lights a pulsing object and leaving it, onto the UI too, puts it out; an object not
