@@ -85,6 +85,8 @@ public static partial class SceneTable
         { "F.T1.100_1", new[] { typeof(MeshRenderer), typeof(Highlighter) } },
         { "B.T1.500_2", new[] { typeof(MeshRenderer), typeof(Highlighter) } },
         { "F.T1.1000_4", new[] { typeof(MeshRenderer), typeof(Highlighter) } },
+        { "B.T1.250_1", new[] { typeof(MeshRenderer), typeof(Highlighter) } },
+        { "F.T1.250_1", new[] { typeof(MeshRenderer), typeof(Highlighter) } },
         { "D.T1.1", new[] { typeof(Highlighter) } },
     };
 
@@ -255,6 +257,16 @@ public static partial class SceneTable
             { "NitricAcidGroup", "SampleGroup/Nitric_Acid_Group" },
             { "HydrochoricGroup", "SampleGroup/Hydrochoric_Group" },
             { "DoorHandle", "LaboratoryDoor/Door_Handle" },
+            // The lab check's boxes, each holding its buttons (the check list its items), shown by the code.
+            { "ConfirmBtn", "SampleDetailDescription/ConfirmBtn" },
+            { "CancelBtn", "SampleDetailDescription/CancelBtn" },
+            { "CrackGlassOKBtn", "AbrogationConfirmMsgBox/CrackGlassOKBtn" },
+            { "CrackGlassAbrogationBtn", "AbrogationConfirmMsgBox/CrackGlassAbrogationBtn" },
+            { "EquipmentOKBtn", "EquipmentDescription/EquipmentOKBtn" },
+            { "EquipmentCancelBtn", "EquipmentDescription/EquipmentCancelBtn" },
+            { "CheckItems", "SafetyCheckList/CheckItems" },
+            { "SafetyCheckListOKBtn", "SafetyCheckList/SafetyCheckListOKBtn" },
+            { "SafetyCheckListCancelBtn", "SafetyCheckList/SafetyCheckListCancelBtn" },
             { "Zinc", "Zinc" },
             { "ZincCap", "Zinc/Zinc_Cap" },
             { "NitricAcidCap", "NitricAcid/NitricAcid_Cap" },
@@ -340,7 +352,7 @@ public static partial class SceneTable
     {
         { "DoorList", new[] { "SafetyEquipmentGroup/UpperDoor", "SafetyEquipmentGroup/BottomDoor" } },
         { "CrackGlasswares", new[] { "GlasswareGroup/B.T1.500_2", "GlasswareGroup/F.T1.1000_4" } },
-        { "ExperimentResidueObjList", new[] { "GlasswareGroup/B.T1.1000_1", "GlasswareGroup/F.T1.100_1", "D.T1.1" } },
+        { "ExperimentResidueObjList", new[] { "GlasswareGroup02/B.T1.1000_1", "GlasswareGroup02/F.T1.100_1", "D.T1.1" } },
         { "ZincLampObjs", new[] { "ZincLamp" } },
     };
 
@@ -352,7 +364,10 @@ public static partial class SceneTable
         "SafetyEquipmentGroup/Position_Breather", "SafetyEquipmentGroup/Position_FireBlenket", "SafetyEquipmentGroup/Position_FirstAidKit",
         "SafetyEquipmentGroup/Position_GasMask", "SafetyEquipmentGroup/Position_Suit", "SafetyEquipmentGroup/Position_Goggle",
         "SafetyEquipmentGroup/Position_Mask", "SafetyEquipmentGroup/Position_Globes",
-        "GlasswareGroup/B.T1.1000_1", "GlasswareGroup/F.T1.100_1", "GlasswareGroup/B.T1.500_2", "GlasswareGroup/F.T1.1000_4", "D.T1.1",
+        // The lab check's glassware to inspect (two of them cracked), and the residues of an experiment
+        // on the table, outside it.
+        "GlasswareGroup/B.T1.500_2", "GlasswareGroup/F.T1.1000_4", "GlasswareGroup/B.T1.250_1",
+        "GlasswareGroup/F.T1.250_1", "GlasswareGroup02/B.T1.1000_1", "GlasswareGroup02/F.T1.100_1", "D.T1.1",
         "VideoPlayer:RectTransform", "VideoPlayer/Video:RectTransform,VideoPlayer,RawImage,VideoPlayControl",
         "VideoPlayer/Video/PlayButton", "VideoPlayer/Video/StopButton",
         "ScrollView:Scrollbar", "Scrollbar:Scrollbar",
@@ -374,7 +389,7 @@ public static partial class SceneTable
         {
             AASLabObject("EquipmentContent/" + equipment + "/SummaryText").AddComponent<RectTransform>();
             AASLabObject("EquipmentContent/" + equipment + "/HowtouserTitle").AddComponent<RectTransform>();
-            AASLabObject("CheckItems/" + equipment).AddComponent<Toggle>();
+            AASLabObject("SafetyCheckList/CheckItems/" + equipment).AddComponent<Toggle>();
         }
         var camera = UnityEngine.Object.FindObjectOfType<GCameraDirector>().m_TargetCamera;
         new GameObject("SafekitObjectPosition").transform.SetParent(camera, false);
@@ -466,7 +481,7 @@ public static partial class SceneTable
             AASLabWire(stage);
         }
         foreach (var hidden in new[] { "WarningMessageBox", "Prologue", "SampleDetailDescription", "AbrogationConfirmMsgBox",
-            "EquipmentDescription", "SafetyCheckList", "Avartar/AvatarSuit", "Avartar/AvatarGoggle", "Avartar/AvatarGlobes", "Avartar/AvatarMask",
+            "EquipmentDescription", "SafetyCheckList", "CheckEquipmentBtn", "Avartar/AvatarSuit", "Avartar/AvatarGoggle", "Avartar/AvatarGlobes", "Avartar/AvatarMask",
             "WeightSetPanel", "VolumeSetPanel", "FumeHood1_Lamp_On", "FumeHood2_Lamp_On", "FumeHood3_Lamp_On", "FullFilterPaper", "HalfFilterPaper",
             "FoldFilterPaper", "Funnels_Glass_1/Filter_Paper_1", "Funnels_Glass_2/Filter_Paper_2", "Funnels_Glass_3/Filter_Paper_3", "Funnels_Glass_4/Filter_Paper_4" })
             AASLabObject(hidden).SetActive(false);
@@ -527,7 +542,7 @@ public static partial class SceneTable
     }
 
     // Like Wire, but each empty GameObject, component or material field gets the lab's object of
-    // its name (a scene-wide SingleSceneObject gets the scene's one).
+    // its name (a scene-wide SingleSceneObject gets the scene's one, a camera the scene's camera).
     static void AASLabWire(Component script, Dictionary<string, string> own = null)
     {
         for (var t = script.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(StoryStage); t = t.BaseType)
@@ -562,7 +577,7 @@ public static partial class SceneTable
                 var names = s_AASPractice ? s_AASPracticeNames : s_AASNames;
                 if ((own == null || !own.TryGetValue(name, out path)) && !names.TryGetValue(f.Name.Substring(2), out path))
                     path = names.TryGetValue(name, out path) ? path : name;
-                f.SetValue(script, SingleOf(type) ?? AASLabPart(path, type));
+                f.SetValue(script, type == typeof(Camera) ? Camera.main : SingleOf(type) ?? AASLabPart(path, type));
             }
         }
     }
