@@ -328,6 +328,51 @@ public class AASPracticeTests : AASSession
         Assert.True(Host.FindAny("UIRatingPanel").activeSelf);
         Assert.StartsWith("8 / ", TextOf("UIRatingPanel/TotalScore"));
     }
+
+    // The laboratory check played from its boxes: a box's button takes no click while the box is
+    // hidden; both cracked pieces and one sound one discarded (the sound one fails the glassware
+    // with 2), a piece of the kit looked at, the kit's list confirmed, the residues put back.
+    [Fact]
+    public void TheLaboratoryCheckRatesTheGlasswareTheSafetyListAndTheResiduesAsPlayed()
+    {
+        OpenPractice(0);
+        RunUntilTelling("Prologue");
+        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
+        Click("CloseButton");
+        RunUntilTelling("AASLaboratoryCheck");
+        Assert.False(Host.Click(Host.FindAny("CrackGlassAbrogationBtn")));
+        foreach (var glass in new[] { "F.T1.1000_4", "B.T1.500_2", "B.T1.250_1" })
+        {
+            Click(glass);
+            Host.Step(60);
+            Click("CrackGlassAbrogationBtn");
+            Host.Step(60);
+            Assert.False(Host.FindAny(glass).activeSelf, glass);
+        }
+        Click("Upper_SafeKit_Door/Handle");
+        Click("Bottom_SafeKit_Door/Handle");
+        Host.Step(120);
+        Click("SafetyEquipmentGroup/Suit");
+        Host.Step(60);
+        Assert.Equal("실험복", TextOf("EquipmentDescriptionTitleTxt"));
+        Click("EquipmentOKBtn");
+        Host.Step(60);
+        Click("CheckEquipmentBtn");
+        foreach (var item in new[] { "Breather", "FireBlenket", "FirstAidKit", "GasMask", "Suit", "Goggle", "Mask", "Globes" })
+            Click("CheckItems/" + item);
+        Click("SafetyCheckListOKBtn");
+        Move("B.T1.1000_1", "Target Pos18", 120);
+        Move("F.T1.100_1", "Target Pos14", 120);
+        Move("D.T1.1", "Target Pos35", 120);
+
+        Click("NextStory");
+        RunUntilTelling("AASSafetyWearing");
+        Assert.Equal(("실패", 2), (Row<ProctorLaboratoryCheck>("GLASSES.CHECK").Status, Row<ProctorLaboratoryCheck>("GLASSES.CHECK").CheckCount));
+        Assert.Equal("성공", Row<ProctorLaboratoryCheck>("SAFETY.CHECK").Status);
+        Assert.Equal("성공", Row<ProctorLaboratoryCheck>("ARRANGEMENT.CHECK").Status);
+        Assert.Equal(8, UnityEngine.Object.FindObjectOfType<ProctorLaboratoryCheck>().Score);
+    }
+
     // Draws with a digital pipette: a tip from its box, the stock's volume at the first stop and
     // back, all of it into the vessel at the second stop, the tip off over the waste basket.
     static void Pipette(string pipette, string tips, string from, string to)
