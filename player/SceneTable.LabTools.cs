@@ -52,7 +52,7 @@ public static partial class SceneTable
             Add<FreeMoveAssistant>("FreeMoveAssistant", Camera.main.transform).m_Target = Camera.main.transform;
 
         LabSingle<FindManager>();
-        AddPlacementSlots(lab);
+        AddPlacementSlots(lab, type);
         LabSingle<StageManage>();
         LabSingle<InputManager>();
         LabSingle<GLaboratoryToolInfo>();
@@ -80,9 +80,11 @@ public static partial class SceneTable
     // them: the table (0-72), fume hood 1 (73-84, its hot plate at 76-77), fume hood 2 (85-99), the
     // UV-VIS bench (100-109), one more table slot (110), the AAS scale (111), the UV-VIS spoid stands
     // (112-116), then the AAS spoon and table and the FT-IR table that those labs' drops name. Each
-    // has a highlight and a collider, both off until a substage offers the slot; a slot is free unless
-    // a lab object stands on it.
-    static void AddPlacementSlots(Transform lab)
+    // has a highlight, off until a substage offers the slot, and a collider: in the UV-VIS labs and the
+    // FT-IR exercise lab a box left on (substages there offer a slot by its click control alone and
+    // switch no collider), elsewhere a mesh collider off until the code offers the slot. A slot is
+    // free unless a lab object stands on it.
+    static void AddPlacementSlots(Transform lab, StoryType type)
     {
         var names = new List<string>();
         for (int i = 1; i <= 73; i++) names.Add("Target Pos" + i.ToString("00"));
@@ -105,7 +107,10 @@ public static partial class SceneTable
             slots[i].transform.SetParent(root, false);
             slots[i].transform.localPosition = new Vector3(i / 10 * 0.5f, 0.9f, i % 10 * 0.2f);
             slots[i].AddComponent<Highlighter>().enabled = false;
-            slots[i].AddComponent<MeshCollider>().enabled = false;
+            if (type == StoryType.EXERCISE || type == StoryType.PRACTICE || type == StoryType.FTIR_EXERCISE)
+                slots[i].AddComponent<BoxCollider>();
+            else
+                slots[i].AddComponent<MeshCollider>().enabled = false;
         }
         // A slot a stage builder put a lab object on is taken by that object.
         var location = LabSingle<ObjectLocationControl>();

@@ -505,11 +505,14 @@ public static partial class SceneTable
             Lit(LabPart(scene, "Beaker1000ml_4", lab["GlasswareGroup01"])),
             Lit(LabPart(scene, "Beaker1000ml_3", lab["GlasswareGroup01"])),
         };
-        // Each beaker takes the pipette over to it when pressed (BeakerControl asks "Substage Pipette").
+        // Each beaker takes the pipette over to it when pressed (BeakerControl asks "Substage Pipette"),
+        // once the substage offers it and gives it a mesh collider (EnableObjectsMeshCollider adds
+        // one); until then no collider of its is on.
         foreach (var beaker in sub.m_Beaker1000ml)
         {
             Liquid(beaker);
             Has<BeakerControl>(beaker);
+            Has<BoxCollider>(beaker).enabled = false;
         }
         sub.m_StagePosition = new[] { LabPart(scene, "Pipette_SampleBeakerPosition", scene.Root), LabPart(scene, "Pipette_TargetBeakerPosition", scene.Root) };
         sub.m_WasteBasketObj = Lit(LabPart(scene, "WasteBasket", scene.Root));
