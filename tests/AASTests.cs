@@ -19,12 +19,15 @@ public abstract class AASSession : StorySession
         RunUntilTelling(outline);
     }
 
-    // With the pointer over an object, holds L (the volume lock) and turns the wheel by the steps.
+    // With the pointer over the pipette, holds L (the volume lock, which turns the button's collider
+    // on), moves onto the button and turns the wheel by the steps.
     protected static void TurnVolume(string pipette, params float[] steps)
     {
-        Host.PointerOver = Host.FindAny(pipette + "/Digital_Pipet_Button");
+        Host.PointerOver = Host.FindAny(pipette);
         Host.Key(KeyCode.L, true);
         Host.Step(2);
+        Host.PointerOver = Host.FindAny(pipette + "/Digital_Pipet_Button");
+        Host.Step();
         foreach (float step in steps)
         {
             Host.Axis("Mouse ScrollWheel", step);

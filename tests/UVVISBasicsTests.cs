@@ -262,6 +262,8 @@ public class UVVISBasicsTests : StorySession
         OpenToolUsage(2, "Pipette", "Pipette");
         // The learner stands at the table (the toolbar's locations); the volume's zoom comes back there.
         Send("LOCATABLES/Dropdown", "set_value", 1);
+        // A beaker takes no click before the step offers it.
+        Assert.False(Host.Click(Find("Beaker1000ml_3")));
         ClickWhenItTakes<SubStageObjectClickControl>("Pipette20");
         ClickWhenItTakes<SubStageObjectClickControl>("Pipette Yellow Tips Box");
         RunUntil(() => Find("Pipette20").GetComponent<PipetVolumeControl>() != null, "the volume control");

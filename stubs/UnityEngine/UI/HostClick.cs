@@ -8,12 +8,13 @@ namespace UnityEngine
 {
     public static partial class Host
     {
-        private static GameObject s_PointerOver;
+        private static GameObject s_PointerOver, s_MouseOver;
         private static readonly List<GameObject> s_Hovered = new List<GameObject>();
 
         // The object under the pointer (null: nothing). EventSystem.IsPointerOverGameObject and
         // RaycastAll read it. Moving it sends pointer exit and enter up the hierarchy, as Unity's
-        // input module does, and OnMouseExit / OnMouseEnter to the objects left and reached.
+        // input module does, and OnMouseExit / OnMouseEnter to the objects left and reached that take
+        // the mouse (TakesMouse).
         public static GameObject PointerOver
         {
             get { return s_PointerOver; }
@@ -34,8 +35,7 @@ namespace UnityEngine
                     s_Hovered.Remove(hovered);
                     ExecuteEvents.Execute(hovered, eventData, ExecuteEvents.pointerExitHandler);
                 }
-                if (old != null)
-                    old.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+                MouseOver(null);
 
                 if (value == null)
                     return;
@@ -49,17 +49,33 @@ namespace UnityEngine
                         ExecuteEvents.Execute(t.gameObject, eventData, ExecuteEvents.pointerEnterHandler);
                     }
                 }
-                value.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                MouseOver(value);
             }
         }
 
+        // OnMouseExit to the object the mouse was over and OnMouseEnter to go if it takes the mouse, as
+        // Unity sends them when the object under the pointer changes.
+        private static void MouseOver(GameObject go)
+        {
+            GameObject hit = TakesMouse(go) ? go : null;
+            if (hit == s_MouseOver)
+                return;
+            if (s_MouseOver != null)
+                s_MouseOver.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+            s_MouseOver = hit;
+            if (hit != null)
+                hit.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+        }
+
         // Each frame, OnMouseOver to the object under the pointer, as Unity sends it while the mouse stays
-        // there, and OnMouseDrag to the pressed object while the button is held.
+        // there (exit or enter first if its collider went off or on), and OnMouseDrag to the pressed object
+        // while the button is held, if the press reached it.
         static partial void RunPointer()
         {
-            if (s_PointerOver != null && s_PointerOver.activeInHierarchy)
-                s_PointerOver.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
-            if (s_Pressed != null && s_Pressed.activeInHierarchy)
+            MouseOver(s_PointerOver);
+            if (s_MouseOver != null)
+                s_MouseOver.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+            if (s_MouseDown && s_Pressed != null && s_Pressed.activeInHierarchy)
                 s_Pressed.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
         }
 
@@ -72,13 +88,14 @@ namespace UnityEngine
         // The press in progress (Press to Release).
         private static GameObject s_Pressed, s_PressedHandler, s_ClickHandler;
         private static PointerEventData s_PressData;
-        private static bool s_Arrived, s_PressedUI, s_PressReceived;
+        private static bool s_Arrived, s_PressedUI, s_PressReceived, s_MouseDown;
 
         // Presses the left button on go: pointer down and OnMouseDown, routed as Unity's input module routes
         // them (to the first object from go upwards that handles each); go then gets OnMouseDrag each frame
-        // until Release. No UI pointer enter is sent; if the pointer is not already over go, it gets
-        // OnMouseEnter before the press (and OnMouseExit after the release), as a mouse moving onto a
-        // collider would. Returns whether anything received the press.
+        // until Release. The mouse messages reach go only if it takes the mouse (TakesMouse). No UI pointer
+        // enter is sent; if the pointer is not already over go, it gets OnMouseEnter before the press (and
+        // OnMouseExit after the release), as a mouse moving onto a collider would. Returns whether anything
+        // received the press.
         public static bool Press(GameObject go)
         {
             Release();
@@ -87,7 +104,8 @@ namespace UnityEngine
 
             bool received = false;
             s_Pressed = go;
-            s_Arrived = s_PointerOver != go;
+            s_MouseDown = TakesMouse(go);
+            s_Arrived = s_PointerOver != go && s_MouseDown;
             s_PressedUI = ReachesUI(go);
             s_PressData = NewPointerData(go);
             MouseButton(0, true);
@@ -108,13 +126,15 @@ namespace UnityEngine
                 received |= s_PressedHandler != null;
                 s_PressData.pointerPress = s_PressedHandler ?? s_ClickHandler;
             }
-            received |= SendMouseMessage(go, "OnMouseDown");
+            if (s_MouseDown)
+                received |= SendMouseMessage(go, "OnMouseDown");
             s_PressReceived = received;
             return received;
         }
 
-        // Releases the press: pointer up, OnMouseUp, OnMouseUpAsButton and pointer click. Returns whether
-        // anything received them; false with no press in progress.
+        // Releases the press: pointer up, OnMouseUp (to the object the press reached, as Unity sends it),
+        // OnMouseUpAsButton (only if it still takes the mouse) and pointer click. Returns whether anything
+        // received them; false with no press in progress.
         public static bool Release()
         {
             GameObject go = s_Pressed;
@@ -128,8 +148,12 @@ namespace UnityEngine
 
             if (s_PressedUI)
                 received |= ExecuteEvents.Execute(eventData.pointerPress, eventData, ExecuteEvents.pointerUpHandler);
-            received |= SendMouseMessage(go, "OnMouseUp");
-            received |= SendMouseMessage(go, "OnMouseUpAsButton");
+            if (s_MouseDown)
+            {
+                received |= SendMouseMessage(go, "OnMouseUp");
+                if (TakesMouse(go))
+                    received |= SendMouseMessage(go, "OnMouseUpAsButton");
+            }
 
             // The click goes to the click handler found at the press if go still leads to it.
             if (s_PressedUI && s_ClickHandler != null && go != null && ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) == s_ClickHandler)
@@ -149,7 +173,7 @@ namespace UnityEngine
         // Host.Reset: no pointer target, nothing hovered, no event system.
         static partial void ResetUI()
         {
-            s_PointerOver = null;
+            s_PointerOver = s_MouseOver = null;
             s_Pressed = s_PressedHandler = s_ClickHandler = null;
             s_PressData = null;
             s_Hovered.Clear();
@@ -176,6 +200,17 @@ namespace UnityEngine
                     return raycaster.enabled;
             }
             return true;
+        }
+
+        // Whether the mouse over go reaches its scripts, as Unity sends mouse messages to the object of the
+        // collider under the pointer: go is active and has an enabled collider, or none at all (an object
+        // with no collider stands for one whose collider the scene doesn't write).
+        private static bool TakesMouse(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy)
+                return false;
+            Collider[] colliders = go.GetComponents<Collider>();
+            return colliders.Length == 0 || System.Array.Exists(colliders, c => c.enabled);
         }
 
         // GameObject.SendMessage with DontRequireReceiver, telling whether any script had the method.
