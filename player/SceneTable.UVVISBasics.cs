@@ -16,6 +16,7 @@ public static partial class SceneTable
     static partial void AddUVVISBasicsStages(CourseScene scene)
     {
         AddBasicsStages(scene);
+        AddSynopsisActionProps(scene);
         AddBasicsStage<StageSpectroscopicAnalysis>(scene, "SpectroscopicAnalysis", "StageSpectroscopicAnalysis");
         AddUVBasicsFlow(scene.Root);
     }
@@ -66,6 +67,28 @@ public static partial class SceneTable
 
         var curve = AddBasicsStage<StageCurve>(scene, "Curve", "StageCurve");
         BasicsShowsOnly(panels, models, "Curve", null, out curve.m_UseObject, out curve.m_UnUsedObject);
+    }
+
+    // The UV-VIS synopsis storyboard's ACTION props: the instrument's showcase, turned by
+    // PropsActionRotate, and the synopsis caption, slid out and back by PropsActionShowHider, each
+    // registered on its props' OnAction as the inspector would.
+    static void AddSynopsisActionProps(CourseScene scene)
+    {
+        var showcase = Add<StageProps>("ValvavoUVShowcase", scene.Root.Find("ValvavoUVModel"));
+        showcase.PropsName = showcase.name;
+        var rotate = showcase.gameObject.AddComponent<PropsActionRotate>();
+        rotate.m_RotationAmount = new Vector3(0f, 90f, 0f);
+        rotate.m_Duration = 2f;
+        Host.AddPersistentListener(showcase.OnAction, rotate.DoAction);
+
+        var caption = Add<StageProps>("SynopsisCaption", scene.Root.Find("SynopsisPanel"));
+        caption.PropsName = caption.name;
+        var showHider = caption.gameObject.AddComponent<PropsActionShowHider>();
+        showHider.m_ShowHider = Slide(caption.gameObject.AddComponent<PanelShowHider>(), new Vector3(0f, -120f, 0f));
+        showHider.m_TransitionTime = 1f;
+        Host.AddPersistentListener(caption.OnAction, showHider.DoAction);
+
+        Set(scene.Root.Find("StageSynopsis").GetComponent<StageSynopsis>(), "m_Props", new[] { showcase, caption });
     }
 
     static T AddBasicsStage<T>(CourseScene scene, string stageName, string objectName) where T : StoryStage

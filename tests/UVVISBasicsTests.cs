@@ -33,6 +33,28 @@ public class UVVISBasicsTests : StorySession
         Assert.Equal("Synopsis", Active.m_StageName);
     }
 
+    // The synopsis storyboard's ACTION play actors: its props turn the showcase by its amount and slide
+    // the caption out and back, and each next shot waits for the action before it.
+    [Fact]
+    public void TheStoryboardsActionsTurnAndSlideTheirPropsAndTheStoryWaits()
+    {
+        OpenBasics(0, "Synopsis");
+        var showcase = Find("ValvavoUVShowcase").transform;
+        var caption = Find("SynopsisCaption").transform;
+        var shown = caption.localPosition;
+        RunUntil(() => showcase.localEulerAngles.y > 1f, "the showcase turning");
+        while (showcase.localEulerAngles.y < 89.9f)
+        {
+            Assert.Equal(shown, caption.localPosition);
+            Host.Step();
+        }
+        RunUntil(() => caption.localPosition.y < shown.y - 100f, "the caption slid out");
+        Assert.NotEqual(GStoryteller.EStatus.DONE, Teller.Status);
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the outline told");
+        Assert.Equal(shown, caption.localPosition);
+        Assert.Equal(90f, showcase.localEulerAngles.y, 3);
+    }
+
     [Fact]
     public void TheToolOverviewOpensAToolOnlyAfterItsSplashAndClosesItBack()
     {

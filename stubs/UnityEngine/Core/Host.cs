@@ -70,6 +70,7 @@ namespace UnityEngine
         // Adds a listener as if wired in the inspector (counted by GetPersistentEventCount, kept by Instantiate).
         public static void AddPersistentListener(UnityEvent e, UnityAction call) { e.m_Persistent.Add(call); }
         public static void AddPersistentListener<T0>(UnityEvent<T0> e, UnityAction<T0> call) { e.m_Persistent.Add(call); }
+        public static void AddPersistentListener<T0, T1>(UnityEvent<T0, T1> e, UnityAction<T0, T1> call) { e.m_Persistent.Add(call); }
 
         // Destroys every object without messages and clears scenes, time, PlayerPrefs and pending work.
         public static void Reset()
