@@ -374,8 +374,7 @@ public partial class AnimationControl : MonoBehaviour
                 }
 
                 // The working copies are written back to the object's own liquid each frame so the
-                // rendered level and turbulence follow the animation. Beaker_500ml_3 has no case
-                // here, so its level is read but never written.
+                // rendered level and turbulence follow the animation.
                 switch (mObj.name)
                 {
                     case "Flask_1000ml":
@@ -396,6 +395,11 @@ public partial class AnimationControl : MonoBehaviour
                     case "Beaker_500ml_2":
                         SingleSceneObject<FindManager>.G.liquid_Beaker_500ml_2.level = liquid_level;
                         SingleSceneObject<FindManager>.G.liquid_Beaker_500ml_2.turbulence2 = liquid_turbulence2;
+                        break;
+
+                    case "Beaker_500ml_3":
+                        SingleSceneObject<FindManager>.G.liquid_Beaker_500ml_3.level = liquid_level;
+                        SingleSceneObject<FindManager>.G.liquid_Beaker_500ml_3.turbulence2 = liquid_turbulence2;
                         break;
 
                     case "Flask_500ml":
