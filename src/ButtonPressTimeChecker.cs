@@ -97,9 +97,9 @@ public class ButtonPressTimeChecker : MonoBehaviour
 
     private void OnMouseUp()
     {
-        // A release over UI leaves the hold flag set, so Update keeps sending hold time until the
-        // button is released elsewhere.
-        if (GCameraDirector.IsOverUIObject())
+        // A release over UI is ignored unless a hold is active, so a hold that started on this
+        // object always ends when the button is released.
+        if (GCameraDirector.IsOverUIObject() && !m_PressObject)
         {
             return;
         }
