@@ -37,7 +37,7 @@ public class DescriptionTextEffect : SingleSceneObject<DescriptionTextEffect> {
     IEnumerator AlphaFade(float targetAlpha) {
         yield return null;
         float startAlpha = EffectTarget.alpha;
-        if (startAlpha == targetAlpha)
+        if (startAlpha == targetAlpha && PendingText.Length == 0)
             yield break;
         var elapsed = 0f;
         while(EffectTarget.alpha != targetAlpha) {
