@@ -8,6 +8,13 @@ public class DoorOpenControl : MonoBehaviour {
 
     public GameObject m_Avatar;
 
+    private bool m_rotating = false;
+
+    void OnDisable()
+    {
+        m_rotating = false;
+    }
+
     void OnMouseDown()
     {
         if (GCameraDirector.IsOverUIObject())
@@ -19,6 +26,11 @@ public class DoorOpenControl : MonoBehaviour {
         // releases the lock.
         SingleSceneObject<GCameraDirector>.G.m_LockAngleX = true;
         SingleSceneObject<GCameraDirector>.G.m_LockAngleY = true;
+
+        if (m_rotating)
+        {
+            return;
+        }
 
         if (m_status == DoorStatus.Close)
         {
@@ -56,6 +68,7 @@ public class DoorOpenControl : MonoBehaviour {
     IEnumerator RotateTo(GameObject m_obj, Vector3 endPos, float elapse)
     {
         float ElapsedTime = 0f;
+        m_rotating = true;
 
         // Each frame lerps from the current rotation, so the door eases out. On the last pass t
         // exceeds 1, and Quaternion.Lerp clamps it, landing exactly on the target.
@@ -66,8 +79,10 @@ public class DoorOpenControl : MonoBehaviour {
             yield return null;
         }
 
-        // The status flips only after the 3 s rotation ends, so clicks during it still see the old
-        // state. The avatar changes only for Safe_Box_Door1 in the SafetyEquipment story.
+        m_rotating = false;
+
+        // The status flips only after the 3 s rotation ends, and clicks during it are ignored.
+        // The avatar changes only for Safe_Box_Door1 in the SafetyEquipment story.
         if (m_status == DoorStatus.Close)
         {
             m_status = DoorStatus.Open;
