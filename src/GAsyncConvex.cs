@@ -44,6 +44,8 @@ public class GAsyncConvex : SingleSceneObject<GAsyncConvex> {
         for (idx = 0; idx < m_ConvextColliders.Count; ++idx)
         {
             System.DateTime start = System.DateTime.Now;
+            if (m_ConvextColliders[idx] == null)
+                continue;
             m_ConvextColliders[idx].convex = true;
             if(m_ConvextColliders[idx].gameObject.activeInHierarchy)
             {
