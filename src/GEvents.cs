@@ -91,7 +91,7 @@ public class GEvents : SingleSceneObject<GEvents>, IRunPlayActor
         // categories runs once per category.
         if (string.IsNullOrEmpty(categoryName))
         {
-            foreach (EventCategory each in m_EventManaging)
+            foreach (EventCategory each in m_EventManaging.ToArray())
             {
                 EventsInternal(eventName, each.Subscribers);
             }
