@@ -245,9 +245,9 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
     }
 
     /// <summary>
-    /// done is always invoked exactly once when the location is found but the director is walking?
-    /// No: in that branch it returns without calling done, so callers waiting on completion are not
-    /// resumed for that case. In every other path done is invoked here or by MoveToShootLocation.
+    /// done is always invoked exactly once. When the location is found but the director is walking,
+    /// no move starts and done is invoked at once. In every other path done is invoked here or by
+    /// MoveToShootLocation.
     /// </summary>
     public void ChangeLocationWithAction(string locatableName, UnityAction done)
     {
@@ -269,6 +269,8 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
                 {
                     if (!director.IsWalking)
                         director.MoveToShootLocation(done);
+                    else
+                        done?.Invoke();
                     return;
                 }
                 break;
@@ -306,6 +308,8 @@ public class GLocatableManager : SingleSceneObject<GLocatableManager>, IRunPlayA
         {
             if (targetObj == locatable)
             {
+                if (!string.IsNullOrEmpty(m_DropdownCategory) && (m_DropdownCategory != locatable.ShootCategory))
+                    break;
                 // Blocked so that reflecting an external camera change does not send the camera to
                 // the location again.
                 ChangeDropdownSelection(menuIndex, true);
