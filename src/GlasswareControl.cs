@@ -70,7 +70,7 @@ public class GlasswareControl : MonoBehaviour
 		
 		// The viewing point is scaled by the Laboratory scale, so it tracks a resized lab.
 		// Example: scale 2 gives (3.32, 3.2, -6.4).
-		StartCoroutine( MoveToCam( m_Object, position, new Vector3( 1.66f * m_LaboratoryScaleFactor, 1.6f * m_LaboratoryScaleFactor, -3.2f * m_LaboratoryScaleFactor), 1f, doneAction ));
+		StartCoroutine( MoveToCam( m_Object, position, new Vector3( 1.66f * m_LaboratoryScaleFactor, 1.6f * m_LaboratoryScaleFactor, -3.2f * m_LaboratoryScaleFactor), t, doneAction ));
 	}
 	
 	//-----------------------------------------------------------
