@@ -203,13 +203,15 @@ public class LocatableProvider : MonoBehaviour
 
     public void LoadLocator()
     {
-        if (!CameraShootLocator.IsExists(this.m_ShootLocator.Name, this.m_ShootLocator.SceneType))
+        string locatorName = this.m_ShootLocator != null ? this.m_ShootLocator.Name : this.m_LocatableName;
+        StoryType locatorType = this.m_ShootLocator != null ? this.m_ShootLocator.SceneType : this.m_SceneType;
+        if (!CameraShootLocator.IsExists(locatorName, locatorType))
         {
             Debug.Log("지정된 파일을 찾을 수 없습니다.");
         }
         else
         {
-            m_ShootLocator = CameraShootLocator.LoadLocator(this.m_ShootLocator.Name, this.m_ShootLocator.SceneType);
+            m_ShootLocator = CameraShootLocator.LoadLocator(locatorName, locatorType);
         }
     }
 
