@@ -599,6 +599,7 @@ public partial class MessageBoxController<T> : MonoBehaviour where T : MonoBehav
 		if (m_State == EBoxShowHideState.HIDING)
 			return;
 		
+		StopAllCoroutines();
 		StartCoroutine(MessageClosing());
 	}
 	
