@@ -33,8 +33,8 @@ public partial class MicroScaleWindShieldOpenCloser : MonoBehaviour
         // A negative time falls back to the default duration.
         t = t >= 0 ? t : m_DefaultTransitionTime;
 
-        Vector3 from = openClose ? m_OpenPosition : m_ClosePosition;
-        Vector3 to = !openClose ? m_OpenPosition : m_ClosePosition;
+        Vector3 from = !openClose ? m_OpenPosition : m_ClosePosition;
+        Vector3 to = openClose ? m_OpenPosition : m_ClosePosition;
 
         Vector3 tempPos;
         Vector3 outPos;
