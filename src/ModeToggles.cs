@@ -14,8 +14,8 @@ public class ModeToggles : MonoBehaviour {
 		m_LookAt.SetActive(SingleSceneObject<GCameraDirector>.G.MoveMode == MoveControlMode.LOOK_AT); 
 	}
 	/// <summary>
-	/// Only LOOK_AT changes the camera mode here; any other mode just sets the indicators to
-	/// LOOK_AT.
+	/// LOOK_AT switches the camera to FREE_MOVE; any other mode switches the camera and the
+	/// indicators to LOOK_AT.
 	/// </summary>
 	public void OnToggle(){
 		if (SingleSceneObject<GCameraDirector>.G.MoveMode == MoveControlMode.LOOK_AT) {
@@ -23,6 +23,7 @@ public class ModeToggles : MonoBehaviour {
 			m_FreeMove.SetActive (true);
 			m_LookAt.SetActive (false);
 		} else {
+			SingleSceneObject<GCameraDirector>.G.MoveMode = MoveControlMode.LOOK_AT;
 			m_FreeMove.SetActive (false);
 			m_LookAt.SetActive (true);
 		}
