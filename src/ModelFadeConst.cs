@@ -17,6 +17,7 @@ public class ModelFadeConst : MonoBehaviour
         set
         {
             m_Alpha = value;
+            SetTransparentAlpha(value);
         }
     }
 
