@@ -39,6 +39,12 @@ public class PipetVolumeControl : MonoBehaviour
 
     private void OnEnable()
     {
+        if (m_VolumeControlButtonObj && !m_VolumeControlButtonMouseOverChecker)
+        {
+            m_VolumeControlButtonMouseOverChecker = m_VolumeControlButtonObj.AddComponent<MouseOverChecker>();
+            m_VolumeControlButtonMouseOverChecker.SetCallback(VolumeControlButtonMouseOverState);
+        }
+
         string name = gameObject.name;
         
         // The object name must be "Pipette" followed by the maximum volume, e.g. "Pipette1000";
@@ -155,20 +161,18 @@ public class PipetVolumeControl : MonoBehaviour
 
     private void OnMouseExit()
     {
-        if (GCameraDirector.IsOverUIObject())
-            return;
-
         m_MouseOver = false;
     }
 
     /// <summary>
     /// Removes the hover checker from the button child; Start does not run again on re-enable, so
-    /// it is not added back.
+    /// OnEnable adds it back.
     /// </summary>
     private void OnDisable()
     {
         if (m_VolumeControlButtonMouseOverChecker)
             Destroy(m_VolumeControlButtonMouseOverChecker);
+        m_VolumeControlButtonMouseOverChecker = null;
     }
 
     private void FindVolumeControlObject()
