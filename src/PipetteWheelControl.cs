@@ -248,6 +248,7 @@ public class PipetteWheelControl : MonoBehaviour
 
   void OnMouseUp()
   {
+    mouseDown = false;
     if (GCameraDirector.IsOverUIObject())
       return;
 
