@@ -55,6 +55,9 @@ public class PracticePipetPlungerButtonControl : MonoBehaviour {
 
     void OnMouseUp() {
         if(GCameraDirector.IsOverUIObject() == true) {
+            m_mouseDown = false;
+            m_IsSendEvent = false;
+            m_lastClickTime = 0.0f;
             return;
         }
 
