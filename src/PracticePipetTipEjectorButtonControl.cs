@@ -55,7 +55,7 @@ public class PracticePipetTipEjectorButtonControl : MonoBehaviour
 	}
 	void OnMouseUp()
 	{
-		if (GCameraDirector.IsOverUIObject())
+		if (GCameraDirector.IsOverUIObject() && !m_mouseDown)
 			return;
 		
 		if (Time.time - m_lastClickTime > m_catchTime)
