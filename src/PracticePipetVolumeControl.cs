@@ -34,6 +34,11 @@ public class PracticePipetVolumeControl : MonoBehaviour
 		string pipetteName = this.gameObject.name;
 		m_MaxPipetteVolume = int.Parse(pipetteName.Replace("Pipette", string.Empty));
 		m_MinPipetteVolume = (int)(m_MaxPipetteVolume * 0.1);
+		if (m_VolumeControlButtonObj != null && m_VolumeControlButtonMouseOverChecker == null)
+		{
+			m_VolumeControlButtonMouseOverChecker = m_VolumeControlButtonObj.AddComponent<MouseOverChecker>();
+			m_VolumeControlButtonMouseOverChecker.SetCallback(VolumeControlButtonMouseOverState);
+		}
 	}
 	void Start()
 	{
@@ -105,6 +110,7 @@ public class PracticePipetVolumeControl : MonoBehaviour
 		if (m_VolumeControlButtonMouseOverChecker)
 		{
 			Destroy(m_VolumeControlButtonMouseOverChecker);
+			m_VolumeControlButtonMouseOverChecker = null;
 			if(GCameraDirector.G != null)
 			{
 				GCameraDirector.G.UnLock();
@@ -160,13 +166,14 @@ public class PracticePipetVolumeControl : MonoBehaviour
 			return;
 		
 		int number = CalcMouseWheelValue(wheelValue);
+		int step = Math.Abs(number - m_CurrentVolume);
 		// Scrolling up is accepted only below the maximum, and scrolling down only above the
 		// minimum.
 		if (wheelValue > 0 && m_CurrentVolume >= m_MinPipetteVolume && m_CurrentVolume < m_MaxPipetteVolume)
 		{
 			m_CurrentVolume = number;
 			Vector3 Angle = m_VolumeControlButtonObj.transform.localEulerAngles;
-			Angle.z -= number;
+			Angle.z -= step;
 			m_VolumeControlButtonObj.transform.localEulerAngles  = Angle;
 		}
 		
@@ -174,7 +181,7 @@ public class PracticePipetVolumeControl : MonoBehaviour
 		{
 			m_CurrentVolume = number;
 			Vector3 Angle = m_VolumeControlButtonObj.transform.localEulerAngles;
-			Angle.z += number;
+			Angle.z += step;
 			m_VolumeControlButtonObj.transform.localEulerAngles  = Angle;
 		}
 
