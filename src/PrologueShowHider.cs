@@ -99,6 +99,9 @@ public class PrologueShowHider : MonoBehaviour
     {
         m_ShowObject.SetActive(false);
 
+        m_CameraDirector.GetComponent<GCameraDirector>().enabled = true;
+        EnableDisableObject(false);
+
         if (doneAction != null)
             doneAction();
     }
