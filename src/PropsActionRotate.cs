@@ -51,9 +51,9 @@ public partial class PropsActionRotate : MonoBehaviour {
         while (elapsed < speed) {
 
             elapsed += Time.deltaTime;
-            // Slerps from the current rotation, so the motion slows toward the end instead of
-            // moving at a steady rate.
-            transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(endRotation), elapsed / speed);
+            // Interpolates the Euler angles from the start rotation at a steady rate, so large
+            // turns keep their direction.
+            transform.localRotation = Quaternion.Euler(Vector3.Lerp(startRotation, endRotation, elapsed / speed));
             yield return null;
         }
         // Wraps each angle below 360, so 400 becomes 40.
