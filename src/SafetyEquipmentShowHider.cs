@@ -210,6 +210,10 @@ public class SafetyEquipmentShowHider : MonoBehaviour
                     count++;
                     break;
 
+                case null:
+                case "":
+                    break;
+
                 default:
                     if (m_ErrorCheck == true)
                     {
