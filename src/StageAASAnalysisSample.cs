@@ -63,9 +63,9 @@ public class StageAASAnalysisSample : StoryStage
     protected override void PrepareStage(string storyboard, UnityAction done)
     {
         Debug.Log(GetType().Name + " PrepareStage");
-        // Every storyboard starts with the hidden list shown and the bottom sample-tool layer
-        // hidden.
-        HideGameObjectList(false);
+        // Every storyboard starts with the hidden list hidden and the bottom sample-tool layer
+        // shown.
+        HideGameObjectList(true);
 
         // Storyboard names must match the story data exactly. An unknown name only logs a warning,
         // and done is still called.
