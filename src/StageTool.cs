@@ -722,7 +722,16 @@ public class StageTool : StoryStage
                     if (m_CloneModelObj != null)
                     {
                         Destroy(m_CloneModelObj);
-                       
+                        m_CloneModelObj = null;
+                        ShowHideModelControl(true);
+                        switch (m_CurrentSubstage)
+                        {
+                            case SUBSTAGE.BEAKER: m_SubStageBeaker.FinalizeSubstage(); break;
+                            case SUBSTAGE.DIGITALPIPET: m_SubStageDigitalPipet.FinalizeSubstage(); break;
+                            case SUBSTAGE.MICROSCALE: m_SubStageMicroScale.FinalizeSubstage(); break;
+                            case SUBSTAGE.HOTPLATE: m_SubStageHotPlate.FinalizeSubstage(); break;
+                            case SUBSTAGE.FUMEHOOD: m_SubStageFumeHood.FinalizeSubstage(); break;
+                        }
                     }
                     ShowHideUnUsedObject(false);
 
