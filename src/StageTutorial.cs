@@ -170,6 +170,7 @@ public class StageTutorial : StoryStage {
 			case "Toolbar01Move":
                 SingleSceneObject<PelraRixToolbar>.G.gameObject.SetActive (false);
 				m_AuxiliaryToobarScript.FinalizeSubstage ();
+				m_ToolbarGuide.SetActive (false);
 				break;
 			}
 			break;
@@ -314,7 +315,7 @@ public class StageTutorial : StoryStage {
         SingleSceneObject<PelraRixScriptBrowser>.G.gameObject.SetActive(true);
 		SingleSceneObject<PelraRixScriptBrowser>.G.m_PanelControl.ShowHide (true);
 
-		// Stays visible until StopStage leaves "ToolbarGuide".
+		// Stays visible until StopStage leaves a toolbar step.
 		m_ToolbarGuide.SetActive (true);
 
 		if(done != null) 
