@@ -80,9 +80,9 @@ namespace StoryMaker
 
 			try
 			{
-				// float.Parse uses the current culture, so a decimal separator can fail to parse
-				// on some locales, and the result then falls back to 0.
-				return float.Parse(Params[at]);
+				// float.Parse uses the invariant culture, so a dot is the decimal separator
+				// on every locale, and an unparsable value falls back to 0.
+				return float.Parse(Params[at], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
