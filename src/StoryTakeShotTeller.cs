@@ -32,6 +32,7 @@ public class StoryTakeShotTeller : MonoBehaviour
 	bool m_ScreenPlayDone;
 	bool m_StoryScriptsDone;
 	bool m_PlayActorDone;
+	bool m_TakeShotCompletedSent;
 
 	[ReadOnly(false)]
 	public int m_ActiveScreenPlay = -1;
@@ -373,15 +374,16 @@ public class StoryTakeShotTeller : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each track calls this when it runs out. Only the call that finds all three tracks done
+	/// Each track calls this when it runs out. Only the first call that finds all three tracks done
 	/// reaches the scenario.
 	/// </summary>
 	private void OnTakeShotCompleted()
 	{
-		if (!IsTakeShotCompleted)
+		if (!IsTakeShotCompleted || m_TakeShotCompletedSent)
 		{
 			return;
 		}
+		m_TakeShotCompletedSent = true;
 		Log($"TAKESHOT - OnTakeShotCompleted - " + m_StoryTakeShot.Name);
 
 		m_ScenarioTeller.OnTakeShotCompleted(this);
