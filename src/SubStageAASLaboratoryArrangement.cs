@@ -208,7 +208,7 @@ public partial class SubStageAASLaboratoryArrangement : MonoBehaviour
     /// <summary>
     /// Either the pipette body or its volume part starts the return. The spline runs from 1.0 back
     /// to 0.0, from the end anchor set in PrepareSubstage to the start. Its completion reaches
-    /// MoveToCompleted. The clicked object's transform is the one rotated.
+    /// MoveToCompleted. The pipette body's transform is the one rotated.
     /// </summary>
     public void OnClickEvent(GameObject obj)
     {
@@ -219,7 +219,7 @@ public partial class SubStageAASLaboratoryArrangement : MonoBehaviour
             Tween.Spline(m_TablePipetToHomeSpline, m_Pipet1000Obj.transform, 1.0f, 0.0f, false, MAX_TRANSITION_TIME, 0, Tween.EaseInOut, Tween.LoopType.None, null, 
                                 MoveToCompleted, true);
 
-            StartCoroutine(RotateObj(obj.transform, m_Pipet1000OriginRotate, null, 0.2f));
+            StartCoroutine(RotateObj(m_Pipet1000Obj.transform, m_Pipet1000OriginRotate, null, 0.2f));
         }
     }
 
