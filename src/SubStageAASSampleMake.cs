@@ -1039,9 +1039,8 @@ public partial class SubStageAASSampleMake : MonoBehaviour
                 HighlightObj(m_DistilledWaterObj, false, null);
                 DestroyButtonPressTimeChecker(m_DistilledWaterObj);
                 m_DistilledWaterEmitterObj.SetActive(false);
-                // The emitter is picked by beaker selection, which is the same index as the funnel
-                // during the rinse loop.
-                SetBeakerToFunnelGlassObiInit();
+                // The emitter is picked by funnel selection, so the funnel being rinsed drips.
+                SetDistilledWaterToFunnelGlassObiInit();
                 switch (m_SelectFunnelState)
                 {
                     case SELECTFUNNELSTATE.BLANK:
