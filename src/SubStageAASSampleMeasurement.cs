@@ -1707,16 +1707,16 @@ public partial class SubStageAASSampleMeasurement : MonoBehaviour
 		m_SampleSecondMeasurementValueInputField.text = "0.4366m";
 		m_SampleThirdMeasurementValueInputField.text = "0.4366m";
 		
-		// float.Parse throws on empty or non-numeric text and follows the current culture's
+		// Empty or non-numeric text is read as 0, and parsing follows the current culture's
 		// decimal separator. The input step only rejects the exact text "0.0", so whatever else
 		// the learner typed reaches these parses.
-		float weightOfFirstFlask = float.Parse((m_SampleFirstWeightValueInputField.text).ToString());
-		float weightOfSecondFlask = float.Parse((m_SampleSecondWeightValueInputField.text).ToString());
-		float weightOfThirdFlask = float.Parse((m_SampleThirdWeightValueInputField.text).ToString());
+		float weightOfFirstFlask = ParseInputValue((m_SampleFirstWeightValueInputField.text).ToString());
+		float weightOfSecondFlask = ParseInputValue((m_SampleSecondWeightValueInputField.text).ToString());
+		float weightOfThirdFlask = ParseInputValue((m_SampleThirdWeightValueInputField.text).ToString());
 
-		float volumeOfFirstFlask = float.Parse((m_SampleFirstVolumeValueInputField.text).ToString());
-		float volumeOfSecondFlask = float.Parse((m_SampleSecondVolumeValueInputField.text).ToString());
-		float volumeOfThirdFlask = float.Parse((m_SampleThirdVolumeValueInputField.text).ToString());
+		float volumeOfFirstFlask = ParseInputValue((m_SampleFirstVolumeValueInputField.text).ToString());
+		float volumeOfSecondFlask = ParseInputValue((m_SampleSecondVolumeValueInputField.text).ToString());
+		float volumeOfThirdFlask = ParseInputValue((m_SampleThirdVolumeValueInputField.text).ToString());
 
 		// The measurement fields carry an "m" suffix that must be stripped before parsing. That is
 		// why their text was just set to the fixed "0.4366m" readings.
@@ -1741,6 +1741,16 @@ public partial class SubStageAASSampleMeasurement : MonoBehaviour
 		m_SampleThirdMeasurementValueInputField.text = string.Format("{0:#.####}m",(thirdtValue * massUnitConversion));
 	}
 	//--------------------------------------------------------------//	
+
+	private float ParseInputValue(string text)
+	{
+		float value;
+		if(!float.TryParse(text, out value))
+		{
+			value = 0f;
+		}
+		return value;
+	}
 
 	private void ScheduleTimerComplete()
 	{
