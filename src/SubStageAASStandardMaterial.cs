@@ -171,6 +171,7 @@ public partial class SubStageAASStandardMaterial : MonoBehaviour {
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
 
         m_TableObjectList.Clear();
     }
@@ -611,6 +612,12 @@ public partial class SubStageAASStandardMaterial : MonoBehaviour {
     // Click event 
     public void OnClickEvent(GameObject obj)
     {
+        // Clicks are ignored while a table move is in progress.
+        if (m_CurrentTargetObj != null)
+        {
+            return;
+        }
+
         // For the three table moves a click only selects or deselects the object by its exact
         // scene name; the move itself happens in OnMovePositionClickEvent when a target spot is
         // clicked.
@@ -740,8 +747,8 @@ public partial class SubStageAASStandardMaterial : MonoBehaviour {
     //-- object를 이동한 callback  -> Game manager 에 통보 move event call
     public void OnMovePositionClickEvent(GameObject target)
     {
-        // A target click without a selected object is ignored.
-        if (m_FirstSelectObject == null)
+        // A target click without a selected object, or during a table move, is ignored.
+        if (m_FirstSelectObject == null || m_CurrentTargetObj != null)
         {
             return;
         }
@@ -2115,11 +2122,12 @@ public partial class SubStageAASStandardMaterial : MonoBehaviour {
         index = SingleSceneObject<TableTargetLocationControl>.G.GetTargetListPositionIndex(m_CurrentTargetObj.name);          //-- 타겟 객체가 누적된 객체 위치 검사 
         SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(index, m_FirstSelectObject.name);
 
-        // The selection is cleared only after the move tween finishes, so clicks during the move
-        // still see the old selection.
+        // The selection and the target are cleared only after the move tween finishes; clicks
+        // during the move are ignored.
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
         CompleteAction();
     }
 
