@@ -130,6 +130,7 @@ public partial class SubStageFumeHood : MonoBehaviour
 
     bool isDoorAction = false;
     bool doAction = false;
+    bool m_ResetRotation = false;
 
     FumeHoodStage m_State;
     FumeHoodLampStatus lampStatus = FumeHoodLampStatus.POWER_OFF;
@@ -165,10 +166,12 @@ public partial class SubStageFumeHood : MonoBehaviour
             .Add(new ObjectOriginTransform(m_Hood1Door, m_Hood1Door.transform.position, m_Hood1Door.transform.eulerAngles));
 
         //Off Lamp Switch
+        m_ResetRotation = true;
         OnOffLampSwitch(m_Hood1LampSwitch, false);
-        // The lamp and blower status fields are not reset here; CompleteDoAction later sets them
-        // from doAction, which is false at this point, so both end up POWER_OFF.
+        // The lamp and blower status fields are not reset here; the reset rotations set both
+        // to POWER_OFF when they finish.
         OnOffBlowerSwitch(m_Hood1BlowerSwitch, false);
+        m_ResetRotation = false;
         // The handler is cleared before DoorClose so that this reset close cannot fire
         // CompleteDoorAction and end a lesson step early.
         m_Hood1DoorOpenCloser.SetHandler(null);
@@ -187,8 +190,10 @@ public partial class SubStageFumeHood : MonoBehaviour
         HighlighterInteraction.TriggerAllOff();
 
         //Off Lamp Switch
+        m_ResetRotation = true;
         OnOffLampSwitch(m_Hood1LampSwitch, false);
         OnOffBlowerSwitch(m_Hood1BlowerSwitch, false);
+        m_ResetRotation = false;
         if (m_FumeHood1_Blower_AudioSource != null)
             m_FumeHood1_Blower_AudioSource.Stop();
         m_Hood1DoorOpenCloser.SetHandler(null);
@@ -596,6 +601,7 @@ public partial class SubStageFumeHood : MonoBehaviour
 
     IEnumerator DoRotate(GameObject obj, Vector3 target, float elapse, System.Action<GameObject> callback)
     {
+        bool resetRotation = m_ResetRotation;
         float ElapsedTime = 0;
         while (ElapsedTime <= elapse)
         {
@@ -605,7 +611,15 @@ public partial class SubStageFumeHood : MonoBehaviour
             obj.transform.rotation = Quaternion.Lerp(obj.transform.rotation, Quaternion.Euler(target), ElapsedTime / elapse);
             yield return null;
         }
-        CompleteDoAction(obj);
+        if (resetRotation)
+        {
+            if (obj == m_Hood1LampSwitch)
+                SetLampPowerStatus(false);
+            else if (obj == m_Hood1BlowerSwitch)
+                SetBlowerPowerStatus(false);
+        }
+        else
+            CompleteDoAction(obj);
     }
 
     public void OpenCloseFumeHoodDoorControl(GameObject obj, bool state)
