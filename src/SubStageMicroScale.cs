@@ -135,10 +135,10 @@ public partial class SubStageMicroScale : MonoBehaviour {
         MicroScalePowerState = false;
         m_Scale_Text.text = string.Empty;
         
-        // Coroutines and tweens are stopped and finished before positions are restored, so nothing
+        // Coroutines and tweens are stopped before positions are restored, so nothing
         // running can move an object after it has been reset.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
         
         foreach (ObjectOriginTransform objTrans in m_OriginTransformList)

@@ -1,5 +1,5 @@
-// Stand-in for Pixelplacement.Tween: starts tweens (a transform along a Spline), finishes them all at
-// once, and holds the ease curves, built from keyframes, that the scripts pass.
+// Stand-in for Pixelplacement.Tween: starts tweens (a transform along a Spline), finishes or stops
+// them all at once, and holds the ease curves, built from keyframes, that the scripts pass.
 using System;
 using Pixelplacement.TweenSystem;
 using UnityEngine;
@@ -38,6 +38,12 @@ namespace Pixelplacement
         public static void FinishAll()
         {
             TweenEngine.FinishAll();
+        }
+
+        // Every running tween stays where it is and runs no more callbacks.
+        public static void StopAll()
+        {
+            TweenEngine.StopAll();
         }
     }
 }

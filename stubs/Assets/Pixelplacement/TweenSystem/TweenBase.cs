@@ -52,6 +52,12 @@ namespace Pixelplacement.TweenSystem
                 End();
         }
 
+        // Ends where it is, with no more callbacks.
+        internal void Stop()
+        {
+            Done = true;
+        }
+
         // Jumps to the end at once, with the callbacks not yet run.
         internal void Finish()
         {

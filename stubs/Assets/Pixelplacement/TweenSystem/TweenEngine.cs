@@ -29,6 +29,11 @@ namespace Pixelplacement.TweenSystem
             RunEach(tween => tween.Finish());
         }
 
+        internal static void StopAll()
+        {
+            RunEach(tween => tween.Stop());
+        }
+
         void Update()
         {
             RunEach(tween => tween.Tick());
