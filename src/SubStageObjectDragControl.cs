@@ -141,6 +141,13 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
 
         if (GCameraDirector.IsOverUIObject())//是否點到UI
         {
+            if (m_MouseDownState && !m_MovingAnimation && enabled)
+            {
+                m_MouseDownState = false;
+                SingleSceneObject<GCameraDirector>.G.m_LockAngleX = false;
+                SingleSceneObject<GCameraDirector>.G.m_LockAngleY = false;
+                PreviousMoveState();
+            }
             return;
         }
 
@@ -178,13 +185,20 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
 
         //知道目標物是由那個位置移動過來的
         //清空物件的位置記錄, 將其所佔的記錄格為空值,在移動中開始判斷其移動到的位置時會放入該值。
-        if (SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(gameObject.name) > -1) {
-            SingleSceneObject<ObjectLocationControl>.G.objects[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(gameObject.name)] = string.Empty;
+        int originIndex = SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(gameObject.name);
+        if (originIndex > -1) {
+            SingleSceneObject<ObjectLocationControl>.G.objects[originIndex] = string.Empty;
         }
 
         // Nearest slot whose name is empty, measured from the last dragged position. It is -1 when
         // every slot is taken.
         targetIndex = GetDistance();
+        if (targetIndex < 0)
+        {
+            RestoreOriginSlot(originIndex);
+            PreviousMoveState();
+            return;
+        }
         //如果目標為空值
         if (SingleSceneObject<ObjectLocationControl>.G.GetPositionName(targetIndex) == string.Empty)
         {
@@ -196,6 +210,7 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
             // returns to its origin instead.
             if (distance > 5)
             {
+                RestoreOriginSlot(originIndex);
                 PreviousMoveState();
                 return;
             }
@@ -203,6 +218,7 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
             // A slot at the world origin is treated as not a real placement position.
             if (Vector3.Distance(new Vector3(0, 0, 0), targetPos) == 0)
             { //取得目標物可擺放位置發現與原點重疊, 讓目標物回到原位置。
+                RestoreOriginSlot(originIndex);
                 PreviousMoveState();
                 return;
             }
@@ -293,8 +309,8 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
         float dis = 0;
         float max = float.MaxValue;
         int index = -1;
-        // Uses curScreenPoint from the last OnMouseDrag, not the mouse position at release.
-        curPoint = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
+        // Uses the object's current position, which the last OnMouseDrag set, not the mouse position at release.
+        curPoint = transform.position;
         for (int i = 0; i < SingleSceneObject<ObjectLocationControl>.G.posList.Count; i++)
         {
             dis = Vector3.Distance(curPoint, SingleSceneObject<ObjectLocationControl>.G.posList[i]);
@@ -313,6 +329,12 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
     void MoveOriginPositionComplete(GameObject target)
     {
         m_MovingAnimation = false;
+    }
+
+    private void RestoreOriginSlot(int originIndex)
+    {
+        if (originIndex > -1)
+            SingleSceneObject<ObjectLocationControl>.G.objects[originIndex] = gameObject.name;
     }
     //----------------------------------------
     //移動到原來的位置
@@ -344,6 +366,8 @@ public partial class SubStageObjectDragControl : MonoBehaviour {
             gameObject.transform.position = Vector3.Slerp(startPos, endPos, fracComplete);
             yield return null;
         }
+
+        m_MovingAnimation = false;
 
         // Calls the callback set by SetCallback or AASSetCallback, whichever ran last. If that
         // callback is null, the move ends without notice.
