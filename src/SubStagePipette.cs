@@ -163,10 +163,9 @@ public class SubStagePipette : MonoBehaviour {
 
         if (m_Pipette.Length >= 0) {
             for (int i = 0; i < m_Pipette.Length; i++) {
-                // AddComponent returns a new PipetteControl, so the one that was found is not the
-                // one destroyed.
+                // The PipetteControl that was found is the one destroyed.
                 if (m_Pipette[i].GetComponent<PipetteControl>() != null) {
-                    Destroy(m_Pipette[i].AddComponent<PipetteControl>());
+                    Destroy(m_Pipette[i].GetComponent<PipetteControl>());
                 }
 
                 // Needs m_PipetteOnSatndPosition to have at least as many entries as m_Pipette.
