@@ -208,6 +208,7 @@ public partial class SubStageWeightMeasurement : MonoBehaviour
         dishState = DishStatus.NONE;
         spoonState = SpoonStatus.NONE;
         m_MicroScalePowerState = false;
+        m_MicroScaleZeroState = false;
         m_CapOpenState = false;
         EnableExperimentalInstrument(true);
 
@@ -1259,10 +1260,14 @@ public partial class SubStageWeightMeasurement : MonoBehaviour
                 StartCoroutine(RotateObj(m_FirstSelectObject, new Vector3(-42.898f, -24.019f, 123.212f), true, CompletedSpoonAction));
                 break;
             case WeightMeasurementStage.SAMPLE_IN_DISH_ON_MICROSCALE:
-                // float.Parse throws on text that does not parse, so the weight field must hold a
-                // number here. It is filled with POTASSIUM_MICROSCALE_VALUE when the spoon is
-                // picked at SPOON_ON_SAMPLE.
-                m_WeightSample = float.Parse(m_WeightValueInputField.text);
+                // Text in the weight field that does not parse is replaced by
+                // POTASSIUM_MICROSCALE_VALUE, the value filled in when the spoon is picked at
+                // SPOON_ON_SAMPLE.
+                if (!float.TryParse(m_WeightValueInputField.text, out m_WeightSample))
+                {
+                    m_WeightValueInputField.text = POTASSIUM_MICROSCALE_VALUE;
+                    m_WeightSample = float.Parse(POTASSIUM_MICROSCALE_VALUE);
+                }
 
                 // Without a zeroed scale the dish weight stays in the reading, so the sample is
                 // added to it. For example, 2.5144 + 1.9177 gives 4.4321. When zeroed, the entered
