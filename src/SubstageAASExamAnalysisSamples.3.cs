@@ -295,7 +295,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
                                     // the hidden copper is left under the spoon, and the original
                                     // is shown as the loaded portion. Each of these selections
                                     // while the spoon is in the bottle adds one more copy.
-                                    if (child.activeSelf == false)
+                                    float inputValue;
+                                    if (child.activeSelf == false && float.TryParse(m_WeightValueInputField.text, out inputValue))
                                     {
 
                                         GameObject targetObj1 = GameObject.Instantiate(child);
@@ -308,10 +309,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
 
                                         // The typed weight becomes the amount of Cu recorded for
-                                        // the spoon. float.Parse throws on empty or non-numeric
-                                        // text, so the input field must hold a number by this
-                                        // point. The value is not range-checked.
-                                        float inputValue = float.Parse(m_WeightValueInputField.text);
+                                        // the spoon. Copper is loaded only when the input field
+                                        // holds a number. The value is not range-checked.
                                         SolutionInfo solutionInfo = new SolutionInfo("Cu", inputValue);
                                         SingleSceneObject<GLaboratoryToolInfo>.G.AddLaboratoryToolInfo(obj, solutionInfo);
                                         SingleSceneObject<GLaboratoryToolInfo>.G.AllListItemLog();
