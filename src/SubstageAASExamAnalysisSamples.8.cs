@@ -495,6 +495,9 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
         // fix bug 0013540
         if(firstHydrochoricAcid != 0 && 
+            secondHydrochoricAcid != 0 &&
+            thirdHydrochoricAcid != 0 &&
+            blankHydrochoricAcid != 0 &&
             firstHydrochoricAcid == firstNitricAcid &&
             firstNitricAcid == blankDistilledWater &&
             secondHydrochoricAcid == secondNitricAcid &&
