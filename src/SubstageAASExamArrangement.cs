@@ -1048,8 +1048,8 @@ public partial class SubstageAASExamArrangement : MonoBehaviour {
 
         SingleSceneObject<GCameraDirector>.G.UnLock();
         obj.transform.localPosition = Vector3.zero;
-        // The acid-arrangement score is set no matter which hopper was chosen.
-        SingleSceneObject<GEvaluation>.G.HYDROCHRICACID_ARRANGEMENT = true;
+        // The acid-arrangement score passes only when the acid hopper was chosen.
+        SingleSceneObject<GEvaluation>.G.HYDROCHRICACID_ARRANGEMENT = (m_SelectWasteHopperObject == m_WasteACIDHopperObj);
         Transform childTransform = m_SelectWasteObject.transform.Find(m_HoldObjectName + "_Cap");
         if ( childTransform != null ) {
             childTransform.gameObject.SetActive(true);
