@@ -239,6 +239,7 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 		// Scoring must run before InitLiquidVolume below, because it reads the flask levels that
 		// the reset clears.
 		UpdateStatus();
+		SetEnterObjectDefault();
 
 		// init liquidvolume
 		InitLiquidVolume(m_FlaskBlankObj);
@@ -415,6 +416,7 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 								m_MessageText.text = "팁이 장착되어 있지 않습니다.";
 								return;
 							}
+							m_Moving = true;
 							m_LastSelectObject = obj;
 							m_PipetStayObj = obj;
 							MovePipetToTargetObject(m_FirstSelectObject, obj, m_PipetSpline, MoveToCompleted);
@@ -461,6 +463,7 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 								m_MessageText.text = "팁이 장착되어 있지 않습니다.";
 								return;
 							}
+							m_Moving = true;
 							m_LastSelectObject = obj;
 							m_PipetStayObj = obj;
 							MovePipetToTargetObject(m_FirstSelectObject, obj, m_PipetSpline, MoveToCompleted);
@@ -680,6 +683,7 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 							m_MessageText.text = "팁이 장착되어 있지 않아 폐기물 바구니로 이동할 수 없습니다.";
 							return;
 						}
+						m_Moving = true;
 						m_LastSelectObject = obj;
 						m_PipetStayObj = obj;
 						MovePipetToWasteBasket(m_FirstSelectObject, obj, m_PipetSpline, MoveToCompleted);
@@ -970,6 +974,13 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 
 	public void SetTipEjectButtonReleaseEvent(GameObject obj)
 	{
+		if(m_CurrentEnterObject == null) {
+			return;
+		}
+		GameObject pipet = GetSelectPipette(obj);
+		if(pipet == null || IsMountPipetTip(pipet) == false) {
+			return;
+		}
 		Vector3 org = obj.transform.localPosition;
 		Vector3 target = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, obj.transform.localPosition.z - 0.01f);
 		StartCoroutine(PlungerButtonMove(obj, org, target, m_PipetVolumeButtonFirstStopDownTime, () => {
