@@ -265,6 +265,11 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
                 // With an object already selected, clicking the same object cancels the selection.
                 // Clicking a different arrangeable object is ignored until the first selection is
                 // cancelled or moved.
+                if (ObjectMoving)
+                {
+                    break;
+                }
+
                 if (m_FirstSelectObject != null)
                 {
                     if (m_FirstSelectObject == obj)
@@ -336,6 +341,11 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
 
     public void DescribeSelectedSample(GameObject obj)
     {
+        if (m_SampleObj != null && m_SampleObj.transform.parent == m_MainCameraObj.transform)
+        {
+            return;
+        }
+
         m_SampleObj = obj;
         m_SampleParentObj = m_SampleObj.transform.parent.gameObject;
         m_CurrentSampleObjAngle = m_SampleObj.transform.eulerAngles;
@@ -690,9 +700,10 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
         DestroyObjectClickControl(m_NitricAcidGroupObj);
         DestroyObjectClickControl(m_HydrochoricGroupObj);
 
-        // Used when teardown happens while a sample is still enlarged. The sample is snapped
-        // straight back to its slot, because coroutines have already been stopped.
-        if (m_SampleDetailDescriptionObj.activeSelf)
+        // Used when teardown happens while a sample is still enlarged or flying in. The sample is
+        // snapped straight back to its slot, because coroutines have already been stopped.
+        if (m_SampleDetailDescriptionObj.activeSelf ||
+            (m_SampleObj != null && m_SampleObj.transform.parent == m_MainCameraObj.transform))
         {
             m_SampleObj.transform.parent = m_SampleParentObj.transform;
             int index = SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(m_SampleObj.name);
@@ -779,17 +790,18 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
 
         // A glassware piece counts as cracked only if it is the same instance as an entry in
         // m_CrackGlasswares. The name checks then decide which score flag it sets.
+        crackGlasswareDetected = false;
         foreach (GameObject crackGlassware in m_CrackGlasswares)
         {
             if (m_CurrentObj == crackGlassware)
             {
                 crackGlasswareDetected = true;
 
-                if (crackGlassware.name.Contains("F.T1.1000_4"))
+                if (abrogated && crackGlassware.name.Contains("F.T1.1000_4"))
                 {
                     SingleSceneObject<GEvaluation>.G.CRACK_FLASK_DISCARD = true;
                 }
-                if (crackGlassware.name.Contains("B.T1.500_2"))
+                if (abrogated && crackGlassware.name.Contains("B.T1.500_2"))
                 {
                     SingleSceneObject<GEvaluation>.G.CRACK_BEAKER_DISCARD = true;
                 }
@@ -797,8 +809,8 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
             }
         }
 
-        // crackGlasswareDetected stays set from a match until a transition run with abrogated true
-        // clears it. The fade in TransitionGlassware also depends on it.
+        // crackGlasswareDetected is reset at each decision and set only by a match. The fade in
+        // TransitionGlassware also depends on it.
         if (crackGlasswareDetected == true)
         {
             this.GetbackSelectedGlassware(abrogated, false);
@@ -917,6 +929,15 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
         {
             obj.SetActive(false);
             crackGlasswareDetected = false;
+        }
+
+        if (!enlarging)
+        {
+            ObjectController controller = obj.GetComponent<ObjectController>();
+            if (controller != null)
+            {
+                DestroyImmediate(controller);
+            }
         }
 
         CompleteTransitionAction(enlarging);
