@@ -416,19 +416,19 @@ public class SubstageAuxiliaryToolbar : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the fume hood doors to fixed world positions: open for the step, closed on teardown.
+    /// Sets the fume hood doors to fixed local positions: open for the step, closed on teardown.
     /// </summary>
     private void InitializeFumeHood(bool state)
     {
         if (state)
         {
-            m_FumeHood1DoorObj.transform.position = new Vector3(0.0f, 0.0f, 0.6f);
-            m_FumeHood2DoorObj.transform.position = new Vector3(0.0f, 0.0f, 0.6f);
+            m_FumeHood1DoorObj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.6f);
+            m_FumeHood2DoorObj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.6f);
         }
         else
         {
-            m_FumeHood1DoorObj.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
-            m_FumeHood2DoorObj.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+            m_FumeHood1DoorObj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+            m_FumeHood2DoorObj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
         }
     }
     
