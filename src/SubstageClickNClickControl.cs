@@ -171,6 +171,7 @@ public class SubstageClickNClick : MonoBehaviour
 		StopAllCoroutines();
 		Pixelplacement.Tween.FinishAll();
 		HighlighterInteraction.TriggerAllOff();
+		m_FirstSelectObject = null;
 
 		SingleSceneObject<TableTargetLocationControl>.G.HideAllMoveToTargetFocus();
 
