@@ -388,10 +388,10 @@ public partial class SubstageColorReagent : MonoBehaviour
         m_beaker500State = Beaker500mlState.NONE;
 		m_beaker250State = Beaker250mlState.NONE;
 
-        // Coroutines and tweens are stopped after the transforms are restored. Tween.FinishAll
-        // completes running tweens, which may move objects and fire their callbacks.
+        // Coroutines and tweens are stopped after the transforms are restored. Tween.StopAll
+        // halts running tweens without moving objects further or firing their callbacks.
         StopAllCoroutines();
-		Tween.FinishAll();
+		Tween.StopAll();
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
 
         m_MicroSacle.SetActive(true);
@@ -407,6 +407,9 @@ public partial class SubstageColorReagent : MonoBehaviour
 		m_Beaker250.SetActive(false);
 		m_Beaker500.SetActive(false);
 		m_TongsHandle.SetActive(false);
+        // The glove hand shown for a tongs move is hidden by that move's completion, which the
+        // stop above skips.
+        m_GloveHand.SetActive(false);
         m_NitricAcid.SetActive(false);
 		m_Messzylinder_NitricAcid_100ml.SetActive(false);
 		m_Messzylinder_NitricAcid_25ml.SetActive(false);
