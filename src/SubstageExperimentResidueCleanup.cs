@@ -447,8 +447,8 @@ public class SubstageExperimentResidueCleanup : MonoBehaviour
         Debug.Log (" ### target.name = " + target.name);
 
         // The moved object is passed in here, so a move is accepted only when the moved object is
-        // the current item.
-        if (m_CurrentItem.Object != target) {
+        // the current item and the clicked target is that item's target marker.
+        if (m_CurrentItem.Object != target || m_CurrentItem.TargetObj != m_CurrentTargetObj) {
             m_WarningMessageBoxObj.SetActive (true);
 
             Text msgText = m_MessageTextObj.GetComponent<Text> ();
