@@ -415,8 +415,8 @@ public class SubstageFTIRPracticeLaboratoryArrangements : MonoBehaviour
                 break;
         }
 
-        // With nothing held, clicks on waste containers do nothing.
-        if (m_HoldObjectName == string.Empty)
+        // Unless the sample is held, clicks on waste containers do nothing.
+        if (m_HoldObjectName == string.Empty || m_HoldObject != m_SampleObj)
         {
             return;
         }
