@@ -278,9 +278,11 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
             case "Nitric_Acid_Group":
             case "Hydrochoric_Group":
 
-                // A new sample opens only when no other panel or message box is showing, so at
-                // most one object is in focus at a time.
-                if (!m_SampleDetailDescriptionObj.activeSelf &&
+                // A new sample opens only when no other panel or message box is showing and no
+                // sample is held in front of the camera, so at most one object is in focus at a
+                // time.
+                if ((m_SampleObj == null || m_SampleObj.transform.parent != m_MainCameraObj.transform) &&
+                    !m_SampleDetailDescriptionObj.activeSelf &&
                     !m_AbrogationConfirmMsgBoxObj.activeSelf &&
                     !m_EquipmentDescriptionObj.activeSelf)
                 {
@@ -985,6 +987,19 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
 
     private void FinalizeCrackGlass()
     {
+        if (m_ObjectFocused && m_CurrentObj != null && m_CurrentParentObj != null)
+        {
+            m_CurrentObj.transform.parent = m_CurrentParentObj.transform;
+            m_CurrentObj.transform.eulerAngles = m_CurrentObjOriginAngle;
+        }
+
+        if (m_CurrentObj != null && m_CurrentParentObj != null &&
+            m_CurrentObj.transform.parent == m_CurrentParentObj.transform)
+        {
+            CompleteTransitionAction(false);
+            m_CurrentObj = null;
+        }
+
         m_ObjectFocused = false;
         DestroyCrackCheckGlassAllObjectClickManager();
         EnableCrackGlassware(false);
@@ -1026,9 +1041,11 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
         DestroyObjectClickManager(m_NitricAcidGroupObj);
         DestroyObjectClickManager(m_HydrochoricGroupObj);
 
-        // If the subject ends while a sheet is open, the sample is snapped straight back to its
-        // slot with no animation, because StopAllCoroutines has already run in FinalizeSubstage.
-        if (m_SampleDetailDescriptionObj.activeSelf)
+        // If the subject ends while a sheet is open or the sample is still flying in, the sample is
+        // snapped straight back to its slot with no animation, because StopAllCoroutines has
+        // already run in FinalizeSubstage.
+        if (m_SampleDetailDescriptionObj.activeSelf ||
+            (m_SampleObj != null && m_SampleObj.transform.parent == m_MainCameraObj.transform))
         {
             m_SampleObj.transform.parent = m_SampleParentObj.transform;
             var index = SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(m_SampleObj.name);
@@ -2117,9 +2134,9 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
 
         int selectTargetPos =
             SingleSceneObject<TableTargetLocationControl>.G.GetTargetListPositionIndex(m_CurrentTargetObj.name);
-        // This relies on m_FirstSelectObject still being the moved tool. It is cleared only at the
-        // end of this method.
-        SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(selectTargetPos, m_FirstSelectObject.name);
+        // The moved tool is recorded by its own name, so a selection changed during the move does
+        // not matter here.
+        SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(selectTargetPos, target.name);
         
         // Any completed move marks that tool as arranged, whichever free target slot was chosen.
         switch (target.name)
