@@ -120,6 +120,15 @@ public class SubstageFTIRPracticeSpectroscopyExperiment : MonoBehaviour
 
 	private UnityAction						m_DoneAction;
 
+	private UnityAction						m_ScanClickAction;
+	private UnityAction						m_BackgroundClickAction;
+	private UnityAction						m_ProcessClickAction;
+	private UnityAction						m_BaselineClickAction;
+	private UnityAction<string>				m_StartWaveLengthEndEditAction;
+	private UnityAction<string>				m_EndWaveLengthEndEditAction;
+	private UnityAction<string>				m_AccumulationsEndEditAction;
+	private UnityAction<string>				m_SampleIDEndEditAction;
+
 	private SpectroscopyExperiment			m_State;
 
 	/// <summary>
@@ -332,24 +341,32 @@ public class SubstageFTIRPracticeSpectroscopyExperiment : MonoBehaviour
 		monitorButtonComponent.onClick.AddListener(OnClickMonitorPopupOpenButton);
 
 		Button scanButtonComponent = m_ScanButtonObj.GetComponent<Button>();
-		scanButtonComponent.onClick.AddListener(() => OnClickMonitorPopupClose(m_ScanButtonObj));
+		m_ScanClickAction = () => OnClickMonitorPopupClose(m_ScanButtonObj);
+		scanButtonComponent.onClick.AddListener(m_ScanClickAction);
 
 		Button backgroundButtonComponent = m_BackgroundButtonObj.GetComponent<Button>();
-		backgroundButtonComponent.onClick.AddListener(() => OnClickMonitorPopupClose(m_BackgroundButtonObj));
+		m_BackgroundClickAction = () => OnClickMonitorPopupClose(m_BackgroundButtonObj);
+		backgroundButtonComponent.onClick.AddListener(m_BackgroundClickAction);
 	
 		Button processButtonComponent = m_ProcessButtonObj.GetComponent<Button>();
-		processButtonComponent.onClick.AddListener(() => OnClickMonitorPopupClose(m_ProcessButtonObj));
+		m_ProcessClickAction = () => OnClickMonitorPopupClose(m_ProcessButtonObj);
+		processButtonComponent.onClick.AddListener(m_ProcessClickAction);
 
 		Button baseLineButtonComponent = m_BaselineCorrectionButtonObj.GetComponent<Button>();
-		baseLineButtonComponent.onClick.AddListener(() => OnClickMonitorPopupClose(m_BaselineCorrectionButtonObj));
+		m_BaselineClickAction = () => OnClickMonitorPopupClose(m_BaselineCorrectionButtonObj);
+		baseLineButtonComponent.onClick.AddListener(m_BaselineClickAction);
 
 		Button closePopupButtonComponent = m_ProgramPopupCloseButtonObj.GetComponent<Button>();
 		closePopupButtonComponent.onClick.AddListener(OnClickMonitorPopupCloseButton);
 
-		m_StartWaveLengthInputField.onEndEdit.AddListener (delegate {ValueChangeEnd(InputType.START_WAVELENGTH); });
-		m_EndWaveLengthInputField.onEndEdit.AddListener (delegate {ValueChangeEnd(InputType.END_WAVELENGTH); });
-		m_AccumulationsInputField.onEndEdit.AddListener (delegate {ValueChangeEnd(InputType.ACCUMULATION); });
-		m_SampleIDInputField.onEndEdit.AddListener (delegate {ValueChangeEnd(InputType.SAMPLE_ID); });
+		m_StartWaveLengthEndEditAction = delegate {ValueChangeEnd(InputType.START_WAVELENGTH); };
+		m_EndWaveLengthEndEditAction = delegate {ValueChangeEnd(InputType.END_WAVELENGTH); };
+		m_AccumulationsEndEditAction = delegate {ValueChangeEnd(InputType.ACCUMULATION); };
+		m_SampleIDEndEditAction = delegate {ValueChangeEnd(InputType.SAMPLE_ID); };
+		m_StartWaveLengthInputField.onEndEdit.AddListener (m_StartWaveLengthEndEditAction);
+		m_EndWaveLengthInputField.onEndEdit.AddListener (m_EndWaveLengthEndEditAction);
+		m_AccumulationsInputField.onEndEdit.AddListener (m_AccumulationsEndEditAction);
+		m_SampleIDInputField.onEndEdit.AddListener (m_SampleIDEndEditAction);
 	}
 
 	public void FinalizeSubstage()
@@ -432,24 +449,24 @@ public class SubstageFTIRPracticeSpectroscopyExperiment : MonoBehaviour
 		monitorButtonComponent.onClick.RemoveListener(OnClickMonitorPopupOpenButton);
 
 		Button scanButtonComponent = m_ScanButtonObj.GetComponent<Button>();
-		scanButtonComponent.onClick.RemoveListener(() => OnClickMonitorPopupClose(m_ScanButtonObj));
+		scanButtonComponent.onClick.RemoveListener(m_ScanClickAction);
 
 		Button backgroundButtonComponent = m_BackgroundButtonObj.GetComponent<Button>();
-		backgroundButtonComponent.onClick.RemoveListener(() => OnClickMonitorPopupClose(m_BackgroundButtonObj));
+		backgroundButtonComponent.onClick.RemoveListener(m_BackgroundClickAction);
 	
 		Button processButtonComponent = m_ProcessButtonObj.GetComponent<Button>();
-		processButtonComponent.onClick.RemoveListener(() => OnClickMonitorPopupClose(m_ProcessButtonObj));
+		processButtonComponent.onClick.RemoveListener(m_ProcessClickAction);
 
 		Button baseLineButtonComponent = m_BaselineCorrectionButtonObj.GetComponent<Button>();
-		baseLineButtonComponent.onClick.RemoveListener(() => OnClickMonitorPopupClose(m_BaselineCorrectionButtonObj));
+		baseLineButtonComponent.onClick.RemoveListener(m_BaselineClickAction);
 
 		Button closePopupButtonComponent = m_ProgramPopupCloseButtonObj.GetComponent<Button>();
 		closePopupButtonComponent.onClick.RemoveListener(OnClickMonitorPopupCloseButton);
 
-		m_StartWaveLengthInputField.onEndEdit.RemoveListener (delegate {ValueChangeEnd(InputType.START_WAVELENGTH); });
-		m_EndWaveLengthInputField.onEndEdit.RemoveListener (delegate {ValueChangeEnd(InputType.END_WAVELENGTH); });
-		m_AccumulationsInputField.onEndEdit.RemoveListener (delegate {ValueChangeEnd(InputType.ACCUMULATION); });
-		m_SampleIDInputField.onEndEdit.RemoveListener (delegate {ValueChangeEnd(InputType.SAMPLE_ID); });
+		m_StartWaveLengthInputField.onEndEdit.RemoveListener (m_StartWaveLengthEndEditAction);
+		m_EndWaveLengthInputField.onEndEdit.RemoveListener (m_EndWaveLengthEndEditAction);
+		m_AccumulationsInputField.onEndEdit.RemoveListener (m_AccumulationsEndEditAction);
+		m_SampleIDInputField.onEndEdit.RemoveListener (m_SampleIDEndEditAction);
 	}
 
 	/// <summary>
