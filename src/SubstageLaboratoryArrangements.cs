@@ -377,6 +377,12 @@ public class SubstageLaboratoryArrangements : MonoBehaviour
         m_CoverSate = false;
         m_MessageBoxClose = false;
 
+        ErlenmeyerFlaskBlankCapOpenState = false;
+        ErlenmeyerFlask5ppmCapOpenState = false;
+        ErlenmeyerFlask10ppmCapOpenState = false;
+        ErlenmeyerFlask15ppmCapOpenState = false;
+        ErlenmeyerFlaskSampleCapOpenState = false;
+
         SingleSceneObject<PelraRixToolbar>.G.InitItemState(EStoryToolbarID.MOVE_OBJECT);
         m_PelraRixToolbarPanel.SetActive(false);
         
