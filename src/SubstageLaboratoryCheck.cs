@@ -752,9 +752,11 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 		DestroyObjectClickManager(m_NitricAcidGroupObj);
 		DestroyObjectClickManager(m_HydrochoricGroupObj);
 
-		// When the substage ends with a sheet still open, the sample is put straight back without
-		// animation, because StopAllCoroutines has already cancelled any transition.
-		if (m_SampleDetailDescriptionObj.activeSelf)
+		// When the substage ends with a sheet still open or the sample still flying in, the sample
+		// is put straight back without animation, because StopAllCoroutines has already cancelled
+		// any transition.
+		if (m_SampleDetailDescriptionObj.activeSelf ||
+			(m_SampleObj != null && m_SampleObj.transform.parent == m_MainCameraObj.transform))
 		{
 			m_SampleObj.transform.parent = m_SampleParentObj.transform;
 
@@ -943,6 +945,8 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 			if (objectController != null)
 				DestroyImmediate(objectController);
+
+			m_CurrentObj = null;
 		}
 	}
 
@@ -1864,7 +1868,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			if (objectClickManager != null)
 				DestroyObjectClickManager(safetyProtectionItem);
 
-			DestroyObjectMouseOverControl(safetyProtectionItem);
+			DestroyObjectClickControl(safetyProtectionItem);
 		}
 
 		for (int i = 0; i < m_CheckItemsObj.transform.childCount; i++)
