@@ -117,7 +117,7 @@ public class SubstageMassflaskUsage : MonoBehaviour
         EnableExperimentalInstrument(true);
 
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
 
         if (m_FlaskCalibrationMarkObj.activeSelf)
         {
