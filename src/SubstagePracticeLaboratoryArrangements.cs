@@ -716,11 +716,11 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
                                 m_LastSelectObject = obj;
                             }
 
-                            // The cover is looked up as a child named after the clicked object
-                            // plus "_Cover". Clicking a part whose name has no such child leaves
-                            // Find returning null.
-                            m_SelectedCoverObject = obj.transform.Find(strCover).gameObject;
-                            RotateWasteBottleCoverObj(obj.transform.Find(strCover).gameObject, true);
+                            // The cover is looked up as a child of the bottle root, named after
+                            // the root plus "_Cover".
+                            strCover = m_LastSelectObject.name + "_Cover";
+                            m_SelectedCoverObject = m_LastSelectObject.transform.Find(strCover).gameObject;
+                            RotateWasteBottleCoverObj(m_SelectedCoverObject, true);
                             // Pouring into this bottle counts as a wrong liquid arrangement for
                             // scoring.
                             SingleSceneObject<GEvaluationUVVIS>.G.LIQUID_ARRANGEMENT = false;
@@ -828,8 +828,9 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
                                 m_LastSelectObject = obj;
                             }
 
-                            m_SelectedCoverObject = obj.transform.Find(strCover).gameObject;
-                            RotateWasteBottleCoverObj(obj.transform.Find(strCover).gameObject, true);
+                            strCover = m_LastSelectObject.name + "_Cover";
+                            m_SelectedCoverObject = m_LastSelectObject.transform.Find(strCover).gameObject;
+                            RotateWasteBottleCoverObj(m_SelectedCoverObject, true);
                             // These bottles count as wrong for the liquid arrangement. Only the
                             // acid bottle is accepted.
                             SingleSceneObject<GEvaluationUVVIS>.G.LIQUID_ARRANGEMENT = false;
