@@ -95,6 +95,8 @@ public partial class SubstagePracticePreparationOfAnalysisSample
                     {
                         case "F.T1.1000_1":
                         case "F.H1.500_1":
+                        case "B.H2.500_1":
+                        case "WasteBasket":
                             // Clicking the held flask itself breaks out of the switch and carries
                             // on into the selection logic. Any other click that reaches here ends
                             // in a return.
@@ -698,7 +700,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample
                         // the parent name as for nitric acid.
                         if (GetCapState(obj) == true)
                         {
-                            m_Sampletype = SampleType.NITRICACID;
+                            m_Sampletype = SampleType.HYDROCHORICACID;
                             m_LastSelectObject = obj;
 
                             m_FirstSelectObject = obj;
