@@ -792,7 +792,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
             }
             else if(lqvFloat.level == FILL_FLASK100_TARGET80_LEVEL)
             {
-                StartCoroutine(AnimateLiquidVolume(lqvFloat, lqvFloat.level, FILL_FLASK100_TARGET85_LEVEL, 1f, false, CompleteAnimateLiquidVolume));
+                StartCoroutine(AnimateLiquidVolume(lqvFloat, lqvFloat.level, FILL_FLASK100_TARGET75_LEVEL, 1f, false, CompleteAnimateLiquidVolume));
             }
             else if (lqvFloat.level == FILL_FLASK100_TARGET75_LEVEL)
             {
