@@ -239,26 +239,26 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
         switch (stat)
         {
             case Pipette_Stat.FirstStop:
-				AnimationScale(obj, false, Vector3.one * STD_10ML_VALUE, 0.5f, delegate
+				StartCoroutine(AnimationScale(obj, false, Vector3.one * STD_10ML_VALUE, 0.5f, delegate
 				{
 					SetPipetStatus(obj, Pipette_Stat.ReleasePosition);
-				});
+				}));
                 break;
 			
             case Pipette_Stat.ReleasePosition:
                 {
-				AnimationRotation(obj, false, Vector3.zero, 0.5f, delegate
+				StartCoroutine(AnimationRotation(obj, false, Vector3.zero, 0.5f, delegate
 	           {
 					SetPipetStatus(obj, Pipette_Stat.SecondStop);
-			   });
+			   }));
 		}
                 break;
 
             case Pipette_Stat.SecondStop:
-				AnimationScale(obj, false, Vector3.zero, 0.5f, delegate
+				StartCoroutine(AnimationScale(obj, false, Vector3.zero, 0.5f, delegate
 				{
 					SetPipetStatus(obj, Pipette_Stat.None);
-				});
+				}));
                 break;
 		}
 	}
@@ -272,19 +272,19 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		{
 			case Pipette_Ejector_Stat.Up:
 				{
-                    AnimationScale(model, false, Vector3.zero, 0.8f, delegate
+                    StartCoroutine(AnimationScale(model, false, Vector3.zero, 0.8f, delegate
                     {
                         SetPipetEjectorStatus(model, Pipette_Ejector_Stat.Press);
-                    });
+                    }));
 				}
 				break;
 
             case Pipette_Ejector_Stat.Press:
                 {
-                    AnimationScale(model, false, Vector3.zero, 0.8f, delegate
+                    StartCoroutine(AnimationScale(model, false, Vector3.zero, 0.8f, delegate
                     {
                         SetPipetEjectorStatus(model, Pipette_Ejector_Stat.None);
-                    });
+                    }));
 				}
                 break;
 		}
