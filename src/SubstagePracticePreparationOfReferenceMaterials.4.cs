@@ -90,7 +90,6 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		m_LastSelectObject = null;
 		m_CurrentTargetObj = null;
 		SetOriginObjectName(null);
-		m_Pipet5000OriginPos = m_Pipet5000Obj.transform.position;
 		// 玻璃容器液面高度清空
 		m_PipetVolumeValue = 0;
 		if (m_Beaker500mlLiquidVolume != null)
@@ -251,6 +250,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		m_DishOriginPosition = SingleSceneObject<ObjectLocationControl>.G.posList[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex("D.T1.1")];
 		m_Dish2OriginPosition = SingleSceneObject<ObjectLocationControl>.G.posList[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex("D.T1.2")];
 		m_Dish3OriginPosition = SingleSceneObject<ObjectLocationControl>.G.posList[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex("D.T1.3")];
+		m_Pipet5000OriginPos = m_Pipet5000Obj.transform.position;
 		//玻璃容器取消控制
 		foreach (GameObject obj in new List<GameObject>() { m_DishPipetteGroup, m_PipetteGroup })
 		{
