@@ -44,8 +44,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
                     // at drop time, so it is whatever the balance last showed.
                     var info = new SolutionInfo("제1인산칼륨", m_WeightSample);
 
-                    // The flask and 500 mL beaker branches store the contents on
-                    // m_LastSelectObject, while the 250 mL beaker branch uses m_OriginObject.
+                    // The flask and both beaker branches store the contents on
+                    // m_LastSelectObject.
                     SingleSceneObject<GLaboratoryToolInfo>.G.AddLaboratoryToolInfo(m_LastSelectObject, info);
                     obj.GetComponent<BoxCollider>().enabled = false;
                 }
@@ -126,7 +126,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
                 if (GetOriginObjectName() != null)
                 {
                     var info = new SolutionInfo("몰리브덴산암모늄", m_WeightSample);
-                    SingleSceneObject<GLaboratoryToolInfo>.G.AddLaboratoryToolInfo(m_OriginObject, info);
+                    SingleSceneObject<GLaboratoryToolInfo>.G.AddLaboratoryToolInfo(m_LastSelectObject, info);
 
                     //UV-VIS(NH4)6Mo7O24·4H2O, (NH4)6Mo7O24·4H2O 채점용 변수.
                     if (MicroScalePowerState && MicroScaleZeroState && m_WeightSample == float.Parse(MOLYBDATE_MICROSCALE_VALUE))
