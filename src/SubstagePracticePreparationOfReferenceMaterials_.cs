@@ -615,8 +615,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
                     }
                 }
 
-                // The stage moves to SPOON_ON_TABLE first, so the move and the rotation below both
-                // call back into the table branch when they finish.
+                // The stage moves to SPOON_ON_TABLE first, so the move below calls back into the
+                // table branch when it finishes. The rotation, started with false, calls nothing back.
                 SetStageStatus(ReferenceMaterialStage.SPOON_ON_TABLE);
                 MoveSpoonToTargetObject(m_FirstSelectObject, m_SpoonSpline, null, CompletedSpoonAction);
                 StartCoroutine(RotateObj(m_FirstSelectObject, new Vector3(-90f, 180f, 180f), false, CompletedSpoonAction));
