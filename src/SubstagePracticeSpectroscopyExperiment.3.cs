@@ -46,9 +46,11 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 		// Stops this component's coroutines, such as RotateObj, before the objects they animate
 		// are reset.
 		StopAllCoroutines();
-		// Every running tween is finished, including the cuvette spline started when the usage
-		// popup closes.
-		Tween.FinishAll();
+		// Every running tween is stopped where it is, including the cuvette spline started when
+		// the usage popup closes.
+		Tween.StopAll();
+		// A move stopped above never reaches its completion, which is what clears the selection.
+		m_FirstSelectObject = null;
 		HighlighterInteraction.TriggerAllOff();
 		EnableCapObjectClickController(m_ErlenmeyerFlaskBlank_Cap, false);
 		EnableCapObjectClickController(m_ErlenmeyerFlask5ppm_Cap, false);
