@@ -437,7 +437,7 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 				measurePanelWavelengthlist[i].text = m_Wavelength.ToString("N1");
 				measurePanelConcentrationlist[i].text = m_ConcentrationList[i].ToString();
 				measurePanelAbsorbancelist[i].text = m_AbsorbanceList[i].ToString("N3");
-				measurePanelTransmittancelist[i].text = m_AbsorbanceList[i].ToString("N3");
+				measurePanelTransmittancelist[i].text = Math.Pow(10.0, -(double)m_AbsorbanceList[i]).ToString("N3");
 			}
 		}
 	}
