@@ -189,6 +189,7 @@ public class SubstageSafetyEquipmentWearing : MonoBehaviour {
         {
             HighlightObj(obj, false);
             ShowAvartarEquipment(obj);
+            m_CurrentWearingObj = null;
 
             // The mask is treated as the last item, so the story message box is closed when it is
             // worn.
@@ -251,8 +252,9 @@ public class SubstageSafetyEquipmentWearing : MonoBehaviour {
             yield return null;
         }
 
-        // The caller gives a callback, but completion always goes to CompleteAnimation directly.
-        CompleteAnimation(obj);
+        // Only an opening rotation reports completion through the caller's callback.
+        if (opening)
+            callback(obj);
     }
 
     private void HighlightObj(GameObject obj, bool enable)
