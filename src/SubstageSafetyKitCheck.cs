@@ -929,9 +929,8 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 	{
 		foreach (string equipment in m_CorrectEquipmentList)
 		{
-			// Matching is by substring, so a checklist item whose name is contained in any
-			// equipment name counts as present; for example, "Mask" also matches "GasMask".
-			if (equipment.Contains(objectName))
+			// Matching is by exact name, so "Mask" does not match "GasMask".
+			if (equipment == objectName)
 				return true;
 		}
 
