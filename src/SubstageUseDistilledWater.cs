@@ -367,7 +367,7 @@ public partial class SubstageUseDistilledWater : MonoBehaviour
     public bool PressTimeEvent(GameObject target, float pressTime, bool press)
     {
         // Pouring is allowed only while the bottle sits on a flask.
-        if (m_UseFlaskObj == null)
+        if (m_UseFlaskObj == null || m_CurrentEnterObject == null)
         {
             return false;
         }
