@@ -704,7 +704,7 @@ public class SubstageUseHotPlate : MonoBehaviour
         m_Moving = false;
         // This also clears m_FirstSelectObject and records the beaker at the target slot in
         // ObjectLocationControl.
-        MoveToMovePositionCompleted(m_CurrentTargetObj);
+        MoveToMovePositionCompleted(m_FirstSelectObject);
         // The tongs are re-parented next to the beaker, not restored to their own parent.
         // FinalizeSubstage restores the recorded parent.
         obj.transform.parent = m_BeakerObj.transform.parent;
