@@ -37,7 +37,11 @@ public class ToolModelCameraController : MonoBehaviour
         // Without an assigned check the camera always rotates; with one it rotates only while the
         // model is clicked under the mouse.
         if (m_MouseOverCheck != null && m_MouseOverCheck.IsMouseOverClick == false)
+        {
+            m_XRotation = 0f;
+            m_YRotation = 0f;
             return;
+        }
 
         // Pending rotation decays toward zero, so a single mouse move keeps turning the camera for
         // a few frames.
