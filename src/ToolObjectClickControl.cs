@@ -173,20 +173,20 @@ public class ToolObjectClickControl : MonoBehaviour
 
     void OnMouseUp()
     {
-        if (GCameraDirector.IsOverUIObject()) return;
-
-        // These resets run before the enabled, down and enter checks. A release that is rejected
+        // These resets run before the UI, enabled, down and enter checks. A release that is rejected
         // as a click still ends any pending long press.
+        bool wasMouseDown = m_MouseDown;
+        m_MouseDown = false;
         m_elapsedTime = 0.0f;
         m_LongPressTriggered = false;
+
+        if (GCameraDirector.IsOverUIObject()) return;
 
         // Only a press that began on this object and ends while hovering it counts as a click. A
         // press that started on UI never set m_MouseDown, so it is dropped here.
         if (!this.enabled) return;
-        if (!m_MouseDown) return;
+        if (!wasMouseDown) return;
         if (!m_MouseEnter) return;
-
-        m_MouseDown = false;
 
         // The long press and the press time are closed off before the click is dispatched, so a
         // substage sees the "released" signals first.
@@ -782,10 +782,10 @@ public class ToolObjectClickControl : MonoBehaviour
                     }
                 }
                 break;
-            // Unlike the click path, this case casts to the practice stage without checking the
-            // story type. In EXERCISE content the cast throws.
+            // This case casts to the practice stage, so it only runs for PRACTICE content.
             case "PreparationOfAnalysisSamples":
                 {
+                    if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType != StoryType.PRACTICE) break;
                     StoryStage PracticeAS = SingleSceneObject<GStageDirector>.G.ActiveStage;
                     SubstagePracticePreparationOfAnalysisSample SubPracticeAS = ((StagePracticePreparationOfAnalysisSample)PracticeAS).m_SubStageObj.GetComponent<SubstagePracticePreparationOfAnalysisSample>() as SubstagePracticePreparationOfAnalysisSample;
                     if (SubPracticeAS)
