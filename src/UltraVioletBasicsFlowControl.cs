@@ -248,6 +248,7 @@ public class UVBasicsFlowControl : MonoBehaviour
         {
             ShowHideControl(m_ElementPanelObj, false);
             ShowHideControl(m_ToolPanelObj, true);
+            ShowHideControl(m_BeakerPanelObj, true);
 
             m_CurLearningType = LearningType.TOOL;
             m_CurToolType = ToolType.BEAKER;
@@ -263,6 +264,7 @@ public class UVBasicsFlowControl : MonoBehaviour
             ShowHideControl(m_ElementPanelObj, false);
 
             m_CurLearningType = LearningType.PRINCIPLE;
+            ShowHideControl(m_UVPrincipleModelObj, true);
         }
     }
 
