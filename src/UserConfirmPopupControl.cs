@@ -25,6 +25,7 @@ public class UserConfirmPopupControl : SingleSceneObject<UserConfirmPopupControl
     public void RequestConfirm(string text, UnityAction confirmHandler, UnityAction cancelHandler = null)
     {
         confirmText.text = text;
+        m_Close = false;
         OnUserSelect.RemoveAllListeners();
         OnUserCancel.RemoveAllListeners();
 
@@ -49,18 +50,24 @@ public class UserConfirmPopupControl : SingleSceneObject<UserConfirmPopupControl
     {
         m_Close = true;
         OnUserSelect.Invoke();
-        // Clearing after Invoke also wipes any handlers a callback just registered through
+        // Clearing after Invoke is skipped when a callback just registered handlers through
         // RequestConfirm.
-        OnUserSelect.RemoveAllListeners();
-        OnUserCancel.RemoveAllListeners();
+        if(m_Close)
+        {
+            OnUserSelect.RemoveAllListeners();
+            OnUserCancel.RemoveAllListeners();
+        }
     }
 
     public void OnCancel()
     {
         m_Close = true;
         OnUserCancel.Invoke();
-        OnUserSelect.RemoveAllListeners();
-        OnUserCancel.RemoveAllListeners();
+        if(m_Close)
+        {
+            OnUserSelect.RemoveAllListeners();
+            OnUserCancel.RemoveAllListeners();
+        }
     }
 
     /// <summary>
