@@ -31,11 +31,11 @@ public class WeightPanelControl : MonoBehaviour {
 
             if (Operator)//+	
             {
-                // After 0.15 s held, each frame adds 0.0001 plus the held time. At 0.5 s that is
-                // 0.5001 per frame.
+                // After 0.15 s held, each frame adds 0.0001 times ten times the held time. At 0.5 s that is
+                // 0.0005 per frame.
                 if (timeMouseDown > 0.15f)
                 {
-                    fNumber += 0.0001f + timeMouseDown;
+                    fNumber += 0.0001f * (timeMouseDown * 10);
                     
                 }
                 else if (isClick)
@@ -49,7 +49,7 @@ public class WeightPanelControl : MonoBehaviour {
             {
                 if (timeMouseDown > 0.15f)
                 {
-                    fNumber -= 0.0001f + timeMouseDown;
+                    fNumber -= 0.0001f * (timeMouseDown * 10);
 
                 } else if(isClick)
                 {
