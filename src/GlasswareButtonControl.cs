@@ -15,7 +15,7 @@ public class GlasswareButtonControl : MonoBehaviour
 	public GameObject m_GlassButtonControl = null;
 
 	/// <summary>
-	/// The default is passed on as t, but the moves always run for 1 second.
+	/// The default is passed on as t.
 	/// </summary>
 	public float m_DefaultTransitionTime = 0.5f;
 	
@@ -97,7 +97,7 @@ public class GlasswareButtonControl : MonoBehaviour
 		Destroy( m_Object.GetComponent<GlasswareRotateControl>() );
 		
 		// Rotation is removed before the move starts so spinning does not fight the path.
-		StartCoroutine( MoveTo( m_Object, position, SingleSceneObject<ObjectLocationControl>.G.posList[ index ], 1f, doneAction ));
+		StartCoroutine( MoveTo( m_Object, position, SingleSceneObject<ObjectLocationControl>.G.posList[ index ], t, doneAction ));
 	}
 	//-----------------------------------------------------------
 	public void StartMoveToRecycleBin( float t, UnityAction doneAction )
@@ -113,7 +113,7 @@ public class GlasswareButtonControl : MonoBehaviour
 		
 		// Same return path as StartMoveTo: uses the same posList slot, not a separate bin
 		// position.
-		StartCoroutine( MoveTo( m_Object, position, SingleSceneObject<ObjectLocationControl>.G.posList[ index ], 1f, doneAction ));
+		StartCoroutine( MoveTo( m_Object, position, SingleSceneObject<ObjectLocationControl>.G.posList[ index ], t, doneAction ));
 	}
 	//-----------------------------------------------------------
 	IEnumerator MoveTo( GameObject m_obj, Vector3 startPos, Vector3 endPos, float elapse, UnityAction doneAction )
