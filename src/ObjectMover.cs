@@ -53,9 +53,8 @@ public class ObjectMover : MonoBehaviour
         if (SingleSceneObject<ObjectLocationControl>.G.GetPositionName(m_TargetPostion) == string.Empty)
         {
             // The coroutine is started before the slot is marked, so the slot counts as taken from
-            // this frame on, while the item is still travelling; the duration is always 1 second
-            // and the t argument is not used.
-            StartCoroutine(MoveTo(m_Object, startPos, SingleSceneObject<ObjectLocationControl>.G.posList[m_TargetPostion], 1f, doneAction));
+            // this frame on, while the item is still travelling.
+            StartCoroutine(MoveTo(m_Object, startPos, SingleSceneObject<ObjectLocationControl>.G.posList[m_TargetPostion], t, doneAction));
 
             //포지션이 위치했다는 정보를 업데이트
             SingleSceneObject<ObjectLocationControl>.G.checkpoints.SetValue(true, m_TargetPostion);
