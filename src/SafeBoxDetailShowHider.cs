@@ -372,8 +372,7 @@ public partial class SafeBoxDetailShowHider : MonoBehaviour
                 targetPos = new Vector3(-4f, -8.5f, 6f);
                 break;
         }
-        // The duration is fixed at 1 second; t is not used.
-        StartCoroutine(MoveToCam(m_Object, pos, targetPos, 1, doneAction));
+        StartCoroutine(MoveToCam(m_Object, pos, targetPos, t, doneAction));
     }
 
     public void StartObjectMoveToOrgPosition()
@@ -392,7 +391,7 @@ public partial class SafeBoxDetailShowHider : MonoBehaviour
 
         int m_index = SingleSceneObject<SafeboxObjectLocationControl>.G.GetPositionIndex(m_Object.name);
         // A name missing from the location list gives -1 and the lookup throws.
-        StartCoroutine(MoveTo(m_Object, pos, SingleSceneObject<SafeboxObjectLocationControl>.G.posList[m_index], 1, doneAction));
+        StartCoroutine(MoveTo(m_Object, pos, SingleSceneObject<SafeboxObjectLocationControl>.G.posList[m_index], t, doneAction));
     }
 
     IEnumerator MoveToCam(GameObject m_obj, Vector3 startPos, Vector3 endPos, float elapse, UnityEngine.Events.UnityAction doneAction)
