@@ -172,8 +172,7 @@ public class SampleDetailShowHider : MonoBehaviour
     }
     /// <summary>
     /// The bottle moved is the parent of the selected object. Its old parent is stored in
-    /// m_BeforeParent so the return move can restore it. t is not used, and the move always lasts 1
-    /// second.
+    /// m_BeforeParent so the return move can restore it.
     /// </summary>
     public void StartMoveToCam(float t, UnityAction doneAction)
     {
@@ -211,7 +210,7 @@ public class SampleDetailShowHider : MonoBehaviour
 
         Debug.Log(string.Format("Target Name : {0}, Target Position : {1}", closeobj, toPoint.ToString()));
 
-        StartCoroutine(MoveToCam(m_Object, fromPoint, toPoint, 1, doneAction));
+        StartCoroutine(MoveToCam(m_Object, fromPoint, toPoint, t, doneAction));
 
     }
 
@@ -239,7 +238,7 @@ public class SampleDetailShowHider : MonoBehaviour
         reagentIndex = SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(m_Object.name);
         // The target slot comes from posList, looked up by the bottle's name. That index must be
         // valid for posList.
-        StartCoroutine(MoveTo(m_Object, fromPoint, SingleSceneObject<ObjectLocationControl>.G.posList[reagentIndex], 1, doneAction));
+        StartCoroutine(MoveTo(m_Object, fromPoint, SingleSceneObject<ObjectLocationControl>.G.posList[reagentIndex], t, doneAction));
     }
     
 
