@@ -47,13 +47,13 @@ public class ReferenceMaterials : MonoBehaviour
         switch (m_Object.name)
         {
             case "Beaker1000ml":
-                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[17], 3f, doneAction));
+                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[17], t, doneAction));
                 break;
             case "Dish":
-                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[34], 3f, doneAction));
+                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[34], t, doneAction));
                 break;
             case "Potassium":
-                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[20], 3f, doneAction));
+                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[20], t, doneAction));
                 break;
         }
     }
