@@ -59,18 +59,17 @@ public class TestResiduesClear : MonoBehaviour
     public void StartMoveTo(float t, UnityAction doneAction)
     {
         m_Object = SingleSceneObject<FindManager>.G.GetSelectGameObject();
-        // Unlisted objects do not move and doneAction is never called; each move takes 3 seconds
-        // whatever t is.
+        // Unlisted objects do not move and doneAction is never called.
         switch (m_Object.name)
         {
             case "Beaker1000ml":
-                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[17], 3.0f, doneAction));
+                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[17], t, doneAction));
                 break;
             case "Dish":
-                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[34], 3.0f, doneAction));
+                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[34], t, doneAction));
                 break;
             case "Potassium":
-                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[20], 3.0f, doneAction));
+                StartCoroutine(MoveTo(m_Object, SingleSceneObject<ObjectLocationControl>.G.posList[20], t, doneAction));
                 break;
         }
 
