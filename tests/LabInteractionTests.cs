@@ -153,6 +153,24 @@ public class LabInteractionTests : LabSession
         Assert.False(toolbar.First(b => b.ActionID == StoryToolbarID.LOCATOR).IconControl.Activated);
     }
 
+    // The mode toggle turns a camera looking at a location to free move, and back to looking at it,
+    // its indicator following the camera.
+    [Fact]
+    public void TheModeToggleTurnsTheCameraToFreeMoveAndBack()
+    {
+        OpenExercise(0);
+        Send("GLocatableManager", "ChangeLocation", "Table1");
+        Host.Step(61);
+        Assert.Equal(MoveControlMode.LOOK_AT, Director.MoveMode);
+        Click("ModeToggles");
+        Assert.True(Director.IsFreeMove);
+        Assert.True(Host.FindAny("ModeToggles/FreeMove").activeSelf);
+        Click("ModeToggles");
+        Assert.Equal(MoveControlMode.LOOK_AT, Director.MoveMode);
+        Assert.True(Host.FindAny("ModeToggles/LookAt").activeSelf);
+        Assert.False(Host.FindAny("ModeToggles/FreeMove").activeSelf);
+    }
+
     // Looking around a location, a left drag turns the camera, 5 degrees a unit of mouse movement, its
     // pitch held within 85 degrees; the wheel zooms in proportion to the distance. A locked camera
     // takes none of it. In free move W walks the camera along its heading, a unit a second.
