@@ -153,6 +153,26 @@ public class LabInteractionTests : LabSession
         Assert.False(toolbar.First(b => b.ActionID == StoryToolbarID.LOCATOR).IconControl.Activated);
     }
 
+    // The safety box's door swings open over three seconds and the avatar shows; a click during the
+    // swing is not taken, and the next click closes the door again.
+    [Fact]
+    public void TheSafetyBoxDoorTakesNoClickWhileItSwings()
+    {
+        OpenExercise(1);
+        var door = Host.FindAny("Safe_Box_Door1");
+        var avatar = Host.FindAny("Avatar");
+        Click("Safe_Box_Door1");
+        Host.Step(30);
+        Click("Safe_Box_Door1");
+        Host.Step(240);
+        Assert.Equal(90f, door.transform.eulerAngles.y, 3);
+        Assert.True(avatar.activeSelf);
+        Click("Safe_Box_Door1");
+        Host.Step(240);
+        Assert.Equal(270f, door.transform.eulerAngles.y, 3);
+        Assert.False(avatar.activeSelf);
+    }
+
     // The mode toggle turns a camera looking at a location to free move, and back to looking at it,
     // its indicator following the camera.
     [Fact]
