@@ -185,6 +185,7 @@ public partial class SubStageAASStandard1mg : MonoBehaviour
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
         m_TableObjectList.Clear();
     }
 
@@ -820,6 +821,12 @@ public partial class SubStageAASStandard1mg : MonoBehaviour
     /// <param name="obj"> 클릭 처리 대상 게임 오브젝트</param>
     public void OnClickEvent(GameObject obj)
     {
+        // Clicks are ignored while a table move is in progress.
+        if (m_CurrentTargetObj != null)
+        {
+            return;
+        }
+
         // Table moves use a two-click selection. Clicking the highlighted object selects it and
         // shows the target markers, and clicking it again cancels. The move itself happens in
         // OnMovePositionClickEvent.
@@ -1009,7 +1016,7 @@ public partial class SubStageAASStandard1mg : MonoBehaviour
 
     public void OnMovePositionClickEvent(GameObject target)
     {
-        if (m_FirstSelectObject == null)
+        if (m_FirstSelectObject == null || m_CurrentTargetObj != null)
         {
             return;
         }
@@ -2636,6 +2643,7 @@ public partial class SubStageAASStandard1mg : MonoBehaviour
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
 
         CompleteAction();
     }
