@@ -196,6 +196,7 @@ public partial class SubStageAASStandard01mg : MonoBehaviour
 		m_FirstSelectObject = null;
 		m_LastSelectObject = null;
 		m_CurrentUseObject = null;
+		m_CurrentTargetObj = null;
 
 		m_TableObjectList.Clear ();
     }
@@ -771,6 +772,12 @@ public partial class SubStageAASStandard01mg : MonoBehaviour
 
 	public void OnClickEvent ( GameObject obj ) 
 	{
+		// Clicks are ignored while a table move is in progress.
+		if (m_CurrentTargetObj != null)
+		{
+			return;
+		}
+
 		switch (m_State) 
 		{
 			case STDBLABKSTATE.MOVETO_NITRICACID_TO_TABLE:
@@ -988,7 +995,7 @@ public partial class SubStageAASStandard01mg : MonoBehaviour
 
     public void OnMovePositionClickEvent( GameObject target )
     {
-        if (m_FirstSelectObject == null)
+        if (m_FirstSelectObject == null || m_CurrentTargetObj != null)
         {
             return;
         }
@@ -2566,6 +2573,7 @@ public partial class SubStageAASStandard01mg : MonoBehaviour
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
 
         CompleteAction();
     }
