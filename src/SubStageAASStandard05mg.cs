@@ -205,6 +205,7 @@ public partial class SubStageAASStandard05mg : MonoBehaviour
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
 
         m_TableObjectList.Clear();
     }
@@ -762,6 +763,12 @@ public partial class SubStageAASStandard05mg : MonoBehaviour
 
     public void OnClickEvent(GameObject obj)
     {
+        // Clicks are ignored while a table move is in progress.
+        if (m_CurrentTargetObj != null)
+        {
+            return;
+        }
+
         switch (m_State)
         {
             case STDBLABKSTATE.MOVETO_NITRICACID_TO_TABLE:
@@ -943,8 +950,8 @@ public partial class SubStageAASStandard05mg : MonoBehaviour
     // SettingMoveToTargetFocusControl 의 ClickEvent가 calling한다.
     public void OnMovePositionClickEvent(GameObject target)
     {
-        // A target click without a selected object is ignored.
-        if (m_FirstSelectObject == null)
+        // A target click without a selected object, or during a table move, is ignored.
+        if (m_FirstSelectObject == null || m_CurrentTargetObj != null)
         {
             return;
         }
@@ -2523,6 +2530,7 @@ public partial class SubStageAASStandard05mg : MonoBehaviour
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
 
         // 설정 완료 후 반드시 이 함수를 호출하여 DoneAction을 호출해준다.
         CompleteAction();
