@@ -147,6 +147,7 @@ public partial class SubStageAASSampleWeight : MonoBehaviour
         m_State = SAMPLEWEIGHTSTATE.PREPARE_SUBSTAGE;
         m_BeakerState = SELECTBEAKERSTATE.NONE;
         m_MicroScaleDoorState = false;
+        m_CurrentTargetObj = null;
 
         AddOriginTransformList();
     }
@@ -577,6 +578,10 @@ public partial class SubStageAASSampleWeight : MonoBehaviour
     /// </summary>
     public void OnClickEvent(GameObject obj)
     {
+        // Clicks are ignored while a table move is in progress.
+        if (m_CurrentTargetObj != null)
+            return;
+
         HighlightObj(m_CurrentUseObject, false, null);
 
         switch (m_State)
@@ -812,7 +817,7 @@ public partial class SubStageAASSampleWeight : MonoBehaviour
     /// </summary>
     public void OnMovePositionClickEvent(GameObject target)
     {
-        if (m_FirstSelectObject == null)
+        if (m_FirstSelectObject == null || m_CurrentTargetObj != null)
             return;
 
         Debug.Log(" ### OnMovePositionClickEvent target.name = " + target.name);
@@ -2014,6 +2019,7 @@ public partial class SubStageAASSampleWeight : MonoBehaviour
         m_FirstSelectObject = null;
         m_LastSelectObject = null;
         m_CurrentUseObject = null;
+        m_CurrentTargetObj = null;
 
         CompleteAction();
     }
