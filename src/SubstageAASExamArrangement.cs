@@ -370,6 +370,9 @@ public partial class SubstageAASExamArrangement : MonoBehaviour {
                 StartCoroutine (RotateObj (obj.transform, m_Pipet1000OriginRotate, null, 0.2f));
                 break;
             case "F.AT.100.STD.blank":
+                // The flask takes no click while its table move is in progress.
+                if (Moving) break;
+
                 if (m_FirstSelectObject != null) {
 
                     if (m_FirstSelectObject == obj) {
@@ -506,8 +509,9 @@ public partial class SubstageAASExamArrangement : MonoBehaviour {
             return;
         }
 
-        // A move target only acts after a flask has been selected by a first click.
-        if (m_FirstSelectObject == null) return;
+        // A move target only acts after a flask has been selected by a first click, and not
+        // during its table move.
+        if (m_FirstSelectObject == null || Moving) return;
 
         ObjectMoving = true;
             
