@@ -169,6 +169,21 @@ public class AASExerciseTests : AASSession
         RunUntilTelling("Standard01mg");
     }
 
+    // A click on the object while it moves to its table slot is ignored: the move ends the step
+    // and the next one offers the flask.
+    [Fact]
+    public void AClickOnTheObjectMovingToTheTableLeavesTheMoveToEndTheStep()
+    {
+        OpenExercise(1);
+        RunUntilTelling("PROLOGUE");
+        Pick("StandardBlank");
+        RunUntil(() => Has<ToolObjectClickControl>("NitricAcid"), "the acid offered");
+        Click("NitricAcid");
+        Click("AAS_Table_Dummy01");
+        Click("NitricAcid");
+        RunUntil(() => Has<ToolObjectClickControl>("AAS_Flask_100ml_blank"), "the flask offered");
+    }
+
     // The 0.5 mg/L standard takes 500 µL of the zinc stock: the 1000 µL pipette's own 1000 is
     // refused with a warning and the lock stays offered; turned down to 500 it goes on to the tips.
     [Fact]
