@@ -278,6 +278,29 @@ public class AASExerciseTests : AASSession
             InputOf("SampleSecondMeasurementValueInputField"), InputOf("SampleThirdMeasurementValueInputField")));
         Assert.True(input());
     }
+
+    // A weight left empty does not stop the analysis: the other samples' contents are worked out
+    // and the step ends.
+    [Fact]
+    public void AnEmptyWeightStillEndsTheSampleMeasurement()
+    {
+        OpenExercise(3);
+        RunUntilTelling("PROLOGUE");
+        Pick("SampleMeasurement");
+        var input = Act("AASSampleMeasurement", "Input SampleWeight");
+        Click("ProgramLabelsBtn");
+        Type("SampleFirstWeightValueInputField", "");
+        Type("SampleFirstVolumeValueInputField", "50");
+        Type("SampleSecondWeightValueInputField", "0.25");
+        Type("SampleSecondVolumeValueInputField", "50");
+        Type("SampleThirdWeightValueInputField", "0.5");
+        Type("SampleThirdVolumeValueInputField", "100");
+        Click("ProgramAnalysisBtn");
+        Host.Step(2);
+
+        Assert.Equal(("87.32m", "87.32m"), (InputOf("SampleSecondMeasurementValueInputField"), InputOf("SampleThirdMeasurementValueInputField")));
+        Assert.True(input());
+    }
 }
 
 // Job 14: the AAS practice (exam) stages.
