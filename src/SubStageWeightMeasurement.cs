@@ -220,8 +220,20 @@ public partial class SubStageWeightMeasurement : MonoBehaviour
         // Coroutines and tweens are stopped before the transforms are restored, so a running move
         // cannot push an object off its restored position.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the selection with its click control and the wiper hidden for the spoon.
+        if (m_FirstSelectObject != null)
+        {
+            EnableObjectClickController(m_FirstSelectObject, false);
+            m_FirstSelectObject = null;
+        }
+        if (m_WiperObj)
+        {
+            m_WiperObj.SetActive(true);
+        }
 
         if (m_PowderParticle != null)
         {
