@@ -243,7 +243,7 @@ public partial class SubStageAASSampleDissolution : MonoBehaviour
         m_HotPlateSettingTemperatureText.text = string.Empty;
 
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
         m_FumeHood1_Blower_AudioSource.Stop();
 
