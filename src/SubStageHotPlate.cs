@@ -139,7 +139,7 @@ public partial class SubStageHotPlate : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops coroutines and finishes tweens before restoring transforms, so no running motion can
+    /// Stops coroutines and tweens before restoring transforms, so no running motion can
     /// overwrite the restored positions afterwards.
     /// </summary>
     public void FinalizeSubStage()
@@ -150,7 +150,7 @@ public partial class SubStageHotPlate : MonoBehaviour
         liquid_Beaker.smokeEnabled = false;
 
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
 
         m_PowderParticle.SetActive(false);
