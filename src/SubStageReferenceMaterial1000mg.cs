@@ -213,7 +213,7 @@ public class SubStageReferenceMaterial1000mg : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops coroutines and finishes tweens before restoring transforms, so no running animation
+    /// Stops coroutines and tweens before restoring transforms, so no running animation
     /// can overwrite the restored positions.
     /// </summary>
     public void FinalizeSubStage()
@@ -221,8 +221,22 @@ public class SubStageReferenceMaterial1000mg : MonoBehaviour
         SetStageStatus(ReferenceMaterial1000mgStage.FINALIZE_SUBSTAGE);
         EnableExperimentalInstrument(true);
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the move gate, the selection with its click control and the wiper
+        // hidden for the pipette.
+        m_SplineMoveState = true;
+        if (m_FirstSelectObject != null)
+        {
+            EnableObjectClickController(m_FirstSelectObject, false);
+            m_FirstSelectObject = null;
+        }
+        if (m_WiperObj)
+        {
+            m_WiperObj.SetActive(true);
+        }
 
         if (m_PowderParticle != null)
         {
