@@ -188,7 +188,17 @@ public class SubStageReferenceMaterial100mg : MonoBehaviour
         // Coroutines and tweens are stopped before the levels are reset below. Otherwise a running
         // liquid animation could overwrite the zeroed levels on a later frame.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the selection with its click control and the wiper hidden for the
+        // pipette.
+        if (m_FirstSelectObject != null)
+        {
+            EnableObjectClickController(m_FirstSelectObject, false);
+            m_FirstSelectObject = null;
+        }
+        if (m_WiperObj) { m_WiperObj.SetActive(true); }
 
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
 
