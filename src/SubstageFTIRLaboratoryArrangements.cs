@@ -146,8 +146,11 @@ public class SubstageFTIRLaboratoryArrangements : MonoBehaviour {
         // Running coroutines and tweens are stopped before the restore below. A curve or lerp that
         // kept running would otherwise write over the restored transforms.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, which is what unlocks the camera.
+        SingleSceneObject<GCameraDirector>.G.UnLock();
 
         m_PelraRixToolbarPanel.SetActive(false);
 
