@@ -234,7 +234,11 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         }
 
         //초기 오브젝트 위치 재배정
-        Pixelplacement.Tween.FinishAll();
+        Pixelplacement.Tween.StopAll();
+
+        // The glove hand shown for a tongs move is hidden by that move's completion, which the
+        // stop above skips.
+        m_GloveHand.SetActive(false);
 
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
 
