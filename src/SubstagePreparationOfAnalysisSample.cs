@@ -511,12 +511,17 @@ public partial class SubstagePreparationOfAnalysisSample : MonoBehaviour
         }
 
         SingleSceneObject<ObjectLocationControl>.G.ReinitializeObjets();
-        // Coroutines are stopped and tweens finished before the liquid levels are reset, so
+        // Coroutines and tweens are stopped before the liquid levels are reset, so
         // running animations don't overwrite the reset values.
         StopAllCoroutines();
 
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the camera lock and the selection.
+        SingleSceneObject<GCameraDirector>.G.UnLock();
+        m_FirstSelectObject = null;
 
         m_Scale_Text.text = string.Empty;
         MicroScalePowerState = false;
