@@ -412,8 +412,11 @@ public partial class SubstageReferenceMaterialsDilution : MonoBehaviour
         // Coroutines and tweens are stopped before the levels are reset. A running animation would
         // otherwise overwrite the reset values on its next frame.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, which is what clears the selection.
+        m_FirstSelectObject = null;
 
         // On finalize the stock flasks are reset to empty, not full. PrepareSubstage refills them
         // to full.
