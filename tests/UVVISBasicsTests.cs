@@ -231,6 +231,26 @@ public class UVVISBasicsTests : StorySession
         Assert.Equal("Dish_2", Find("Powder_Potassium(Clone)").transform.parent.name);
     }
 
+    // The usage left while the spoon sets out for the reagent: nothing of the step goes on after the
+    // reset, so the spoon keeps the pose the reset gave it.
+    [Fact]
+    public void LeavingTheMicroScaleWhileTheSpoonMovesLeavesItAsTheResetPutIt()
+    {
+        OpenToolUsage(3, "MicroScale", "MicroScale");
+        var display = Find("MicroScale_Text").GetComponent<Text>();
+        ClickWhenItTakes<SubStageObjectClickControl>("Dish_2");
+        RunUntil(() => display.text == "2.5144", "the dish weighed");
+        ClickWhenItTakes<SubStageObjectClickControl>("ZeroButton");
+        ClickWhenItTakes<SubStageObjectClickControl>("Spoon");
+        Host.Step(10);
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.READY, "the usage stopped");
+        var spoon = Find("Spoon").transform;
+        var reset = spoon.eulerAngles;
+        Host.Step(180);
+        Assert.Equal(reset, spoon.eulerAngles);
+    }
+
     [Fact]
     public void AFumeHoodSwitchTurnsOnlyTheWayItIsNotSet()
     {
