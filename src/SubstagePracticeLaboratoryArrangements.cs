@@ -355,6 +355,12 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
     {
         m_CoverSate = false;
         m_MessageBoxClose = false;
+
+        ErlenmeyerFlaskBlankCapOpenState = false;
+        ErlenmeyerFlask5ppmCapOpenState = false;
+        ErlenmeyerFlask10ppmCapOpenState = false;
+        ErlenmeyerFlask15ppmCapOpenState = false;
+        ErlenmeyerFlaskSampleCapOpenState = false;
         SingleSceneObject<PelraRixToolbar>.G.InitItemState(EStoryToolbarID.MOVE_OBJECT);
         m_PelraRixToolbarPanel.SetActive(false);
         // Status is reported before the scene is reset, so the scoring flags still reflect what
