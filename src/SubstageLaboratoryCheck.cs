@@ -271,7 +271,8 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			case "MonoAmmonium Phosphate":
 			case "Nitric_Acid_Group":
 			case "Hydrochoric_Group":
-				if (!m_SampleDetailDescriptionObj.activeSelf &&		/* Prevents reentrance */
+				if ((m_SampleObj == null || m_SampleObj.transform.parent != m_MainCameraObj.transform) &&	/* Sample held in front of the camera */
+					!m_SampleDetailDescriptionObj.activeSelf &&		/* Prevents reentrance */
 					!m_AbrogationConfirmMsgBoxObj.activeSelf &&		/* Glasswares abrogating message box */
 					!m_EquipmentDescriptionObj.activeSelf)			/* Saftyequipment description */
 				
