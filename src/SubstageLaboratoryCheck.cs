@@ -1014,6 +1014,13 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 	private void FinalizeCrackGlass()
 	{
+		/* A glass still enlarged goes back under its shelf, without its rotation control */
+		if (m_ObjectFocused && m_CurrentObj != null)
+		{
+			m_CurrentObj.transform.parent = m_CurrentParentObj.transform;
+			CompleteTransitionAction(false);
+		}
+
 		m_ObjectFocused = false;
 
 		DestroyCrackCheckGlassAllObjectClickManager();
