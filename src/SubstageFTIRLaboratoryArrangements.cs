@@ -477,8 +477,8 @@ public class SubstageFTIRLaboratoryArrangements : MonoBehaviour {
                 }
         }
 
-        // 보유중인 기구가 없는 경우
-        if (m_HoldObjectName == string.Empty)
+        // Unless the sample is held, clicks on waste containers do nothing.
+        if (m_HoldObjectName == string.Empty || m_HoldObject != m_SampleObj)
         {
             return;
         }
