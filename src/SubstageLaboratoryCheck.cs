@@ -2049,7 +2049,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			ObjectLocationControl.G.objects[ObjectLocationControl.G.GetPositionIndex(target.name)] = string.Empty;
 		
 		int targetIndex = TableTargetLocationControl.G.GetTargetListPositionIndex(m_CurrentTargetObj.name);
-		ObjectLocationControl.G.SetPositionIndex(targetIndex, m_FirstSelectObject.name);
+		ObjectLocationControl.G.SetPositionIndex(targetIndex, target.name);
 
 		// Any completed move of a tool counts as correct arrangement, because only free target
 		// slots are offered.
