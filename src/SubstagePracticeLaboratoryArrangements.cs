@@ -996,9 +996,9 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
         }
 
         int targetListIndex = SingleSceneObject<TableTargetLocationControl>.G.GetTargetListPositionIndex(m_CurrentTargetObj.name);
-        // The slot is stored under m_FirstSelectObject, so the selection must not change while the
-        // tween runs.
-        SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(targetListIndex, m_FirstSelectObject.name);
+        // The slot is stored under the moved tool's own name, so a selection changed while the
+        // tween runs does not matter here.
+        SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(targetListIndex, target.name);
 
         // Each tool placed on the table sets its own scoring flag. UpdateStatus needs all three
         // for the tool arrangement to pass.
@@ -1013,7 +1013,7 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
             case "Spoon":
                 // The wiper is hidden during the spoon's move and shown again at the spoon's
                 // "Wiper_Position" once it arrives.
-                ShowHideWiperControl(m_FirstSelectObject, true);
+                ShowHideWiperControl(target, true);
                 SingleSceneObject<GEvaluationUVVIS>.G.TABLE_SPOON_ARRANGEMENT = true;
                 break;
         }
