@@ -283,6 +283,25 @@ public class FTIRTests : Session
         Assert.Equal("10 / 100", GameObject.Find("UIRatingPanel/TotalScore").GetComponent<Text>().text);
     }
 
+    // A waste container takes the used sample only: with the acetone held, a click on the waste box
+    // leaves the sample in its place and its rating unset, and the acetone in hand.
+    [Fact]
+    public void TheWasteBoxTakesNothingWhileTheAcetoneIsHeld()
+    {
+        OpenStory("FT-IR Practice", "FTIRCourseSummary", "FTIRPracticeScene", 3);
+        Until(() => Outline == "LaboratoryArrangements" && Host.FindAny("FTIRSample").GetComponent<ToolObjectClickControl>());
+
+        Click("MOVE_OBJECT");
+        Click("Acetone_2");
+        Host.Step(80);
+        Click("MOVE_OBJECT");
+        Click("WasteBox");
+        Host.Step(240);
+        Assert.Equal("SampleParentObj", Host.FindAny("FTIRSample").transform.parent.name);
+        Assert.False(Evaluation.SAMPLE_ARRANGEMENT);
+        Assert.Equal("HoldPoint", Host.FindAny("Acetone_2").transform.parent.name);
+    }
+
     // Clearing up in the exercise: the acetone goes back to its place on the table, and the used
     // sample only into the waste box; a waste bottle is refused with a warning and the sample stays
     // in hand.
