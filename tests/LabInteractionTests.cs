@@ -258,6 +258,28 @@ public class LabInteractionTests : LabSession
         Assert.Null(beaker.GetComponent<ToolObjectClickControl>());
     }
 
+    // In the residue cleanup a residue goes back only to its own spot: sent to another residue's
+    // spot it is refused with a warning and stays selected, and its own spot then takes it.
+    [Fact]
+    public void AResidueSentToAnotherResiduesSpotIsRefused()
+    {
+        OpenExercise(0);
+        Click("StorylineList/TestResiduesClear");
+        var beaker = Host.FindAny("GlasswareGroup01/Beaker1000ml");
+        RunUntil(() => beaker.GetComponent<ToolObjectClickControl>());
+
+        Click("GlasswareGroup01/Beaker1000ml");
+        Click("Potassium Origin");
+        Host.Step(95);
+        Assert.True(Object.FindObjectOfType<SubstageExperimentResidueCleanup>().m_WarningMessageBoxObj.activeSelf);
+        Assert.NotNull(beaker.GetComponent<ToolObjectClickControl>());
+
+        Click("Beaker1000ml Origin");
+        Host.Step(95);
+        AssertNear(Host.FindAny("Beaker1000ml Origin").transform.position, beaker.transform.position);
+        Assert.Null(beaker.GetComponent<ToolObjectClickControl>());
+    }
+
     // A press held past one second reports a long press at once, still held; a press released sooner
     // reports its release only; a press begun over the UI starts nothing.
     [Fact]
