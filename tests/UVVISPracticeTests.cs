@@ -207,6 +207,33 @@ public class UVVISPracticeTests : PracticeSession
         Assert.Equal(points, proctor.Score);
     }
 
+    // Held half a second, the weight panel's plus steps the weight by ten-thousandths, faster the
+    // longer it is held.
+    [Fact]
+    public void HoldingTheWeightPanelsPlusRaisesTheWeightByTenThousandths()
+    {
+        OpenExam(2);
+        Click("MicroScalePowerButton");
+        Click("ZeroButton");
+        Click("D.T1.1");
+        Click("Target Pos49");
+        Host.Step(200);
+        Click("Potassium_Cap");
+        Host.Step(120);
+        Click("Spoon");
+        Click("Potassium");
+        Host.Step(200);
+        Click("Spoon");
+        var weight = Host.FindAny("WeightValueInputField").GetComponent<UnityEngine.UI.InputField>();
+        Assert.True(weight.gameObject.activeInHierarchy);
+        float before = float.Parse(weight.text);
+        Assert.True(Host.Press(Host.FindAny("WeightPlus")));
+        Host.Step(30);
+        Host.Release();
+        Host.Step();
+        Assert.InRange(float.Parse(weight.text) - before, 0.005f, 0.01f);
+    }
+
     // The colour reagent's metavanadate and molybdate weighed into their beakers and the nitric acid
     // measured 100 + 25 in the hood, with the hood's lamp and blower on; the water poured from a
     // filled cylinder into a 100 mL flask; the pipette dialled (L held, wheel over the dial), a
