@@ -164,6 +164,25 @@ public class UVVISBasicsTests : StorySession
         Assert.Equal(Vector3.one * 1.5f, flow.m_HotplateModelObj.transform.localScale);
     }
 
+    // Next from the elements opens the tool section on the beaker's panel; back from the elements
+    // shows the principle model again, as next from the synopsis does.
+    [Fact]
+    public void TheToolSectionOpensOnTheBeakersPanelAndThePrincipleReturnsWithItsModel()
+    {
+        OpenBasics(0, "Synopsis");
+        var flow = Object.FindObjectOfType<UVBasicsFlowControl>();
+        Click("BasicsNextButton");
+        Click("BasicsNextButton");
+        Assert.False(flow.m_UVPrincipleModelObj.activeSelf);
+        Click("BasicsPreButton");
+        Assert.True(flow.m_PrinciplePanelObj.activeSelf);
+        Assert.True(flow.m_UVPrincipleModelObj.activeSelf);
+
+        Click("BasicsNextButton");
+        Click("BasicsNextButton");
+        Assert.True(flow.m_BeakerPanelObj.activeInHierarchy);
+    }
+
     // ---- The tool usage stages, told by the UV-VIS exercise course.
 
     // The course at a tool usage story, its prologue closed, the hands-on outline telling.
