@@ -77,14 +77,14 @@ public class ObjectLongPressManager : MonoBehaviour
     //---------------------------------------------------------
     public void OnMouseUp()
     {
-        // A release over the UI returns early and leaves m_MouseDowned set, so the long press can
-        // still fire later from Update.
+        // Cleared before the UI check, so a release over the UI also ends the press and the long
+        // press cannot fire later from Update.
+        m_MouseDowned = false;
         if (GCameraDirector.IsOverUIObject())
         {
             return;
         }
 
-        m_MouseDowned = false;
         // Every release sends false, even right after a long press has sent true, so handlers see
         // both events in turn.
         ProcessEvent(false);
