@@ -601,7 +601,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
                     {
                         if (GetCapState(obj) == true)
                         {
-                            m_Sampletype = SampleType.NITRICACID;
+                            m_Sampletype = SampleType.HYDROCHORICACID;
                             m_LastSelectObject = obj;
                             m_FirstSelectObject = obj;
                             SetOriginObjectName(m_FirstSelectObject);
