@@ -2838,7 +2838,7 @@ public partial class SubstageReferenceMaterialsDilution : MonoBehaviour
             }
             else if (m_FlaskReferenceMaterialsLiquidVolume.level == FILL_FLASK100_TARGET80_LEVEL)
             {
-                StartCoroutine(AnimateLiquidVolume(m_FlaskReferenceMaterialsLiquidVolume, m_FlaskReferenceMaterialsLiquidVolume.level, FILL_FLASK100_TARGET85_LEVEL, 1.0f, true, CompleteAnimateLiquidVolume));
+                StartCoroutine(AnimateLiquidVolume(m_FlaskReferenceMaterialsLiquidVolume, m_FlaskReferenceMaterialsLiquidVolume.level, FILL_FLASK100_TARGET75_LEVEL, 1.0f, true, CompleteAnimateLiquidVolume));
             }
             else if (m_FlaskReferenceMaterialsLiquidVolume.level == FILL_FLASK100_TARGET75_LEVEL)
             {
