@@ -112,10 +112,6 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 
         SetOriginObjectName(null);
 
-        // Records the 5000 pipette's position as it stands right now, which is after it was
-        // snapped back by the loop above. Running this line before that loop would store the
-        // position where the user left the pipette.
-        m_Pipet5000OriginPos = m_Pipet5000Obj.transform.position;
         m_PipetVolumeValue = 0;
 
         if (m_Beaker500mlLiquidVolume != null)
@@ -262,6 +258,11 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
                 originTransform.Object.transform.localScale = originTransform.LocalScale;
             }
         }
+
+        // Records the 5000 pipette's position as it stands right now, which is after it was
+        // snapped back by the loop above. Running this line before that loop would store the
+        // position where the user left the pipette.
+        m_Pipet5000OriginPos = m_Pipet5000Obj.transform.position;
 
         // Runs after the transforms are restored, so the location control reinitializes from the
         // starting layout.
