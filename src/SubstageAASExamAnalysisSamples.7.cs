@@ -345,7 +345,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
         if(m_Finishing) return;
 
         ObjectMoving = false;
-        MoveToMovePositionCompleted(m_CurrentTargetObj);
+        MoveToMovePositionCompleted(m_FirstSelectObject);
 
         obj.transform.parent = m_NitricAcidObj.transform.parent;
 
