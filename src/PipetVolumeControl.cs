@@ -244,6 +244,7 @@ public class PipetVolumeControl : MonoBehaviour
 
         // The new volume is computed and clamped before the direction checks below.
         int maxValue = CalcMouseWheelValue(wheelValue);
+        int step = System.Math.Abs(maxValue - m_CurrentVolume);
 
         // Scrolling up is ignored once the volume is at the maximum.
         if ((wheelValue > 0) && m_CurrentVolume >= m_MinPipetteVolume && m_CurrentVolume < m_MaxPipetteVolume)
@@ -251,9 +252,8 @@ public class PipetVolumeControl : MonoBehaviour
             m_CurrentVolume = maxValue;
 
             Vector3 euler = m_VolumeControlButtonObj.transform.localEulerAngles;
-            // The button turns by the new volume value itself, not by the step; e.g. going from
-            // 100 to 101 turns it 101 degrees.
-            euler.z -= maxValue;
+            // The button turns by the step; e.g. going from 100 to 101 turns it 1 degree.
+            euler.z -= step;
             m_VolumeControlButtonObj.transform.localEulerAngles = euler;
         }
 
@@ -262,7 +262,7 @@ public class PipetVolumeControl : MonoBehaviour
             m_CurrentVolume = maxValue;
 
             Vector3 euler = m_VolumeControlButtonObj.transform.localEulerAngles;
-            euler.z += maxValue;
+            euler.z += step;
             m_VolumeControlButtonObj.transform.localEulerAngles = euler;
         }
 
