@@ -96,9 +96,6 @@ public class PracticePipetVolumeControl : MonoBehaviour
 	}
     void OnMouseExit()
     {
-		if (GCameraDirector.IsOverUIObject())
-			return;
-
         m_MouseOver = false;
     }
 	/// <summary>
