@@ -6,8 +6,8 @@ public class MouseOverChecker : MonoBehaviour
 	private System.Action<bool> m_ActionCallback = null;
 	
     /// <summary>
-    /// Hover events are ignored while the pointer is over UI, so an exit over UI leaves the flag
-    /// true.
+    /// Enter and over events are ignored while the pointer is over UI; an exit always clears the
+    /// flag.
     /// </summary>
     void OnMouseEnter()
     {
@@ -29,9 +29,6 @@ public class MouseOverChecker : MonoBehaviour
 
     void OnMouseExit()
     {
-        if (GCameraDirector.IsOverUIObject())
-            return;
-
 		m_MouseOver = false;
 		ProcessCallback(m_MouseOver);
     }
