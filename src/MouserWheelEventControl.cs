@@ -46,10 +46,10 @@ public class MouserWheelEventControl : MonoBehaviour
 
     void OnMouseExit()
     {
+		m_MouseOver = false;
         if (GCameraDirector.IsOverUIObject())
             return;
 
-		m_MouseOver = false;
         SingleSceneObject<GCameraDirector>.G.UnLock();
     }
     
