@@ -98,11 +98,11 @@ public class PipetPlungerButtonControl : MonoBehaviour
 					break;
 				}
 			}
-			// Cleared even when no release event is sent, so a short click never leaves the
-			// plunger counting as held.
-			m_mouseDown = false;
-			m_lastClickTime = 0f;
 		}
+		// Cleared even when no release event is sent, so a short click or a release over UI never
+		// leaves the plunger counting as held.
+		m_mouseDown = false;
+		m_lastClickTime = 0f;
 	}
 
 	/// <summary>
