@@ -58,6 +58,21 @@ public class TutorialTests : StorySession
         Assert.False(PelraRixToolbar.G.gameObject.activeSelf);
     }
 
+    // The toolbar guide shown for the toolbar lesson is gone once the content guide follows it.
+    [Fact]
+    public void TheToolbarGuideIsHiddenWhenTheContentGuideFollows()
+    {
+        OpenTutorial();
+        RunUntilTelling("TutorialStart");
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        Manager.ActiveStoryOutlineName = "Toolbar01Move";
+        RunUntilTelling("Toolbar01Move", 2400);
+        Assert.True(Stage.m_ToolbarGuide.activeSelf);
+        Click("NextStory");
+        RunUntilTelling("ContentGuide", 2400);
+        Assert.False(Stage.m_ToolbarGuide.activeSelf);
+    }
+
     [Fact]
     public void ScreenComponentsShowTheirPanelAndTheCameraReturnsWhenLeft()
     {
