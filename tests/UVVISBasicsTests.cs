@@ -104,6 +104,25 @@ public class UVVISBasicsTests : StorySession
         Assert.False(Find("ToolModels").activeSelf);
     }
 
+    // Leaving the tool stage from an open tool puts its model back, so the overview shows it on return.
+    [Fact]
+    public void LeavingFromAnOpenToolShowsItsModelOnReturn()
+    {
+        OpenBasics(3, "PROLOGUE");
+        RunUntil(() => Find("Micro_Scale").GetComponent<ModelClickControl>() != null, "clickable tools", 120);
+        Click("Micro_Scale");
+        RunUntilTelling("MicroScale");
+        RunUntil(() => Active.IsReady, "the copy centred");
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        RunUntilTelling("Beer");
+        Send("GMainStoryBrowser", "OnPreviousMainStory");
+        RunUntilTelling("PROLOGUE");
+        Assert.Equal("Tool", Active.m_StageName);
+        Assert.True(Find("MicroScaleModel").activeSelf);
+        Assert.True(Find("BeakerModel").activeSelf);
+        Assert.False(Find("MicroScaleTheoryPanel").activeSelf);
+    }
+
     // The panel flow: a tool's panel, shown by next or previous, sends the model in focus back to its
     // stand and brings its own to its centre target, hides its label and lets the tools' camera
     // turn with a left drag. Back from the absorbance panel, the fume hood's panel shows again.
