@@ -44,11 +44,6 @@ public class DoorOpenControl : MonoBehaviour {
 
     void OnMouseUp()
     {
-        if (GCameraDirector.IsOverUIObject())
-        {
-            return;
-        }
-
         SingleSceneObject<GCameraDirector>.G.m_LockAngleX = false;
         SingleSceneObject<GCameraDirector>.G.m_LockAngleY = false;
     }
