@@ -829,19 +829,19 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
         m_AbrogationConfirmMsgBoxObj.SetActive(false);
 
         // Only the glasses in m_CrackGlasswares count as cracked. The discard flags are set only
-        // when the matched name contains one of these two names, and the first match ends the
-        // loop.
+        // when the glass is discarded and the matched name contains one of these two names, and
+        // the first match ends the loop.
         foreach (var crackGlass in m_CrackGlasswares)
         {
             if (m_CurrentObj == crackGlass)
             {
                 hasCracked = true;
-                if (crackGlass.name.Contains("F.T1.1000_4"))
+                if (abrogated && crackGlass.name.Contains("F.T1.1000_4"))
                 {
                     SingleSceneObject<GEvaluationFTIR>.G.CRACK_FLASK_DISCARD = true;
                 }
 
-                if (crackGlass.name.Contains("B.T1.500_2"))
+                if (abrogated && crackGlass.name.Contains("B.T1.500_2"))
                 {
                     SingleSceneObject<GEvaluationFTIR>.G.CRACK_BEAKER_DISCARD = true;
                 }
