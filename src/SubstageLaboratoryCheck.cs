@@ -864,12 +864,12 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 				// Only these two cracked pieces are scored, matched by substring of the name.
 				// Other entries in m_CrackGlasswares still count as cracked and are not penalised.
-				if (nextObj.name.Contains("F.T1.1000_4"))
+				if (abrogated && nextObj.name.Contains("F.T1.1000_4"))
                 {					
 					GEvaluationUVVIS.G.CRACK_FLASK_DISCARD = true;
 				}
 
-				if (nextObj.name.Contains("B.T1.500_2"))
+				if (abrogated && nextObj.name.Contains("B.T1.500_2"))
                 {
 					GEvaluationUVVIS.G.CRACK_BEAKER_DISCARD = true;
                 }
