@@ -1689,10 +1689,8 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
     {
         foreach (string correctEquipmentName in m_CorrectEquipmentList)
         {
-            // This tests whether the list entry contains the toggle name, not whether they are
-            // equal. A toggle named as part of an equipment name matches, and an empty toggle name
-            // matches any entry.
-            if (correctEquipmentName.Contains(objectName))
+            // Matching is by exact name, so "Mask" does not match "GasMask" or "Position_Mask".
+            if (correctEquipmentName == objectName)
             {
                 return true;
             }
