@@ -1764,9 +1764,8 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
     {
         foreach (var name in m_CorrectEquipmentList)
         {
-            // The match tests whether the equipment name contains the toggle name, so a toggle
-            // named by part of an item's name also counts.
-            if (name.Contains(objectName))
+            // Matching is by exact name, so "Mask" does not match "GasMask" or "Position_Mask".
+            if (name == objectName)
             {
                 return true;
             }
