@@ -1674,7 +1674,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			GameObject checkItemObj = m_CheckItemsObj.transform.GetChild(i).gameObject;
 			Toggle toggle = checkItemObj.GetComponent<Toggle>();
 
-			// A toggle name is correct when it is a substring of some equipment name. One
+			// A toggle name is correct when it equals some equipment name. One
 			// mismatch, whether ticked wrongly or left unticked, fails the whole check.
 			if ((toggle.isOn == true && !CheckCorrectEquipement(checkItemObj.name)) ||
 				(toggle.isOn == false && CheckCorrectEquipement(checkItemObj.name)))         /* If toggle has different info */
@@ -1718,7 +1718,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 	{
 		foreach (string content in m_CorrectEquipmentList)
 		{
-			if (content.Contains(objectName))
+			if (content == objectName)
 				return true;
 		}
 
