@@ -955,6 +955,14 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
 
     private void FinalizeCrackGlass()
     {
+        // A glass left enlarged or on its way back still has its rotation controller and the
+        // camera angle locks, because its transition was stopped. Its transform is restored with
+        // the others at the end of FinalizeSubstage.
+        if (m_CurrentObj != null)
+        {
+            CompleteTransitionAction(false);
+        }
+
         m_ObjectFocused = false;
 
         DestroyCrackCheckGlassAllObjectClickManager();
