@@ -97,6 +97,27 @@ public class UVVISPracticeTests : PracticeSession
         Assert.Equal(points, proctor.Score);
     }
 
+    // Both cracked pieces looked at and kept with OK: nothing was thrown away, so the glassware fails.
+    [Fact]
+    public void KeepingTheCrackedGlasswareFailsTheGlasswareCheck()
+    {
+        OpenExam(0);
+        Click("CloseButton");
+        RunUntilOutline("LaboratoryCheck");
+        foreach (string glass in new[] { "F.T1.1000_4", "B.T1.500_2" })
+        {
+            Click("GlasswareGroupObj/" + glass);
+            Host.Step(40);
+            Click("CrackGlassOKBtn");
+            Host.Step(40);
+            Assert.True(Host.FindAny("GlasswareGroupObj/" + glass).activeSelf);
+        }
+
+        NextExam();
+        var proctor = Proctor<ProctorLaboratoryCheck>();
+        Assert.Equal(("실패", 0), (Row(proctor, "GLASSES.CHECK").Status, Row(proctor, "GLASSES.CHECK").CheckCount));
+    }
+
     // A chemical's sheet counts once it is closed; the sheets pass with every bottle's, the acetone's too.
     [Fact]
     public void TheLaboratoryCheckRatesTheSheetsOfEveryBottle()
