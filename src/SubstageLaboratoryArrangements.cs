@@ -422,7 +422,16 @@ public class SubstageLaboratoryArrangements : MonoBehaviour
 
         StopAllCoroutines();
 
-        Tween.FinishAll();
+        Tween.StopAll();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the camera lock, the wiper hidden for the spoon and the selection.
+        SingleSceneObject<GCameraDirector>.G.UnLock();
+        if( m_WiperObj && m_FirstSelectObject != null && m_FirstSelectObject.name == "Spoon" )
+        {
+            m_WiperObj.SetActive( true );
+        }
+        m_FirstSelectObject = null;
 
         HighlighterInteraction.TriggerAllOff();
 
