@@ -393,10 +393,19 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
         m_ErlenmeyerFlask15ppm.transform.Find("Glove_hands_ErlenmeyerFlask").gameObject.SetActive(false);
         m_ErlenmeyerFlaskSample.transform.Find("Glove_hands_ErlenmeyerFlask").gameObject.SetActive(false);
 
-        // Running pour and rotate coroutines are stopped and tweens are finished, so no callback
-        // moves objects after the reset.
+        // Running pour and rotate coroutines and tweens are stopped, so no callback moves objects
+        // after the reset.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the camera lock, the wiper hidden for the spoon and the selection.
+        m_CameraDirector.GetComponent<GCameraDirector>().UnLock();
+        if (m_FirstSelectObject != null && m_FirstSelectObject.name == "Spoon")
+        {
+            m_Spoon_WiperObj.SetActive(true);
+        }
+        m_FirstSelectObject = null;
 
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
 
