@@ -190,14 +190,17 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		{
 			HighlightObj(m_FirstSelectObject, false);
 		}
-		// Stop every coroutine and snap running tweens to their end before the transforms are
+		// Stop every coroutine and halt running tweens where they are before the transforms are
 		// restored below; otherwise a coroutine or tween still running would move objects away
 		// from the restored positions.
 		StopAllCoroutines();
-		Tween.FinishAll();
+		Tween.StopAll();
+		// The glove hand shown for a tongs move is hidden by that move's completion, which the
+		// stop above skips.
+		m_GloveHand.SetActive(false);
 		HighlighterInteraction.TriggerAllOff();
 		// Put each recorded object back to its saved world position and rotation. This runs after
-		// the tweens are finished, so the saved values are the ones that remain.
+		// the tweens are stopped, so the saved values are the ones that remain.
 		foreach (ObjectOriginTransform t in m_OriginTransformList)
 		{
 			t.Object.transform.position = t.Position;
