@@ -115,7 +115,7 @@ public partial class SubStageAASLaboratoryArrangement : MonoBehaviour
     }
 
     /// <summary>
-    /// Coroutines and tweens are stopped or finished before transforms are restored, so no
+    /// Coroutines and tweens are stopped before transforms are restored, so no
     /// animation writes to them afterwards.
     /// </summary>
     public void FinalizeSubstage()
@@ -133,7 +133,7 @@ public partial class SubStageAASLaboratoryArrangement : MonoBehaviour
         }
 
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         GasControl(false);
 
         HighlightObj(m_AcetyleneGasValveObj, false, null);
