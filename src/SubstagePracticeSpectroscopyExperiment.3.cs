@@ -20,6 +20,11 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 		SetStageStatus(SampleMounting.FINALIZE_SUBSTAGE);
 		m_CoverSate = false;
 		m_MessageBoxClose = false;
+		ErlenmeyerFlaskBlankCapOpenState = false;
+		ErlenmeyerFlask5ppmCapOpenState = false;
+		ErlenmeyerFlask10ppmCapOpenState = false;
+		ErlenmeyerFlask15ppmCapOpenState = false;
+		ErlenmeyerFlaskSampleCapOpenState = false;
 		ShowIndicate = false;
 		if ((bool)(UnityEngine.Object)m_MonitorDisplayObj)
 		{
