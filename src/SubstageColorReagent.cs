@@ -728,7 +728,7 @@ public partial class SubstageColorReagent : MonoBehaviour
             m_FumeHood1_LampSwitch.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 45));
             m_FumeHood1_Lamp_On.SetActive(true);
             m_FumeHood1_Lamp_Off.SetActive(false);
-            m_FumeHood1_Door.transform.position = new Vector3(0f, 0f, 0.6f);
+            m_FumeHood1_Door.transform.localPosition = new Vector3(0f, 0f, 0.6f);
         }
         else
         {
@@ -736,7 +736,7 @@ public partial class SubstageColorReagent : MonoBehaviour
             m_FumeHood1_LampSwitch.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 135));
             m_FumeHood1_Lamp_On.SetActive(false);
             m_FumeHood1_Lamp_Off.SetActive(true);
-            m_FumeHood1_Door.transform.position = new Vector3(0f, 0f, 0f);
+            m_FumeHood1_Door.transform.localPosition = new Vector3(0f, 0f, 0f);
         }
     }
 
