@@ -123,6 +123,7 @@ public class SubstageUseHotPlate : MonoBehaviour
         StopAllCoroutines();
         Tween.FinishAll();
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
+        m_FirstSelectObject = null;
         SingleSceneObject<TableTargetLocationControl>.G.HideAllMoveToTargetFocus();
         InitUseHotPlate(false);
         HotPlateTemperatureInit(false);
