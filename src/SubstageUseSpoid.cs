@@ -149,6 +149,7 @@ public class SubstageUseSpoid : MonoBehaviour {
 		StopAllCoroutines ();
 		Tween.FinishAll ();
 		HighlighterInteraction.TriggerAllOff ();
+		m_FirstSelectObject = null;
 		SingleSceneObject<TableTargetLocationControl>.G.HideAllMoveToTargetFocus ();
 
 		DestroyObjectClickControl (m_SpoidObj);
