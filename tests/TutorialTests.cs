@@ -319,4 +319,22 @@ public class TutorialTests : StorySession
         Assert.Equal(0f, Find("SubstageUseHotPlate/DistilledWaterBeaker").GetComponentInChildren<LiquidVolume>().turbulence2);
         RunUntilTelling("EndOfTutorial");
     }
+
+    // A beaker picked up and left held when the lesson is told again is put down by the reset, so
+    // the first click on it picks it up again for the hot plate.
+    [Fact]
+    public void TheHotPlateLessonToldAgainWithTheBeakerHeldTakesItUpAnew()
+    {
+        OpenLesson("Guide05UseHotPlate");
+        WhenLit("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("PelraRixBrowser/REPLAY");
+        RunUntilTelling("Guide05UseHotPlate");
+
+        WhenLit("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("FumeHood1 Hotplate Target Pos01");
+        WhenLit("HotPlate_PowerButton");
+        Assert.Equal("DistilledWaterBeaker", Object.FindObjectOfType<ObjectLocationControl>().GetPositionName(79));
+    }
 }
