@@ -325,6 +325,22 @@ public class UVVISExerciseTests : StorySession
         Assert.Equal((0.454f, 0.51f), (Level("Flask_100ml_5ppm/Liquid"), Level("Flask_100ml_10ppm/Liquid")));
     }
 
+    // A flask told again while it moves to its slot is free to be placed anew: the next step comes.
+    [Fact]
+    public void TheDilutionToldAgainWhileAFlaskMovesTakesItUpAnew()
+    {
+        OpenExercise(7, "ReferenceMaterialsDilution");
+        Use("Flask_100ml_blank");
+        Click("Target Pos41");
+        Host.Step(10);
+        Click("PelraRixBrowser/REPLAY");
+        RunUntilTelling("ReferenceMaterialsDilution");
+
+        Use("Flask_100ml_blank");
+        Click("Target Pos41");
+        Offered("Flask_100ml_blank_Cap");
+    }
+
     // After the colour reagent (which puts its own nitric acid, beaker and water away), the analysis
     // sample is made from the lab's; its pipette goes through the move tool.
     [Fact]
