@@ -39,6 +39,12 @@ public class PipetVolumeControl : MonoBehaviour
 
     private void OnEnable()
     {
+        if (m_VolumeControlButtonObj && !m_VolumeControlButtonMouseOverChecker)
+        {
+            m_VolumeControlButtonMouseOverChecker = m_VolumeControlButtonObj.AddComponent<MouseOverChecker>();
+            m_VolumeControlButtonMouseOverChecker.SetCallback(VolumeControlButtonMouseOverState);
+        }
+
         string name = gameObject.name;
         
         // The object name must be "Pipette" followed by the maximum volume, e.g. "Pipette1000";
@@ -155,20 +161,18 @@ public class PipetVolumeControl : MonoBehaviour
 
     private void OnMouseExit()
     {
-        if (GCameraDirector.IsOverUIObject())
-            return;
-
         m_MouseOver = false;
     }
 
     /// <summary>
     /// Removes the hover checker from the button child; Start does not run again on re-enable, so
-    /// it is not added back.
+    /// OnEnable adds it back.
     /// </summary>
     private void OnDisable()
     {
         if (m_VolumeControlButtonMouseOverChecker)
             Destroy(m_VolumeControlButtonMouseOverChecker);
+        m_VolumeControlButtonMouseOverChecker = null;
     }
 
     private void FindVolumeControlObject()
@@ -240,6 +244,7 @@ public class PipetVolumeControl : MonoBehaviour
 
         // The new volume is computed and clamped before the direction checks below.
         int maxValue = CalcMouseWheelValue(wheelValue);
+        int step = System.Math.Abs(maxValue - m_CurrentVolume);
 
         // Scrolling up is ignored once the volume is at the maximum.
         if ((wheelValue > 0) && m_CurrentVolume >= m_MinPipetteVolume && m_CurrentVolume < m_MaxPipetteVolume)
@@ -247,9 +252,8 @@ public class PipetVolumeControl : MonoBehaviour
             m_CurrentVolume = maxValue;
 
             Vector3 euler = m_VolumeControlButtonObj.transform.localEulerAngles;
-            // The button turns by the new volume value itself, not by the step; e.g. going from
-            // 100 to 101 turns it 101 degrees.
-            euler.z -= maxValue;
+            // The button turns by the step; e.g. going from 100 to 101 turns it 1 degree.
+            euler.z -= step;
             m_VolumeControlButtonObj.transform.localEulerAngles = euler;
         }
 
@@ -258,7 +262,7 @@ public class PipetVolumeControl : MonoBehaviour
             m_CurrentVolume = maxValue;
 
             Vector3 euler = m_VolumeControlButtonObj.transform.localEulerAngles;
-            euler.z += maxValue;
+            euler.z += step;
             m_VolumeControlButtonObj.transform.localEulerAngles = euler;
         }
 

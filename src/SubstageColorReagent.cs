@@ -388,10 +388,10 @@ public partial class SubstageColorReagent : MonoBehaviour
         m_beaker500State = Beaker500mlState.NONE;
 		m_beaker250State = Beaker250mlState.NONE;
 
-        // Coroutines and tweens are stopped after the transforms are restored. Tween.FinishAll
-        // completes running tweens, which may move objects and fire their callbacks.
+        // Coroutines and tweens are stopped after the transforms are restored. Tween.StopAll
+        // halts running tweens without moving objects further or firing their callbacks.
         StopAllCoroutines();
-		Tween.FinishAll();
+		Tween.StopAll();
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
 
         m_MicroSacle.SetActive(true);
@@ -407,6 +407,9 @@ public partial class SubstageColorReagent : MonoBehaviour
 		m_Beaker250.SetActive(false);
 		m_Beaker500.SetActive(false);
 		m_TongsHandle.SetActive(false);
+        // The glove hand shown for a tongs move is hidden by that move's completion, which the
+        // stop above skips.
+        m_GloveHand.SetActive(false);
         m_NitricAcid.SetActive(false);
 		m_Messzylinder_NitricAcid_100ml.SetActive(false);
 		m_Messzylinder_NitricAcid_25ml.SetActive(false);
@@ -725,7 +728,7 @@ public partial class SubstageColorReagent : MonoBehaviour
             m_FumeHood1_LampSwitch.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 45));
             m_FumeHood1_Lamp_On.SetActive(true);
             m_FumeHood1_Lamp_Off.SetActive(false);
-            m_FumeHood1_Door.transform.position = new Vector3(0f, 0f, 0.6f);
+            m_FumeHood1_Door.transform.localPosition = new Vector3(0f, 0f, 0.6f);
         }
         else
         {
@@ -733,7 +736,7 @@ public partial class SubstageColorReagent : MonoBehaviour
             m_FumeHood1_LampSwitch.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 135));
             m_FumeHood1_Lamp_On.SetActive(false);
             m_FumeHood1_Lamp_Off.SetActive(true);
-            m_FumeHood1_Door.transform.position = new Vector3(0f, 0f, 0f);
+            m_FumeHood1_Door.transform.localPosition = new Vector3(0f, 0f, 0f);
         }
     }
 

@@ -146,8 +146,11 @@ public class SubstageFTIRLaboratoryArrangements : MonoBehaviour {
         // Running coroutines and tweens are stopped before the restore below. A curve or lerp that
         // kept running would otherwise write over the restored transforms.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, which is what unlocks the camera.
+        SingleSceneObject<GCameraDirector>.G.UnLock();
 
         m_PelraRixToolbarPanel.SetActive(false);
 
@@ -474,8 +477,8 @@ public class SubstageFTIRLaboratoryArrangements : MonoBehaviour {
                 }
         }
 
-        // 보유중인 기구가 없는 경우
-        if (m_HoldObjectName == string.Empty)
+        // Unless the sample is held, clicks on waste containers do nothing.
+        if (m_HoldObjectName == string.Empty || m_HoldObject != m_SampleObj)
         {
             return;
         }

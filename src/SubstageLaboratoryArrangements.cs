@@ -377,6 +377,12 @@ public class SubstageLaboratoryArrangements : MonoBehaviour
         m_CoverSate = false;
         m_MessageBoxClose = false;
 
+        ErlenmeyerFlaskBlankCapOpenState = false;
+        ErlenmeyerFlask5ppmCapOpenState = false;
+        ErlenmeyerFlask10ppmCapOpenState = false;
+        ErlenmeyerFlask15ppmCapOpenState = false;
+        ErlenmeyerFlaskSampleCapOpenState = false;
+
         SingleSceneObject<PelraRixToolbar>.G.InitItemState(EStoryToolbarID.MOVE_OBJECT);
         m_PelraRixToolbarPanel.SetActive(false);
         
@@ -416,7 +422,16 @@ public class SubstageLaboratoryArrangements : MonoBehaviour
 
         StopAllCoroutines();
 
-        Tween.FinishAll();
+        Tween.StopAll();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the camera lock, the wiper hidden for the spoon and the selection.
+        SingleSceneObject<GCameraDirector>.G.UnLock();
+        if( m_WiperObj && m_FirstSelectObject != null && m_FirstSelectObject.name == "Spoon" )
+        {
+            m_WiperObj.SetActive( true );
+        }
+        m_FirstSelectObject = null;
 
         HighlighterInteraction.TriggerAllOff();
 

@@ -271,7 +271,8 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			case "MonoAmmonium Phosphate":
 			case "Nitric_Acid_Group":
 			case "Hydrochoric_Group":
-				if (!m_SampleDetailDescriptionObj.activeSelf &&		/* Prevents reentrance */
+				if ((m_SampleObj == null || m_SampleObj.transform.parent != m_MainCameraObj.transform) &&	/* Sample held in front of the camera */
+					!m_SampleDetailDescriptionObj.activeSelf &&		/* Prevents reentrance */
 					!m_AbrogationConfirmMsgBoxObj.activeSelf &&		/* Glasswares abrogating message box */
 					!m_EquipmentDescriptionObj.activeSelf)			/* Saftyequipment description */
 				
@@ -752,9 +753,11 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 		DestroyObjectClickManager(m_NitricAcidGroupObj);
 		DestroyObjectClickManager(m_HydrochoricGroupObj);
 
-		// When the substage ends with a sheet still open, the sample is put straight back without
-		// animation, because StopAllCoroutines has already cancelled any transition.
-		if (m_SampleDetailDescriptionObj.activeSelf)
+		// When the substage ends with a sheet still open or the sample still flying in, the sample
+		// is put straight back without animation, because StopAllCoroutines has already cancelled
+		// any transition.
+		if (m_SampleDetailDescriptionObj.activeSelf ||
+			(m_SampleObj != null && m_SampleObj.transform.parent == m_MainCameraObj.transform))
 		{
 			m_SampleObj.transform.parent = m_SampleParentObj.transform;
 
@@ -861,12 +864,12 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 				// Only these two cracked pieces are scored, matched by substring of the name.
 				// Other entries in m_CrackGlasswares still count as cracked and are not penalised.
-				if (nextObj.name.Contains("F.T1.1000_4"))
+				if (abrogated && nextObj.name.Contains("F.T1.1000_4"))
                 {					
 					GEvaluationUVVIS.G.CRACK_FLASK_DISCARD = true;
 				}
 
-				if (nextObj.name.Contains("B.T1.500_2"))
+				if (abrogated && nextObj.name.Contains("B.T1.500_2"))
                 {
 					GEvaluationUVVIS.G.CRACK_BEAKER_DISCARD = true;
                 }
@@ -943,6 +946,8 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 			if (objectController != null)
 				DestroyImmediate(objectController);
+
+			m_CurrentObj = null;
 		}
 	}
 
@@ -1009,6 +1014,13 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 	private void FinalizeCrackGlass()
 	{
+		/* A glass still enlarged goes back under its shelf, without its rotation control */
+		if (m_ObjectFocused && m_CurrentObj != null)
+		{
+			m_CurrentObj.transform.parent = m_CurrentParentObj.transform;
+			CompleteTransitionAction(false);
+		}
+
 		m_ObjectFocused = false;
 
 		DestroyCrackCheckGlassAllObjectClickManager();
@@ -1662,7 +1674,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			GameObject checkItemObj = m_CheckItemsObj.transform.GetChild(i).gameObject;
 			Toggle toggle = checkItemObj.GetComponent<Toggle>();
 
-			// A toggle name is correct when it is a substring of some equipment name. One
+			// A toggle name is correct when it equals some equipment name. One
 			// mismatch, whether ticked wrongly or left unticked, fails the whole check.
 			if ((toggle.isOn == true && !CheckCorrectEquipement(checkItemObj.name)) ||
 				(toggle.isOn == false && CheckCorrectEquipement(checkItemObj.name)))         /* If toggle has different info */
@@ -1706,7 +1718,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 	{
 		foreach (string content in m_CorrectEquipmentList)
 		{
-			if (content.Contains(objectName))
+			if (content == objectName)
 				return true;
 		}
 
@@ -1864,7 +1876,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			if (objectClickManager != null)
 				DestroyObjectClickManager(safetyProtectionItem);
 
-			DestroyObjectMouseOverControl(safetyProtectionItem);
+			DestroyObjectClickControl(safetyProtectionItem);
 		}
 
 		for (int i = 0; i < m_CheckItemsObj.transform.childCount; i++)
@@ -2037,7 +2049,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 			ObjectLocationControl.G.objects[ObjectLocationControl.G.GetPositionIndex(target.name)] = string.Empty;
 		
 		int targetIndex = TableTargetLocationControl.G.GetTargetListPositionIndex(m_CurrentTargetObj.name);
-		ObjectLocationControl.G.SetPositionIndex(targetIndex, m_FirstSelectObject.name);
+		ObjectLocationControl.G.SetPositionIndex(targetIndex, target.name);
 
 		// Any completed move of a tool counts as correct arrangement, because only free target
 		// slots are offered.

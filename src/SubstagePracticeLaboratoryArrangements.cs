@@ -355,6 +355,12 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
     {
         m_CoverSate = false;
         m_MessageBoxClose = false;
+
+        ErlenmeyerFlaskBlankCapOpenState = false;
+        ErlenmeyerFlask5ppmCapOpenState = false;
+        ErlenmeyerFlask10ppmCapOpenState = false;
+        ErlenmeyerFlask15ppmCapOpenState = false;
+        ErlenmeyerFlaskSampleCapOpenState = false;
         SingleSceneObject<PelraRixToolbar>.G.InitItemState(EStoryToolbarID.MOVE_OBJECT);
         m_PelraRixToolbarPanel.SetActive(false);
         // Status is reported before the scene is reset, so the scoring flags still reflect what
@@ -387,10 +393,19 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
         m_ErlenmeyerFlask15ppm.transform.Find("Glove_hands_ErlenmeyerFlask").gameObject.SetActive(false);
         m_ErlenmeyerFlaskSample.transform.Find("Glove_hands_ErlenmeyerFlask").gameObject.SetActive(false);
 
-        // Running pour and rotate coroutines are stopped and tweens are finished, so no callback
-        // moves objects after the reset.
+        // Running pour and rotate coroutines and tweens are stopped, so no callback moves objects
+        // after the reset.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
+
+        // A move stopped above never reaches its completion, so what that would release is
+        // released here: the camera lock, the wiper hidden for the spoon and the selection.
+        m_CameraDirector.GetComponent<GCameraDirector>().UnLock();
+        if (m_FirstSelectObject != null && m_FirstSelectObject.name == "Spoon")
+        {
+            m_Spoon_WiperObj.SetActive(true);
+        }
+        m_FirstSelectObject = null;
 
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
 
@@ -716,11 +731,11 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
                                 m_LastSelectObject = obj;
                             }
 
-                            // The cover is looked up as a child named after the clicked object
-                            // plus "_Cover". Clicking a part whose name has no such child leaves
-                            // Find returning null.
-                            m_SelectedCoverObject = obj.transform.Find(strCover).gameObject;
-                            RotateWasteBottleCoverObj(obj.transform.Find(strCover).gameObject, true);
+                            // The cover is looked up as a child of the bottle root, named after
+                            // the root plus "_Cover".
+                            strCover = m_LastSelectObject.name + "_Cover";
+                            m_SelectedCoverObject = m_LastSelectObject.transform.Find(strCover).gameObject;
+                            RotateWasteBottleCoverObj(m_SelectedCoverObject, true);
                             // Pouring into this bottle counts as a wrong liquid arrangement for
                             // scoring.
                             SingleSceneObject<GEvaluationUVVIS>.G.LIQUID_ARRANGEMENT = false;
@@ -828,8 +843,9 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
                                 m_LastSelectObject = obj;
                             }
 
-                            m_SelectedCoverObject = obj.transform.Find(strCover).gameObject;
-                            RotateWasteBottleCoverObj(obj.transform.Find(strCover).gameObject, true);
+                            strCover = m_LastSelectObject.name + "_Cover";
+                            m_SelectedCoverObject = m_LastSelectObject.transform.Find(strCover).gameObject;
+                            RotateWasteBottleCoverObj(m_SelectedCoverObject, true);
                             // These bottles count as wrong for the liquid arrangement. Only the
                             // acid bottle is accepted.
                             SingleSceneObject<GEvaluationUVVIS>.G.LIQUID_ARRANGEMENT = false;
@@ -989,9 +1005,9 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
         }
 
         int targetListIndex = SingleSceneObject<TableTargetLocationControl>.G.GetTargetListPositionIndex(m_CurrentTargetObj.name);
-        // The slot is stored under m_FirstSelectObject, so the selection must not change while the
-        // tween runs.
-        SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(targetListIndex, m_FirstSelectObject.name);
+        // The slot is stored under the moved tool's own name, so a selection changed while the
+        // tween runs does not matter here.
+        SingleSceneObject<ObjectLocationControl>.G.SetPositionIndex(targetListIndex, target.name);
 
         // Each tool placed on the table sets its own scoring flag. UpdateStatus needs all three
         // for the tool arrangement to pass.
@@ -1006,7 +1022,7 @@ public class SubstagePracticeLaboratoryArrangements : MonoBehaviour
             case "Spoon":
                 // The wiper is hidden during the spoon's move and shown again at the spoon's
                 // "Wiper_Position" once it arrives.
-                ShowHideWiperControl(m_FirstSelectObject, true);
+                ShowHideWiperControl(target, true);
                 SingleSceneObject<GEvaluationUVVIS>.G.TABLE_SPOON_ARRANGEMENT = true;
                 break;
         }

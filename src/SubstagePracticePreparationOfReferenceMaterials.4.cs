@@ -90,7 +90,6 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		m_LastSelectObject = null;
 		m_CurrentTargetObj = null;
 		SetOriginObjectName(null);
-		m_Pipet5000OriginPos = m_Pipet5000Obj.transform.position;
 		// 玻璃容器液面高度清空
 		m_PipetVolumeValue = 0;
 		if (m_Beaker500mlLiquidVolume != null)
@@ -191,14 +190,17 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		{
 			HighlightObj(m_FirstSelectObject, false);
 		}
-		// Stop every coroutine and snap running tweens to their end before the transforms are
+		// Stop every coroutine and halt running tweens where they are before the transforms are
 		// restored below; otherwise a coroutine or tween still running would move objects away
 		// from the restored positions.
 		StopAllCoroutines();
-		Tween.FinishAll();
+		Tween.StopAll();
+		// The glove hand shown for a tongs move is hidden by that move's completion, which the
+		// stop above skips.
+		m_GloveHand.SetActive(false);
 		HighlighterInteraction.TriggerAllOff();
 		// Put each recorded object back to its saved world position and rotation. This runs after
-		// the tweens are finished, so the saved values are the ones that remain.
+		// the tweens are stopped, so the saved values are the ones that remain.
 		foreach (ObjectOriginTransform t in m_OriginTransformList)
 		{
 			t.Object.transform.position = t.Position;
@@ -251,6 +253,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 		m_DishOriginPosition = SingleSceneObject<ObjectLocationControl>.G.posList[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex("D.T1.1")];
 		m_Dish2OriginPosition = SingleSceneObject<ObjectLocationControl>.G.posList[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex("D.T1.2")];
 		m_Dish3OriginPosition = SingleSceneObject<ObjectLocationControl>.G.posList[SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex("D.T1.3")];
+		m_Pipet5000OriginPos = m_Pipet5000Obj.transform.position;
 		//玻璃容器取消控制
 		foreach (GameObject obj in new List<GameObject>() { m_DishPipetteGroup, m_PipetteGroup })
 		{

@@ -20,6 +20,11 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 		SetStageStatus(SampleMounting.FINALIZE_SUBSTAGE);
 		m_CoverSate = false;
 		m_MessageBoxClose = false;
+		ErlenmeyerFlaskBlankCapOpenState = false;
+		ErlenmeyerFlask5ppmCapOpenState = false;
+		ErlenmeyerFlask10ppmCapOpenState = false;
+		ErlenmeyerFlask15ppmCapOpenState = false;
+		ErlenmeyerFlaskSampleCapOpenState = false;
 		ShowIndicate = false;
 		if ((bool)(UnityEngine.Object)m_MonitorDisplayObj)
 		{
@@ -46,9 +51,11 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 		// Stops this component's coroutines, such as RotateObj, before the objects they animate
 		// are reset.
 		StopAllCoroutines();
-		// Every running tween is finished, including the cuvette spline started when the usage
-		// popup closes.
-		Tween.FinishAll();
+		// Every running tween is stopped where it is, including the cuvette spline started when
+		// the usage popup closes.
+		Tween.StopAll();
+		// A move stopped above never reaches its completion, which is what clears the selection.
+		m_FirstSelectObject = null;
 		HighlighterInteraction.TriggerAllOff();
 		EnableCapObjectClickController(m_ErlenmeyerFlaskBlank_Cap, false);
 		EnableCapObjectClickController(m_ErlenmeyerFlask5ppm_Cap, false);
@@ -119,86 +126,26 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 		component7.onClick.RemoveListener(OnClickMonitorPopupClose);
 		Button component8 = m_ClosePopupObj.GetComponent<Button>();
 		component8.onClick.RemoveListener(OnClickMonitorPopupCloseButton);
-		m_WavelengthInputField.onEndEdit.RemoveListener(delegate
-		{
-			ValueChangeEnd(0);
-		});
-		m_ConcentrationInputField1.onEndEdit.RemoveListener(delegate
-		{
-			ValueChangeEnd(1);
-		});
-		m_ConcentrationInputField2.onEndEdit.RemoveListener(delegate
-		{
-			ValueChangeEnd(2);
-		});
-		m_ConcentrationInputField3.onEndEdit.RemoveListener(delegate
-		{
-			ValueChangeEnd(3);
-		});
-		m_ConcentrationInputField4.onEndEdit.RemoveListener(delegate
-		{
-			ValueChangeEnd(4);
-		});
-		m_ConcentrationInputField5.onEndEdit.RemoveListener(delegate
-		{
-			ValueChangeEnd(5);
-		});
-		m_AbsorbanceorbanceInputField1.onEndEdit.RemoveListener(delegate
-		{
-			ABSValueChangeEnd(1);
-		});
-		m_AbsorbanceorbanceInputField2.onEndEdit.RemoveListener(delegate
-		{
-			ABSValueChangeEnd(2);
-		});
-		m_AbsorbanceorbanceInputField3.onEndEdit.RemoveListener(delegate
-		{
-			ABSValueChangeEnd(3);
-		});
-		m_AbsorbanceorbanceInputField4.onEndEdit.RemoveListener(delegate
-		{
-			ABSValueChangeEnd(4);
-		});
-		m_AbsorbanceorbanceInputField5.onEndEdit.RemoveListener(delegate
-		{
-			ABSValueChangeEnd(5);
-		});
-		m_ToggleB.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_ToggleB.gameObject);
-		});
-		m_Toggle1.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle1.gameObject);
-		});
-		m_Toggle2.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle2.gameObject);
-		});
-		m_Toggle3.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle3.gameObject);
-		});
-		m_Toggle4.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle4.gameObject);
-		});
-		m_Toggle5.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle5.gameObject);
-		});
-		m_Toggle6.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle6.gameObject);
-		});
-		m_Toggle7.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_Toggle7.gameObject);
-		});
-		m_ToggleAll.onValueChanged.RemoveListener(delegate
-		{
-			OnValueChangedToggle(m_ToggleAll.gameObject);
-		});
+		m_WavelengthInputField.onEndEdit.RemoveListener(impl_0ipnat);
+		m_ConcentrationInputField1.onEndEdit.RemoveListener(impl_1ipnat);
+		m_ConcentrationInputField2.onEndEdit.RemoveListener(impl_2ipnat);
+		m_ConcentrationInputField3.onEndEdit.RemoveListener(impl_3ipnat);
+		m_ConcentrationInputField4.onEndEdit.RemoveListener(impl_4ipnat);
+		m_ConcentrationInputField5.onEndEdit.RemoveListener(impl_5ipnat);
+		m_AbsorbanceorbanceInputField1.onEndEdit.RemoveListener(impl_6ipnat);
+		m_AbsorbanceorbanceInputField2.onEndEdit.RemoveListener(impl_7ipnat);
+		m_AbsorbanceorbanceInputField3.onEndEdit.RemoveListener(impl_8ipnat);
+		m_AbsorbanceorbanceInputField4.onEndEdit.RemoveListener(impl_9ipnat);
+		m_AbsorbanceorbanceInputField5.onEndEdit.RemoveListener(impl_10ipnat);
+		m_ToggleB.onValueChanged.RemoveListener(impl_11ipnat);
+		m_Toggle1.onValueChanged.RemoveListener(impl_12ipnat);
+		m_Toggle2.onValueChanged.RemoveListener(impl_13ipnat);
+		m_Toggle3.onValueChanged.RemoveListener(impl_14ipnat);
+		m_Toggle4.onValueChanged.RemoveListener(impl_15ipnat);
+		m_Toggle5.onValueChanged.RemoveListener(impl_16ipnat);
+		m_Toggle6.onValueChanged.RemoveListener(impl_17ipnat);
+		m_Toggle7.onValueChanged.RemoveListener(impl_18ipnat);
+		m_ToggleAll.onValueChanged.RemoveListener(impl_19ipnat);
 	}
 
 	/// <summary>

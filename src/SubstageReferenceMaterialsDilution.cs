@@ -412,8 +412,11 @@ public partial class SubstageReferenceMaterialsDilution : MonoBehaviour
         // Coroutines and tweens are stopped before the levels are reset. A running animation would
         // otherwise overwrite the reset values on its next frame.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
+
+        // A move stopped above never reaches its completion, which is what clears the selection.
+        m_FirstSelectObject = null;
 
         // On finalize the stock flasks are reset to empty, not full. PrepareSubstage refills them
         // to full.
@@ -2835,7 +2838,7 @@ public partial class SubstageReferenceMaterialsDilution : MonoBehaviour
             }
             else if (m_FlaskReferenceMaterialsLiquidVolume.level == FILL_FLASK100_TARGET80_LEVEL)
             {
-                StartCoroutine(AnimateLiquidVolume(m_FlaskReferenceMaterialsLiquidVolume, m_FlaskReferenceMaterialsLiquidVolume.level, FILL_FLASK100_TARGET85_LEVEL, 1.0f, true, CompleteAnimateLiquidVolume));
+                StartCoroutine(AnimateLiquidVolume(m_FlaskReferenceMaterialsLiquidVolume, m_FlaskReferenceMaterialsLiquidVolume.level, FILL_FLASK100_TARGET75_LEVEL, 1.0f, true, CompleteAnimateLiquidVolume));
             }
             else if (m_FlaskReferenceMaterialsLiquidVolume.level == FILL_FLASK100_TARGET75_LEVEL)
             {

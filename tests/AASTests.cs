@@ -169,6 +169,21 @@ public class AASExerciseTests : AASSession
         RunUntilTelling("Standard01mg");
     }
 
+    // A click on the object while it moves to its table slot is ignored: the move ends the step
+    // and the next one offers the flask.
+    [Fact]
+    public void AClickOnTheObjectMovingToTheTableLeavesTheMoveToEndTheStep()
+    {
+        OpenExercise(1);
+        RunUntilTelling("PROLOGUE");
+        Pick("StandardBlank");
+        RunUntil(() => Has<ToolObjectClickControl>("NitricAcid"), "the acid offered");
+        Click("NitricAcid");
+        Click("AAS_Table_Dummy01");
+        Click("NitricAcid");
+        RunUntil(() => Has<ToolObjectClickControl>("AAS_Flask_100ml_blank"), "the flask offered");
+    }
+
     // The 0.5 mg/L standard takes 500 µL of the zinc stock: the 1000 µL pipette's own 1000 is
     // refused with a warning and the lock stays offered; turned down to 500 it goes on to the tips.
     [Fact]
@@ -261,6 +276,29 @@ public class AASExerciseTests : AASSession
 
         Assert.Equal(("43.66m", "87.32m", "87.32m"), (InputOf("SampleFirstMeasurementValueInputField"),
             InputOf("SampleSecondMeasurementValueInputField"), InputOf("SampleThirdMeasurementValueInputField")));
+        Assert.True(input());
+    }
+
+    // A weight left empty does not stop the analysis: the other samples' contents are worked out
+    // and the step ends.
+    [Fact]
+    public void AnEmptyWeightStillEndsTheSampleMeasurement()
+    {
+        OpenExercise(3);
+        RunUntilTelling("PROLOGUE");
+        Pick("SampleMeasurement");
+        var input = Act("AASSampleMeasurement", "Input SampleWeight");
+        Click("ProgramLabelsBtn");
+        Type("SampleFirstWeightValueInputField", "");
+        Type("SampleFirstVolumeValueInputField", "50");
+        Type("SampleSecondWeightValueInputField", "0.25");
+        Type("SampleSecondVolumeValueInputField", "50");
+        Type("SampleThirdWeightValueInputField", "0.5");
+        Type("SampleThirdVolumeValueInputField", "100");
+        Click("ProgramAnalysisBtn");
+        Host.Step(2);
+
+        Assert.Equal(("87.32m", "87.32m"), (InputOf("SampleSecondMeasurementValueInputField"), InputOf("SampleThirdMeasurementValueInputField")));
         Assert.True(input());
     }
 }

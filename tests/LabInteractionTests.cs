@@ -153,6 +153,44 @@ public class LabInteractionTests : LabSession
         Assert.False(toolbar.First(b => b.ActionID == StoryToolbarID.LOCATOR).IconControl.Activated);
     }
 
+    // The safety box's door swings open over three seconds and the avatar shows; a click during the
+    // swing is not taken, and the next click closes the door again.
+    [Fact]
+    public void TheSafetyBoxDoorTakesNoClickWhileItSwings()
+    {
+        OpenExercise(1);
+        var door = Host.FindAny("Safe_Box_Door1");
+        var avatar = Host.FindAny("Avatar");
+        Click("Safe_Box_Door1");
+        Host.Step(30);
+        Click("Safe_Box_Door1");
+        Host.Step(240);
+        Assert.Equal(90f, door.transform.eulerAngles.y, 3);
+        Assert.True(avatar.activeSelf);
+        Click("Safe_Box_Door1");
+        Host.Step(240);
+        Assert.Equal(270f, door.transform.eulerAngles.y, 3);
+        Assert.False(avatar.activeSelf);
+    }
+
+    // The mode toggle turns a camera looking at a location to free move, and back to looking at it,
+    // its indicator following the camera.
+    [Fact]
+    public void TheModeToggleTurnsTheCameraToFreeMoveAndBack()
+    {
+        OpenExercise(0);
+        Send("GLocatableManager", "ChangeLocation", "Table1");
+        Host.Step(61);
+        Assert.Equal(MoveControlMode.LOOK_AT, Director.MoveMode);
+        Click("ModeToggles");
+        Assert.True(Director.IsFreeMove);
+        Assert.True(Host.FindAny("ModeToggles/FreeMove").activeSelf);
+        Click("ModeToggles");
+        Assert.Equal(MoveControlMode.LOOK_AT, Director.MoveMode);
+        Assert.True(Host.FindAny("ModeToggles/LookAt").activeSelf);
+        Assert.False(Host.FindAny("ModeToggles/FreeMove").activeSelf);
+    }
+
     // Looking around a location, a left drag turns the camera, 5 degrees a unit of mouse movement, its
     // pitch held within 85 degrees; the wheel zooms in proportion to the distance. A locked camera
     // takes none of it. In free move W walks the camera along its heading, a unit a second.
@@ -214,6 +252,28 @@ public class LabInteractionTests : LabSession
 
         Click("GlasswareGroup01/Beaker1000ml");
         Assert.True(highlight.constant);
+        Click("Beaker1000ml Origin");
+        Host.Step(95);
+        AssertNear(Host.FindAny("Beaker1000ml Origin").transform.position, beaker.transform.position);
+        Assert.Null(beaker.GetComponent<ToolObjectClickControl>());
+    }
+
+    // In the residue cleanup a residue goes back only to its own spot: sent to another residue's
+    // spot it is refused with a warning and stays selected, and its own spot then takes it.
+    [Fact]
+    public void AResidueSentToAnotherResiduesSpotIsRefused()
+    {
+        OpenExercise(0);
+        Click("StorylineList/TestResiduesClear");
+        var beaker = Host.FindAny("GlasswareGroup01/Beaker1000ml");
+        RunUntil(() => beaker.GetComponent<ToolObjectClickControl>());
+
+        Click("GlasswareGroup01/Beaker1000ml");
+        Click("Potassium Origin");
+        Host.Step(95);
+        Assert.True(Object.FindObjectOfType<SubstageExperimentResidueCleanup>().m_WarningMessageBoxObj.activeSelf);
+        Assert.NotNull(beaker.GetComponent<ToolObjectClickControl>());
+
         Click("Beaker1000ml Origin");
         Host.Step(95);
         AssertNear(Host.FindAny("Beaker1000ml Origin").transform.position, beaker.transform.position);

@@ -58,6 +58,21 @@ public class TutorialTests : StorySession
         Assert.False(PelraRixToolbar.G.gameObject.activeSelf);
     }
 
+    // The toolbar guide shown for the toolbar lesson is gone once the content guide follows it.
+    [Fact]
+    public void TheToolbarGuideIsHiddenWhenTheContentGuideFollows()
+    {
+        OpenTutorial();
+        RunUntilTelling("TutorialStart");
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        Manager.ActiveStoryOutlineName = "Toolbar01Move";
+        RunUntilTelling("Toolbar01Move", 2400);
+        Assert.True(Stage.m_ToolbarGuide.activeSelf);
+        Click("NextStory");
+        RunUntilTelling("ContentGuide", 2400);
+        Assert.False(Stage.m_ToolbarGuide.activeSelf);
+    }
+
     [Fact]
     public void ScreenComponentsShowTheirPanelAndTheCameraReturnsWhenLeft()
     {
@@ -303,5 +318,23 @@ public class TutorialTests : StorySession
         RunUntil(() => places.GetPositionName(83) == "DistilledWaterBeaker", "the beaker back in the hood");
         Assert.Equal(0f, Find("SubstageUseHotPlate/DistilledWaterBeaker").GetComponentInChildren<LiquidVolume>().turbulence2);
         RunUntilTelling("EndOfTutorial");
+    }
+
+    // A beaker picked up and left held when the lesson is told again is put down by the reset, so
+    // the first click on it picks it up again for the hot plate.
+    [Fact]
+    public void TheHotPlateLessonToldAgainWithTheBeakerHeldTakesItUpAnew()
+    {
+        OpenLesson("Guide05UseHotPlate");
+        WhenLit("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("PelraRixBrowser/REPLAY");
+        RunUntilTelling("Guide05UseHotPlate");
+
+        WhenLit("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("SubstageUseHotPlate/DistilledWaterBeaker");
+        Click("FumeHood1 Hotplate Target Pos01");
+        WhenLit("HotPlate_PowerButton");
+        Assert.Equal("DistilledWaterBeaker", Object.FindObjectOfType<ObjectLocationControl>().GetPositionName(79));
     }
 }

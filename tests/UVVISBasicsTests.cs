@@ -104,6 +104,25 @@ public class UVVISBasicsTests : StorySession
         Assert.False(Find("ToolModels").activeSelf);
     }
 
+    // Leaving the tool stage from an open tool puts its model back, so the overview shows it on return.
+    [Fact]
+    public void LeavingFromAnOpenToolShowsItsModelOnReturn()
+    {
+        OpenBasics(3, "PROLOGUE");
+        RunUntil(() => Find("Micro_Scale").GetComponent<ModelClickControl>() != null, "clickable tools", 120);
+        Click("Micro_Scale");
+        RunUntilTelling("MicroScale");
+        RunUntil(() => Active.IsReady, "the copy centred");
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        RunUntilTelling("Beer");
+        Send("GMainStoryBrowser", "OnPreviousMainStory");
+        RunUntilTelling("PROLOGUE");
+        Assert.Equal("Tool", Active.m_StageName);
+        Assert.True(Find("MicroScaleModel").activeSelf);
+        Assert.True(Find("BeakerModel").activeSelf);
+        Assert.False(Find("MicroScaleTheoryPanel").activeSelf);
+    }
+
     // The panel flow: a tool's panel, shown by next or previous, sends the model in focus back to its
     // stand and brings its own to its centre target, hides its label and lets the tools' camera
     // turn with a left drag. Back from the absorbance panel, the fume hood's panel shows again.
@@ -162,6 +181,25 @@ public class UVVISBasicsTests : StorySession
         Assert.Equal(Vector3.one, hood.transform.localScale);
         Assert.True(hood.m_HideObj[0].activeSelf);
         Assert.Equal(Vector3.one * 1.5f, flow.m_HotplateModelObj.transform.localScale);
+    }
+
+    // Next from the elements opens the tool section on the beaker's panel; back from the elements
+    // shows the principle model again, as next from the synopsis does.
+    [Fact]
+    public void TheToolSectionOpensOnTheBeakersPanelAndThePrincipleReturnsWithItsModel()
+    {
+        OpenBasics(0, "Synopsis");
+        var flow = Object.FindObjectOfType<UVBasicsFlowControl>();
+        Click("BasicsNextButton");
+        Click("BasicsNextButton");
+        Assert.False(flow.m_UVPrincipleModelObj.activeSelf);
+        Click("BasicsPreButton");
+        Assert.True(flow.m_PrinciplePanelObj.activeSelf);
+        Assert.True(flow.m_UVPrincipleModelObj.activeSelf);
+
+        Click("BasicsNextButton");
+        Click("BasicsNextButton");
+        Assert.True(flow.m_BeakerPanelObj.activeInHierarchy);
     }
 
     // ---- The tool usage stages, told by the UV-VIS exercise course.
@@ -229,6 +267,26 @@ public class UVVISBasicsTests : StorySession
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the usage told");
         Assert.Equal("1.9177", display.text);
         Assert.Equal("Dish_2", Find("Powder_Potassium(Clone)").transform.parent.name);
+    }
+
+    // The usage left while the spoon sets out for the reagent: nothing of the step goes on after the
+    // reset, so the spoon keeps the pose the reset gave it.
+    [Fact]
+    public void LeavingTheMicroScaleWhileTheSpoonMovesLeavesItAsTheResetPutIt()
+    {
+        OpenToolUsage(3, "MicroScale", "MicroScale");
+        var display = Find("MicroScale_Text").GetComponent<Text>();
+        ClickWhenItTakes<SubStageObjectClickControl>("Dish_2");
+        RunUntil(() => display.text == "2.5144", "the dish weighed");
+        ClickWhenItTakes<SubStageObjectClickControl>("ZeroButton");
+        ClickWhenItTakes<SubStageObjectClickControl>("Spoon");
+        Host.Step(10);
+        Send("GMainStoryBrowser", "OnNextMainStory");
+        RunUntil(() => Teller.Status == GStoryteller.EStatus.READY, "the usage stopped");
+        var spoon = Find("Spoon").transform;
+        var reset = spoon.eulerAngles;
+        Host.Step(180);
+        Assert.Equal(reset, spoon.eulerAngles);
     }
 
     [Fact]

@@ -97,6 +97,27 @@ public class UVVISPracticeTests : PracticeSession
         Assert.Equal(points, proctor.Score);
     }
 
+    // Both cracked pieces looked at and kept with OK: nothing was thrown away, so the glassware fails.
+    [Fact]
+    public void KeepingTheCrackedGlasswareFailsTheGlasswareCheck()
+    {
+        OpenExam(0);
+        Click("CloseButton");
+        RunUntilOutline("LaboratoryCheck");
+        foreach (string glass in new[] { "F.T1.1000_4", "B.T1.500_2" })
+        {
+            Click("GlasswareGroupObj/" + glass);
+            Host.Step(40);
+            Click("CrackGlassOKBtn");
+            Host.Step(40);
+            Assert.True(Host.FindAny("GlasswareGroupObj/" + glass).activeSelf);
+        }
+
+        NextExam();
+        var proctor = Proctor<ProctorLaboratoryCheck>();
+        Assert.Equal(("실패", 0), (Row(proctor, "GLASSES.CHECK").Status, Row(proctor, "GLASSES.CHECK").CheckCount));
+    }
+
     // A chemical's sheet counts once it is closed; the sheets pass with every bottle's, the acetone's too.
     [Fact]
     public void TheLaboratoryCheckRatesTheSheetsOfEveryBottle()
@@ -205,6 +226,33 @@ public class UVVISPracticeTests : PracticeSession
         var proctor = Proctor<ProctorReferenceMaterials>();
         Assert.Equal((status, points), (Row(proctor, "REFERENCEMATERIALS.POTASSIUM").Status, Row(proctor, "REFERENCEMATERIALS.POTASSIUM").CheckCount));
         Assert.Equal(points, proctor.Score);
+    }
+
+    // Held half a second, the weight panel's plus steps the weight by ten-thousandths, faster the
+    // longer it is held.
+    [Fact]
+    public void HoldingTheWeightPanelsPlusRaisesTheWeightByTenThousandths()
+    {
+        OpenExam(2);
+        Click("MicroScalePowerButton");
+        Click("ZeroButton");
+        Click("D.T1.1");
+        Click("Target Pos49");
+        Host.Step(200);
+        Click("Potassium_Cap");
+        Host.Step(120);
+        Click("Spoon");
+        Click("Potassium");
+        Host.Step(200);
+        Click("Spoon");
+        var weight = Host.FindAny("WeightValueInputField").GetComponent<UnityEngine.UI.InputField>();
+        Assert.True(weight.gameObject.activeInHierarchy);
+        float before = float.Parse(weight.text);
+        Assert.True(Host.Press(Host.FindAny("WeightPlus")));
+        Host.Step(30);
+        Host.Release();
+        Host.Step();
+        Assert.InRange(float.Parse(weight.text) - before, 0.005f, 0.01f);
     }
 
     // The colour reagent's metavanadate and molybdate weighed into their beakers and the nitric acid
