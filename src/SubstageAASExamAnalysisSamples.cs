@@ -398,7 +398,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     private string m_MicroscalePositionName = default;
 
-    #if false // repeats ZeroButton_State of SubstageAASExamAnalysisSamples.10.cs, whose values the callers use
+    #if false // repeats ZeroButton_State of SubstageAASExamAnalysisSamples.EnumsAndFlaskAnim.cs, whose values the callers use
     /// <summary>
     /// The zero button has three steps. An unset field of this enum starts at First, because that
     /// is the enum's zero value.
@@ -997,7 +997,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     #region SpoidSample GameObject
 
-    #if false // repeats Spoid_State of SubstageAASExamAnalysisSamples.10.cs, whose values the callers use
+    #if false // repeats Spoid_State of SubstageAASExamAnalysisSamples.EnumsAndFlaskAnim.cs, whose values the callers use
     /// <summary>
     /// An unset Spoid_State field starts at HYDROCHORICACIDSPOID, because that is the first member.
     /// </summary>
@@ -1048,7 +1048,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     private const float MAX_SAMPLE_FALLING_TIME = 3f;
 
-    #if false // repeats DISTILLEDWATER_STATE of SubstageAASExamAnalysisSamples.10.cs, whose values the callers use
+    #if false // repeats DISTILLEDWATER_STATE of SubstageAASExamAnalysisSamples.EnumsAndFlaskAnim.cs, whose values the callers use
     /// <summary>
     /// The distilled water pour has two phases. An unset field starts at PREPARE.
     /// </summary>
