@@ -223,7 +223,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
     }
 
 
-    #if false // repeats SetPipetStatus, SetPipetEjectorStatus of SubstagePracticePreparationOfAnalysisSample.9.cs, the copy callers fit
+    #if false // repeats SetPipetStatus, SetPipetEjectorStatus of SubstagePracticePreparationOfAnalysisSample.RotationHoodPipet.cs, the copy callers fit
     private void SetPipetStatus(GameObject obj,Pipette_Stat status)
     {
         obj.GetComponent<Pipette>().m_Pipet_Stat = status;
