@@ -229,7 +229,7 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 			callback();
 	}
 
-	#if false // repeats SetPipetStatus, SetPipetEjectorStatus of SubstagePracticePreparationOfReferenceMaterials.10.cs, the copy callers fit
+	#if false // repeats SetPipetStatus, SetPipetEjectorStatus of SubstagePracticePreparationOfReferenceMaterials.RotationHoodPipet.cs, the copy callers fit
 	/// <summary>
 	/// Steps the pipette through FirstStop, then ReleasePosition, then SecondStop, then None. Each
 	/// step starts the next one from its completion delegate after 0.5 seconds.
