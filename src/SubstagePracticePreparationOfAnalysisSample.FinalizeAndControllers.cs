@@ -3,7 +3,6 @@ using LiquidVolumeFX;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Pauser = UnityEngine.Object; // the calls are Object.DestroyImmediate
 
 public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 {
@@ -366,7 +365,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<PracticeCapObjectClickControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<PracticeCapObjectClickControl>());
+                Object.DestroyImmediate(obj.GetComponent<PracticeCapObjectClickControl>());
             }
         }
 
@@ -386,7 +385,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<ObjectMouseOverManager>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<ObjectMouseOverManager>());
+                Object.DestroyImmediate(obj.GetComponent<ObjectMouseOverManager>());
             }
         }
     }
@@ -413,7 +412,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<ToolObjectClickControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<ToolObjectClickControl>());
+                Object.DestroyImmediate(obj.GetComponent<ToolObjectClickControl>());
             }
         }
 
@@ -433,7 +432,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<FumeHoodSwitchControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<FumeHoodSwitchControl>());
+                Object.DestroyImmediate(obj.GetComponent<FumeHoodSwitchControl>());
             }
         }
 
@@ -453,7 +452,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<HotPlateTemperatureControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<HotPlateTemperatureControl>());
+                Object.DestroyImmediate(obj.GetComponent<HotPlateTemperatureControl>());
             }
         }
 
@@ -471,7 +470,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<FumeHoodDoorControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<FumeHoodDoorControl>());
+                Object.DestroyImmediate(obj.GetComponent<FumeHoodDoorControl>());
             }
         }
 
@@ -492,7 +491,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<PracticePipetPlungerButtonControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<PracticePipetPlungerButtonControl>());
+                Object.DestroyImmediate(obj.GetComponent<PracticePipetPlungerButtonControl>());
             }
         }
 
@@ -512,7 +511,7 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
         {
             if (obj.GetComponent<PracticePipetTipEjectorButtonControl>() != null)
             {
-                Pauser.DestroyImmediate(obj.GetComponent<PracticePipetTipEjectorButtonControl>());
+                Object.DestroyImmediate(obj.GetComponent<PracticePipetTipEjectorButtonControl>());
             }
         }
 
