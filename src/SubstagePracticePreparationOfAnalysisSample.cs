@@ -1,6 +1,6 @@
 using LiquidVolumeFX;
 using Pixelplacement;
-using Pixelplacement.XefEditor;
+using Pixelplacement.TweenSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -21,7 +21,6 @@ namespace Markup { }
 namespace M4NetworkLogin { }
 namespace MovementEffects { }
 namespace MyBox { }
-namespace Pixelplacement.XefEditor { }
 namespace RenderHeads.Media.AVProVideo { }
 namespace RootMotion.FinalIK { }
 namespace SmartLocalization { }
