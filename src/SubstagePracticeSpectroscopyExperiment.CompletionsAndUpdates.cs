@@ -633,50 +633,50 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 	/// <summary>
 	/// These handlers forward input-field edits to ValueChangeEnd with indexes 0 to 5.
 	/// </summary>
-	void impl_0ipnat (string a)
+	void ValueChangeEnd0 (string a)
 	{
 		this.ValueChangeEnd(0);
 	}
-	void impl_1ipnat (string a)
+	void ValueChangeEnd1 (string a)
 	{
 		this.ValueChangeEnd(1);
 	}
-	void impl_2ipnat (string a)
+	void ValueChangeEnd2 (string a)
 	{
 		this.ValueChangeEnd(2);
 	}
-	void impl_3ipnat (string a)
+	void ValueChangeEnd3 (string a)
 	{
 		this.ValueChangeEnd(3);
 	}
-	void impl_4ipnat (string a)
+	void ValueChangeEnd4 (string a)
 	{
 		this.ValueChangeEnd(4);
 	}
-	void impl_5ipnat (string a)
+	void ValueChangeEnd5 (string a)
 	{
 		this.ValueChangeEnd(5);
 	}
 	/// <summary>
 	/// The absorbance handlers pass 1-based indexes 1 to 5 to ABSValueChangeEnd.
 	/// </summary>
-	void impl_6ipnat (string a)
+	void ABSValueChangeEnd1 (string a)
 	{
 		this.ABSValueChangeEnd(1);
 	}
-	void impl_7ipnat (string a)
+	void ABSValueChangeEnd2 (string a)
 	{
 		this.ABSValueChangeEnd(2);
 	}
-	void impl_8ipnat (string a)
+	void ABSValueChangeEnd3 (string a)
 	{
 		this.ABSValueChangeEnd(3);
 	}
-	void impl_9ipnat (string a)
+	void ABSValueChangeEnd4 (string a)
 	{
 		this.ABSValueChangeEnd(4);
 	}
-	void impl_10ipnat (string a)
+	void ABSValueChangeEnd5 (string a)
 	{
 		this.ABSValueChangeEnd(5);
 	}
@@ -684,124 +684,124 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 	/// The toggle handlers ignore the new value and pass the toggle's GameObject, so
 	/// OnValueChangedToggle reads the state itself.
 	/// </summary>
-	void impl_11ipnat (bool a)
+	void OnValueChangedToggleB (bool a)
 	{
 		this.OnValueChangedToggle (m_ToggleB.gameObject);
 	}
-	void impl_12ipnat (bool a)
+	void OnValueChangedToggle1 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle1.gameObject);
 	}
-	void impl_13ipnat (bool a)
+	void OnValueChangedToggle2 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle2.gameObject);
 	}
-	void impl_14ipnat (bool a)
+	void OnValueChangedToggle3 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle3.gameObject);
 	}
-	void impl_15ipnat (bool a)
+	void OnValueChangedToggle4 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle4.gameObject);
 	}
-	void impl_16ipnat (bool a)
+	void OnValueChangedToggle5 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle5.gameObject);
 	}
-	void impl_17ipnat (bool a)
+	void OnValueChangedToggle6 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle6.gameObject);
 	}
-	void impl_18ipnat (bool a)
+	void OnValueChangedToggle7 (bool a)
 	{
 		this.OnValueChangedToggle (m_Toggle7.gameObject);
 	}
-	void impl_19ipnat (bool a)
+	void OnValueChangedToggleAll (bool a)
 	{
 		this.OnValueChangedToggle (m_ToggleAll.gameObject);
 	}
 	/// <summary>
 	/// This second set routes to the same targets with the same indexes as the set above.
 	/// </summary>
-	void impl_0ripnat (string a)
+	void ValueChangeEnd0Removed (string a)
 	{
 		ValueChangeEnd(0);
 	}
 	
-	void impl_1ripnat (string a)
+	void ValueChangeEnd1Removed (string a)
 	{
 		ValueChangeEnd(1);
 	}
-	void impl_2ripnat (string a)
+	void ValueChangeEnd2Removed (string a)
 	{
 		ValueChangeEnd(2);
 	}
-	void impl_3ripnat (string a)
+	void ValueChangeEnd3Removed (string a)
 	{
 		ValueChangeEnd(3);
 	}
-	void impl_4ripnat (string a)
+	void ValueChangeEnd4Removed (string a)
 	{
 		ValueChangeEnd(4);
 	}
-	void impl_5ripnat (string a)
+	void ValueChangeEnd5Removed (string a)
 	{
 		ValueChangeEnd(5);
 	}
-	void impl_6ripnat (string a)
+	void ABSValueChangeEnd1Removed (string a)
 	{
 		ABSValueChangeEnd(1);
 	}
-	void impl_7ripnat (string a)
+	void ABSValueChangeEnd2Removed (string a)
 	{
 		ABSValueChangeEnd(2);
 	}
-	void impl_8ripnat (string a)
+	void ABSValueChangeEnd3Removed (string a)
 	{
 		ABSValueChangeEnd(3);
 	}
-	void impl_9ripnat (string a)
+	void ABSValueChangeEnd4Removed (string a)
 	{
 		ABSValueChangeEnd(4);
 	}
-	void impl_10ripnat (string a)
+	void ABSValueChangeEnd5Removed (string a)
 	{
 		ABSValueChangeEnd(5);
 	}
-	void impl_11ripnat (bool a)
+	void OnValueChangedToggleBRemoved (bool a)
 	{
 		OnValueChangedToggle (m_ToggleB.gameObject);
 	}
 	
-	void impl_12ripnat (bool a)
+	void OnValueChangedToggle1Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle1.gameObject);
 	}
-	void impl_13ripnat (bool a)
+	void OnValueChangedToggle2Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle2.gameObject);
 	}
-	void impl_14ripnat (bool a)
+	void OnValueChangedToggle3Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle3.gameObject);
 	}
-	void impl_15ripnat (bool a)
+	void OnValueChangedToggle4Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle4.gameObject);
 	}
-	void impl_16ripnat (bool a)
+	void OnValueChangedToggle5Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle5.gameObject);
 	}
-	void impl_17ripnat (bool a)
+	void OnValueChangedToggle6Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle6.gameObject);
 	}
-	void impl_18ripnat (bool a)
+	void OnValueChangedToggle7Removed (bool a)
 	{
 		OnValueChangedToggle (m_Toggle7.gameObject);
 	}
-	void impl_19ripnat (bool a)
+	void OnValueChangedToggleAllRemoved (bool a)
 	{
 		OnValueChangedToggle (m_ToggleAll.gameObject);
 	}

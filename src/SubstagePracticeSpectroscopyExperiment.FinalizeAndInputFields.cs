@@ -126,26 +126,26 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 		component7.onClick.RemoveListener(OnClickMonitorPopupClose);
 		Button component8 = m_ClosePopupObj.GetComponent<Button>();
 		component8.onClick.RemoveListener(OnClickMonitorPopupCloseButton);
-		m_WavelengthInputField.onEndEdit.RemoveListener(impl_0ipnat);
-		m_ConcentrationInputField1.onEndEdit.RemoveListener(impl_1ipnat);
-		m_ConcentrationInputField2.onEndEdit.RemoveListener(impl_2ipnat);
-		m_ConcentrationInputField3.onEndEdit.RemoveListener(impl_3ipnat);
-		m_ConcentrationInputField4.onEndEdit.RemoveListener(impl_4ipnat);
-		m_ConcentrationInputField5.onEndEdit.RemoveListener(impl_5ipnat);
-		m_AbsorbanceorbanceInputField1.onEndEdit.RemoveListener(impl_6ipnat);
-		m_AbsorbanceorbanceInputField2.onEndEdit.RemoveListener(impl_7ipnat);
-		m_AbsorbanceorbanceInputField3.onEndEdit.RemoveListener(impl_8ipnat);
-		m_AbsorbanceorbanceInputField4.onEndEdit.RemoveListener(impl_9ipnat);
-		m_AbsorbanceorbanceInputField5.onEndEdit.RemoveListener(impl_10ipnat);
-		m_ToggleB.onValueChanged.RemoveListener(impl_11ipnat);
-		m_Toggle1.onValueChanged.RemoveListener(impl_12ipnat);
-		m_Toggle2.onValueChanged.RemoveListener(impl_13ipnat);
-		m_Toggle3.onValueChanged.RemoveListener(impl_14ipnat);
-		m_Toggle4.onValueChanged.RemoveListener(impl_15ipnat);
-		m_Toggle5.onValueChanged.RemoveListener(impl_16ipnat);
-		m_Toggle6.onValueChanged.RemoveListener(impl_17ipnat);
-		m_Toggle7.onValueChanged.RemoveListener(impl_18ipnat);
-		m_ToggleAll.onValueChanged.RemoveListener(impl_19ipnat);
+		m_WavelengthInputField.onEndEdit.RemoveListener(ValueChangeEnd0);
+		m_ConcentrationInputField1.onEndEdit.RemoveListener(ValueChangeEnd1);
+		m_ConcentrationInputField2.onEndEdit.RemoveListener(ValueChangeEnd2);
+		m_ConcentrationInputField3.onEndEdit.RemoveListener(ValueChangeEnd3);
+		m_ConcentrationInputField4.onEndEdit.RemoveListener(ValueChangeEnd4);
+		m_ConcentrationInputField5.onEndEdit.RemoveListener(ValueChangeEnd5);
+		m_AbsorbanceorbanceInputField1.onEndEdit.RemoveListener(ABSValueChangeEnd1);
+		m_AbsorbanceorbanceInputField2.onEndEdit.RemoveListener(ABSValueChangeEnd2);
+		m_AbsorbanceorbanceInputField3.onEndEdit.RemoveListener(ABSValueChangeEnd3);
+		m_AbsorbanceorbanceInputField4.onEndEdit.RemoveListener(ABSValueChangeEnd4);
+		m_AbsorbanceorbanceInputField5.onEndEdit.RemoveListener(ABSValueChangeEnd5);
+		m_ToggleB.onValueChanged.RemoveListener(OnValueChangedToggleB);
+		m_Toggle1.onValueChanged.RemoveListener(OnValueChangedToggle1);
+		m_Toggle2.onValueChanged.RemoveListener(OnValueChangedToggle2);
+		m_Toggle3.onValueChanged.RemoveListener(OnValueChangedToggle3);
+		m_Toggle4.onValueChanged.RemoveListener(OnValueChangedToggle4);
+		m_Toggle5.onValueChanged.RemoveListener(OnValueChangedToggle5);
+		m_Toggle6.onValueChanged.RemoveListener(OnValueChangedToggle6);
+		m_Toggle7.onValueChanged.RemoveListener(OnValueChangedToggle7);
+		m_ToggleAll.onValueChanged.RemoveListener(OnValueChangedToggleAll);
 	}
 
 	/// <summary>

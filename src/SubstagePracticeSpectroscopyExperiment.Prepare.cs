@@ -239,35 +239,35 @@ public partial class SubstagePracticeSpectroscopyExperiment : MonoBehaviour
 
         // Index 0 is the wavelength field and 1..5 are the concentration fields. ValueChangeEnd
         // must keep this numbering.
-        m_WavelengthInputField.onEndEdit.AddListener(impl_0ipnat);
+        m_WavelengthInputField.onEndEdit.AddListener(ValueChangeEnd0);
         // onEndEdit fires when editing ends, not on every keystroke, so values are checked only
         // once per entry.
-        m_ConcentrationInputField1.onEndEdit.AddListener(impl_1ipnat);
-        m_ConcentrationInputField2.onEndEdit.AddListener(impl_2ipnat);
-        m_ConcentrationInputField3.onEndEdit.AddListener(impl_3ipnat);
-        m_ConcentrationInputField4.onEndEdit.AddListener(impl_4ipnat);
-        m_ConcentrationInputField5.onEndEdit.AddListener(impl_5ipnat);
+        m_ConcentrationInputField1.onEndEdit.AddListener(ValueChangeEnd1);
+        m_ConcentrationInputField2.onEndEdit.AddListener(ValueChangeEnd2);
+        m_ConcentrationInputField3.onEndEdit.AddListener(ValueChangeEnd3);
+        m_ConcentrationInputField4.onEndEdit.AddListener(ValueChangeEnd4);
+        m_ConcentrationInputField5.onEndEdit.AddListener(ValueChangeEnd5);
 
         // Absorbance indices start at 1, matching concentration fields 1..5, so a row number means
         // the same thing in both handlers.
-        m_AbsorbanceorbanceInputField1.onEndEdit.AddListener(impl_6ipnat);
-        m_AbsorbanceorbanceInputField2.onEndEdit.AddListener(impl_7ipnat);
-        m_AbsorbanceorbanceInputField3.onEndEdit.AddListener(impl_8ipnat);
-        m_AbsorbanceorbanceInputField4.onEndEdit.AddListener(impl_9ipnat);
-        m_AbsorbanceorbanceInputField5.onEndEdit.AddListener(impl_10ipnat);
+        m_AbsorbanceorbanceInputField1.onEndEdit.AddListener(ABSValueChangeEnd1);
+        m_AbsorbanceorbanceInputField2.onEndEdit.AddListener(ABSValueChangeEnd2);
+        m_AbsorbanceorbanceInputField3.onEndEdit.AddListener(ABSValueChangeEnd3);
+        m_AbsorbanceorbanceInputField4.onEndEdit.AddListener(ABSValueChangeEnd4);
+        m_AbsorbanceorbanceInputField5.onEndEdit.AddListener(ABSValueChangeEnd5);
 
         // Every toggle calls the same handler with its own GameObject, and the handler tells them
         // apart by that object. The handler reads the field when it runs, so reassigning a toggle
         // field later changes what is passed.
-        m_ToggleB.onValueChanged.AddListener(impl_11ipnat);
-        m_Toggle1.onValueChanged.AddListener(impl_12ipnat);
-        m_Toggle2.onValueChanged.AddListener(impl_13ipnat);
-        m_Toggle3.onValueChanged.AddListener(impl_14ipnat);
-        m_Toggle4.onValueChanged.AddListener(impl_15ipnat);
-        m_Toggle5.onValueChanged.AddListener(impl_16ipnat);
-        m_Toggle6.onValueChanged.AddListener(impl_17ipnat);
-        m_Toggle7.onValueChanged.AddListener(impl_18ipnat);
-        m_ToggleAll.onValueChanged.AddListener(impl_19ipnat);
+        m_ToggleB.onValueChanged.AddListener(OnValueChangedToggleB);
+        m_Toggle1.onValueChanged.AddListener(OnValueChangedToggle1);
+        m_Toggle2.onValueChanged.AddListener(OnValueChangedToggle2);
+        m_Toggle3.onValueChanged.AddListener(OnValueChangedToggle3);
+        m_Toggle4.onValueChanged.AddListener(OnValueChangedToggle4);
+        m_Toggle5.onValueChanged.AddListener(OnValueChangedToggle5);
+        m_Toggle6.onValueChanged.AddListener(OnValueChangedToggle6);
+        m_Toggle7.onValueChanged.AddListener(OnValueChangedToggle7);
+        m_ToggleAll.onValueChanged.AddListener(OnValueChangedToggleAll);
 
         // The order here is B, 1..7, then All. Any code that indexes togglelist depends on it:
         // index 0 is B and index 8 is All.
