@@ -684,10 +684,10 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
             // runs only after the sound is restored.
             MicroScaleSound(false);
             while (i < 1f) {
-                // While SouthPoleMoving is set the door turns at half speed, so a t of 0.5 s takes
+                // While SlowDoorMotion is set the door turns at half speed, so a t of 0.5 s takes
                 // 1 s. The loop stops once i reaches 1, so the last lerp may overshoot a little,
                 // depending on frame time.
-                i += (Time.deltaTime * (SouthPoleMoving ? 0.5f : 1f)) * rate;
+                i += (Time.deltaTime * (SlowDoorMotion ? 0.5f : 1f)) * rate;
                 obj.transform.rotation = Quaternion.Lerp(fromAngle, toAngle, i);
                 yield return null;
             }
@@ -707,7 +707,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
             MicroScaleSound(false);
             while (i < 1f) {
-                i += (Time.deltaTime * (SouthPoleMoving ? 0.5f : 1f)) * rate;
+                i += (Time.deltaTime * (SlowDoorMotion ? 0.5f : 1f)) * rate;
                 obj.transform.rotation = Quaternion.Lerp(fromAngle, toAngle, i);
                 yield return null;
             }

@@ -23,7 +23,7 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
 
     private bool m_IsPlay = default;
 
-    private bool SouthPoleMoving = default;
+    private bool SlowDoorMotion = default;
 
     private static class Constant
     {
