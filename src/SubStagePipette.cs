@@ -877,10 +877,10 @@ public class SubStagePipette : MonoBehaviour {
     private void HighlightObj(GameObject obj, bool enable = true, System.Action<GameObject> callback = null) {
         // The object must have a Highlighter. Whatever it is called on, even with enable false,
         // becomes m_CurrentUseObject.
-        var observer = obj.GetComponent<Highlighter>();
+        var highlighter = obj.GetComponent<Highlighter>();
 
-        observer.enabled = enable ? true : false;
-        observer.tween = enable ? true : false;
+        highlighter.enabled = enable ? true : false;
+        highlighter.tween = enable ? true : false;
         m_CurrentUseObject = obj;
 
         if (!enable) return;

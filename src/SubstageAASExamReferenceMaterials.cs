@@ -1373,7 +1373,6 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 
 	private void MoveCapObjectToTable(GameObject obj, Spline spline, bool state, System.Action<GameObject> callback)
 	{
-		bool noop = true;
 		GameObject tranPos = null ;
 		// This is the owning vessel's name, for example "F.T3.100_01_Cap" becomes "F.T3.100_01".
 		// The cap's parent must have a child with exactly that name, or closing cannot find the
@@ -1414,7 +1413,7 @@ public partial class SubstageAASExamReferenceMaterials : MonoBehaviour {
 			// from its current table spot to that object's CloseCapPosition.
 			obj.transform.parent = obj.transform.parent.Find(name);
 			Tween.Spline(spline, obj.transform, 1f, 0f, false, MAX_ROTATION_TIME, 0, Tween.EaseInOut, Tween.LoopType.None, null, callback, true);
-		} else if(state == noop) {
+		} else if(state == true) {
 			obj.transform.parent = obj.transform.parent.parent;
 			Tween.Spline(spline, obj.transform, 0f, 1f, false, MAX_ROTATION_TIME, 0, Tween.EaseInOut, Tween.LoopType.None, null, callback, true);
 		}

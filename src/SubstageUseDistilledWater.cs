@@ -539,8 +539,8 @@ public partial class SubstageUseDistilledWater : MonoBehaviour
         // "None" before the new one is named.
         if (m_CurrentEnterObject != null)
         {
-            GameObject bte = (GameObject)m_CurrentEnterObject.transform.Find("EnterObject").gameObject;
-            bte.transform.GetChild(0).gameObject.name = "None";
+            GameObject currentEnterObj = m_CurrentEnterObject.transform.Find("EnterObject").gameObject;
+            currentEnterObj.transform.GetChild(0).gameObject.name = "None";
             m_CurrentEnterObject = null;
         }
 
@@ -560,8 +560,8 @@ public partial class SubstageUseDistilledWater : MonoBehaviour
             return;
         }
 
-        GameObject bte = (GameObject)m_CurrentEnterObject.transform.Find("EnterObject").gameObject;
-        bte.transform.GetChild(0).gameObject.name = "None";
+        GameObject currentEnterObj = m_CurrentEnterObject.transform.Find("EnterObject").gameObject;
+        currentEnterObj.transform.GetChild(0).gameObject.name = "None";
         m_CurrentEnterObject = null;
     }
 
@@ -744,7 +744,7 @@ public partial class SubstageUseDistilledWater : MonoBehaviour
             {
                 // Find returning null would throw at .gameObject before the if below is reached,
                 // so the flask must have a DistilledWaterPosition child.
-                GameObject pourPosition = (GameObject)target.transform.Find("DistilledWaterPosition").gameObject;
+                GameObject pourPosition = target.transform.Find("DistilledWaterPosition").gameObject;
 
                 if (pourPosition)
                 {
