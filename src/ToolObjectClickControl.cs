@@ -203,7 +203,7 @@ public class ToolObjectClickControl : MonoBehaviour
                     // assigned, the click is silently ignored.
                     if (m_SubStagePipetteObj != null)
                     {
-                        SubStagePipette SubStagePipetteScript = m_SubStagePipetteObj.GetComponent<SubStagePipette>() as SubStagePipette;
+                        SubStagePipette SubStagePipetteScript = m_SubStagePipetteObj.GetComponent<SubStagePipette>();
                         SubStagePipetteScript.OnClickEvent(this.gameObject);
                     }
                 }
@@ -212,7 +212,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 {
                     if (m_SubStageMicroScaleObj != null)
                     {
-                        SubStageMicroScale SubStageMicroScaleScript = m_SubStageMicroScaleObj.GetComponent<SubStageMicroScale>() as SubStageMicroScale;
+                        SubStageMicroScale SubStageMicroScaleScript = m_SubStageMicroScaleObj.GetComponent<SubStageMicroScale>();
                         SubStageMicroScaleScript.OnClickEvent(this.gameObject);
                     }
                 }
@@ -221,7 +221,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 {
                     if (m_SubStageHotPlateObj != null)
                     {
-                        SubStageHotPlate SubStageHotPlateScript = m_SubStageHotPlateObj.GetComponent<SubStageHotPlate>() as SubStageHotPlate;
+                        SubStageHotPlate SubStageHotPlateScript = m_SubStageHotPlateObj.GetComponent<SubStageHotPlate>();
                         SubStageHotPlateScript.OnClickEvent(this.gameObject);
                     }
                 }
@@ -234,7 +234,7 @@ public class ToolObjectClickControl : MonoBehaviour
                     // from the injected fields. The injected fields for these outlines are not
                     // read by this dispatch.
                     StoryStage stageWeight = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageWeightMeasurement SubStageWeight = ((StagePreparationOfReferenceMaterials)stageWeight).m_WeightObj.GetComponent<SubStageWeightMeasurement>() as SubStageWeightMeasurement;
+                    SubStageWeightMeasurement SubStageWeight = ((StagePreparationOfReferenceMaterials)stageWeight).m_WeightObj.GetComponent<SubStageWeightMeasurement>();
                     // This test uses Unity's implicit bool on components. It fails when the
                     // component is missing or destroyed.
                     if (SubStageWeight)
@@ -248,7 +248,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "ReferenceMaterial1000mg":
                 {
                     StoryStage stage1000mg = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageReferenceMaterial1000mg SubStage1000mg = ((StagePreparationOfReferenceMaterials)stage1000mg).m_ReferenceMaterial1000mgObj.GetComponent<SubStageReferenceMaterial1000mg>() as SubStageReferenceMaterial1000mg;
+                    SubStageReferenceMaterial1000mg SubStage1000mg = ((StagePreparationOfReferenceMaterials)stage1000mg).m_ReferenceMaterial1000mgObj.GetComponent<SubStageReferenceMaterial1000mg>();
                     if (SubStage1000mg)
                     {
                         SubStage1000mg.OnClick(this.gameObject);
@@ -259,7 +259,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "ReferenceMaterial100mg":
                 {
                     StoryStage stage100mg = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageReferenceMaterial100mg SubStage100mg = ((StagePreparationOfReferenceMaterials)stage100mg).m_ReferenceMaterial100mgObj.GetComponent<SubStageReferenceMaterial100mg>() as SubStageReferenceMaterial100mg;
+                    SubStageReferenceMaterial100mg SubStage100mg = ((StagePreparationOfReferenceMaterials)stage100mg).m_ReferenceMaterial100mgObj.GetComponent<SubStageReferenceMaterial100mg>();
                     if (SubStage100mg)
                     {
                         SubStage100mg.OnClick(this.gameObject);
@@ -270,7 +270,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "ReferenceMaterialsDilution":
                 {
                     StoryStage stageDilution = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageReferenceMaterialsDilution Dilution = ((StagePreparationOfReferenceMaterials)stageDilution).m_ReferenceMaterialsDilutionObj.GetComponent<SubstageReferenceMaterialsDilution>() as SubstageReferenceMaterialsDilution;
+                    SubstageReferenceMaterialsDilution Dilution = ((StagePreparationOfReferenceMaterials)stageDilution).m_ReferenceMaterialsDilutionObj.GetComponent<SubstageReferenceMaterialsDilution>();
                     if (Dilution)
                     {
                         Dilution.OnClick(this.gameObject);
@@ -285,7 +285,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.EXERCISE)
                 {
                     StoryStage stageAnalysisSample = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePreparationOfAnalysisSample SubAnalysisSample = ((StagePreparationOfAnalysisSample)stageAnalysisSample).m_AnalysisSampleObj.GetComponent<SubstagePreparationOfAnalysisSample>() as SubstagePreparationOfAnalysisSample;
+                    SubstagePreparationOfAnalysisSample SubAnalysisSample = ((StagePreparationOfAnalysisSample)stageAnalysisSample).m_AnalysisSampleObj.GetComponent<SubstagePreparationOfAnalysisSample>();
                     if (SubAnalysisSample)
                     {
                         SubAnalysisSample.OnClick(this.gameObject);
@@ -294,7 +294,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 else if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.PRACTICE)
                 {
                     StoryStage stagePractice = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticePreparationOfAnalysisSample SubPractice = ((StagePracticePreparationOfAnalysisSample)stagePractice).m_SubStageObj.GetComponent<SubstagePracticePreparationOfAnalysisSample>() as SubstagePracticePreparationOfAnalysisSample;
+                    SubstagePracticePreparationOfAnalysisSample SubPractice = ((StagePracticePreparationOfAnalysisSample)stagePractice).m_SubStageObj.GetComponent<SubstagePracticePreparationOfAnalysisSample>();
                     if (SubPractice)
                     {
                         SubPractice.OnClickEvent(this.gameObject);
@@ -306,7 +306,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 {
                     if (m_SubStageSampleMountingObj != null)
                     {
-                        SubstageSampleMounting SubStageSampleMountingScript = m_SubStageSampleMountingObj.GetComponent<SubstageSampleMounting>() as SubstageSampleMounting;
+                        SubstageSampleMounting SubStageSampleMountingScript = m_SubStageSampleMountingObj.GetComponent<SubstageSampleMounting>();
                         SubStageSampleMountingScript.OnClickEvent(this.gameObject);
                     }
                 }
@@ -315,7 +315,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 {
                     if (m_SubStageAbsorbanceMeasurementObj != null)
                     {
-                        SubstageAbsorbanceMeasurement SubStageAbsorbanceMeasurementScript = m_SubStageAbsorbanceMeasurementObj.GetComponent<SubstageAbsorbanceMeasurement>() as SubstageAbsorbanceMeasurement;
+                        SubstageAbsorbanceMeasurement SubStageAbsorbanceMeasurementScript = m_SubStageAbsorbanceMeasurementObj.GetComponent<SubstageAbsorbanceMeasurement>();
                         SubStageAbsorbanceMeasurementScript.OnClickEvent(this.gameObject);
                     }
                 }
@@ -325,7 +325,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.EXERCISE)
                 {
                     StoryStage stageLaba = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageLaboratoryArrangements SubLab = ((StageLaboratoryArrangements)stageLaba).m_LaboratoryArrangementsObj.GetComponent<SubstageLaboratoryArrangements>() as SubstageLaboratoryArrangements;
+                    SubstageLaboratoryArrangements SubLab = ((StageLaboratoryArrangements)stageLaba).m_LaboratoryArrangementsObj.GetComponent<SubstageLaboratoryArrangements>();
                     if (SubLab)
                     {
                         SubLab.OnClickEvent(this.gameObject);
@@ -334,7 +334,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 else if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.FTIR_EXERCISE)
                 {
                     StoryStage stageLaba = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageFTIRLaboratoryArrangements SubLab = ((StageFTIRLaboratoryArrangements)stageLaba).m_LaboratoryArrangementsObj.GetComponent<SubstageFTIRLaboratoryArrangements>() as SubstageFTIRLaboratoryArrangements;
+                    SubstageFTIRLaboratoryArrangements SubLab = ((StageFTIRLaboratoryArrangements)stageLaba).m_LaboratoryArrangementsObj.GetComponent<SubstageFTIRLaboratoryArrangements>();
                     if (SubLab)
                     {
                         SubLab.OnClickEvent(this.gameObject);
@@ -343,7 +343,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 else if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.PRACTICE)
                 {
                     StoryStage stagePractice = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticeLaboratoryArrangements SubPractice = ((StagePracticeLaboratoryArrangements)stagePractice).m_SubStageObj.GetComponent<SubstagePracticeLaboratoryArrangements>() as SubstagePracticeLaboratoryArrangements;
+                    SubstagePracticeLaboratoryArrangements SubPractice = ((StagePracticeLaboratoryArrangements)stagePractice).m_SubStageObj.GetComponent<SubstagePracticeLaboratoryArrangements>();
                     if (SubPractice)
                     {
                         SubPractice.OnClickEvent(this.gameObject);
@@ -352,7 +352,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 else if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.FTIR_PRACTICE)
                 {
                     StoryStage stagePractice = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageFTIRPracticeLaboratoryArrangements SubPractice = ((StageFTIRPracticeLaboratoryArrangements)stagePractice).m_LaboratoryArrangementsObj.GetComponent<SubstageFTIRPracticeLaboratoryArrangements>() as SubstageFTIRPracticeLaboratoryArrangements;
+                    SubstageFTIRPracticeLaboratoryArrangements SubPractice = ((StageFTIRPracticeLaboratoryArrangements)stagePractice).m_LaboratoryArrangementsObj.GetComponent<SubstageFTIRPracticeLaboratoryArrangements>();
                     if (SubPractice)
                     {
                         SubPractice.OnClickEvent(this.gameObject);
@@ -366,7 +366,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "StandardBlank":
                 {
                     StoryStage stageSB = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASStandardMaterial SubStageSB = ((StageAASReferenceMaterials)stageSB).m_SubStageStandardBlankObj.GetComponent<SubStageAASStandardMaterial>() as SubStageAASStandardMaterial;
+                    SubStageAASStandardMaterial SubStageSB = ((StageAASReferenceMaterials)stageSB).m_SubStageStandardBlankObj.GetComponent<SubStageAASStandardMaterial>();
                     if (SubStageSB)
                     {
                         SubStageSB.OnClickEvent(this.gameObject);
@@ -376,7 +376,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Standard01mg":
                 {
                     StoryStage stage01 = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASStandard01mg SubStage01 = ((StageAASReferenceMaterials)stage01).m_SubStageStandard01mgObj.GetComponent<SubStageAASStandard01mg>() as SubStageAASStandard01mg;
+                    SubStageAASStandard01mg SubStage01 = ((StageAASReferenceMaterials)stage01).m_SubStageStandard01mgObj.GetComponent<SubStageAASStandard01mg>();
                     if (SubStage01)
                     {
                         SubStage01.OnClickEvent(this.gameObject);
@@ -386,7 +386,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Standard05mg":
                 {
                     StoryStage stage05 = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASStandard05mg SubStage05 = ((StageAASReferenceMaterials)stage05).m_SubStageStandard05mgObj.GetComponent<SubStageAASStandard05mg>() as SubStageAASStandard05mg;
+                    SubStageAASStandard05mg SubStage05 = ((StageAASReferenceMaterials)stage05).m_SubStageStandard05mgObj.GetComponent<SubStageAASStandard05mg>();
                     if (SubStage05)
                     {
                         SubStage05.OnClickEvent(this.gameObject);
@@ -396,7 +396,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Standard1mg":
                 {
                     StoryStage stage1 = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASStandard1mg SubStage1 = ((StageAASReferenceMaterials)stage1).m_SubStageStandard1mgObj.GetComponent<SubStageAASStandard1mg>() as SubStageAASStandard1mg;
+                    SubStageAASStandard1mg SubStage1 = ((StageAASReferenceMaterials)stage1).m_SubStageStandard1mgObj.GetComponent<SubStageAASStandard1mg>();
                     if (SubStage1)
                     {
                         SubStage1.OnClickEvent(this.gameObject);
@@ -406,7 +406,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "SampleWeight":
                 {
                     StoryStage stageWeight = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASSampleWeight SubStageWeight = ((StageAASAnalysisSample)stageWeight).m_SubStageAASSampleWeightObj.GetComponent<SubStageAASSampleWeight>() as SubStageAASSampleWeight;
+                    SubStageAASSampleWeight SubStageWeight = ((StageAASAnalysisSample)stageWeight).m_SubStageAASSampleWeightObj.GetComponent<SubStageAASSampleWeight>();
                     if (SubStageWeight)
                     {
                         SubStageWeight.OnClickEvent(this.gameObject);
@@ -416,7 +416,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "SampleDissolution":
                 {
                     StoryStage stageSD = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASSampleDissolution SubStageSD = ((StageAASAnalysisSample)stageSD).m_SubStageAASSampleDissolutionObj.GetComponent<SubStageAASSampleDissolution>() as SubStageAASSampleDissolution;
+                    SubStageAASSampleDissolution SubStageSD = ((StageAASAnalysisSample)stageSD).m_SubStageAASSampleDissolutionObj.GetComponent<SubStageAASSampleDissolution>();
                     if (SubStageSD)
                     {
                         SubStageSD.OnClickEvent(this.gameObject);
@@ -426,7 +426,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "SampleMake":
                 {
                     StoryStage stageSM = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASSampleMake SubStageSM = ((StageAASAnalysisSample)stageSM).m_SubStageAASSampleMakeObj.GetComponent<SubStageAASSampleMake>() as SubStageAASSampleMake;
+                    SubStageAASSampleMake SubStageSM = ((StageAASAnalysisSample)stageSM).m_SubStageAASSampleMakeObj.GetComponent<SubStageAASSampleMake>();
                     if (SubStageSM)
                     {
                         SubStageSM.OnClickEvent(this.gameObject);
@@ -436,7 +436,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "ReadyInstrument":
                 {
                     StoryStage stageRD = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASReadyInstrument SubStageRD = ((StageAASInstrumentalAnalysis)stageRD).m_SubStageReadyInstrumentObj.GetComponent<SubStageAASReadyInstrument>() as SubStageAASReadyInstrument;
+                    SubStageAASReadyInstrument SubStageRD = ((StageAASInstrumentalAnalysis)stageRD).m_SubStageReadyInstrumentObj.GetComponent<SubStageAASReadyInstrument>();
                     if (SubStageRD)
                     {
                         SubStageRD.OnClickEvent(this.gameObject);
@@ -446,7 +446,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "CalibrationCurve":
                 {
                     StoryStage stageCC = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASCalibrationCurve SubStageCC = ((StageAASInstrumentalAnalysis)stageCC).m_SubStageCalibrationCurveObj.GetComponent<SubStageAASCalibrationCurve>() as SubStageAASCalibrationCurve;
+                    SubStageAASCalibrationCurve SubStageCC = ((StageAASInstrumentalAnalysis)stageCC).m_SubStageCalibrationCurveObj.GetComponent<SubStageAASCalibrationCurve>();
                     if (SubStageCC)
                     {
                         SubStageCC.OnClickEvent(this.gameObject);
@@ -456,7 +456,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "SampleMeasurement":
                 {
                     StoryStage stageSM = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASSampleMeasurement SubStageSM = ((StageAASInstrumentalAnalysis)stageSM).m_SubStageSampleMeasurementObj.GetComponent<SubStageAASSampleMeasurement>() as SubStageAASSampleMeasurement;
+                    SubStageAASSampleMeasurement SubStageSM = ((StageAASInstrumentalAnalysis)stageSM).m_SubStageSampleMeasurementObj.GetComponent<SubStageAASSampleMeasurement>();
                     if (SubStageSM)
                     {
                         SubStageSM.OnClickEvent(this.gameObject);
@@ -469,7 +469,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "LaboratoryArrangement":
                 {
                     StoryStage stageLA = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubStageAASLaboratoryArrangement SubStageLA = ((StageAASLaboratoryArrangement)stageLA).m_SubStageLaboratoryArrangementObj.GetComponent<SubStageAASLaboratoryArrangement>() as SubStageAASLaboratoryArrangement;
+                    SubStageAASLaboratoryArrangement SubStageLA = ((StageAASLaboratoryArrangement)stageLA).m_SubStageLaboratoryArrangementObj.GetComponent<SubStageAASLaboratoryArrangement>();
                     if (SubStageLA)
                     {
                         SubStageLA.OnClickEvent(this.gameObject);
@@ -483,7 +483,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASLaboratoryCheck":
                 {
                     StoryStage PracticeLC = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASLaboratoryCheck SubPracticeLC = ((StageAASPracticeLaboratoryCheck)PracticeLC).m_SubStageAASLaboratoryCheckObj.GetComponent<SubstageAASLaboratoryCheck>() as SubstageAASLaboratoryCheck;
+                    SubstageAASLaboratoryCheck SubPracticeLC = ((StageAASPracticeLaboratoryCheck)PracticeLC).m_SubStageAASLaboratoryCheckObj.GetComponent<SubstageAASLaboratoryCheck>();
                     if (SubPracticeLC)
                     {
                         SubPracticeLC.OnClickEvent(this.gameObject);
@@ -493,7 +493,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASSafetyWearing":
                 {
                     StoryStage PracticeSW = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASSafetyWearing SubPracticeSW = ((StageAASPracticeSafetyWearingCheck)PracticeSW).m_SubStageAASSafetyWearingObj.GetComponent<SubstageAASSafetyWearing>() as SubstageAASSafetyWearing;
+                    SubstageAASSafetyWearing SubPracticeSW = ((StageAASPracticeSafetyWearingCheck)PracticeSW).m_SubStageAASSafetyWearingObj.GetComponent<SubstageAASSafetyWearing>();
                     if (SubPracticeSW)
                     {
                         SubPracticeSW.OnClickEvent(this.gameObject);
@@ -503,7 +503,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamReferenceMaterials":
                 {
                     StoryStage PracticeRM = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamReferenceMaterials SubPracticeRM = ((StageAASPracticeReferenceMaterials)PracticeRM).m_SubStageAASExamReferenceMaterialsObj.GetComponent<SubstageAASExamReferenceMaterials>() as SubstageAASExamReferenceMaterials;
+                    SubstageAASExamReferenceMaterials SubPracticeRM = ((StageAASPracticeReferenceMaterials)PracticeRM).m_SubStageAASExamReferenceMaterialsObj.GetComponent<SubstageAASExamReferenceMaterials>();
                     if (SubPracticeRM)
                     {
                         SubPracticeRM.OnClickEvent(this.gameObject);
@@ -513,7 +513,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamAnalysisSamples":
                 {
                     StoryStage PracticeAS = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamAnalysisSamples SubPracticeAS = ((StageAASPracticeAnalysisSamples)PracticeAS).m_SubStageAASExamAnalysisSamplesObj.GetComponent<SubstageAASExamAnalysisSamples>() as SubstageAASExamAnalysisSamples;
+                    SubstageAASExamAnalysisSamples SubPracticeAS = ((StageAASPracticeAnalysisSamples)PracticeAS).m_SubStageAASExamAnalysisSamplesObj.GetComponent<SubstageAASExamAnalysisSamples>();
                     if (SubPracticeAS)
                     {
                         SubPracticeAS.OnClickEvent(this.gameObject);
@@ -523,7 +523,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamInstrumentalAnalysis":
                 {
                     StoryStage PracticeIA = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamInstrumentalAnalysis SubPracticeIA = ((StageAASPracticeInstrumentalAnalysis)PracticeIA).m_SubStageAASExamInstrumentalAnalysisObj.GetComponent<SubstageAASExamInstrumentalAnalysis>() as SubstageAASExamInstrumentalAnalysis;
+                    SubstageAASExamInstrumentalAnalysis SubPracticeIA = ((StageAASPracticeInstrumentalAnalysis)PracticeIA).m_SubStageAASExamInstrumentalAnalysisObj.GetComponent<SubstageAASExamInstrumentalAnalysis>();
                     if (SubPracticeIA)
                     {
                         SubPracticeIA.OnClickEvent(this.gameObject);
@@ -533,7 +533,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamArrangement":
                 {
                     StoryStage PracticeAR = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamArrangement SubPracticeAR = ((StageAASPracticeArrangement)PracticeAR).m_SubstageAASExamArrangementObj.GetComponent<SubstageAASExamArrangement>() as SubstageAASExamArrangement;
+                    SubstageAASExamArrangement SubPracticeAR = ((StageAASPracticeArrangement)PracticeAR).m_SubstageAASExamArrangementObj.GetComponent<SubstageAASExamArrangement>();
                     if (SubPracticeAR)
                     {
                         SubPracticeAR.OnClickEvent(this.gameObject);
@@ -549,7 +549,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType==StoryType.PRACTICE)
                 {
                     StoryStage PracticeLC = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageLaboratoryCheck SubPracticeLC = ((StagePracticeLaboratoryCheck)PracticeLC).m_SubStageLaboratoryCheckObj.GetComponent<SubstageLaboratoryCheck>() as SubstageLaboratoryCheck;
+                    SubstageLaboratoryCheck SubPracticeLC = ((StagePracticeLaboratoryCheck)PracticeLC).m_SubStageLaboratoryCheckObj.GetComponent<SubstageLaboratoryCheck>();
                     if (SubPracticeLC)
                     {
                         SubPracticeLC.OnClickEvent(this.gameObject);
@@ -558,7 +558,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 else if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.FTIR_PRACTICE)
                 {
                     StoryStage PracticeLC = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageFTIRPracticeLaboratoryCheck SubPracticeLC = ((StageFTIRPracticeLaboratoryCheck)PracticeLC).m_SubStageLaboratoryCheckObj.GetComponent<SubstageFTIRPracticeLaboratoryCheck>() as SubstageFTIRPracticeLaboratoryCheck;
+                    SubstageFTIRPracticeLaboratoryCheck SubPracticeLC = ((StageFTIRPracticeLaboratoryCheck)PracticeLC).m_SubStageLaboratoryCheckObj.GetComponent<SubstageFTIRPracticeLaboratoryCheck>();
                     if (SubPracticeLC)
                     {
                         SubPracticeLC.OnClickEvent(this.gameObject);
@@ -569,7 +569,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "SafetyWearing":
                 {
                     StoryStage PracticeSW = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageFTIRPracticeSafetyWearing SubPracticeSW = ((StagePracticeSafetyWearingCheck)PracticeSW).m_SubStageSafetyWearingObj.GetComponent<SubstageFTIRPracticeSafetyWearing>() as SubstageFTIRPracticeSafetyWearing;
+                    SubstageFTIRPracticeSafetyWearing SubPracticeSW = ((StagePracticeSafetyWearingCheck)PracticeSW).m_SubStageSafetyWearingObj.GetComponent<SubstageFTIRPracticeSafetyWearing>();
                     if (SubPracticeSW)
                     {
                         SubPracticeSW.OnClickEvent(this.gameObject);
@@ -580,7 +580,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "PreparationOfReferenceMaterials":
                 {
                     StoryStage PracticeRM = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticePreparationOfReferenceMaterials SubPracticeRM = ((StagePracticePreparationOfReferenceMaterials)PracticeRM).m_SubStageObj.GetComponent<SubstagePracticePreparationOfReferenceMaterials>() as SubstagePracticePreparationOfReferenceMaterials;
+                    SubstagePracticePreparationOfReferenceMaterials SubPracticeRM = ((StagePracticePreparationOfReferenceMaterials)PracticeRM).m_SubStageObj.GetComponent<SubstagePracticePreparationOfReferenceMaterials>();
                     if (SubPracticeRM)
                     {
                         SubPracticeRM.OnClickEvent(this.gameObject);
@@ -591,7 +591,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.PRACTICE)
                 {
                     StoryStage PracticeSE = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticeSpectroscopyExperiment SubPracticeSE = ((StagePracticeSpectroscopyExperiment)PracticeSE).m_SubStageObj.GetComponent<SubstagePracticeSpectroscopyExperiment>() as SubstagePracticeSpectroscopyExperiment;
+                    SubstagePracticeSpectroscopyExperiment SubPracticeSE = ((StagePracticeSpectroscopyExperiment)PracticeSE).m_SubStageObj.GetComponent<SubstagePracticeSpectroscopyExperiment>();
                     if (SubPracticeSE)
                     {
                         SubPracticeSE.OnClickEvent(this.gameObject);
@@ -600,7 +600,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 else if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.FTIR_PRACTICE)
                 {
                     StoryStage PracticeSE = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageFTIRPracticeSpectroscopyExperiment SubPracticeSE = ((StageFTIRPracticeSpectroscopyExperiment)PracticeSE).m_SubStageObj.GetComponent<SubstageFTIRPracticeSpectroscopyExperiment>() as SubstageFTIRPracticeSpectroscopyExperiment;
+                    SubstageFTIRPracticeSpectroscopyExperiment SubPracticeSE = ((StageFTIRPracticeSpectroscopyExperiment)PracticeSE).m_SubStageObj.GetComponent<SubstageFTIRPracticeSpectroscopyExperiment>();
                     if (SubPracticeSE)
                     {
                         SubPracticeSE.OnClickEvent(this.gameObject);
@@ -612,7 +612,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 {
                     StoryStage PracticeTC = SingleSceneObject<GStageDirector>.G.ActiveStage;
                     // This case casts to StageLaboratoryCheck, not to a practice stage type.
-                    SubstageExperimentResidueCleanup SubPracticeTC = ((StageLaboratoryCheck)PracticeTC).m_ERCleanupObj.GetComponent<SubstageExperimentResidueCleanup>() as SubstageExperimentResidueCleanup;
+                    SubstageExperimentResidueCleanup SubPracticeTC = ((StageLaboratoryCheck)PracticeTC).m_ERCleanupObj.GetComponent<SubstageExperimentResidueCleanup>();
                     if (SubPracticeTC)
                     {
                         SubPracticeTC.OnClickEvent(this.gameObject);
@@ -625,7 +625,7 @@ public class ToolObjectClickControl : MonoBehaviour
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
                     // The tutorial stage exposes the toolbar through m_AuxiliaryToobarScript,
                     // spelled as it stands.
-                    SubstageAuxiliaryToolbar Substage = ((StageTutorial)StageTutorial).m_AuxiliaryToobarScript.GetComponent<SubstageAuxiliaryToolbar>() as SubstageAuxiliaryToolbar;
+                    SubstageAuxiliaryToolbar Substage = ((StageTutorial)StageTutorial).m_AuxiliaryToobarScript.GetComponent<SubstageAuxiliaryToolbar>();
                     if (Substage)
                     {
                         Substage.OnClickEvent(this.gameObject);
@@ -635,7 +635,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide01ClickNClick":
                 {
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageClickNClick Substage = ((StageTutorial)StageTutorial).m_ClickNClickScript.GetComponent<SubstageClickNClick>() as SubstageClickNClick;
+                    SubstageClickNClick Substage = ((StageTutorial)StageTutorial).m_ClickNClickScript.GetComponent<SubstageClickNClick>();
                     if (Substage)
                     {
                         Substage.OnClickEvent(this.gameObject);
@@ -645,7 +645,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide02UsePipet":
                 {
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageUsePipet Substage = ((StageTutorial)StageTutorial).m_UsePipetScript.GetComponent<SubstageUsePipet>() as SubstageUsePipet;
+                    SubstageUsePipet Substage = ((StageTutorial)StageTutorial).m_UsePipetScript.GetComponent<SubstageUsePipet>();
                     if (Substage)
                     {
                         Substage.OnClickEvent(this.gameObject);
@@ -655,7 +655,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide03UseSpoid":
                 {
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageUseSpoid Substage = ((StageTutorial)StageTutorial).m_UseSpoidScript.GetComponent<SubstageUseSpoid>() as SubstageUseSpoid;
+                    SubstageUseSpoid Substage = ((StageTutorial)StageTutorial).m_UseSpoidScript.GetComponent<SubstageUseSpoid>();
                     if (Substage)
                     {
                         Substage.OnClickEvent(this.gameObject);
@@ -665,7 +665,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide04UseDistilledWater":
                 {
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageUseDistilledWater Substage = ((StageTutorial)StageTutorial).m_UseDistilledWaterScript.GetComponent<SubstageUseDistilledWater>() as SubstageUseDistilledWater;
+                    SubstageUseDistilledWater Substage = ((StageTutorial)StageTutorial).m_UseDistilledWaterScript.GetComponent<SubstageUseDistilledWater>();
                     if (Substage)
                     {
                         Substage.OnClickEvent(this.gameObject);
@@ -675,7 +675,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide05UseHotPlate":
                 {
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageUseHotPlate Substage = ((StageTutorial)StageTutorial).m_UseHotPlateScript.GetComponent<SubstageUseHotPlate>() as SubstageUseHotPlate;
+                    SubstageUseHotPlate Substage = ((StageTutorial)StageTutorial).m_UseHotPlateScript.GetComponent<SubstageUseHotPlate>();
                     if (Substage)
                     {
                         Substage.OnClickEvent(this.gameObject);
@@ -699,7 +699,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamAnalysisSamples":
                 {
                     StoryStage PracticeAS = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamAnalysisSamples SubPracticeAS = ((StageAASPracticeAnalysisSamples)PracticeAS).m_SubStageAASExamAnalysisSamplesObj.GetComponent<SubstageAASExamAnalysisSamples>() as SubstageAASExamAnalysisSamples;
+                    SubstageAASExamAnalysisSamples SubPracticeAS = ((StageAASPracticeAnalysisSamples)PracticeAS).m_SubStageAASExamAnalysisSamplesObj.GetComponent<SubstageAASExamAnalysisSamples>();
                     if (SubPracticeAS)
                     {
                         SubPracticeAS.OnLongPressEvent(this.gameObject, longPressed);
@@ -712,7 +712,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType == StoryType.PRACTICE)
                 {
                     StoryStage PracticeSE = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticeSpectroscopyExperiment SubPracticeSE = ((StagePracticeSpectroscopyExperiment)PracticeSE).m_SubStageObj.GetComponent<SubstagePracticeSpectroscopyExperiment>() as SubstagePracticeSpectroscopyExperiment;
+                    SubstagePracticeSpectroscopyExperiment SubPracticeSE = ((StagePracticeSpectroscopyExperiment)PracticeSE).m_SubStageObj.GetComponent<SubstagePracticeSpectroscopyExperiment>();
                     if (SubPracticeSE)
                     {
                         SubPracticeSE.OnLongPressEvent(this.gameObject, longPressed);
@@ -723,7 +723,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide03UseSpoid":
                 {
                     StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageUseSpoid Substage = ((StageTutorial)StageTutorial).m_UseSpoidScript.GetComponent<SubstageUseSpoid>() as SubstageUseSpoid;
+                    SubstageUseSpoid Substage = ((StageTutorial)StageTutorial).m_UseSpoidScript.GetComponent<SubstageUseSpoid>();
                     if (Substage)
                     {
                         Substage.OnLongPressEvent(this.gameObject, longPressed);
@@ -752,7 +752,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamReferenceMaterials":
                 {
                     StoryStage PracticeRM = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamReferenceMaterials SubPracticeRM = ((StageAASPracticeReferenceMaterials)PracticeRM).m_SubStageAASExamReferenceMaterialsObj.GetComponent<SubstageAASExamReferenceMaterials>() as SubstageAASExamReferenceMaterials;
+                    SubstageAASExamReferenceMaterials SubPracticeRM = ((StageAASPracticeReferenceMaterials)PracticeRM).m_SubStageAASExamReferenceMaterialsObj.GetComponent<SubstageAASExamReferenceMaterials>();
                     if (SubPracticeRM)
                     {
                         SubPracticeRM.PressTimeEvent(this.gameObject, pressTime, press);
@@ -762,7 +762,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "AASExamAnalysisSamples":
                 {
                     StoryStage PracticeAS = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstageAASExamAnalysisSamples SubPracticeAS = ((StageAASPracticeAnalysisSamples)PracticeAS).m_SubStageAASExamAnalysisSamplesObj.GetComponent<SubstageAASExamAnalysisSamples>() as SubstageAASExamAnalysisSamples;
+                    SubstageAASExamAnalysisSamples SubPracticeAS = ((StageAASPracticeAnalysisSamples)PracticeAS).m_SubStageAASExamAnalysisSamplesObj.GetComponent<SubstageAASExamAnalysisSamples>();
                     if (SubPracticeAS)
                     {
                         SubPracticeAS.PressTimeEvent(this.gameObject, pressTime, press);
@@ -775,7 +775,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "PreparationOfReferenceMaterials":
                 {
                     StoryStage PracticeRM = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticePreparationOfReferenceMaterials SubPracticeRM = ((StagePracticePreparationOfReferenceMaterials)PracticeRM).m_SubStageObj.GetComponent<SubstagePracticePreparationOfReferenceMaterials>() as SubstagePracticePreparationOfReferenceMaterials;
+                    SubstagePracticePreparationOfReferenceMaterials SubPracticeRM = ((StagePracticePreparationOfReferenceMaterials)PracticeRM).m_SubStageObj.GetComponent<SubstagePracticePreparationOfReferenceMaterials>();
                     if (SubPracticeRM)
                     {
                         SubPracticeRM.PressTimeEvent(this.gameObject, pressTime, press);
@@ -787,7 +787,7 @@ public class ToolObjectClickControl : MonoBehaviour
                 {
                     if (SingleSceneObject<PelraRixManager>.G.ActiveContentStoryType != StoryType.PRACTICE) break;
                     StoryStage PracticeAS = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                    SubstagePracticePreparationOfAnalysisSample SubPracticeAS = ((StagePracticePreparationOfAnalysisSample)PracticeAS).m_SubStageObj.GetComponent<SubstagePracticePreparationOfAnalysisSample>() as SubstagePracticePreparationOfAnalysisSample;
+                    SubstagePracticePreparationOfAnalysisSample SubPracticeAS = ((StagePracticePreparationOfAnalysisSample)PracticeAS).m_SubStageObj.GetComponent<SubstagePracticePreparationOfAnalysisSample>();
                     if (SubPracticeAS)
                     {
                         SubPracticeAS.PressTimeEvent(this.gameObject, pressTime, press);
@@ -800,7 +800,7 @@ public class ToolObjectClickControl : MonoBehaviour
             case "Guide04UseDistilledWater":
 
                 StoryStage StageTutorial = SingleSceneObject<GStageDirector>.G.ActiveStage;
-                SubstageUseDistilledWater Substage = ((StageTutorial)StageTutorial).m_UseDistilledWaterScript.GetComponent<SubstageUseDistilledWater>() as SubstageUseDistilledWater;
+                SubstageUseDistilledWater Substage = ((StageTutorial)StageTutorial).m_UseDistilledWaterScript.GetComponent<SubstageUseDistilledWater>();
                 if (Substage)
                 {
                     Substage.PressTimeEvent(this.gameObject, pressTime, press);
