@@ -1188,7 +1188,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
             }
         }
         SingleSceneObject<GCameraDirector>.G.Lock();
-        Tween.Spline(m_Spline, obj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None,
+        Tween.Spline(m_Spline, obj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None,
                      null, CompleteAnimation);
 
         // Rotation runs as its own coroutine for the same 0.5 seconds as the spline tween, so
@@ -1505,7 +1505,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1528,7 +1528,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1551,7 +1551,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1574,7 +1574,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1597,7 +1597,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1620,7 +1620,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1643,7 +1643,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;
@@ -1666,7 +1666,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
                         }
                     }
 
-                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut,
+                    Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut,
                                  Tween.LoopType.None, null, CompleteCloseAnimation);
 
                     break;

@@ -1170,7 +1170,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 		GCameraDirector.G.Lock();
 
 		// The spline moves the position while RotateObject turns it. Both run over the same 0.5 s.
-		Tween.Spline(m_Spline, obj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteAnimation);
+		Tween.Spline(m_Spline, obj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteAnimation);
 		StartCoroutine(RotateObject(obj, startRotation, destRotation, true));
 	}
 
@@ -1454,7 +1454,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 						}
 					}
 
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 				case "FireBlenket":             
@@ -1477,7 +1477,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 
 					break;
 
@@ -1501,7 +1501,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 				case "GasMask":
@@ -1524,7 +1524,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 				case "Suit":
@@ -1548,7 +1548,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 						}
 					}
 
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 				case "Goggle":
@@ -1571,7 +1571,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 				case "Mask":
@@ -1594,7 +1594,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 				case "Globes":
@@ -1617,7 +1617,7 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 
 			}

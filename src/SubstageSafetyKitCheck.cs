@@ -335,7 +335,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 		SingleSceneObject<GCameraDirector>.G.Lock();
 		// This passes the single-argument CompleteAnimation overload, which shows the description
 		// and parents the item to the camera once the flight ends.
-		Tween.Spline(m_Spline, obj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteAnimation);
+		Tween.Spline(m_Spline, obj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteAnimation);
 		StartCoroutine(RotateObject(obj, startRoatation, destRoatation, true));
 	}
 
@@ -388,7 +388,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "FireBlenket":
 					SplineAnchor[] fireBlenkAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -408,7 +408,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "FirstAidKit":
 					SplineAnchor[] firstAidAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -428,7 +428,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "GasMask":
 					SplineAnchor[] gasMaskAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -448,7 +448,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "Suit":
 					SplineAnchor[] suitAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -468,7 +468,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "Goggle":
 					SplineAnchor[] goggleAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -488,7 +488,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "Mask":
 					SplineAnchor[] maskAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -508,7 +508,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 				case "Globes":
 					SplineAnchor[] globesAnchorList = m_Spline.GetComponentsInChildren<SplineAnchor>();
@@ -528,7 +528,7 @@ public partial class SubstageSafetyKitCheck : MonoBehaviour
 							}
 						}
 					}
-					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, 0.5f, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
+					Tween.Spline(m_Spline, m_CurrentObj.transform, 0.0f, 1.0f, false, MAX_TRANSLATION_TIME, 0.0f, Tween.EaseInOut, Tween.LoopType.None, null, CompleteCloseAnimation);
 					break;
 			}
 			// The return rotation runs alongside the spline flight and unlocks the camera when it
