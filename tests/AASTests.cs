@@ -113,7 +113,7 @@ public abstract class AASSession : StorySession
         => Array.Find(UnityEngine.Object.FindObjectOfType<T>().ProctorItems, item => item.ID == id);
 }
 
-// Job 13: the AAS exercise stages.
+// The AAS exercise stages.
 public class AASExerciseTests : AASSession
 {
     // The standard solutions story prepares its stage, tells the prologue until it is closed, and
@@ -303,7 +303,7 @@ public class AASExerciseTests : AASSession
     }
 }
 
-// Job 14: the AAS practice (exam) stages.
+// The AAS practice (exam) stages.
 public class AASPracticeTests : AASSession
 {
     // The safety wearing exam: the kit's doors opened, the suit and the goggles put on by double

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 3: a course summary's catalog of main stories on the cover flow, the toolbar's catalog layer of
-// every course, and opening a story from either (job 4's entry: the transition to the course scene).
+// A course summary's catalog of main stories on the cover flow, the toolbar's catalog layer of
+// every course, and opening a story from either (the entry to a course scene: the transition to it).
 public class CatalogTests : Session
 {
     static STransitionManager Transition => Singleton<STransitionManager>.S;

@@ -58,7 +58,7 @@ public abstract class StorySession : Session
     }
 }
 
-// Job 4: the tutorial and the course scenes open at the chosen story.
+// The tutorial and the course scenes open at the chosen story.
 public class CourseSceneTests : StorySession
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 17: evaluation and proctoring: the proctors' scores and the results panel.
+// Evaluation and proctoring: the proctors' scores and the results panel.
 public class EvaluationTests : PracticeSession
 {
     // From the last exam on to the evaluation, whose results panel lists every proctor.

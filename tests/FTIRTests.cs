@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 15: the FT-IR exercise and practice stages, from the course summary to the lab steps done with
+// The FT-IR exercise and practice stages, from the course summary to the lab steps done with
 // clicks, and the rules the practice scores by.
 public class FTIRTests : Session
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 2: the home menu, the instrument menus and the way from them to a course summary and back.
+// The home menu, the instrument menus and the way from them to a course summary and back.
 public class HomeMenuTests : Session
 {
     static STransitionManager Transition => Singleton<STransitionManager>.S;

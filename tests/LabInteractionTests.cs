@@ -50,7 +50,7 @@ public abstract class LabSession : Session
     }
 }
 
-// Job 18: the lab's objects under the mouse (click, double click, long press, drag, hover), the
+// The lab's objects under the mouse (click, double click, long press, drag, hover), the
 // learner's moves (camera locations, orbit, free move) in the UV-VIS exercise lab.
 public class LabInteractionTests : LabSession
 {

@@ -3,7 +3,7 @@ using StoryMaker;
 using UnityEngine;
 using Xunit;
 
-// Job 8: the script and message boxes.
+// The script and message boxes.
 public class MessageBoxTests : StorySession
 {
     [Fact]

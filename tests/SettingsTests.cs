@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 20: the settings layer of the auxiliary bar (volumes and mutes, automatic graphics quality,
+// The settings layer of the auxiliary bar (volumes and mutes, automatic graphics quality,
 // resolution fitting, the quality level), kept in PlayerPrefs; and the clipboard.
 public class SettingsTests : LabSession
 {

@@ -4,7 +4,7 @@ using StoryMaker;
 using UnityEngine;
 using Xunit;
 
-// Job 7: the stage director prepares, activates and stops stages; props carry out play actor commands.
+// The stage director prepares, activates and stops stages; props carry out play actor commands.
 public class StageDirectionTests : StorySession
 {
     [Fact]

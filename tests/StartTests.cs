@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the intro, skipped through the fader and the loading scene to home.
+// The intro, skipped through the fader and the loading scene to home.
 public class StartTests : Session
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 5: the story content from Resources (content story, main story, storyline, outline) and moving
+// The story content from Resources (content story, main story, storyline, outline) and moving
 // between them.
 public class StoryContentTests : StorySession
 {

@@ -3,7 +3,7 @@ using StoryMaker;
 using UnityEngine;
 using Xunit;
 
-// Job 6: telling an outline: storyboard, scenarios, shots and actions with their conditions.
+// Telling an outline: storyboard, scenarios, shots and actions with their conditions.
 public class StorytellingTests : StorySession
 {
     [Fact]

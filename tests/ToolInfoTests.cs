@@ -5,7 +5,7 @@ using UnityEngine.Video;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Job 19: a tool's details, model and video (the basics' Tool stage, the exercise overview's video),
+// A tool's details, model and video (the basics' Tool stage, the exercise overview's video),
 // and the registry of what solution each tool holds.
 public class ToolInfoTests : LabSession
 {

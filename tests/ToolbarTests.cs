@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 9: the toolbar and the browsers.
+// The toolbar and the browsers.
 public class ToolbarTests : StorySession
 {
     static bool Interactable(string path) => Host.FindAny(path).GetComponent<Button>().interactable;

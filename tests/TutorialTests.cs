@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 16: the tutorial stage.
+// The tutorial stage.
 public class TutorialTests : StorySession
 {
     static StageTutorial Stage => (StageTutorial)GStageDirector.G.ActiveStage;

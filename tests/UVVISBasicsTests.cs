@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10: the basics (theory) stages, the UV-VIS basics panel flow, and the tool usage stages of the
+// The basics (theory) stages, the UV-VIS basics panel flow, and the tool usage stages of the
 // UV-VIS lab.
 public class UVVISBasicsTests : StorySession
 {

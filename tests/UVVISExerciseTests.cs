@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 11: the UV-VIS exercise stages, told from the exercise course's catalog and carried out with
+// The UV-VIS exercise stages, told from the exercise course's catalog and carried out with
 // the user's clicks and typing.
 public class UVVISExerciseTests : StorySession
 {

@@ -64,7 +64,7 @@ public abstract class PracticeSession : Session
     protected static ProctorItem Row(ProctorBase proctor, string id) => System.Array.Find(proctor.ProctorItems, item => item.ID == id);
 }
 
-// Job 12: the UV-VIS practice (exam) stages, with their proctors.
+// The UV-VIS practice (exam) stages, with their proctors.
 public class UVVISPracticeTests : PracticeSession
 {
     // The glassware check gives 4 points less one a wrong disposal while fewer than four were wrong;
