@@ -796,12 +796,6 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
                 liquidVolume.turbulence2 = lerpValue;
             }
 
-            // The hand-off runs on every frame of the animation as well as once after it. Each run
-            // merges and removes the dropper's solution record and clears the selection.
-            if (spoidObj != null) {
-                MoveToComplete();
-            }
-
             // The beaker's current level is checked against the dropper on each frame while the
             // liquid rises.
             if (spoidObj != null) CheckBeaerLiquidVolume(spoidObj.name, liquidVolume.level);
