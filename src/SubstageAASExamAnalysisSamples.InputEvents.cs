@@ -495,7 +495,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
                     m_FlaskOnTableList.Remove(m_FirstSelectObject);
                 } else  // 스탠드가 아닌 테이블에 움직입니다 => true
                 {
-                    m_FlaskOnTableList.Add(m_FirstSelectObject);
+                    if (m_FlaskOnTableList.Contains(m_FirstSelectObject) == false)
+                        m_FlaskOnTableList.Add(m_FirstSelectObject);
                 }
 
                 // Only the AAS table applies an extra rotation to flasks.
@@ -632,9 +633,8 @@ public partial class SubstageAASExamAnalysisSamples : MonoBehaviour
                                             UpdateSpoidState();
                                             StartCoroutine(AnimateSpoidLiquidVolume(obj, 0.0f, 0.3f, 1f, true, AnimateSpoidLiquidVolumeCompleted));
                                             SetUseSolutionName(obj, SpoidCurrentStayObject);
-                                            // float.Parse throws on an empty or non-numeric field,
-                                            // so the input field must hold a number here.
-                                            float volume = float.Parse(m_VolumeValueInputField.text);
+                                            // An empty or non-numeric field is recorded as 0.
+                                            float.TryParse(m_VolumeValueInputField.text, out float volume);
                                             SolutionInfo matterInfo = new SolutionInfo(m_CurrentEnterObject.name, volume);
                                             SingleSceneObject<GLaboratoryToolInfo>.G.AddLaboratoryToolInfo(obj, matterInfo);
                                             SingleSceneObject<GLaboratoryToolInfo>.G.AllListItemLog();
