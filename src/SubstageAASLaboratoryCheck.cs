@@ -924,7 +924,7 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
         }
 
         // A discarded piece is deactivated at the end of the trip, whether or not it was cracked.
-        // FinalizeSubstage restores its transform but does not re-activate it.
+        // FinalizeCrackGlass re-activates it and FinalizeSubstage restores its transform.
         if (abrogated)
         {
             obj.SetActive(false);
@@ -964,6 +964,11 @@ public partial class SubstageAASLaboratoryCheck : MonoBehaviour
         }
 
         m_ObjectFocused = false;
+
+        for (int i = 0; i < m_GlasswareGroupObj.transform.childCount; i++)
+        {
+            m_GlasswareGroupObj.transform.GetChild(i).gameObject.SetActive(true);
+        }
 
         DestroyCrackCheckGlassAllObjectClickManager();
         EnableCrackGlassware(false);
