@@ -1023,6 +1023,9 @@ public partial class SubstageLaboratoryCheck : MonoBehaviour
 
 		m_ObjectFocused = false;
 
+		for (int i = 0; i < m_GlasswareGroupObj.transform.childCount; i++)
+			m_GlasswareGroupObj.transform.GetChild(i).gameObject.SetActive(true);
+
 		DestroyCrackCheckGlassAllObjectClickManager();
 		EnableCrackGlassware(false);
 		m_AbrogationConfirmMsgBoxObj.SetActive(false);
