@@ -964,7 +964,7 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
         }
 
         // A discarded glass is deactivated after its trip, so it can no longer be clicked.
-        // FinalizeSubstage restores its position but does not reactivate it.
+        // FinalizeCrackGlass reactivates it and FinalizeSubstage restores its position.
         if (abrogated)
         {
             obj.SetActive(false);
@@ -1001,6 +1001,10 @@ public partial class SubstageFTIRPracticeLaboratoryCheck : MonoBehaviour
         }
 
         m_ObjectFocused = false;
+        for (int i = 0; i < m_GlasswareGroupObj.transform.childCount; i++)
+        {
+            m_GlasswareGroupObj.transform.GetChild(i).gameObject.SetActive(true);
+        }
         DestroyCrackCheckGlassAllObjectClickManager();
         EnableCrackGlassware(false);
         m_AbrogationConfirmMsgBoxObj.SetActive(false);
