@@ -391,9 +391,10 @@ public class SubstageUseSpoid : MonoBehaviour {
 
 								SetUseSolutionName (obj, SpoidCurrentStayObject);
 
-								// float.Parse throws if the field holds text that is not a number.
-								// The result is only used to build a local SolutionInfo.
-								float volume = float.Parse (m_VolumeValueInputField.text);
+								// Text that is not a number is read as 0. The result is only used
+								// to build a local SolutionInfo.
+								float volume;
+								float.TryParse (m_VolumeValueInputField.text, out volume);
 								SolutionInfo originSolutionInfo = new SolutionInfo (m_CurrentEnterObject.name, volume);
 
 								break;
