@@ -525,6 +525,26 @@ public class AASPracticeTests : AASSession
             Assert.Equal("실패", Row<ProctorAnalysisSamples>(id).Status);
     }
 
+    // The dropper picked up by its release after a pour is put down by a second click while the
+    // beaker still fills.
+    [Fact]
+    public void TheDropperPickedUpAfterItsPourIsPutDownByASecondClick()
+    {
+        OpenPractice(3);
+        RunUntilTelling("AASExamAnalysisSamples");
+        string spoid = "Laboratory/HydrochoricAcid_Spoid";
+        Click("HydrochoricAcid_Cap");
+        Move(spoid, "Laboratory/HydrochoricAcid", 150);
+        Hold(spoid, 90);
+        Host.Step(30);
+        Click("B.T3.250_1");
+        Host.Step(120);
+        Hold(spoid, 90);
+        Assert.True(Host.FindAny(spoid).GetComponent<HighlightingSystem.Highlighter>().enabled);
+        Click(spoid);
+        Assert.False(Host.FindAny(spoid).GetComponent<HighlightingSystem.Highlighter>().enabled);
+    }
+
     // The instrument exam: gas, power and flame, the standards typed in order, the standards and
     // then the samples measured in their turn (a sample first is refused), the curve looked at and
     // the concentrations worked out.
