@@ -545,6 +545,25 @@ public class AASPracticeTests : AASSession
         Assert.False(Host.FindAny(spoid).GetComponent<HighlightingSystem.Highlighter>().enabled);
     }
 
+    // A flask moved between two table spots and then onto the stand is held there by the funnel
+    // put back over it.
+    [Fact]
+    public void AFlaskMovedAlongTheTableAndOntoTheStandIsHeldByItsFunnel()
+    {
+        OpenPractice(3);
+        RunUntilTelling("AASExamAnalysisSamples");
+        Click("Funnels_Glass_2");
+        Host.Step(120);
+        Move("F.H2.100_1", "Target Pos01", 150);
+        Move("F.H2.100_1", "Target Pos02", 150);
+        Move("F.H2.100_1", "FumeHood2 Stand Target Pos Flask 2", 150);
+        Click("Funnels_Glass_2");
+        Host.Step(120);
+        Move("F.H2.100_1", "Target Pos03", 150);
+        Assert.True(Host.FindAny("WarningMessageBox").activeSelf);
+        Assert.Equal("깔대기가 있어 이동할 수 없습니다", TextOf("MessageText"));
+    }
+
     // The instrument exam: gas, power and flame, the standards typed in order, the standards and
     // then the samples measured in their turn (a sample first is refused), the curve looked at and
     // the concentrations worked out.
