@@ -564,6 +564,28 @@ public class AASPracticeTests : AASSession
         Assert.Equal("깔대기가 있어 이동할 수 없습니다", TextOf("MessageText"));
     }
 
+    // A dropper filled with the volume field left empty draws nothing, and goes on to pour into
+    // the beaker.
+    [Fact]
+    public void ADropperFilledWithNoVolumeTypedStillPoursIntoTheBeaker()
+    {
+        OpenPractice(3);
+        RunUntilTelling("AASExamAnalysisSamples");
+        string spoid = "Laboratory/HydrochoricAcid_Spoid";
+        Click("HydrochoricAcid_Cap");
+        Move(spoid, "Laboratory/HydrochoricAcid", 150);
+        Type("VolumeValueInputField", "");
+        Hold(spoid, 90);
+        Host.Step(30);
+        Click("B.T3.250_1");
+        Host.Step(120);
+        Hold(spoid, 90);
+        Host.Step(60);
+        var beaker = SingleSceneObject<GLaboratoryToolInfo>.G.GetLaboratoryToolInfo("B.T3.250_1");
+        Assert.NotNull(beaker);
+        Assert.Equal(("HydrochoricAcid", 0f), (beaker.GetAllSolutionInfo()[0].Name, beaker.GetAllSolutionInfo()[0].Capacity));
+    }
+
     // The instrument exam: gas, power and flame, the standards typed in order, the standards and
     // then the samples measured in their turn (a sample first is refused), the curve looked at and
     // the concentrations worked out.
