@@ -414,6 +414,32 @@ public class AASPracticeTests : AASSession
         Assert.Equal(8, UnityEngine.Object.FindObjectOfType<ProctorLaboratoryCheck>().Score);
     }
 
+    // A piece discarded in the laboratory check is back on its shelf when the check is taken
+    // again.
+    [Fact]
+    public void ADiscardedGlassIsBackWhenTheLaboratoryCheckIsTakenAgain()
+    {
+        OpenPractice(0);
+        RunUntilTelling("Prologue");
+        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
+        Click("CloseButton");
+        RunUntilTelling("AASLaboratoryCheck");
+        Click("B.T1.250_1");
+        Host.Step(60);
+        Click("CrackGlassAbrogationBtn");
+        Host.Step(60);
+        Assert.False(Host.FindAny("B.T1.250_1").activeSelf);
+
+        Click("NextStory");
+        RunUntilTelling("AASSafetyWearing");
+        Click("PreviousStory");
+        RunUntilTelling("Prologue");
+        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
+        Click("CloseButton");
+        RunUntilTelling("AASLaboratoryCheck");
+        Assert.True(Host.FindAny("B.T1.250_1").activeSelf);
+    }
+
     // Draws with a digital pipette: a tip from its box, the stock's volume at the first stop and
     // back, all of it into the vessel at the second stop, the tip off over the waste basket.
     static void Pipette(string pipette, string tips, string from, string to)
