@@ -456,7 +456,9 @@ public partial class SubstagePracticePreparationOfAnalysisSample : MonoBehaviour
 	{
 		this.ObjectMoving = true;	
 		SplineAnchor[] anchors = m_FlaskSpline.GetComponentsInChildren<SplineAnchor>();
-		int i=-1;
+		// An object whose slot was cleared when it was picked up goes back to its home slot,
+		// the one it stood on at the start.
+		int i=SingleSceneObject<ObjectLocationControl>.G.GetObjectListPositionIndex(obj.name);
         if (SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(obj.name) >= 0)
 		{
             i=SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(obj.name);
