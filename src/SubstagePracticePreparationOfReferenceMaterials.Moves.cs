@@ -359,9 +359,10 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 	void ObjectReturnToOriginPosition(GameObject obj, System.Action<GameObject> callback){
 		ObjectMoving = true;
 		SplineAnchor[] anchors = m_FlaskSpline.GetComponentsInChildren<SplineAnchor>();
-		int status = -1; // 用來判斷歸位的位置
+		int status = SingleSceneObject<ObjectLocationControl>.G.GetObjectListPositionIndex(obj.name); // 用來判斷歸位的位置
 		// Reads the slot index before the move, since MoveToCompleted clears the slot once the
-		// object arrives.
+		// object arrives. An object whose slot was cleared when it was picked up keeps its home
+		// slot, the one it stood on at the start.
 		if(SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex (obj.name) >= 0){
 			status = SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(obj.name);
 			
@@ -372,9 +373,8 @@ public partial class SubstagePracticePreparationOfReferenceMaterials : MonoBehav
 			}
 			if(anchor.name == "EndAnchor"){
 
-				// When the object has no slot, status stays -1 and indexing posList and
-				// m_LocationList with it throws, so callers must only return objects that still
-				// hold a slot.
+				// An object with neither a slot nor a home slot leaves status at -1, and indexing
+				// posList and m_LocationList with it throws.
 				anchor.gameObject.transform.position = SingleSceneObject<ObjectLocationControl>.G.posList[status];
 			}
 		}
