@@ -32,17 +32,17 @@ public class TestResiduesClear : MonoBehaviour
     }
     public void Init(float t, UnityAction doneAction)
     {
-        // Object i goes to slot 43 + i; its old slot is looked up before the new one is written
-        // and then cleared, so an object already sitting at 43 + i ends up marked empty there.
+        // Object i goes to slot 43 + i; its old slot is looked up and cleared before the new one
+        // is written, so an object already sitting at 43 + i stays registered there.
         for (int i = 0; i < m_Count; i++)
         {
             //위치 초기화
             m_Objectlist[i].transform.position = SingleSceneObject<ObjectLocationControl>.G.posList[43 + i];
             m_Index[i] = SingleSceneObject<ObjectLocationControl>.G.GetPositionIndex(m_Objectlist[i].name);
-            //리스트에 등록
-            SingleSceneObject<ObjectLocationControl>.G.objects[43 + i] = m_Objectlist[i].name;
             //기존 자리 비우기
             SingleSceneObject<ObjectLocationControl>.G.objects[m_Index[i]] = string.Empty;
+            //리스트에 등록
+            SingleSceneObject<ObjectLocationControl>.G.objects[43 + i] = m_Objectlist[i].name;
         }
 
         // Positions are set instantly and t is unused, so doneAction runs at once.
