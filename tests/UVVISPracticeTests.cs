@@ -349,6 +349,27 @@ public class UVVISPracticeTests : PracticeSession
         Assert.Equal(score, proctor.Score);
     }
 
+    // The pipette leaves its slot for the hood's 100 mL flask; topping the flask up from the wash
+    // bottle standing at it then sends the pipette back to where it stood.
+    [Fact]
+    public void ToppingUpTheFlaskAfterPipettingPutsThePipetteBack()
+    {
+        OpenExam(3);
+        var pipette = GameObject.Find("Pipette5000");
+        Vector3 home = pipette.transform.position;
+        Pour("DistilledWater.H2", "F.H2.100_1", "F.H2.100_1_Cap");
+        Click("Pipette5000");
+        Click("Pipette GreenBlue Tips Box");
+        Host.Step(200);
+        Pour("Pipette5000", "F.H2.100_1");
+        Assert.NotEqual(home, pipette.transform.position);
+        Host.Press(GameObject.Find("DistilledWater.H2"));
+        Host.Step(300);
+        Host.Release();
+        Host.Step(130);
+        Assert.Equal(home, pipette.transform.position);
+    }
+
     // The cuvettes go into their cells with the cover open, each is filled from its flask with its
     // own spoid, and the measurement starts only with the cover closed; the program then runs from
     // the wavelength to the new standard curve, and the absorbances typed right are rated.
