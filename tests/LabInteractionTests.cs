@@ -280,6 +280,22 @@ public class LabInteractionTests : LabSession
         Assert.Null(beaker.GetComponent<ToolObjectClickControl>());
     }
 
+    // The residues set out on the reserved slots (43 on) a second time keep those slots: an object
+    // already standing on its slot is not struck off it.
+    [Fact]
+    public void SettingTheResiduesOutAgainKeepsTheirSlots()
+    {
+        OpenExercise(0);
+        Click("StorylineList/TestResiduesClear");
+        var cleanup = Object.FindObjectOfType<SubstageExperimentResidueCleanup>();
+        cleanup.gameObject.AddComponent<TestResiduesClear>().m_Objectlist = cleanup.m_ExperimentResidueObjList;
+        Host.Step();
+        Assert.True(Host.Send(cleanup.gameObject, "Init"));
+        Assert.True(Host.Send(cleanup.gameObject, "Init"));
+        for (int i = 0; i < cleanup.m_ExperimentResidueObjList.Length; i++)
+            Assert.Equal(43 + i, ObjectLocationControl.G.GetPositionIndex(cleanup.m_ExperimentResidueObjList[i].name));
+    }
+
     // A press held past one second reports a long press at once, still held; a press released sooner
     // reports its release only; a press begun over the UI starts nothing.
     [Fact]
