@@ -71,10 +71,9 @@ public class SubstageSafetyEquipmentPrologue : MonoBehaviour
 
     public void FinalizeSubstage()
     {
-        // The unlock comes first, but EnableExperimentalInstrument locks the camera again on every
-        // call, including this one.
-        SingleSceneObject<GCameraDirector>.G.UnLock();
+        // EnableExperimentalInstrument locks the camera on every call, so the unlock comes after it.
         EnableExperimentalInstrument(true);
+        SingleSceneObject<GCameraDirector>.G.UnLock();
 
         m_CloseButton.onClick.RemoveListener(OnClickCloseSEPorlogueButton);
         m_CancelButton.onClick.RemoveListener(OnClickCloseSEPorlogueButton);
