@@ -178,6 +178,25 @@ public class UVVISExerciseTests : StorySession
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the wearing told");
     }
 
+    // Closing the safety equipment prologue frees the camera: at the safety box a left drag turns it.
+    [Fact]
+    public void TheCameraTurnsAgainOnceTheSafetyEquipmentPrologueIsClosed()
+    {
+        OpenExercise(1, "PROLOGUE");
+        WaitFor("SEPrologueCloseButton");
+        Click("SEPrologueCloseButton");
+        RunUntilTelling("SafetyEquipment");
+        Send("GLocatableManager", "ChangeLocation", "SafetyEquipment");
+        RunUntil(() => !GCameraDirector.G.IsWalking, "the camera at the safety box");
+        float yaw = Camera.main.transform.eulerAngles.y;
+        Host.MouseButton(0, true);
+        Host.Axis("Mouse X", 2f);
+        Host.Step();
+        Host.MouseButton(0, false);
+        Host.Step();
+        Assert.Equal((yaw + 10f) % 360f, Camera.main.transform.eulerAngles.y, 3);
+    }
+
     [Fact]
     public void WeighingReadsTheScaleAtEachStepAndWeighsFromZero()
     {
