@@ -312,9 +312,10 @@ public class SubstageFTIRSpectroscopyExperiment : MonoBehaviour
             objOrigTrans.Object.transform.eulerAngles        = objOrigTrans.EulerAngle;
         }
         // Stopping coroutines prevents a pending rotation or scan animation from calling a step
-        // callback after the exercise has ended.
+        // callback after the exercise has ended. The tweens are stopped where they are, so a mount
+        // or sample move does not jump to its spline end over the restored pose.
         StopAllCoroutines();
-        Tween.FinishAll();
+        Tween.StopAll();
         HighlightingSystem.HighlighterInteraction.TriggerAllOff();
         m_ProgramStartPanelObj.SetActive(true);
         m_ProgramStartPanelObj.GetComponent<Image>().sprite = Resources.Load<Sprite>("FTIRSprites/01_FTIR_START");
