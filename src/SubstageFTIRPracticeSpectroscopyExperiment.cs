@@ -416,8 +416,12 @@ public class SubstageFTIRPracticeSpectroscopyExperiment : MonoBehaviour
 		// 모든 코루틴을 중지 시킨다.
 		StopAllCoroutines();
 
-		// Tween이 남아있다면 모든 Tween을 종료한다.
-		Pixelplacement.Tween.FinishAll ();
+		// Tween이 남아있다면 모든 Tween을 그 자리에서 멈춘다. Finishing them would move the mount
+		// or the sample to its spline end over the pose restored above.
+		Pixelplacement.Tween.StopAll ();
+
+		// A mount move stopped above never reaches its completion, which is what clears MoveState.
+		MoveState = false;
 
 		// 남아 있는 Highlighting이 있다면, 모든 Highligt를 종료한다.
 		HighlightingSystem.HighlighterInteraction.TriggerAllOff ();
