@@ -224,6 +224,7 @@ public static partial class SceneTable
             FTIRNeed<Highlighter>("FTIRGroup/" + part);
         foreach (string mark in new[] { "Position Open", "Position Close", "Position Close In Sample" })
             FTIRLabPath("FTIRGroup/IR_SpectrumHandle/" + mark);
+        FTIRLabPath("FTIRGroup/IR_SpectrumHandle/Position Close").transform.localPosition = new Vector3(0f, -0.5f, 0f);
         FTIRNeed<Highlighter>("FTIRMonitor/Monitor Screen");
         foreach (string panel in new[] { "Start", "Background", "Preview", "Scan", "Scan Result", "Background Correction", "Background Correction Result" })
         {

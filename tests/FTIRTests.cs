@@ -101,6 +101,26 @@ public class FTIRTests : Session
         Until(() => GStoryteller.G.Status == GStoryteller.EStatus.DONE);
     }
 
+    // Leaving the experiment while the mount closes puts the mount back where the step found it.
+    [Fact]
+    public void TheMountClosingWhenTheExerciseIsLeftIsPutBack()
+    {
+        OpenStory("FT-IR Exercise", "FTIRCourseSummary", "FTIRExcerciseScene", 1);
+        Until(() => GameObject.Find("Prologue/SpectroscopyExperimentPrologue"));
+        Click("Prologue/CloseButton");
+        var sub = Find<SubstageFTIRSpectroscopyExperiment>();
+        Until(() => sub.GetStageStatus() == SubstageFTIRSpectroscopyExperiment.SpectroscopyExperiment.MOVE_HANDLE_TO_SAMPLE_DISH);
+        var mount = Host.FindAny("IR_SpectrumMount").transform;
+        Vector3 origin = mount.position;
+        Click("IR_SpectrumHandle");
+        Until(() => sub.GetStageStatus() == SubstageFTIRSpectroscopyExperiment.SpectroscopyExperiment.CLOSE_SPECTROMETER_HANDLE);
+        Click("IR_SpectrumMount");
+        Host.Step(10);
+        Click("PelraRixBrowser/PREVIOUS");
+        Until(() => Outline == "Prologue");
+        Assert.Equal(origin, mount.position);
+    }
+
     // The lab check rates on leaving: all eight reagents' sheets read, both cracked glasses thrown
     // away with one sound glass (a point off), the safety list confirmed on the second try, the
     // residues put back, and the entrance door opened and shut again (no points).
