@@ -118,13 +118,6 @@ public partial class AnimationControl : MonoBehaviour
                 yield return StartCoroutine(DoRotate(waypointIndex, waypointTimes[waypointIndex]));
             }
 
-            // If the object ends a step where it started, as it does after a rotation, the index
-            // is advanced once more.
-            if(Vector3.Distance(m_gameObj.transform.position, currPos) == 0.0f)
-            {
-                waypointIndex += 1;
-            }
-
             yield return null;
         }
         m_CompletionHandler();
