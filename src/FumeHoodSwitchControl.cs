@@ -114,9 +114,7 @@ public class FumeHoodSwitchControl : MonoBehaviour {
 
 	void OnMouseExit()
 	{
-		// Returning early while over UI skips the unlock, leaving the camera locked.
-		if(GCameraDirector.IsOverUIObject())       return;
-
+		// Unlocked even when the pointer leaves onto UI, so the camera is never left locked.
 		SingleSceneObject<GCameraDirector>.G.UnLock();
 	}
 }
