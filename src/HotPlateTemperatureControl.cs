@@ -345,14 +345,13 @@ public class HotPlateTemperatureControl : MonoBehaviour
     /// </summary>
     void OnMouseExit()
     {
-        // If the cursor leaves while over UI, UnLock is skipped, so the lock taken in OnMouseOver
-        // stays held.
+        // Unlocked before the UI check, so a cursor leaving onto UI releases the lock taken in
+        // OnMouseOver too.
+        GCameraDirector.G.UnLock();
         if (GCameraDirector.IsOverUIObject())
         {
             return;
         }
-
-        GCameraDirector.G.UnLock();
 
         switch (GStoryteller.G.m_StoryOutlineName)
         {
