@@ -467,8 +467,9 @@ public partial class SubstageSampleMounting : MonoBehaviour
         // finalizing.
         StopAllCoroutines();
 
-        // FinishAll completes the running tweens rather than abandoning them.
-        Tween.FinishAll();
+        // StopAll leaves the running tweens where the restore above put them; finishing them would
+        // carry the objects to their spline ends.
+        Tween.StopAll();
         HighlighterInteraction.TriggerAllOff();
 
 
