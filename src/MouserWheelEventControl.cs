@@ -47,9 +47,6 @@ public class MouserWheelEventControl : MonoBehaviour
     void OnMouseExit()
     {
 		m_MouseOver = false;
-        if (GCameraDirector.IsOverUIObject())
-            return;
-
         SingleSceneObject<GCameraDirector>.G.UnLock();
     }
     
