@@ -222,13 +222,10 @@ public class PipetteWheelControl : MonoBehaviour
   }
 
   /// <summary>
-  /// Releases the camera lock taken in OnMouseOver once the pointer leaves the button.
+  /// Releases the camera lock taken in OnMouseOver once the pointer leaves the button, onto UI too.
   /// </summary>
   void OnMouseExit()
   {
-    if (GCameraDirector.IsOverUIObject())
-      return;
-
     if (this.enabled == false)
       return;
     SingleSceneObject<GCameraDirector>.G.UnLock();
