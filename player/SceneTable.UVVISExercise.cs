@@ -813,6 +813,8 @@ public static partial class SceneTable
 
             var mounting = Sub<SubstageSampleMounting, SampleMountingProps>(stage, "SampleMounting");
             LabWire(mounting);
+            // The blank flask's cap comes off upwards.
+            mounting.m_OpenErlenmeyerFlaskBlankCapSpline.transform.Find("EndAnchor").position = new Vector3(0f, 0.1f, 0f);
             Btn("CuvetteUsageCloseButton", mounting.OnClickCuvetteUsageCloseButton, mounting.m_CuvetteWarningMessageBoxObj.transform);
             var absorbance = Sub<SubstageAbsorbanceMeasurement, AbsorbanceMeasurementProps>(stage, "AbsorbanceMeasurement");
             MonitorPanels();

@@ -360,6 +360,21 @@ public class UVVISExerciseTests : StorySession
         Offered("Flask_100ml_blank_Cap");
     }
 
+    // The mounting told again while the blank flask's cap comes off puts the cap back on the flask.
+    [Fact]
+    public void TheMountingToldAgainWhileACapComesOffPutsItBack()
+    {
+        OpenExercise(9, "SampleMounting");
+        var cap = Find("Erlenmeyer Flask Blank/Erlenmeyer Flask Blank_Cap").transform;
+        var on = cap.position;
+        Use("Spoid");
+        Host.Step(10);
+        Assert.NotEqual(on, cap.position);
+        Click("PelraRixBrowser/REPLAY");
+        RunUntilTelling("SampleMounting");
+        Assert.Equal(on, cap.position);
+    }
+
     // After the colour reagent (which puts its own nitric acid, beaker and water away), the analysis
     // sample is made from the lab's; its pipette goes through the move tool.
     [Fact]
