@@ -252,6 +252,29 @@ public class UVVISBasicsTests : StorySession
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the outline told");
     }
 
+    // The pointer leaving the dial straight onto the storyline frees the camera: the wheel zooms it
+    // again.
+    [Fact]
+    public void LeavingTheHotPlateDialOverTheUIFreesTheCamera()
+    {
+        OpenToolUsage(4, "HotPlate", "HotPlate");
+        ClickWhenItTakes<SubStageObjectClickControl>("Beaker1000ml_2");
+        ClickWhenItTakes<SubStageObjectClickControl>("HotPlate_PowerButton");
+        RunUntil(() => Find("HotPlate_TemperatureDial").GetComponent<HotPlateTemperatureControl>() != null, "the dial");
+        Send("LOCATABLES/Dropdown", "set_value", 1);
+        Host.Step(90); // the camera walks to the table
+        Host.PointerOver = Find("HotPlate_TemperatureDial");
+        Host.Step();
+        Host.PointerOver = Find("StorylineList").transform.GetChild(0).gameObject;
+        Host.Step();
+        Host.PointerOver = null;
+        Host.Step();
+        var camera = Camera.main.transform.position;
+        Host.Axis("Mouse ScrollWheel", 0.1f);
+        Host.Step();
+        Assert.NotEqual(camera, Camera.main.transform.position);
+    }
+
     [Fact]
     public void TheMicroScaleWeighsTheSpoonfulOnTheZeroedDish()
     {
@@ -324,6 +347,28 @@ public class UVVISBasicsTests : StorySession
         RunUntil(() => Teller.Status == GStoryteller.EStatus.DONE, "the usage told");
         Assert.Equal(SubStageFumeHood.FumeHoodLampStatus.POWER_OFF, sub.GetLampPowerStatus());
         Assert.Equal(SubStageFumeHood.FumeHoodDoorStatus.CLOSE, sub.GetDoorStatus());
+    }
+
+    // The pointer leaving the switch straight onto the storyline frees the camera: the wheel zooms
+    // it again.
+    [Fact]
+    public void LeavingAFumeHoodSwitchOverTheUIFreesTheCamera()
+    {
+        OpenToolUsage(5, "FumeHood", "FumeHood");
+        var lamp = Find("FumeHood1_LampSwitch");
+        RunUntil(() => lamp.GetComponent<FumeHoodSwitchControl>() != null, "the lamp switch");
+        Send("LOCATABLES/Dropdown", "set_value", 1);
+        Host.Step(90); // the camera walks to the table
+        Host.PointerOver = lamp;
+        Host.Step();
+        Host.PointerOver = Find("StorylineList").transform.GetChild(0).gameObject;
+        Host.Step();
+        Host.PointerOver = null;
+        Host.Step();
+        var camera = Camera.main.transform.position;
+        Host.Axis("Mouse ScrollWheel", 0.1f);
+        Host.Step();
+        Assert.NotEqual(camera, Camera.main.transform.position);
     }
 
     // Turns the wheel one notch with the pointer over the part, then takes the pointer off.
