@@ -674,6 +674,29 @@ public class AASPracticeTests : AASSession
         Assert.All(UnityEngine.Object.FindObjectOfType<ProctorSpectroscopyExperiment>().ProctorItems, item => Assert.Equal(item.ID + " 성공", item.ID + " " + item.Status));
     }
 
+    // The pointer leaving a gas valve straight onto the storyline frees the camera: in free move a
+    // drag turns it again.
+    [Fact]
+    public void LeavingAGasValveOverTheUIFreesTheCamera()
+    {
+        OpenPractice(4);
+        RunUntilTelling("AASExamInstrumentalAnalysis");
+        Host.PointerOver = Host.FindAny("AcetyleneValve");
+        Host.Step();
+        Host.PointerOver = Host.FindAny("StorylineList").transform.GetChild(0).gameObject;
+        Host.Step();
+        Host.PointerOver = null;
+        Host.Key(KeyCode.W);
+        Host.Step();
+        var heading = Camera.main.transform.eulerAngles.y;
+        Host.MouseButton(0, true);
+        Host.Axis("Mouse X", 2f);
+        Host.Step();
+        Host.MouseButton(0, false);
+        Host.Step();
+        Assert.NotEqual(heading, Camera.main.transform.eulerAngles.y);
+    }
+
     // The arrangement exam: the pipette home, both gas valves shut, a used flask emptied into a
     // waste hopper with the move tool; the results panel shows its rating.
     [Fact]
