@@ -261,18 +261,7 @@ public class UVVISBasicsTests : StorySession
         ClickWhenItTakes<SubStageObjectClickControl>("Beaker1000ml_2");
         ClickWhenItTakes<SubStageObjectClickControl>("HotPlate_PowerButton");
         RunUntil(() => Find("HotPlate_TemperatureDial").GetComponent<HotPlateTemperatureControl>() != null, "the dial");
-        Send("LOCATABLES/Dropdown", "set_value", 1);
-        Host.Step(90); // the camera walks to the table
-        Host.PointerOver = Find("HotPlate_TemperatureDial");
-        Host.Step();
-        Host.PointerOver = Find("StorylineList").transform.GetChild(0).gameObject;
-        Host.Step();
-        Host.PointerOver = null;
-        Host.Step();
-        var camera = Camera.main.transform.position;
-        Host.Axis("Mouse ScrollWheel", 0.1f);
-        Host.Step();
-        Assert.NotEqual(camera, Camera.main.transform.position);
+        AssertLeavingOntoTheUIFreesTheCamera(Find("HotPlate_TemperatureDial"));
     }
 
     [Fact]
@@ -357,9 +346,16 @@ public class UVVISBasicsTests : StorySession
         OpenToolUsage(5, "FumeHood", "FumeHood");
         var lamp = Find("FumeHood1_LampSwitch");
         RunUntil(() => lamp.GetComponent<FumeHoodSwitchControl>() != null, "the lamp switch");
+        AssertLeavingOntoTheUIFreesTheCamera(lamp);
+    }
+
+    // Walks the camera to the table, hovers the part, leaves it straight onto the storyline, then
+    // turns the wheel: a freed camera zooms.
+    static void AssertLeavingOntoTheUIFreesTheCamera(GameObject part)
+    {
         Send("LOCATABLES/Dropdown", "set_value", 1);
         Host.Step(90); // the camera walks to the table
-        Host.PointerOver = lamp;
+        Host.PointerOver = part;
         Host.Step();
         Host.PointerOver = Find("StorylineList").transform.GetChild(0).gameObject;
         Host.Step();
