@@ -337,10 +337,7 @@ public class AASPracticeTests : AASSession
     public void TheLaboratoryCheckRatesTheMsdsReadAndTheDoorAndTheEvaluationAddsUp()
     {
         OpenPractice(0);
-        RunUntilTelling("Prologue");
-        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
-        Click("CloseButton");
-        RunUntilTelling("AASLaboratoryCheck");
+        CloseThePrologueForTheLaboratoryCheck();
         foreach (var chemical in new[] { "Potassium", "Molybdate", "MetaVanadate", "NitricAcid", "HydrochoricAcid", "Acetone", "Nitric_Acid_Group", "Hydrochoric_Group" })
         {
             Click(chemical);
@@ -377,10 +374,7 @@ public class AASPracticeTests : AASSession
     public void TheLaboratoryCheckRatesTheGlasswareTheSafetyListAndTheResiduesAsPlayed()
     {
         OpenPractice(0);
-        RunUntilTelling("Prologue");
-        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
-        Click("CloseButton");
-        RunUntilTelling("AASLaboratoryCheck");
+        CloseThePrologueForTheLaboratoryCheck();
         Assert.False(Host.Click(Host.FindAny("CrackGlassAbrogationBtn")));
         foreach (var glass in new[] { "F.T1.1000_4", "B.T1.500_2", "B.T1.250_1" })
         {
@@ -420,10 +414,7 @@ public class AASPracticeTests : AASSession
     public void ADiscardedGlassIsBackWhenTheLaboratoryCheckIsTakenAgain()
     {
         OpenPractice(0);
-        RunUntilTelling("Prologue");
-        RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
-        Click("CloseButton");
-        RunUntilTelling("AASLaboratoryCheck");
+        CloseThePrologueForTheLaboratoryCheck();
         Click("B.T1.250_1");
         Host.Step(60);
         Click("CrackGlassAbrogationBtn");
@@ -433,11 +424,17 @@ public class AASPracticeTests : AASSession
         Click("NextStory");
         RunUntilTelling("AASSafetyWearing");
         Click("PreviousStory");
+        CloseThePrologueForTheLaboratoryCheck();
+        Assert.True(Host.FindAny("B.T1.250_1").activeSelf);
+    }
+
+    // Closes the practice prologue once it shows, and waits for the laboratory check to be told.
+    static void CloseThePrologueForTheLaboratoryCheck()
+    {
         RunUntilTelling("Prologue");
         RunUntil(() => Host.FindAny("AASPracticePrologue").activeInHierarchy, "the prologue shown");
         Click("CloseButton");
         RunUntilTelling("AASLaboratoryCheck");
-        Assert.True(Host.FindAny("B.T1.250_1").activeSelf);
     }
 
     // Draws with a digital pipette: a tip from its box, the stock's volume at the first stop and
